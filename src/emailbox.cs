@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// Message log. Each message is a new child text object, and the oldest children are trimmed once
+/// there are more than ten.
+/// </summary>
+public class emailbox : MonoBehaviour
+{
+    public static emailbox InstanceEmailbox;
+    public Queue EmailQueue;
+    public GameObject PrefabEmail;
+
+    public void Addemail(string email)
+    {
+        // Destroy takes effect at the end of the frame, so childCount still counts children
+        // destroyed earlier in the same frame.
+        if (transform.childCount > 10)
+        {
+            Destroy(transform.GetChild(0).gameObject);
+        }
+        GameObject e = Instantiate(PrefabEmail, gameObject.transform);
+
+        e.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        e.GetComponent<Text>().text = email;
+        // Flash: the text turns red over 0.1 s, then fades back to white over 0.5 s.
+        e.GetComponent<Text>().DOColor(Color.red, 0.1f).OnComplete(() =>
+        {
+            e.GetComponent<Text>().DOColor(Color.white, 0.5f);
+        });
+
+        if (transform.childCount > 10)
+        {
+            Destroy(transform.GetChild(0).gameObject);
+        }
+    }
+    void Start()
+    {
+        // Other scripts reach the log through InstanceEmailbox, which is set only once this Start
+        // has run.
+        InstanceEmailbox = this;
+        EmailQueue = new Queue();
+
+        EmailQueue.Clear();
+    }
+
+    void Update()
+    {
+
+    }
+}

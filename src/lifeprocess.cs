@@ -1,0 +1,558 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+/// <summary>
+/// One life event row from the "lifeprocess" table, plus the logic that applies it to the player
+/// and rolls the follow-up emotion, skill and insight events.
+/// </summary>
+public class lifeprocess : MonoBehaviour {
+
+	//数据构造
+    public int Id;
+	public int Type;
+	public int sort;
+	public string Image;
+	public string Rank;
+	public string Name;
+	public string Desc;
+	public int consensus;
+	public int ComicType;
+	public string comic;
+	public float Wisdom;
+	public float Potentiality;
+	public float Parentdream;
+	public float Pressure;
+	public float Face;
+	public float IQ;
+	public float Eq;
+	public float Imagination;
+	public float Memory;
+	public float Stamination;
+	public float Charm;
+	public float Confidence;
+	public float IQ_round;
+	public float EQ_round;
+	public float imagination_round;
+	public float memory_round;
+	public float stamination_round;
+	public int remove_id1;
+	public int remove_id2;
+	public int max_round;
+	public int Trick;
+	public int Trick_rnd;
+	public int friend;
+	public int love;
+    string[] trickAchievements = { "Collect madman", "Mahatma", "Hardcore fans", "Deep experience"};
+
+    /// <summary>
+    /// Built with new rather than AddComponent, so Unity lifecycle methods and coroutines are never
+    /// available on the returned instance.
+    /// </summary>
+    public static lifeprocess create(int id)
+    {
+        lifeprocess m_data = new lifeprocess();
+
+        XmlData d_data = ReadXml.GetData("lifeprocess", id);
+        m_data.Id = id;
+        m_data.Type = d_data.GetInt("Type");
+        m_data.sort = d_data.GetInt("sort");
+        m_data.Image = d_data.GetString("Image");
+        m_data.Rank = d_data.GetString("Rank");
+        m_data.Name = d_data.GetString("Name");
+        m_data.Desc = d_data.GetString("Desc");
+        m_data.consensus = d_data.GetInt("consensus");
+        m_data.ComicType = d_data.GetInt("comic_type");
+        m_data.comic = d_data.GetString("comic");
+        // Stat fields are float but the table values are read as integers.
+        m_data.Wisdom = d_data.GetInt("Wisdom");
+        m_data.Potentiality = d_data.GetInt("Potentiality");
+        m_data.Pressure = d_data.GetInt("Pressure");
+        m_data.Parentdream = d_data.GetInt("Parentdream");
+        m_data.Face = d_data.GetInt("Face");
+        m_data.IQ = d_data.GetInt("IQ");
+        m_data.Eq = d_data.GetInt("Eq");
+        m_data.Imagination = d_data.GetInt("Imagination");
+        m_data.Memory = d_data.GetInt("Memory");
+        m_data.Stamination = d_data.GetInt("Stamination");
+        m_data.Charm = d_data.GetInt("Charm");
+        m_data.Confidence = d_data.GetInt("Confidence");
+        m_data.IQ_round = d_data.GetInt("IQ_round");
+        m_data.EQ_round = d_data.GetInt("EQ_round");
+        m_data.imagination_round = d_data.GetInt("imagination_round");
+        m_data.memory_round = d_data.GetInt("memory_round");
+        m_data.stamination_round = d_data.GetInt("stamination_round");
+        m_data.remove_id1 = d_data.GetInt("remove_id1");
+        m_data.remove_id2 = d_data.GetInt("remove_id2");
+        m_data.max_round = d_data.GetInt("max_round");
+        m_data.Trick = d_data.GetInt("Trick");
+        m_data.Trick_rnd = d_data.GetInt("Trick_rnd");
+        m_data.friend = d_data.GetInt("friend");
+        m_data.love = d_data.GetInt("love");
+        return m_data;
+
+
+    }
+    /// <summary>
+    /// Zero counts as non-negative here, so 0 renders as "+0", while valuestring adds no sign for
+    /// zero.
+    /// </summary>
+    public static string plusorminus(int value)
+    {
+        string result;
+        string temp = value >= 0 ? "+" : string.Empty;
+        result = temp + value.ToString();
+        return result;
+    }
+
+    /// <summary>
+    /// Every stat is appended, including zeros, so the result is never empty and the NothingChange
+    /// fallback on the last line is never reached.
+    /// </summary>
+    public string valuestring()
+    {
+        string result = string.Empty;
+        string temp = Wisdom > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Wisdom") + temp + Wisdom;
+        temp = Potentiality > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Potentiality") + temp + Potentiality;
+        temp = Face > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("ParentFace") + temp + Face;
+        temp = IQ > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("IQ") + temp + IQ;
+        temp = Eq > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("EQ") + temp + Eq;
+        temp = Imagination > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Imagination") + temp + Imagination;
+        temp = Memory > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Memory") + temp + Memory;
+        temp = Stamination > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Stamination") + temp + Stamination;
+        temp = Charm > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Charm") + temp + Charm;
+        temp = Confidence > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("Confidence") + temp + Confidence;
+        temp = IQ_round > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("RoundIQ") + temp + IQ_round;
+        temp = EQ_round > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("RoundEQ") + temp + EQ_round;
+        temp = imagination_round > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("RoundImagination") + temp + imagination_round;
+        temp = memory_round > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("RoundMemory") + temp + memory_round;
+        temp = stamination_round > 0 ? "+" : string.Empty;
+        result += ReadXml.GetString("RoundStamination") + temp + stamination_round;
+        result = result == string.Empty ? ReadXml.GetString("NothingChange") : result;
+        return result;
+    }
+    //相关效果
+    public void effect()
+    {
+        // Applies every delta additively; no clamping happens here, so Parentdream and Pressure
+        // can leave their usual range until reset.
+        player_data.Player_data_instance.Wisdom += this.Wisdom;
+        player_data.Player_data_instance.Potentiality += this.Potentiality;
+        player_data.Player_data_instance.Pressure += this.Pressure;
+        player_data.Player_data_instance.Parentdream += this.Parentdream;
+        player_data.Player_data_instance.Face += this.Face;
+        player_data.Player_data_instance.Iq += this.IQ;
+        player_data.Player_data_instance.Eq += this.Eq;
+        player_data.Player_data_instance.Imagination += this.Imagination;
+        player_data.Player_data_instance.Memory += this.Memory;
+        player_data.Player_data_instance.Stamination += this.Stamination;
+        player_data.Player_data_instance.Charm += this.Charm;
+        player_data.Player_data_instance.Confidence += this.Confidence;
+        player_data.Player_data_instance.IQ_round += this.IQ_round;
+        player_data.Player_data_instance.EQ_round += this.EQ_round;
+        player_data.Player_data_instance.Imagination_round += imagination_round;
+        player_data.Player_data_instance.Memory_round += memory_round;
+        player_data.Player_data_instance.Stamination_round += stamination_round;
+        print(this.Trick + "TrickTrick");
+        // A skill is rolled only if it is set, not already learned, and its maxround is still
+        // ahead of the current round; trick.create is called again for each use.
+        if (Trick != 0 && !trick_manager.InstanceManager.LearnedTricks.ContainsKey(Trick) && trick.create(Trick).maxround > player_data.Player_data_instance.Round_current)
+        {
+            //这里算概率
+            if (NumbercialDesigner.probability(Trick_rnd))
+            {
+                trick_manager.InstanceManager.LearnedTricks.Add(Trick, trick.create(Trick));
+                // The family round bonuses and the achievement check apply only the first time a
+                // skill enters the record, so relearning in a later game grants nothing extra.
+                if(!record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.ContainsKey(Trick))
+                {
+                    XmlData xml_data = ReadXml.GetData("trick", Trick);
+                    record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.Add(Trick, false);
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_IQ_round += xml_data.GetInt("IQ_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_EQ_round += xml_data.GetInt("EQ_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_StaminationRound += xml_data.GetInt("stamination_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_MemoryRound += xml_data.GetInt("memory_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_ImaginationRound += xml_data.GetInt("imagination_round");
+                    CheckAchievement();
+                }
+
+                trick_manager.InstanceManager.showcue();
+                trick_manager.InstanceManager.trick_sort();
+                MessageCenter.sendMessage("trick_list_init", null);
+                // The gain tip is suppressed in early rounds but the skill is still learned.
+                if (player_data.Player_data_instance.Round_current >= player_data.trick_tips_round)
+                {
+                    TipsManager.instance.AddTips(ReadXml.GetString("GetTrick") + trick.create(Trick).name, 1);
+                }
+            }
+        }
+        if (friend != 0)
+        {
+            // The indexer throws if friend is not already a key in FriendlistDictionary.
+            player_data.Player_data_instance.FriendlistDictionary[friend] += love;
+        }
+        // Emotion events start one round after emotion_open_round and are skipped when roundpoint
+        // is 9.
+        if (player_data.Player_data_instance.Round_current >= player_data.emotion_open_round + 1 && lifeprocess_manager.InstanceLifeprocessManager.roundpoint != 9)
+        {
+            is_emotion();
+        }
+        // Insight rolls on every applied event, regardless of whether any emotion event fired.
+        learn_break();
+
+    }
+
+    /// <summary>
+    /// Sets only the first achievement in list order whose threshold the collection percentage
+    /// exceeds, so the list order decides which one is granted. Example: 12 of 40 skills gives 30.
+    /// </summary>
+    private void CheckAchievement()
+    {
+        // Integer count is promoted by 100f before dividing, so the percentage keeps its fraction
+        // before rounding to two places.
+        double value = Math.Round(100f * record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.Count / ReadXml.GetIDList("trick").Count,2);
+        for(int i=0;i<trickAchievements.Length;i++)
+        {
+            if(value>ReadXml.GetAchievement(trickAchievements[i]))
+            {
+                global_data.InstanceGlobalData.SetAchievement(trickAchievements[i]);
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// At most one parent event and one self event fire until the already_parent and already_self
+    /// flags are cleared elsewhere.
+    /// </summary>
+    public void is_emotion()
+    {
+        if (player_data.Player_data_instance.Parentdream < 40 && !lifeprocess_manager.InstanceLifeprocessManager.already_parent)//差
+        {
+            if (player_data.Player_data_instance.Parentdream < 10)
+            {
+                emotion_thing(1);
+                lifeprocess_manager.InstanceLifeprocessManager.already_parent = true;
+                return;
+            }
+            else
+            {
+            // Chance falls steeply as Parentdream rises. Example: at 20 the chance is 0.8^4 =
+            // 0.41, so 40 after truncation; at 39 it is 13.
+            if (NumbercialDesigner.probability((int)(Math.Pow(1f - player_data.Player_data_instance.Parentdream / 100f, 4) * 100)) && !lifeprocess_manager.InstanceLifeprocessManager.already_parent)
+            {
+                emotion_thing(1);
+                lifeprocess_manager.InstanceLifeprocessManager.already_parent = true;
+                return;
+            }
+            }
+        }
+        if (player_data.Player_data_instance.Parentdream > 70 && !lifeprocess_manager.InstanceLifeprocessManager.already_parent)//好
+        {
+            if (player_data.Player_data_instance.Parentdream > 90)
+            {
+                emotion_thing(2);
+                audio_manager.InstanceAudioManager.PlayAudio("goodthing");
+                lifeprocess_manager.InstanceLifeprocessManager.already_parent = true;
+                return;
+            }
+            else
+            {
+            // Example: at 80 the chance is 0.8^3 = 0.512, so 51; at 71 it is 35.
+            if (NumbercialDesigner.probability((int)(Math.Pow(player_data.Player_data_instance.Parentdream / 100f, 3) * 100)) && !lifeprocess_manager.InstanceLifeprocessManager.already_parent)
+            {
+                emotion_thing(2);
+                audio_manager.InstanceAudioManager.PlayAudio("goodthing");
+                lifeprocess_manager.InstanceLifeprocessManager.already_parent = true;
+                return;
+            }
+            }
+        }
+        if (player_data.Player_data_instance.Pressure > 90 && !lifeprocess_manager.InstanceLifeprocessManager.already_self)//压力太大
+        {
+            emotion_thing(4);
+            lifeprocess_manager.InstanceLifeprocessManager.already_self = true;
+            audio_manager.InstanceAudioManager.PlayAudio("badthing");
+        }
+        else if (player_data.Player_data_instance.Pressure > 0 && player_data.Player_data_instance.Pressure < 30 && player_data.Player_data_instance.Round_current > 12 && !lifeprocess_manager.InstanceLifeprocessManager.already_self && NumbercialDesigner.probability((int)(Math.Pow(1f - player_data.Player_data_instance.Pressure / 100f, 3) * 100)))//没压力
+        {
+            print("压力刚好，动力十足！");
+            audio_manager.InstanceAudioManager.PlayAudio("badthing");
+            emotion_thing(3);
+            lifeprocess_manager.InstanceLifeprocessManager.already_self = true;
+
+        }
+    }
+    /// <summary>
+    /// Types 1 and 2 are parent bad and good, 3 and 4 are self good and bad; each resets its meter
+    /// to 50 whatever the chat does.
+    /// </summary>
+    public void emotion_thing(int type)
+    {
+        lifeprocess_manager.InstanceLifeprocessManager.inEvent = true;
+        List<int> m_emotion_list = ReadXml.GetIDList("emotion", "type", type.ToString());
+        // Random.Range with int bounds excludes the maximum, so the last id in the list is never
+        // picked; a single-entry list still picks index 0, while an empty list makes the index
+        // lookup throw.
+        int rnd = UnityEngine.Random.Range(0, m_emotion_list.Count - 1);
+        int chatId = ReadXml.GetData("emotion", m_emotion_list[rnd]).GetInt("chat");
+        if(chatId!=0)
+        {
+            // Stat effects and the popup are applied only when the chat ends, through the
+            // callback.
+            chat_manager.InstanceChatManager.start_chat(chatId, 0, 0, () => { things_effect(m_emotion_list[rnd]); }, null, null);}
+        else
+        {
+            lifeprocess_manager.InstanceLifeprocessManager.inEvent = false;
+        }
+
+        switch (type)
+        {
+            case 1: reset_parent_emotion(); MessageCenter.sendMessage("parentdream_shake", new keyValueUpdate(2.ToString(), null)); break;
+            case 2: reset_parent_emotion();facereward_manager.InstanceFacerewardManager.showcount();MessageCenter.sendMessage("parentdream_shake", new keyValueUpdate(1.ToString(), null)); break;
+            case 3: reset_self_emotion(); addstatus(2); MessageCenter.sendMessage("pressure_shake", new keyValueUpdate(1.ToString(), null)); break;
+            case 4: reset_self_emotion(); addstatus(1); MessageCenter.sendMessage("pressure_shake", new keyValueUpdate(2.ToString(), null)); break;
+        }
+    }
+
+    public void addstatus(int type)
+    {
+        // With more than 5 states, one of the opposite type is removed first to make room.
+        if (player_data.Player_data_instance.status.Count > 5)
+        {
+            if (type == 1) remove_status(2);
+            else remove_status(1);
+        }
+        List<int> m_list = ReadXml.GetIDList("status", "type", type.ToString());
+        // Same exclusive upper bound as above, so the last status id is never chosen.
+        int rnd = UnityEngine.Random.Range(0, m_list.Count - 1);
+        //重复检测
+        if (!player_data.Player_data_instance.status.Contains(m_list[rnd]))
+        {
+            player_data.Player_data_instance.status.Add(m_list[rnd]);
+            TipsManager.instance.AddTips(ReadXml.GetString("NewHeartState")+ ReadXml.GetData("status", m_list[rnd]).GetString("name"), 1);
+        }
+    }
+    /// <summary>
+    /// Removes the last matching state in list order; if none matches, the oldest state is dropped
+    /// instead. Relies on status ids being nonzero, since 0 means no match.
+    /// </summary>
+    public void remove_status(int needtype)
+    {
+        int linshi = 0;
+        for (int i = 0, j = player_data.Player_data_instance.status.Count; i < j; i++)
+        {
+            if (ReadXml.GetData("status", player_data.Player_data_instance.status[i]).GetInt("type") == needtype)
+            {
+                linshi = player_data.Player_data_instance.status[i];
+            }
+        }
+
+        if (linshi != 0)
+        {
+            player_data.Player_data_instance.status.Remove(linshi);
+        }
+        else
+        {
+            // Throws if the list is empty.
+            player_data.Player_data_instance.status.RemoveAt(0);
+        }
+    }
+
+    public void things_effect(int id)
+    {
+        XmlData m_data = ReadXml.GetData("emotion", id);
+        player_data.Player_data_instance.Wisdom += m_data.GetInt("wisdom");
+        player_data.Player_data_instance.Potentiality += m_data.GetInt("potentiality");
+        // Percentage bonuses scale the current value and round up. Example: IQ 50 with 10 gives
+        // +5; with 1 it still gives +1.
+        player_data.Player_data_instance.Iq += Mathf.CeilToInt(player_data.Player_data_instance.Iq * m_data.GetInt("IQ") / 100f);
+        player_data.Player_data_instance.Eq += Mathf.CeilToInt(0.01f * m_data.GetInt("EQ") * player_data.Player_data_instance.Eq);
+        player_data.Player_data_instance.Imagination += Mathf.CeilToInt(0.01f * m_data.GetInt("imagination") * player_data.Player_data_instance.Imagination);
+        player_data.Player_data_instance.Memory += Mathf.CeilToInt(0.01f * m_data.GetInt("memory") * player_data.Player_data_instance.Memory);
+        player_data.Player_data_instance.Stamination += Mathf.CeilToInt(0.01f * m_data.GetInt("stamination") * player_data.Player_data_instance.Stamination);
+        player_data.Player_data_instance.Charm += Mathf.CeilToInt(0.01f * m_data.GetInt("charm") * player_data.Player_data_instance.Charm);
+        player_data.Player_data_instance.Confidence += Mathf.CeilToInt(0.01f * m_data.GetInt("confidence") * player_data.Player_data_instance.Confidence);
+        player_data.Player_data_instance.Shadow += m_data.GetInt("shadow");
+        GameObject m_gameobject = Instantiate(lifeprocess_manager.InstanceLifeprocessManager.EmotionGameObject, lifeprocess_manager.InstanceLifeprocessManager.gameObject.transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.gameObject.transform);
+        m_gameobject.transform.Find("close").GetComponent<Button>().onClick.AddListener(delegate() { Destroy(m_gameobject.gameObject); print("is button"); });
+        m_gameobject.transform.Find("name").gameObject.GetComponent<Text>().text = m_data.GetString("name");
+        // Parsing the shadow string throws if the table cell is not an integer.
+        if (int.Parse(m_data.GetString("shadow")) >= 0)
+        {
+            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().text = "+" + m_data.GetString("shadow");
+            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().color = Color.red;
+        }
+        if (int.Parse(m_data.GetString("shadow")) < 0)
+        {
+            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().text = m_data.GetString("shadow");
+            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().color = Color.yellow;
+        }
+        string num = string.Empty;
+        string[] strings = new string[9] { "wisdom", "potentiality", "IQ", "EQ", "imagination", "memory", "stamination", "charm", "confidence" };
+        // Only the last nonzero stat in this order supplies the displayed icon and value.
+        foreach (string str in strings)
+        {
+            string temp = m_data.GetString(str);
+            if (temp != 0.ToString())
+            {
+                num = temp;
+                m_gameobject.transform.Find("image_property").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + str, typeof(Sprite)) as Sprite;
+            }
+        }
+        m_gameobject.transform.Find("image_property").gameObject.GetComponent<Image>().SetNativeSize();
+
+
+        Color m_Color = new Color();
+        // If every stat is zero, num stays empty and int.Parse throws here. A "%" suffix is
+        // stripped only for the sign check; the label keeps it.
+        if (int.Parse(num.Replace("%",string.Empty)) >= 0)
+        {
+            num = "+" + num;
+            m_Color = Color.yellow;
+        }
+
+        else
+            m_Color=Color.red;
+ m_gameobject.transform.Find("property").gameObject.GetComponent<Text>().text = num;
+        m_gameobject.transform.Find("property").gameObject.GetComponent<Text>().color = m_Color;
+        m_gameobject.transform.Find("property").gameObject.GetComponent<Text>().text = num;
+        // Bad events (types 1 and 4) never give a reward.
+        if (player_data.Player_data_instance.Round_current >= player_data.emotion_open_round && m_data.GetString("type") != 1.ToString() && m_data.GetString("type") != 4.ToString())
+        {
+            // Half the time a reward count is added; otherwise money is added once the shop is
+            // open, and a reward count before that.
+            if (NumbercialDesigner.probability(50))
+            {
+                facereward_manager.InstanceFacerewardManager.RewardTimes += 1;
+                m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/suoqucishu", typeof(Sprite)) as Sprite;
+                m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
+                m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = ("+1").ToString();
+                facereward_manager.InstanceFacerewardManager.showcount();
+            }
+            else
+            {
+                if (player_data.Player_data_instance.Round_current > player_data.shop_open_round)
+                {
+                    player_data.Player_data_instance.Money += player_data.Player_data_instance.Round_money;
+                    m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = "+" + player_data.Player_data_instance.Round_money.ToString();
+                    m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/money", typeof(Sprite)) as Sprite;
+                    m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
+                }
+                else
+                {
+                    facereward_manager.InstanceFacerewardManager.RewardTimes += 1;
+                    m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/suoqucishu", typeof(Sprite)) as Sprite;
+                    m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
+                    m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = ("+1").ToString();
+                    facereward_manager.InstanceFacerewardManager.showcount();
+                }
+            }
+        }
+        else
+        {
+            m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = null;
+            m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = string.Empty.ToString();
+        }
+        if (m_data.GetInt("type") == 1 || m_data.GetInt("type") == 4)
+        {
+            m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/emotion_bad", typeof(Sprite)) as Sprite;
+            m_gameobject.transform.Find("wuya").gameObject.SetActive(true);
+            m_gameobject.transform.Find("explode1_L").gameObject.SetActive(false);
+        }
+        else
+        {
+            m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/emotion_good", typeof(Sprite)) as Sprite;
+            m_gameobject.transform.Find("wuya").gameObject.SetActive(false);
+            m_gameobject.transform.Find("explode1_L").gameObject.SetActive(true);
+        }
+        // Snaps the popup to one tenth scale instantly so the 0.2 s grow and shake start from
+        // small.
+        m_gameobject.transform.DOScale(new Vector3(0.1f, 0.1f, 1), 0);
+        Tweener J = m_gameobject.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
+        J.OnComplete(delegate { m_gameobject.transform.DOShakeScale(0.2f, new Vector3(0.3f, 0.3f, 1), 1, 90, true); });
+
+    }
+    public void learn_break()
+    {
+        // Range(0, 100) gives 0 to 99, so the tiers are 0 to 15 (16%) for +30, 16 to 22 (7%) for
+        // +45 and 23 to 25 (3%) for +60.
+        int linshi = UnityEngine.Random.Range(0, 100);
+        // A second child under comic is taken to be an earlier insight popup and is destroyed
+        // before a new one can be added.
+        if (lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform.childCount == 2)
+        {
+            Destroy(lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.transform.Find("comic").Find("lingwu(Clone)").gameObject);
+        }
+        if (linshi <= 15)
+        {
+            player_data.Player_data_instance.Potentiality += 30;
+            GameObject a_gameobject=(GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic/spine/Image").position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic"));//获得30顿悟
+            Transform m_Transform = lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic/spine/Image");
+            a_gameobject.transform.localPosition = m_Transform.localPosition;
+            lzhspine.change_anim_ui(a_gameobject.GetComponent<SkeletonGraphic>(), a_gameobject.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "2", false);
+        }
+        if (linshi > 15 && linshi <= 22)
+        {
+            player_data.Player_data_instance.Potentiality += 45;
+            GameObject a_gameobject = (GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").Find("spine").Find("Image").transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform);
+            a_gameobject.GetComponent<RectTransform>().anchoredPosition = new Vector2(a_gameobject.GetComponent<RectTransform>().anchoredPosition.x - 200, a_gameobject.GetComponent<RectTransform>().anchoredPosition.y + 130);
+            lzhspine.change_anim_ui(a_gameobject.GetComponent<SkeletonGraphic>(), a_gameobject.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "3", false);
+        }
+        if (linshi > 22 && linshi <= 25)
+        {
+            player_data.Player_data_instance.Potentiality += 60;
+            GameObject a_gameobject = (GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").Find("spine").Find("Image").transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform);
+            a_gameobject.GetComponent<RectTransform>().anchoredPosition = new Vector2(a_gameobject.GetComponent<RectTransform>().anchoredPosition.x - 200, a_gameobject.GetComponent<RectTransform>().anchoredPosition.y + 130);
+            lzhspine.change_anim_ui(a_gameobject.GetComponent<SkeletonGraphic>(), a_gameobject.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "4", false);
+
+        }
+    }
+    IEnumerator closelingwuEnumerator(GameObject aGameObject)//子协同延迟组件
+    {
+        print("lingwu is await");
+        yield return new WaitForSeconds(0.27f);
+        aGameObject.SetActive(false);
+    }
+    public void reset_parent_emotion()
+    {
+        player_data.Player_data_instance.Parentdream = 50;
+    }
+    public void reset_self_emotion()
+    {
+        player_data.Player_data_instance.Pressure = 50;
+    }
+    void Start () {
+     
+    }
+    /// <summary>
+    /// Deep copies a list through a JSON round trip; returns null when the argument is not a
+    /// List&lt;T&gt;, and only serialized members survive.
+    /// </summary>
+    public static List<T> Clone<T>(object List)
+    {
+        List<T> source = List as List<T>;
+        if (source == null)
+        {
+            return null;
+        }
+        string json = Newtonsoft.Json.JsonConvert.SerializeObject(source);
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<List<T>>(json);
+    }
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+
+public class mail : MonoBehaviour
+{
+    //邮件唯一id
+    public int id;
+    //mail名称
+    public new string name;
+    // 邮件类型
+    public int type;
+    // 邮件标题
+    public string mail_title;
+    // 邮件内容
+    public string mail_text;
+    // 邮件奖励
+    public string reward;
+
+
+    /// <summary>
+    /// Fills the fields from mail.xml without touching any GameObject. These objects are what
+    /// mail_manager stacks.
+    /// </summary>
+    public mail(int id)
+    {
+        XmlData data = ReadXml.GetData("mail.xml", id);
+
+        this.id = id;
+        name = data.GetString("name");
+        type = data.GetInt("type");
+        mail_title = data.GetString("mail_title");
+        mail_text = data.GetString("mail_text");
+    }
+
+    /// <summary>
+    /// 根据 邮件表id,创建邮件
+    /// </summary>
+    /// <param name="id"></param>
+    public void create_data(int id)
+    {
+        XmlData data = ReadXml.GetData("mail.xml", id);
+
+        this.id = id;
+        name = data.GetString("name");
+        type = data.GetInt("type");
+        mail_title = data.GetString("mail_title");
+        mail_text = data.GetString("mail_text");
+        // The GameObject takes the mail id as its name.
+        gameObject.name = id.ToString();
+        gameObject.transform.Find("title").GetComponent<UnityEngine.UI.Text>().text = mail_title;
+        gameObject.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = mail_text;
+
+        //创建邮件奖励提示
+        if (type == 1)
+        {
+            //根据ID检索出年龄
+            int age = int.Parse(this.id.ToString().Substring(0, 4));
+
+            XmlData effect_data = ReadXml.GetData("player_effect", age);
+            // A stat is listed only when its value is exactly the string "0", because the
+            // comparison is textual.
+            if (effect_data.GetString("IQ") == 0.ToString())
+            {
+                reward += "智商" + " ";
+            }
+            if (effect_data.GetString("EQ").ToString() == 0.ToString())
+            {
+                reward += "情商" + " ";
+            }
+            if (effect_data.GetString("imagination").ToString() == 0.ToString())
+            {
+                reward += "想象力" + " ";
+            }
+            if (effect_data.GetString("memory").ToString() == 0.ToString())
+            {
+                reward += "记忆力" + " ";
+            }
+            if (effect_data.GetString("stamination").ToString() == 0.ToString())
+            {
+                reward += "体力" + " ";
+            }
+            if (effect_data.GetString("charm").ToString() == 0.ToString())
+            {
+                reward += "魅力" + " ";
+            }
+            if (effect_data.GetString("confidence").ToString() == 0.ToString())
+            {
+                reward += "自信" + " ";
+            }
+
+            // Only type 1 mails fill the reward text.
+            gameObject.transform.Find("reward").GetComponent<UnityEngine.UI.Text>().text = reward;
+        }
+
+    }
+
+    // Use this for initialization
+    void Start () {
+
+    }
+
+    // Update is called once per frame
+    void Update () {
+
+    }
+}

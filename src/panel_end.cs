@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class panel_end : MonoBehaviour
+	{
+		public GameObject InfopanelGameObject;
+
+		public panel_end()
+		{
+		}
+
+		public void openEnd()
+		{
+			Object.Instantiate<GameObject>(this.InfopanelGameObject, base.gameObject.transform.position, Quaternion.identity, base.gameObject.transform);
+		}
+
+		public void generation_start()
+		{
+			SceneManager.LoadScene("main_menu");
+		}
+
+		/// <summary>
+		/// Builds the end button in code at runtime; clicking it opens the info panel as a child of
+		/// this panel.
+		/// </summary>
+		public void init()
+		{
+			// Instantiate copies the new GameObject, so the original empty object stays in the
+			// scene root.
+			GameObject endButton = Object.Instantiate<GameObject>(new GameObject(), base.transform.position, Quaternion.identity, base.transform);
+			endButton.name = "end_button";
+			endButton.AddComponent<Image>();
+			endButton.AddComponent<Button>();
+			Button component = endButton.GetComponent<Button>();
+			component.onClick.AddListener(delegate {
+                this.openEnd();
+            });
+		}
+
+		private void Start()
+		{
+			this.init();
+		}
+    }

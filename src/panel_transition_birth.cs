@@ -1,0 +1,73 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Birth transition: types the birth line, shows an arrow when typing ends, and closes on click.
+/// </summary>
+public class Panel_transition_birth : MonoBehaviour
+{
+	private static TweenCallback nv;
+	/// <summary>
+	/// Fades word then word2 in over 2 s each, fades both out, then shows the comic and types the
+	/// line; the panel destroys itself 3 s after typing.
+	/// </summary>
+	public void self_word(){
+		gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(0, 0);
+		gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 0);
+		var  Tween=gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(1, 2);
+		Tween.OnComplete(delegate()
+		{
+			gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 0);
+			var  Tween2=gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(1, 2);
+			Tween2.OnComplete(delegate()
+			{
+				var  Tween3=gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 2);
+				var  Tween4=gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(0, 2);
+				Tween4.OnComplete(delegate()
+				{
+				});
+				Tween3.OnComplete(delegate()
+				{
+					gameObject.transform.Find("word").gameObject.SetActive(false);
+					gameObject.transform.Find("word2").gameObject.SetActive(false);
+					gameObject.transform.Find("comic").gameObject.SetActive(true);
+					gameObject.transform.Find("Text").gameObject.SetActive(true);
+					var  Tween5=gameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText("你..出生了", 1, true);
+					Tween5.OnComplete(delegate()
+					{
+						Destroy(gameObject, 3);
+					});
+				});
+			});
+		});
+	}
+
+	// Use this for initialization
+	void Start()
+	{
+		gameObject.transform.Find("comic").gameObject.SetActive(false);
+		gameObject.transform.Find("Text").gameObject.SetActive(false);
+		gameObject.transform.Find("word").gameObject.SetActive(false);
+		gameObject.transform.Find("word2").gameObject.SetActive(false);
+					// Start skips the word fades and shows the comic straight away; the click
+					// handler is added only after typing, so an early click does nothing.
+					gameObject.transform.Find("comic").gameObject.SetActive(true);
+					gameObject.transform.Find("jiantou").gameObject.SetActive(false);
+					gameObject.transform.Find("Text").gameObject.SetActive(true);
+					var Tween5=gameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText("你..出生了", 1, true);
+					Tween5.OnComplete(delegate ()
+					{
+						gameObject.transform.Find("jiantou").gameObject.SetActive(true);
+						gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate ()
+						{
+							Destroy(gameObject, 0);
+						});
+					});
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+	}
+}
