@@ -80,6 +80,7 @@ public class DEF
 
     //The xml list.
     public static string[] XmlPath = { 
+        "activity",
         "answer",           //Answer
         "blinddate",
         "candidate",        //The end boss.
@@ -87,6 +88,7 @@ public class DEF
         "comedy",           //Comedy map data
         "composition_element",
         "composition_title",
+        "dialogue",
         "emotion",          //Emotion value
         "end_type",         //Way of win the game.
         "ending",           //Win condictions.

@@ -27,7 +27,7 @@ public class TipsManager : MonoBehaviour
     List<Tip> tipLists = new List<Tip>();
 
 
-    public void AddTips(string text,int type)
+    public void AddTips(string text,int type = 1)
     {
         //队列已有4条及以上时，与最后一条信息一致则不添加
         if (tipLists.Count >= 4)

@@ -82,7 +82,7 @@ public class ending : MonoBehaviour
     /// Reads the row directly instead of building an ending; it also requires the stored
     /// "gaokao_score" to reach min_score, which defaults to 0 when unset.
     /// </summary>
-    public static bool is_condition_id(int id, bool is_ideal)
+    public static bool is_condition_id(int id, bool is_ideal = false)
     {
         XmlData xmldata = ReadXml.GetData("ending", id);
         int num = xmldata.GetInt("min_IQ");

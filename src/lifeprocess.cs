@@ -4,11 +4,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using Spine.Unity;
 /// <summary>
 /// One life event row from the "lifeprocess" table, plus the logic that applies it to the player
 /// and rolls the follow-up emotion, skill and insight events.
 /// </summary>
 public class lifeprocess : MonoBehaviour {
+    // Values of Type.
+    public enum LifeAffair { Study = 1, Amuse = 2 }
 
 	//数据构造
     public int Id;

@@ -371,7 +371,7 @@ public class lifeprocess_manager : MonoBehaviour
             }
             else
             {
-                int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.round_current).GetInt("chat");
+                int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.Round_current).GetInt("chat");
                 // A chat id of 0 in week_data means this week has no chat.
                 if (week_chat != 0)
                 {
@@ -441,7 +441,7 @@ public class lifeprocess_manager : MonoBehaviour
             }
             else
             {
-                int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.round_current).GetInt("chat");
+                int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.Round_current).GetInt("chat");
                 if (week_chat != 0)
                 {
                     chat_manager.InstanceChatManager.start_chat(week_chat);
@@ -550,7 +550,7 @@ public class lifeprocess_manager : MonoBehaviour
             {
                 Destroy(obj_new);
                 // 开启聊天
-                int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.round_current).GetInt("chat");
+                int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.Round_current).GetInt("chat");
                 if (week_chat != 0)
                 {
                     chat_manager.InstanceChatManager.start_chat(week_chat);
@@ -595,6 +595,7 @@ public class lifeprocess_manager : MonoBehaviour
             map_init.Instantce.change_listOfNaodong();
         }
         map_init.Instantce.idelist_change();
+        week_player.instance.week_start(player_data.Player_data_instance.Round_current + 1);
         myplayer.instanceMyplayer.CheckReview();
     }
     /// <summary>

@@ -10,7 +10,7 @@ public class lzhspine : MonoBehaviour {
     /// hooked to the whole AnimationState, so it runs on every completion there, including each
     /// loop of a looping animation.
     /// </summary>
-    public static TrackEntry change_anim_ui(SkeletonGraphic skeletonGraphic, SkeletonDataAsset asset, string anim, bool loop, chat_manager.begintalkoverAction action = null) {
+    public static TrackEntry change_anim_ui(SkeletonGraphic skeletonGraphic, SkeletonDataAsset asset, string anim, bool loop = true, chat_manager.begintalkoverAction action = null) {
         skeletonGraphic.Clear();
         skeletonGraphic.skeletonDataAsset = asset;
         skeletonGraphic.startingAnimation = anim;

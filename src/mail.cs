@@ -22,7 +22,7 @@ public class mail : MonoBehaviour
     /// </summary>
     public mail(int id)
     {
-        XmlData data = ReadXml.GetData("mail.xml", id);
+        XmlData data = ReadXml.GetData("mail", id);
 
         this.id = id;
         name = data.GetString("name");
@@ -37,7 +37,7 @@ public class mail : MonoBehaviour
     /// <param name="id"></param>
     public void create_data(int id)
     {
-        XmlData data = ReadXml.GetData("mail.xml", id);
+        XmlData data = ReadXml.GetData("mail", id);
 
         this.id = id;
         name = data.GetString("name");

@@ -277,14 +277,14 @@ public class naodong : MonoBehaviour
             // Set again below with the formatted text.
             numbersGameObject.GetComponent<Text>().text = "+" + Mathf.CeilToInt(value);
             string numText;
-            // The formatting depends on the enum order. Wisdom shows the raw value. Types strictly
-            // between Wisdom and IQ are scaled by naodong_add_value, so value 3 with multiplier
-            // 1.5 shows "+5". All others get the "Round" suffix.
+            // The formatting depends on the enum order. Wisdom shows the raw value. The stats from
+            // IQ up to the round types are scaled by naodong_add_value, so value 3 with multiplier
+            // 1.5 shows "+5". The round types get the "Round" suffix.
             if (valueType == NaodongValueType.Wisdom)
             {
                 numText = "+" + Mathf.CeilToInt(value);
             }
-            else if (valueType > NaodongValueType.Wisdom && valueType < NaodongValueType.IQ)
+            else if (valueType > NaodongValueType.Wisdom && valueType < NaodongValueType.RoundIQ)
             {
                 numText = "+" + Mathf.CeilToInt(value * player_data.Player_data_instance.naodong_add_value);
             }

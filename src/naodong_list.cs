@@ -29,8 +29,8 @@ public class naodong_list : MonoBehaviour
 			   if (child.tag == "naodong")
 			   {
 				   // Records the positions among tagged slots (not raw child indexes) of slots
-				   // whose state is Empty, as gate candidates.
-				   if (child.GetComponent<naodong>().cur_state == naodong.naodong_state.Empty)
+				   // whose state is Locked, as gate candidates.
+				   if (child.GetComponent<naodong>().cur_state == global::naodong.State.Locked)
 				   {
 					   smallHome_NBG.Add(numbers);
 				   }
@@ -39,7 +39,7 @@ public class naodong_list : MonoBehaviour
 			   }
 		   }
 
-		   // If no slot is Empty the list is empty, and smallHome_NBG[index] below throws once a
+		   // If no slot is Locked the list is empty, and smallHome_NBG[index] below throws once a
 		   // slot reaches the non-preset branch.
 		   int index = Random.Range(0, smallHome_NBG.Count);
 		   if (map_init.Instantce.NaodongMaps.ContainsKey(map_init.Instantce.curDateListNum))

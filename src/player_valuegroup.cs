@@ -51,7 +51,7 @@ public class player_valuegroup : MonoBehaviour
 					break;
 				case "mood":
 					
-					child.GetComponent<Text>().text =  player_data.Player_data_instance.cur_mood.ToString() ;
+					child.GetComponent<Text>().text =  player_data.Player_data_instance.CurrentMood.ToString() ;
 					break;
 				case "charm":
 					child.GetComponent<Text>().text =   player_data.Player_data_instance.Charm.ToString();

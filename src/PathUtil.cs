@@ -1,0 +1,7 @@
+/// <summary>
+/// Resources folder of the XML tables.
+/// </summary>
+public class PathUtil
+{
+	public static string configPath = "config";
+}
