@@ -235,6 +235,7 @@ public class map_init : MonoBehaviour
     void Awake()
     {
 		InitIDList();
+		idelist_change();
 		titleText = transform.Find("bg/Text").GetComponent<Text>();
 		mood = transform.Find("bg/Image_MoodBg").gameObject;
 		moodText = mood.transform.Find("Text_Mood").GetComponent<Text>();

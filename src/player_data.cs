@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -59,8 +60,8 @@ public class player_data : MonoBehaviour
 	public int gaokaotype;
 
 	public mood CurrentMood;
-	[JsonIgnore] public string[] moodStr = System.Enum.GetNames(typeof(mood)).Select(n => "Mood_" + n).ToArray();
-	[JsonIgnore] public string[] moodDetailStr = System.Enum.GetNames(typeof(mood)).Select(n => "MoodDetail_" + n).ToArray();
+	[NonSerialized] public string[] moodStr = System.Enum.GetNames(typeof(mood)).Select(n => "Mood_" + n).ToArray();
+	[NonSerialized] public string[] moodDetailStr = System.Enum.GetNames(typeof(mood)).Select(n => "MoodDetail_" + n).ToArray();
 	public List<int> status = new List<int>();
 	public Dictionary<int, int> FriendlistDictionary = new Dictionary<int, int>();
 
@@ -75,7 +76,7 @@ public class player_data : MonoBehaviour
 	public bool lotteryBought;
 
 	// The HUD objects register themselves here.
-	[JsonIgnore] public GameObject panel_parentdream_slider, panel_pressure_slider, panel_wisdom_text, panel_potential_text, panel_money_text, panel_face_text;
+	[NonSerialized] public GameObject panel_parentdream_slider, panel_pressure_slider, panel_wisdom_text, panel_potential_text, panel_money_text, panel_face_text;
 
 	void Awake()
 	{

@@ -35,7 +35,12 @@ namespace DG.Tweening
 		}
 		static void Frame()
 		{
-			foreach (Tween t in playing.ToArray()) if (t.Goto(t.elapsed + Engine.FrameTime * t.timeScale)) playing.Remove(t);
+			foreach (Tween t in playing.ToArray())
+			{
+				bool finished = true;
+				Engine.Guard(() => finished = t.Goto(t.elapsed + Engine.FrameTime * t.timeScale));
+				if (finished) playing.Remove(t);
+			}
 		}
 		internal static void Nest(Tween t) { playing.Remove(t); }
 		internal static int CompleteAll(object target)

@@ -44,8 +44,8 @@ namespace Spine
 					e.time += Engine.FrameTime * g.timeScale * s.TimeScale;
 					if (e.time < 1f - 1e-4f) continue;
 					e.time = e.loop ? 0f : 1f;
-					e.OnComplete();
-					s.Complete?.Invoke(e);
+					Engine.Guard(e.OnComplete);
+					Engine.Guard(() => s.Complete?.Invoke(e));
 				}
 			}
 		}

@@ -35,6 +35,7 @@ namespace UnityEngine
 		{
 			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
 			go.activeSelfFlag = src.activeSelfFlag;
+			go.complete = src.complete;
 			Transform s = src.transform, t = go.transform;
 			t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
 			if (s is RectTransform sr && t is RectTransform tr)
@@ -111,20 +112,36 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>A listener on an object of the copy calls the copy's; a lambda's captured objects of the original
+		/// become the copy's (as a persistent call with arguments would).</summary>
 		internal static Delegate Remap(Delegate d, Dictionary<object, object> map)
 		{
 			if (d == null) return null;
 			Delegate[] parts = d.GetInvocationList();
 			for (int i = 0; i < parts.Length; i++)
-				if (parts[i].Target != null && map.TryGetValue(parts[i].Target, out object nt))
-					parts[i] = Delegate.CreateDelegate(parts[i].GetType(), nt, parts[i].Method);
+			{
+				object target = parts[i].Target;
+				if (target == null) continue;
+				if (!map.TryGetValue(target, out object nt))
+				{
+					if (!target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute))) continue;
+					nt = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(target.GetType());
+					foreach (FieldInfo f in target.GetType().GetFields(Fields))
+					{
+						object v = f.GetValue(target);
+						f.SetValue(nt, v != null && map.TryGetValue(v, out object m) ? m : v);
+					}
+				}
+				parts[i] = Delegate.CreateDelegate(parts[i].GetType(), nt, parts[i].Method);
+			}
 			return Delegate.Combine(parts);
 		}
 	}
 
 	/// <summary>The references a prefab or scene held in the Inspector: when a component is added, its empty public or
-	/// [SerializeField] fields of engine types get blank placeholders named after the field (GameObjects and components
-	/// as active children of the component's object), and empty List and array fields get empty ones.</summary>
+	/// [SerializeField] fields of engine types get blank placeholders named after the field (a GameObject as a blank
+	/// prefab, outside the scene, since lists that clear their children would destroy it there; a component on an active
+	/// child of the component's object), and empty List and array fields get empty ones.</summary>
 	static class Inspector
 	{
 		static readonly Assembly engine = typeof(Object).Assembly;
@@ -143,11 +160,11 @@ namespace UnityEngine
 
 		static Object Blank(Type type, string name, GameObject owner)
 		{
-			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			if (type == typeof(GameObject)) return new GameObject(name, true);
+			if (typeof(Component).IsAssignableFrom(type))
 			{
 				var go = new GameObject(name, owner.isAsset);
 				go.transform.SetParent(owner.transform, false);
-				if (type == typeof(GameObject)) return go;
 				if (typeof(Transform).IsAssignableFrom(type)) return go.transform;
 				return go.AddComponent(type);
 			}

@@ -36,6 +36,19 @@ namespace UnityEngine
 		/// <summary>Where Resources.Load finds data files (the repo's Resources/ folder).</summary>
 		public static string ResourcesRoot = "Resources";
 		public static bool QuitRequested { get; internal set; }
+		/// <summary>Exceptions the game's code threw this run; each was logged and the frame went on, as in Unity.</summary>
+		public static readonly List<Exception> Errors = new List<Exception>();
+		/// <summary>Runs a call of the game's code: an exception is logged and kept in Errors, as Unity logs it.</summary>
+		public static void Guard(Action call)
+		{
+			try { call(); }
+			catch (Exception e)
+			{
+				if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
+				Errors.Add(e);
+				Debug.LogException(e);
+			}
+		}
 		public static string ActiveScene { get; private set; } = "";
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -72,6 +85,9 @@ namespace UnityEngine
 			return Prefab(path) ?? (prefabs[path] = BuildAsset(() => new GameObject(Path.GetFileName(path))));
 		}
 
+		/// <summary>Marks an object whose children the start gave in full: Find under it gives null for a missing one.</summary>
+		public static GameObject Complete(GameObject go) { go.complete = true; return go; }
+
 		/// <summary>Loads a scene now: the end of this frame's work, as SceneManager.LoadScene would.</summary>
 		public static void LoadScene(string name) { SceneManagement.SceneManager.LoadScene(name); Step(); }
 
@@ -81,7 +97,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); routines.Clear(); destroys.Clear(); invokes.Clear();
 			scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); pendingInput.Clear();
-			keysDown.Clear(); keysUp.Clear(); pendingScene = null; OnFrame = null;
+			keysDown.Clear(); keysUp.Clear(); pendingScene = null; OnFrame = null; Errors.Clear();
 			frame = 0; sceneStart = 0; QuitRequested = false; ActiveScene = "";
 			PlayerPrefs.Reload();
 		}
@@ -111,7 +127,7 @@ namespace UnityEngine
 			{
 				var handlers = t.gameObject.components.OfType<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
 				if (handlers.Count == 0) continue;
-				foreach (T h in handlers) send(h, e);
+				foreach (T h in handlers) Guard(() => send(h, e));
 				return;
 			}
 		}
@@ -136,7 +152,7 @@ namespace UnityEngine
 				if (inv.repeat >= 0) invokes.Add((inv.mb, inv.method, inv.at + Math.Max(inv.repeat, FrameTime), inv.repeat));
 				if (!inv.mb.destroyed) Call(inv.mb, inv.method);
 			}
-			OnFrame?.Invoke();
+			if (OnFrame != null) foreach (Action a in OnFrame.GetInvocationList()) Guard(a);
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
 			RunRoutines(true);
 			foreach (var d in destroys.ToArray())
@@ -253,9 +269,8 @@ namespace UnityEngine
 			}
 			if (m == null) return;
 			object[] args = m.GetParameters().Length == 1 ? new[] { arg } : null;
-			object result;
-			try { result = m.Invoke(target, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			object result = null;
+			Guard(() => result = m.Invoke(target, args));
 			if (result is IEnumerator routine && target is MonoBehaviour mb && (name == "Start" || name == "OnEnable" || name == "Awake")) StartRoutine(mb, routine);
 		}
 		internal static void Send(GameObject go, string method, object value)
@@ -299,7 +314,10 @@ namespace UnityEngine
 			while (co.stack.Count > 0 && !co.done)
 			{
 				IEnumerator top = co.stack.Peek();
-				if (!top.MoveNext()) { co.stack.Pop(); continue; }
+				bool more = false, failed = true;
+				Guard(() => { more = top.MoveNext(); failed = false; });
+				if (failed) break;
+				if (!more) { co.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
 				co.wait = y;
@@ -333,13 +351,14 @@ namespace UnityEngine
 			else throw new ArgumentException("nothing to set on " + go.name);
 		}
 
-		/// <summary>The active tree under root (all roots when null): one line per object, with each Text's content.</summary>
+		/// <summary>The active tree under root (all roots when null): one line per object, with each Text's content;
+		/// blank placeholders (nothing on them, nothing under them) are left out.</summary>
 		public static string Show(GameObject root = null)
 		{
 			var sb = new System.Text.StringBuilder();
 			void Walk(Transform t, int depth)
 			{
-				if (!t.gameObject.activeSelf) return;
+				if (!t.gameObject.activeSelf || t.childCount == 0 && t.gameObject.components.Count == 1) return;
 				sb.Append(new string(' ', depth * 2)).Append(t.name);
 				foreach (Component c in t.gameObject.components)
 					if (c is UI.Text tx) sb.Append(" \"").Append(tx.text?.Replace("\n", "\\n")).Append('"');

@@ -92,7 +92,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		[NonSerialized] internal readonly List<Component> components = new List<Component>();
-		[NonSerialized] internal bool activeSelfFlag = true, isAsset, keepOnLoad;
+		[NonSerialized] internal bool activeSelfFlag = true, isAsset, keepOnLoad, complete;
 		[NonSerialized] Transform trans;
 
 		public GameObject() : this("New Game Object") { }

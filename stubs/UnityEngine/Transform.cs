@@ -49,7 +49,8 @@ namespace UnityEngine
 		}
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
-		/// <summary>The named child, or at a path "a/b"; a missing one is made blank (the layout is not here).</summary>
+		/// <summary>The named child, or at a path "a/b"; a missing one is made blank (the layout is not here), except
+		/// under an object whose layout the start gave in full (Engine.Complete), where it is null as in Unity.</summary>
 		public Transform Find(string n)
 		{
 			Transform t = this;
@@ -59,6 +60,7 @@ namespace UnityEngine
 				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
 				if (next == null)
 				{
+					for (Transform a = t; a != null; a = a.parentT) if (a.gameObject.complete) return null;
 					next = new GameObject(part, gameObject.isAsset).transform;
 					next.SetParent(t, false);
 				}
