@@ -123,6 +123,8 @@ public static class GameScenes
 		lifeprocess_manager process = New("lifeprocess_manager", canvas.transform).AddComponent<lifeprocess_manager>();
 		process.PanelProcess = Asset("Panel_process_table_1");
 		process.EmotionGameObject = Asset("Panel_emotion", typeof(emotion_show));
+		process.ZhitiaoGameObject = Asset("Zhitiao", typeof(SkeletonGraphic));
+		Engine.BuildAsset(() => New("Text", process.ZhitiaoGameObject.transform, typeof(Text)));
 		New("GameRoot", null, typeof(GameRoot));
 	}
 
@@ -177,6 +179,8 @@ public static class GameScenes
 	static GameObject Plan()
 	{
 		GameObject plan = New("Panel_plan", null, typeof(Panel_plan));
+		for (int i = 0; i < 6; i++) New("slot", plan.transform.Find("list_plan"), typeof(Image), typeof(Button));
+		plan.GetComponent<Panel_plan>().item_learn = Asset("item_learn", typeof(Button), typeof(plan_choose));
 		// The start button began the week and closed the plan in the Inspector.
 		Button start = plan.transform.Find("Panel/Button_start").GetComponent<Button>();
 		start.onClick.AddListener(() => lifeprocess_manager.InstanceLifeprocessManager.RoundProcessBegin());
