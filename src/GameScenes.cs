@@ -28,7 +28,7 @@ public static class GameScenes
 		Engine.RegisterPrefab("UIpanel/Panel_skill", () => New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill)));
 		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
 		Engine.RegisterPrefab("UI/trick/Panel_trick", () => New("Panel_trick", null, typeof(item_manager_trick)));
-		Engine.RegisterPrefab("UIpanel/Panel_end_info", () => New("Panel_end_info", null, typeof(end_panel_info)));
+		Engine.RegisterPrefab("UIpanel/Panel_end_info", EndInfo);
 		Engine.RegisterPrefab("UIpanel/Panel_end_info_bad", () => New("Panel_end_info_bad", null, typeof(panel_end_info_bad)));
 		Engine.RegisterPrefab("UIPanel/Panel_Lottery", () => New("Panel_Lottery", null, typeof(Panel_Lottery)));
 		Engine.RegisterPrefab("UI/transition/Panel_transition_openeye", () => New("Panel_transition_openeye", null, typeof(panel_transition_openeye)));
@@ -77,7 +77,7 @@ public static class GameScenes
 		GameObject menu = New("gatemenu", null);
 		New("opening", null, typeof(opening));
 		gatemenu gate = menu.AddComponent<gatemenu>();
-		gate.setting = Asset("Panel_setting", typeof(setting_in));
+		gate.setting = Settings(false);
 		// New game: without a save it starts at once; with one it asks whether to continue or start over.
 		gate.RestartGameObject = Asset("Panel_restart");
 		Click(gate.RestartGameObject.transform.Find("start").gameObject, () =>
@@ -151,13 +151,55 @@ public static class GameScenes
 		map.SceneList.AddRange(Enumerable.Range(0, 3).Select(i => Engine.BuildAsset(() => Naodong("naodonglist_" + i))));
 		map.NaodongListGameObject = map.SceneList[0];
 		New("naodong_button", t, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => map.set_naodonglist(true));
+		hud.GetComponent<Panel_mainMenu>().SettingGameObject = Settings(true);
 		guide_manager guide = hud.AddComponent<guide_manager>();
 		foreach (var f in typeof(guide_manager).GetFields().Where(f => f.Name.StartsWith("guide_")))
 			f.SetValue(guide, Engine.BuildAsset(() => Guide(f.Name, 2)));
-		// Scripts that look up the plan button or other HUD parts as their own children.
-		foreach (Type s in new[] { typeof(week_player), typeof(shop), typeof(facereward_manager), typeof(girlmanager), typeof(Panel_player_info), typeof(open_system) })
+		// Scripts that look up the plan button or other HUD parts as their own children (the girls first: week_player's
+		// Start reads them past round 23).
+		foreach (Type s in new[] { typeof(girlmanager), typeof(week_player), typeof(shop), typeof(facereward_manager), typeof(Panel_player_info), typeof(open_system) })
 			hud.AddComponent(s);
 		return hud;
+	}
+
+	/// <summary>The settings panel (setting_in), whole (its is_window toggle is the Inspector field's): only the game
+	/// screen's has "back_main" (to the title menu).</summary>
+	static GameObject Settings(bool backMain)
+	{
+		return Engine.BuildAsset(() =>
+		{
+			GameObject set = New("Panel_setting", null);
+			Transform t = set.transform;
+			New("VoiceSlider", t, typeof(Slider));
+			New("BGMSlider", t, typeof(Slider));
+			New("close", t, typeof(Button));
+			if (backMain) New("back_main", t, typeof(Button));
+			foreach (string n in new[] { "Image_Mask", "Image_Code", "Image_Wechat", "Image_Weibo" }) New(n, t, typeof(Image));
+			New("SortMask", t).SetActive(false);
+			GameObject item = New("Item", null);
+			New("Text", item.transform, typeof(Text));
+			foreach (string n in new[] { "Resolution", "Frame" })
+			{
+				GameObject grid = New(n, t);
+				New("List", grid.transform).SetActive(false);
+				New("Text", grid.transform, typeof(Text));
+				grid.AddComponent<DropdownGrid>().item = item;
+			}
+			set.AddComponent<setting_in>();
+			return Engine.Complete(set);
+		});
+	}
+
+	/// <summary>The ending screen; its button opens the blind date (three cards; the next-generation button, the win
+	/// and the lose pictures hidden until the end).</summary>
+	static GameObject EndInfo()
+	{
+		GameObject end = New("Panel_end_info", null, typeof(end_panel_info));
+		GameObject date = New("Panel_blinddate", null, typeof(Button), typeof(Panel_blinddate));
+		for (int i = 0; i < 3; i++) New("card", date.transform.Find("Panel_choose"));
+		foreach (string n in new[] { "Button", "win", "lose" }) New(n, date.transform).SetActive(false);
+		end.GetComponent<end_panel_info>().BlinddateGameObject = date;
+		return end;
 	}
 
 	/// <summary>A naodong board: a 4 x 3 grid of tiles 100 apart, so a tile's neighbours lie within reach of its range.</summary>

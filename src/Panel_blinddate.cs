@@ -219,11 +219,11 @@ public class Panel_blinddate : MonoBehaviour
         List<int> blinddateIDList = ReadXml.GetIDList("blinddate", "type", 1.ToString());
         print(blinddateIDList.Count);
         //随机补足三个
-        var randomId = Random.Range(0, blinddateIDList.Count - 1);
+        var randomId = Random.Range(0, blinddateIDList.Count);
         Blinddates.Add(blinddate.create(blinddateIDList[randomId]));
         // Removing the used ID keeps the next draws from repeating the same candidate.
         blinddateIDList.RemoveAt(randomId);
-        var randomId1 = Random.Range(0, blinddateIDList.Count - 1);
+        var randomId1 = Random.Range(0, blinddateIDList.Count);
         Blinddates.Add(blinddate.create(blinddateIDList[randomId1]));
         blinddateIDList.RemoveAt(randomId1);
         // If the favourite girl was added first the list already holds three entries here, so this

@@ -14,10 +14,11 @@ public class ending_manager : MonoBehaviour {
     public List<int> idealresultList;
 	public ending resultfinal;
 	/// <summary>
-	/// Picks the ending, stores ending id and job, reports stats, adds family round bonuses, then
-	/// runs the exam and opens the end panel, in that order.
+	/// Runs the exam (the endings' min_score is checked against its score), picks the ending, stores
+	/// ending id and job, reports stats, adds family round bonuses, then opens the end panel, in that order.
 	/// </summary>
 	public void makeending () {
+		gaokao ();
         EndingList = new List<int>();
         ResultList = new List<int>();
 		IdList = ReadXml.GetIDList("ending");
@@ -87,9 +88,6 @@ public class ending_manager : MonoBehaviour {
         record_manager.InstanceManagerRecord.CurrentRecord.family_MemoryRound += endingdata.GetFloat("memory_round");
         record_manager.InstanceManagerRecord.CurrentRecord.family_StaminationRound += endingdata.GetFloat("stamination_round");
         print("current generation:" + record_manager.InstanceManagerRecord.CurrentRecord.Generations);
-		// Must run before the end panel is created so the score and university are already in
-		// PlayerPrefs.
-		gaokao ();
 		GameObject end_panel = (GameObject)Instantiate (Resources.Load("UIpanel/Panel_end_info"), week_player.instance.gameObject.transform.position, Quaternion.identity,week_player.instance.gameObject.transform);
 	}
 

@@ -180,13 +180,14 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public bool playOnAwake { get; set; }
 		public bool isPlaying { get; private set; }
-		/// <summary>The clips played here, newest last (nothing is heard headless).</summary>
+		/// <summary>The clips played here, newest last; nothing is heard headless, each is printed with the volume.</summary>
 		public List<string> Played { get; } = new List<string>();
-		public void Play() { isPlaying = clip != null; Played.Add(clip?.name); }
+		void Log(AudioClip c) { Played.Add(c?.name); Debug.Log("AudioSource: " + c?.name + " at volume " + volume); }
+		public void Play() { isPlaying = clip != null; Log(clip); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { Played.Add(c?.name); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { Played.Add(c?.name); }
+		public void PlayOneShot(AudioClip c) { Log(c); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { Log(c); }
 	}
 
 	public class ParticleSystem : Component
