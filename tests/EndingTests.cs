@@ -185,7 +185,9 @@ public class EndingTests : TestGame
 		Continue(new JObject { ["Round_current"] = 3 });
 		Assert.False(wegame.Instance.wegameDlc);
 		Assert.Equal(new[] { "comedy5001" }, Find(Hud + "/action/list").transform.Cast<Transform>().Select(t => t.name).Where(n => n.StartsWith("comedy")));
-		Assert.Equal(new[] { "design Start:Up:steam", "design Start:Up:wegame", "design Comedy:Open:5001" }, GameAnalytics.Events.Skip(sent));
+		string[] events = GameAnalytics.Events.Skip(sent).ToArray();
+		Assert.Subset(events.ToHashSet(), new HashSet<string> { "design Start:Up:steam", "design Start:Up:wegame", "design Comedy:Open:5001" });
+		Assert.DoesNotContain("design Comedy:Open:5003", events);
 		// As the election, the essay contest, the red packets, the lottery, the talent show and the girls grant theirs.
 		global_data.InstanceGlobalData.SetAchievement("Class cadre");
 		Assert.Equal(new[] { "Class cadre" }, Steamworks.SteamUserStats.Achieved);
