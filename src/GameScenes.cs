@@ -117,7 +117,7 @@ public static class GameScenes
 		New("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
 		GameObject canvas = New("Canvas", null, typeof(Canvas));
 		New("Panel_info_tips", canvas.transform);
-		New("TipsManager", canvas.transform, typeof(TipsManager));
+		New("TipsManager", canvas.transform, typeof(TipsManager)).GetComponent<TipsManager>().transfomparent = New("tips", canvas.transform);
 		New("dialogue", canvas.transform, typeof(dialogue));
 		New("chat_manager", canvas.transform, typeof(chat_manager));
 		lifeprocess_manager process = New("lifeprocess_manager", canvas.transform).AddComponent<lifeprocess_manager>();
@@ -146,7 +146,7 @@ public static class GameScenes
 		New("list_learn", play.transform.Find("mask/learn"), typeof(item_manager_skill));
 		New("list_task", play.transform.Find("mask/task"), typeof(item_manager_task));
 		New("emailbox", t, typeof(Image), typeof(emailbox), typeof(emailbox_mask));
-		New("action", t, typeof(action_manager));
+		Actions(New("action", t, typeof(action_manager)).GetComponent<action_manager>());
 		map_init map = New("map", t).AddComponent<map_init>();
 		map.SceneList.AddRange(Enumerable.Range(0, 3).Select(i => Engine.BuildAsset(() => Naodong("naodonglist_" + i))));
 		map.NaodongListGameObject = map.SceneList[0];
@@ -200,6 +200,43 @@ public static class GameScenes
 		foreach (string n in new[] { "Button", "win", "lose" }) New(n, date.transform).SetActive(false);
 		end.GetComponent<end_panel_info>().BlinddateGameObject = date;
 		return end;
+	}
+
+	/// <summary>The week's action panels whose scripts nothing looks up, with the parts a blank one lacks: the spines
+	/// that start by themselves, the opponents' faces of the duel (facefight.face), the essay's list of choices.</summary>
+	static void Actions(action_manager actions)
+	{
+		GameObject fight = Asset("Panel_fighting", typeof(panel_fight));
+		panel_fight duel = fight.GetComponent<panel_fight>();
+		for (int i = 0; i < 3; i++) { duel.MonsterFaceSprites.Add(new Sprite()); duel.MonsterdiglogueList.Add(new Sprite()); }
+		facefight button = Asset("facefight", typeof(facefight)).GetComponent<facefight>();
+		button.Panel_choose = Asset("Panel_choose", typeof(panel_fight_choose));
+		button.Panel_choose.GetComponent<panel_fight_choose>().Panel_fighting = fight;
+		actions.FacefightButton = button.gameObject;
+		actions.CareerPanel = Asset("Panel_career", typeof(panel_career));
+		actions.CandidatePanel = Engine.BuildAsset(() => Spines(New("Panel_candidate", null, typeof(Panel_candidate)), "Panel", "opening"));
+		actions.RedPacketPanel = Engine.BuildAsset(() => Spines(New("Panel_RedPacket", null, typeof(RedPacket)), "Spine_RedPacket", "Spine_OpenPanel", "Spine_OpenHengFu"));
+		// The banner plays when ShowPanel shows it.
+		actions.RedPacketPanel.transform.Find("Spine_OpenHengFu").gameObject.SetActive(false);
+		actions.StarshowPanel = Engine.BuildAsset(() =>
+		{
+			GameObject show = Spines(New("Panel_starshow", null), "bg");
+			New("list", New("mask", show.transform).transform, typeof(starshow_trick));
+			return show;
+		});
+		actions.CompositionPanel = Engine.BuildAsset(() =>
+		{
+			GameObject essay = New("Panel_composite", null, typeof(Panel_composite));
+			essay.GetComponent<Panel_composite>().ButtonListGameObject = New("buttons", essay.transform);
+			return essay;
+		});
+	}
+
+	/// <summary>Spine graphics under the panel, each playing its first animation once when it wakes.</summary>
+	static GameObject Spines(GameObject panel, params string[] names)
+	{
+		foreach (string n in names) New(n, panel.transform, typeof(SkeletonGraphic)).GetComponent<SkeletonGraphic>().startingAnimation = "animation";
+		return panel;
 	}
 
 	/// <summary>A naodong board: a 4 x 3 grid of tiles 100 apart, so a tile's neighbours lie within reach of its range.</summary>

@@ -333,12 +333,12 @@ public class RedPacket : MonoBehaviour
 
     private void decline()
     {
-        // Any tap boost above 0.05 is clamped straight back to 0.05 on the next frame. For
-        // example, 0.12 - 0.018 = 0.102, which is then clamped to 0.05.
+        // A tap boost above 0.05 decays by 0.018 a frame, down to 0.05. For example, 0.12 -
+        // 0.018 = 0.102.
         if (Slider_add_base > 0.05f)
         {
             Slider_add_base -= 0.018f;
-            Slider_add_base = Mathf.Min(0.05f, Slider_add_base);
+            Slider_add_base = Mathf.Max(0.05f, Slider_add_base);
         }
         if (mySlider.value > 0)
         {
@@ -375,7 +375,7 @@ public class RedPacket : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             // Each tap raises both the step and how fast the step grows, so rapid tapping
-            // accelerates. The decline call on the next frame resets the step.
+            // accelerates. The decline calls of the next frames take the step back down.
             Slider_add_base += Slider_add_speed * Random.Range(0.5f, 1f);
             Slider_add_speed += Random.Range(0.005f, 0.01f);
             Slider_value += Slider_add_base;

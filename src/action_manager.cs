@@ -187,17 +187,12 @@ public class action_manager : MonoBehaviour
 		});
 	}
 
-	// After the show: the host's closing lines one after another, then the HUD refresh.
+	// After the show: the host's closing lines go to the message log, not to chats (over() may start the guide chat
+	// beside this, and chat_manager advances only the latest open chat), then the HUD refresh.
 	public void reward()
 	{
-		chat_manager.begintalkoverAction next = () => MessageCenter.sendMessage("refresh_ui_data");
-		for (int i = starshow_dialogue_after_list.Count - 1; i >= 0; i--)
-		{
-			string line = starshow_dialogue_after_list[i];
-			chat_manager.begintalkoverAction after = next;
-			next = () => chat_manager.InstanceChatManager.start_chat(620004, 0, 0, after, line);
-		}
-		next();
+		starshow_dialogue_after_list.ForEach(emailbox.InstanceEmailbox.Addemail);
+		MessageCenter.sendMessage("refresh_ui_data");
 	}
 
 	public void shakepanel()

@@ -498,7 +498,7 @@ public class panel_fight : MonoBehaviour
                         // number.
                         Current_round += 1;
                         is_finish();
-                        monster_attck(Current_round);
+                        if (current_round < 5) monster_attck(Current_round);
                     })
                 );
                 seq.Play();
