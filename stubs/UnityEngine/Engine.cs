@@ -91,7 +91,8 @@ namespace UnityEngine
 		/// <summary>Loads a scene now: the end of this frame's work, as SceneManager.LoadScene would.</summary>
 		public static void LoadScene(string name) { SceneManagement.SceneManager.LoadScene(name); Step(); }
 
-		/// <summary>Destroys every object and forgets scenes, prefabs, time and input; PlayerPrefs are reloaded.</summary>
+		/// <summary>Destroys every object and forgets scenes, prefabs, time, input and the stores' achievements;
+		/// PlayerPrefs are reloaded.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
@@ -100,6 +101,9 @@ namespace UnityEngine
 			keysDown.Clear(); keysUp.Clear(); pendingScene = null; OnFrame = null; Errors.Clear();
 			frame = 0; sceneStart = 0; QuitRequested = false; ActiveScene = "";
 			PlayerPrefs.Reload();
+			((HashSet<string>)Steamworks.SteamUserStats.Achieved).Clear();
+			((HashSet<string>)rail.rail_api.Achieved).Clear();
+			((List<string>)GameAnalyticsSDK.GameAnalytics.Events).Clear();
 		}
 
 		// ---- input that the host and the tests feed for the next frame ----
