@@ -205,6 +205,12 @@ public class effect_data : MonoBehaviour
 		{
 			task_manager.InstancManager.add_task(data.unlock_task);
 			}
+		// A task or skill that opens sends its mail: stacked, and the mail panel shows it.
+		if (data.mail_id != 0)
+		{
+			mail_manager.InstanceManager.add_mail(data.mail_id);
+			mail_manager.InstanceManager.show_mail();
+		}
 		if (data.unlock_work != 0)
 		{ if (!workmanager.InstanceWorkmanager.MyworkInts.Contains(data.unlock_work))
 			{

@@ -21,7 +21,7 @@ public class naodong : MonoBehaviour
     public int mapid;
     private int dataId;
     //下为相同type脑洞1-8的颜色
-    private Color[] sameColor = { new Color(19, 255, 0), new Color(255, 0, 0), new Color(255, 0, 227), new Color(255, 248, 0), new Color(0, 181, 255) };
+    private Color[] sameColor = { new Color32(19, 255, 0, 255), new Color32(255, 0, 0, 255), new Color32(255, 0, 227, 255), new Color32(255, 248, 0, 255), new Color32(0, 181, 255, 255) };
     public enum State
     {
         Locked, Unlock, Done
@@ -138,7 +138,7 @@ public class naodong : MonoBehaviour
 
 
                 ParticleSystem objParticleSystem = obj.GetComponent<ParticleSystem>();
-                objParticleSystem.startColor = new Color(255, 234, 148);//更改粉尘颜色
+                objParticleSystem.startColor = new Color32(255, 234, 148, 255);//更改粉尘颜色
                 // When is_done_effect is false, as when Start restores a saved Done tile, the
                 // effect is still taken from the pool and returned. It is just never shown.
                 if (is_done_effect)

@@ -110,6 +110,7 @@ public class Panel_Lottery : MonoBehaviour {
             return;
         }
         player_data.Player_data_instance.Money -= 40;
+        MessageCenter.sendMessage("refresh_ui_data");
         mImages["Buy"].gameObject.SetActive(false);
         CreateNums();
         // Must follow CreateNums, because the winning numbers are built from nums.
@@ -156,6 +157,7 @@ public class Panel_Lottery : MonoBehaviour {
         money = Mathf.CeilToInt(GetTotalMoney() * reward_rank_value[rank]);
 
         player_data.Player_data_instance.Money += money;
+        MessageCenter.sendMessage("refresh_ui_data");
 
         for (int i = 0; i < 4; i++)
         {

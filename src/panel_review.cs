@@ -287,9 +287,8 @@ public class panel_review : MonoBehaviour
         }
 
         doingSometing = false;
-        // The result tests need_id after tiles were removed from it, so a fully consumed list
-        // returns true.
-        return need_id.All(now_point_id.Contains);
+        // Each tile consumed took its id out of need_id: the question is answered when none is left.
+        return need_id.Count == 0;
     }
 
     public void refresh_can_resolve()

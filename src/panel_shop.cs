@@ -219,9 +219,10 @@ public class panel_shop : MonoBehaviour
             // before buying.
             GameAnalytics.NewDesignEvent(begin_analytic.ShopMoney + player_data.Player_data_instance.Money);
             GameAnalytics.NewDesignEvent(begin_analytic.ShopItem + current_item_id);
-            GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "money", (float)money, "shopItem", current_item_id.ToString());
+            GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "money", (float)money, "shopItem", current_item_id.ToString());
 
             player_data.Player_data_instance.Money -= money;
+            MessageCenter.sendMessage("refresh_ui_data");
             if (canRepeat == 1)
             {
                 player_data.Player_data_instance.snacksTime--;

@@ -95,7 +95,7 @@ public class panel_work : MonoBehaviour
         isWorking=true;
         player_data.Player_data_instance.Potentiality-=int.Parse(xmlData.GetString("need_potentiality"));
         int type =int.Parse( xmlData.GetString("type") ) ;
-        // Only type 1 opens the timed mini-game; other types just take the cost.
+        // Only type 1 opens the timed mini-game; other types pay the job's money at once.
         switch (type)
         {
             case 1:
@@ -103,15 +103,18 @@ public class panel_work : MonoBehaviour
                 working_panel.GetComponent<panel_working>().init(id);
                 break;
             default:
-
+                player_data.Player_data_instance.Money += int.Parse(xmlData.GetString("money"));
+                isWorking = false;
                 break;
         }
 
-        // Non-type-1 jobs are consumed and the list is rebuilt by calling init again.
+        // Non-type-1 jobs are consumed: their button goes and the first job left is shown.
         if(xmlData.GetString("type") != 1.ToString()){
             workmanager.InstanceWorkmanager.MyworkInts.Remove(id);
-            init();
+            Destroy(ListGameObject.transform.Find(id.ToString()).gameObject);
+            show_id(workmanager.InstanceWorkmanager.MyworkInts[0]);
         }    
+        MessageCenter.sendMessage("refresh_ui_data");
     }
 
 

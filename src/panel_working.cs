@@ -163,6 +163,7 @@ public class panel_working : MonoBehaviour
         int getvalue=Mathf.CeilToInt( workData.GetInt("money")*Para );
         string desc=workData.GetString("name")+"的工作终于完成了！"+"获得零用钱： "+getvalue+"！";
         player_data.Player_data_instance.Money+=getvalue;
+        MessageCenter.sendMessage("refresh_ui_data");
        
         DialogueText.text=string.Empty;
         DialogueText.DOText(desc,1f).OnComplete(delegate(){

@@ -71,8 +71,9 @@ public class player_data : MonoBehaviour
 	public int snacksTime = 2;
 	public int plan_sort_index;
 	public int lotteryCount;
-	public int[] lotteryNum;
-	public int[] lotteryRewardNum;
+	// Null while no ticket is held (the lottery tests it): properties, which the engine leaves null and the record keeps.
+	public int[] lotteryNum { get; set; }
+	public int[] lotteryRewardNum { get; set; }
 	public bool lotteryBought;
 
 	// The HUD objects register themselves here.

@@ -25,6 +25,8 @@ public class review_point : MonoBehaviour
 		SkeletonGraphic animation = GetComponent<SkeletonGraphic> ();
 		lzhspine.change_anim_ui2 (animation, animation.skeletonDataAsset, "idle", true);
 		transform.Find ("Text").gameObject.GetComponent<Text> ().text = level.ToString();
+		// A merged tile is initialised again: its old click listener goes first.
+		gameObject.GetComponent<Button> ().onClick.RemoveAllListeners ();
 		gameObject.GetComponent<Button> ().onClick.AddListener (() =>
 		{
 			// 重叠中不能点击
@@ -42,9 +44,7 @@ public class review_point : MonoBehaviour
 				GameObject effect = GameObject.Instantiate (PointEffectGameObject,transform.position,Quaternion.identity,transform.parent.transform.parent);
 				audio_manager.InstanceAudioManager.PlayAudio ("naodong_click");
 				effect.transform.position = new Vector3 (effect.transform.position.x, effect.transform.position.y, -1);
-				// Color takes 0 to 1 components, so these values are clamped and the particles
-				// come out white.
-				effect.GetComponent<ParticleSystem> ().startColor = new Color (255, 234, 148);
+				effect.GetComponent<ParticleSystem> ().startColor = new Color32 (255, 234, 148, 255);
 				Destroy (effect,1.0f);
 				print (effect.transform.parent);
 
