@@ -121,17 +121,9 @@ public static class GameScenes
 		process.ZhitiaoGameObject = Asset("Zhitiao", typeof(SkeletonGraphic));
 		Engine.BuildAsset(() => New("Text", process.ZhitiaoGameObject.transform, typeof(Text)));
 		New("GameRoot", null, typeof(GameRoot));
-		Tips(canvas.transform.Find("TipsManager").GetComponent<TipsManager>());
-	}
-
-	/// <summary>The tip prefabs that TipsManager.AddTips shows (type 1 a text tip, type 2 a Spine one), set in the scene's
-	/// Inspector with a parent under the Canvas.</summary>
-	static void Tips(TipsManager tips)
-	{
-		tips.TipsPrefab = Asset("Tips", typeof(Image), typeof(Canvas), typeof(Text_tips));
-		tips.TipsspineGameObject = Asset("Tips_spine", typeof(Canvas), typeof(SkeletonGraphic));
-		foreach (GameObject t in new[] { tips.TipsPrefab, tips.TipsspineGameObject }) Engine.BuildAsset(() => New("Text", t.transform, typeof(Text)));
-		tips.transfomparent = tips.gameObject;
+		// TipsManager puts its tips under transfomparent's parent: an object of the scene under the Canvas.
+		Transform tips = canvas.transform.Find("TipsManager");
+		tips.GetComponent<TipsManager>().transfomparent = tips.gameObject;
 	}
 
 	/// <summary>The game screen's HUD, the main menu panel that GameRoot pushes first.</summary>
@@ -195,39 +187,20 @@ public static class GameScenes
 		return plan;
 	}
 
-	/// <summary>UIManager's panels: each closes by its close button (Panel_task, Panel_skill and Panel_mail pop
-	/// themselves; the player-info and activity panels are plain BasePanels that UI_panel_close destroys).</summary>
+	/// <summary>UIManager's panels, each with the close button it held: Panel_task and Panel_skill pop themselves, the
+	/// player-info and activity panels are plain BasePanels that UI_panel_close destroys.</summary>
 	static void Panels()
 	{
 		Engine.RegisterPrefab("UIpanel/Panel_player_info", () => Closed(New("Panel_player_info", null, typeof(CanvasGroup), typeof(BasePanel), typeof(player_valuegroup)),
 			"age", "IQ", "EQ", "imagine", "stamina", "confidence", "mood", "charm", "memory"));
-		Engine.RegisterPrefab("UIpanel/Panel_activity", () =>
-		{
-			GameObject panel = New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel));
-			New("item_list", panel.transform);
-			item_manager_daily list = panel.AddComponent<item_manager_daily>();
-			list.activity_item = Asset("activity_item", typeof(Button), typeof(activity));
-			foreach (string t in new[] { "name", "desc" }) Engine.BuildAsset(() => New(t, list.activity_item.transform, typeof(Text)));
-			Click(list.activity_item, list.activity_item.GetComponent<activity>().activity_use);
-			return Closed(panel);
-		});
+		Engine.RegisterPrefab("UIpanel/Panel_activity", () => Closed(New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily))));
 		Engine.RegisterPrefab("UIpanel/Panel_task", () => Closed(New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task))));
 		Engine.RegisterPrefab("UIpanel/Panel_skill", () => Closed(New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill))));
-		Engine.RegisterPrefab("UIpanel/Panel_mail", () =>
-		{
-			GameObject mail = New("Panel_mail", null, typeof(CanvasGroup), typeof(Panel_mail));
-			item_manager_mail items = New("mail", mail.transform).AddComponent<item_manager_mail>();
-			foreach (var f in typeof(item_manager_mail).GetFields())
-				f.SetValue(items, Asset(f.Name, typeof(mail)));
-			foreach (var f in typeof(item_manager_mail).GetFields())
-				foreach (string t in new[] { "title", "Text", "reward" }) Engine.BuildAsset(() => New(t, ((GameObject)f.GetValue(items)).transform, typeof(Text)));
-			Click(items.transform.Find("Button").gameObject, items.click_next);
-			return Closed(mail);
-		});
+		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
 		Engine.RegisterPrefab("UIPanel/Panel_Lottery", Lottery);
 	}
 
-	/// <summary>A panel with Texts named as given and a "close" button: the panel's own close, else UI_panel_close.</summary>
+	/// <summary>A panel with Texts named as given and its "close" button: the panel's OnclosePanel, else UI_panel_close.</summary>
 	static GameObject Closed(GameObject panel, params string[] texts)
 	{
 		foreach (string t in texts) New(t, panel.transform, typeof(Text));
@@ -236,43 +209,31 @@ public static class GameScenes
 		return panel;
 	}
 
-	/// <summary>The side systems on the HUD: the buttons that pushed UIManager's panels, and the Inspector prefabs of
-	/// the shop, the face reward and part-time work, the girls and the review.</summary>
-	static void Side(GameObject hud)
+	static GameObject Mail()
 	{
-		Transform t = hud.transform;
-		BasePanel menu = hud.GetComponent<Panel_mainMenu>();
-		foreach (string p in new[] { "player_data", "task", "skill", "activity" })
-			Click(New("Button_" + p, t, typeof(Button)), () => menu.onPushPanel(p));
-		hud.GetComponent<shop>().PanelShopGameObject = Engine.BuildAsset(Shop);
-		facereward_manager face = hud.GetComponent<facereward_manager>();
-		face.ButtonGameObject = Asset("Button_face", typeof(Image), typeof(Button));
-		foreach (string c in new[] { "Text", "RedPoint" }) Engine.BuildAsset(() => New(c, face.ButtonGameObject.transform, typeof(Text)));
-		face.PanelGameObject = Engine.BuildAsset(FaceReward);
-		face.PanelworkGameObject = Engine.BuildAsset(Work);
-		girlmanager girls = hud.GetComponent<girlmanager>();
-		girls.PanelGameObject = Engine.BuildAsset(Girls);
-		t.Find("plan_button").GetComponent<myplayer>().ReviewGameObject = Engine.BuildAsset(Review);
+		GameObject mail = New("Panel_mail", null, typeof(CanvasGroup), typeof(Panel_mail));
+		item_manager_mail items = New("mail", mail.transform).AddComponent<item_manager_mail>();
+		Click(items.transform.Find("Button").gameObject, items.click_next);
+		return mail;
 	}
 
-	static GameObject Shop()
+	/// <summary>The side systems on the HUD: the buttons that pushed UIManager's panels (BasePanel.onPushPanel in the
+	/// Inspector), and the prefabs that carry a script nothing looks up: the shop, face reward, work, girls and review
+	/// panels.</summary>
+	static void Side(GameObject hud)
 	{
-		GameObject panel = New("Panel_shop", null, typeof(panel_shop));
-		Transform p = panel.transform;
-		New("Image_Lottery", p, typeof(Image)).SetActive(false);
-		New("Button", p, typeof(Button));
-		for (int i = 0; i < 12; i++)
-		{
-			GameObject slot = New("slot" + i, p.Find("mask/Rect/list"), typeof(Image), typeof(Button), typeof(shop_item));
-			New("spine", slot.transform);
-			New("name", slot.transform, typeof(Text));
-			New("money", New("Image", slot.transform).transform, typeof(Text));
-		}
-		foreach (string t in new[] { "name", "desc", "money" }) New(t, p.Find("info"), typeof(Text));
-		New("buy", p.Find("info"), typeof(Button));
-		New("Image", p, typeof(Image));
-		New("transition", p, typeof(SkeletonGraphic));
-		return panel;
+		BasePanel menu = hud.GetComponent<Panel_mainMenu>();
+		foreach (string p in new[] { "player_data", "task", "skill", "activity" })
+			Click(New("Button_" + p, hud.transform, typeof(Button)), () => menu.onPushPanel(p));
+		// The shop's twelve item slots (four for each of the three types); the lottery entry shows only with a ticket.
+		GameObject shop = hud.GetComponent<shop>().PanelShopGameObject = Asset("Panel_shop", typeof(panel_shop));
+		Engine.BuildAsset(() => New("Image_Lottery", shop.transform)).SetActive(false);
+		for (int i = 0; i < 12; i++) Engine.BuildAsset(() => New("slot" + i, shop.transform.Find("mask/Rect/list")));
+		facereward_manager face = hud.GetComponent<facereward_manager>();
+		face.PanelGameObject = Engine.BuildAsset(FaceReward);
+		face.PanelworkGameObject = Asset("Panel_work", typeof(panel_work));
+		hud.GetComponent<girlmanager>().PanelGameObject = Engine.BuildAsset(Girls);
+		hud.transform.Find("plan_button").GetComponent<myplayer>().ReviewGameObject = Engine.BuildAsset(Review);
 	}
 
 	/// <summary>The lottery ticket: UI.GetText/GetImage key its parts by the name after "_".</summary>
@@ -293,79 +254,36 @@ public static class GameScenes
 		return panel;
 	}
 
-	/// <summary>The face reward panel: three cards whose Button asked the parents (facereward.is_win in the Inspector).</summary>
+	/// <summary>The face reward panel (found by its name): three cards whose Button asked the parents, facereward.is_win
+	/// in the Inspector.</summary>
 	static GameObject FaceReward()
 	{
 		GameObject panel = New("Panel_facereward", null);
-		Transform main = New("main", panel.transform).transform;
-		New("Button", main, typeof(Button));
-		New("reward_time", main, typeof(Text));
 		for (int i = 1; i <= 3; i++)
 		{
-			GameObject card = New("item" + i, main);
-			foreach (string t in new[] { "name", "condition", "desc" }) New(t, card.transform, typeof(Text));
-			New("icon", card.transform, typeof(Image));
-			GameObject button = New("Button", card.transform, typeof(Image), typeof(Button), typeof(button_effect));
-			New("winrate", button.transform, typeof(Text));
-			Click(button, card.AddComponent<facereward>().is_win);
+			Transform card = panel.transform.Find("main/item" + i);
+			Click(card.Find("Button").gameObject, card.gameObject.AddComponent<facereward>().is_win);
 		}
-		New("Text", New("spine", panel.transform).transform, typeof(Text));
-		New("Button_work", panel.transform, typeof(Button));
-		New("Button_other", panel.transform, typeof(Button));
 		return panel;
 	}
 
-	static GameObject Work()
-	{
-		GameObject panel = New("Panel_work", null, typeof(panel_work));
-		Transform p = panel.transform;
-		panel_work work = panel.GetComponent<panel_work>();
-		work.ItemGameObject = Asset("item_labour", typeof(Image), typeof(Button));
-		foreach (string t in new[] { "Text", "value" }) Engine.BuildAsset(() => New(t, work.ItemGameObject.transform, typeof(Text)));
-		work.PanelworkinGameObject = Asset("Panel_working", typeof(Button), typeof(panel_working));
-		Transform w = work.PanelworkinGameObject.transform;
-		Engine.BuildAsset(() =>
-		{
-			New("player", w.Find("Panel"), typeof(SkeletonGraphic));
-			foreach (string t in new[] { "value", "dialogue" }) New(t, w.Find("Panel"), typeof(Text));
-			return New("Slider", w.Find("Panel"), typeof(Slider));
-		});
-		foreach (string t in new[] { "name", "desc", "need", "get" }) New(t, p.Find("info"), typeof(Text));
-		New("Button", p.Find("info"), typeof(Button));
-		foreach (string b in new[] { "close", "Button_facereward", "Button_other" }) New(b, p, typeof(Button));
-		return panel;
-	}
-
-	/// <summary>The girls panel: seven rows' backgrounds named bg_bg1..7 (panel_girls reads the row from the name).</summary>
+	/// <summary>The girls panel: the seven rows' backgrounds, named bg_bg1..7 (panel_girls reads the row from the name).</summary>
 	static GameObject Girls()
 	{
 		GameObject panel = New("Panel_girls", null);
-		Transform p = panel.transform;
-		New("list", p.Find("Panel"));
-		New("Text (1)", p.Find("Panel"), typeof(Text));
-		for (int i = 1; i <= 7; i++) New("Image_Light", New("bg_bg" + i, p.Find("Panel/Bgs"), typeof(Image), typeof(Button)).transform, typeof(Image));
-		New("close", p, typeof(Button));
-		panel_girls girls = panel.AddComponent<panel_girls>();
-		girls.ChatGameObject = Asset("Panel_gift");
-		for (int i = 1; i <= 4; i++) Engine.BuildAsset(() => New("Text", New("Button" + i, girls.ChatGameObject.transform.Find("Panel"), typeof(Button)).transform, typeof(Text)));
+		for (int i = 1; i <= 7; i++) New("bg_bg" + i, panel.transform.Find("Panel/Bgs"), typeof(Button));
+		panel.AddComponent<panel_girls>();
 		return panel;
 	}
 
+	/// <summary>The review: its question rows and answer buttons are its own children.</summary>
 	static GameObject Review()
 	{
 		GameObject panel = New("Panel_review", null);
-		Transform p = panel.transform;
-		New("list", p.Find("Panel"));
-		New("Button", p.Find("help"), typeof(Button));
-		foreach (string b in new[] { "Button_help", "close", "change" }) New(b, p, typeof(Button));
 		panel_review review = panel.AddComponent<panel_review>();
-		review.need1 = New("need1", p); review.need2 = New("need2", p); review.need3 = New("need3", p);
-		review.answer1 = New("answer1", p, typeof(Image), typeof(Button));
-		review.answer2 = New("answer2", p, typeof(Image), typeof(Button));
-		review.answer3 = New("answer3", p, typeof(Image), typeof(Button));
-		review.PointGameObject = Asset("review_point", typeof(Image), typeof(SkeletonGraphic), typeof(Button), typeof(review_point));
-		Engine.BuildAsset(() => New("Text", review.PointGameObject.transform, typeof(Text)));
-		review.PointGameObject.GetComponent<review_point>().PointEffectGameObject = Asset("review_effect", typeof(ParticleSystem));
+		GameObject[] parts = "need1 need2 need3 answer1 answer2 answer3".Split(' ').Select(n => New(n, panel.transform)).ToArray();
+		review.need1 = parts[0]; review.need2 = parts[1]; review.need3 = parts[2];
+		review.answer1 = parts[3]; review.answer2 = parts[4]; review.answer3 = parts[5];
 		return panel;
 	}
 }

@@ -135,12 +135,12 @@ public class SideTests : TestGame
 		Assert.Equal("Sell papers", Text(work + "/info/name"));
 		Click(work + "/info/Button", 12);
 		Assert.Equal(30, PD.Potentiality);
-		panel_working working = Get<panel_working>(work + "/Panel_working(Clone)");
+		panel_working working = Get<panel_working>(work + "/PanelworkinGameObject(Clone)");
 		Assert.True(working.is_done);
 		Assert.True(PD.Money >= 20);
 		Assert.Equal(Mathf.CeilToInt(20 * working.Para), PD.Money);
 		Assert.Equal(PD.Money.ToString(), Text(Hud + "/panel_money/Text"));
-		Click(work + "/Panel_working(Clone)");
+		Click(work + "/PanelworkinGameObject(Clone)");
 		Assert.False(panel_work.InstancePanelWork.isWorking);
 	}
 
@@ -158,7 +158,7 @@ public class SideTests : TestGame
 		Assert.Equal(new[] { "1001", "1002" }, Find(work + "/mask/Rect/list").transform.Cast<Transform>().Select(t => t.name));
 		Assert.Equal("Sell papers", Text(work + "/info/name"));
 		Click(work + "/info/Button");
-		Assert.NotNull(Find(work + "/Panel_working(Clone)"));
+		Assert.NotNull(Find(work + "/PanelworkinGameObject(Clone)"));
 	}
 
 	[Fact]
@@ -188,10 +188,10 @@ public class SideTests : TestGame
 		Click(Hud + "/Panel_girls(Clone)/Panel/Bgs/bg_bg1");
 		Assert.Equal(20, PD.Potentiality);
 		XmlList gifts = ReadXml.GetList("girl_gift");
-		XmlData Gift(int i) { return gifts.Get(ReadXml.GetIDList("girl_gift").First(id => gifts.Get(id).GetString("name") == Text(Hud + "/Panel_gift(Clone)/Panel/Button" + i + "/Text"))); }
+		XmlData Gift(int i) { return gifts.Get(ReadXml.GetIDList("girl_gift").First(id => gifts.Get(id).GetString("name") == Text(Hud + "/ChatGameObject(Clone)/Panel/Button" + i + "/Text"))); }
 		int best = Enumerable.Range(1, 3).OrderBy(i => -Gift(i).GetInt("girl1001") - Gift(i).GetInt("base_loving")).First();
 		XmlData gift = Gift(best);
-		Click(Hud + "/Panel_gift(Clone)/Panel/Button" + best);
+		Click(Hud + "/ChatGameObject(Clone)/Panel/Button" + best);
 		Assert.Equal(gift.GetInt("girl1001") + gift.GetInt("base_loving"), girlmanager.InstanceGirlmanager.GirlsDictionary[1001]);
 		Assert.True(girlmanager.InstanceGirlmanager.GirlsDictionary[1001] > 0);
 		Assert.Equal(100 - gift.GetInt("needmoney"), PD.Money);
@@ -259,13 +259,13 @@ public class SideTests : TestGame
 	[Fact]
 	public void TheMailOfAnOpeningTaskIsShownAndTaken()
 	{
-		Begin(5);
-		// The week's end hands on to week 6, which opens task 1002 (its open effect sends mail 10021).
-		week_player.instance.week_start(6);
+		Begin(13);
+		// The week's end hands on to week 14, which opens task 1003 (its open effect sends mail 10031).
+		week_player.instance.week_start(14);
 		Engine.Run(1);
-		string mail = "Canvas/Panel_mail(Clone)/mail/10021";
+		string mail = "Canvas/Panel_mail(Clone)/mail/10031";
 		Assert.Equal("New wish", Text(mail + "/title"));
-		Assert.Equal("情商 ", Text(mail + "/reward"));
+		Assert.Equal("记忆力 ", Text(mail + "/reward"));
 		Assert.IsType<Panel_mail>(UIManager.instance.panelStack.Peek());
 		Click("Canvas/Panel_mail(Clone)/mail/Button");
 		Assert.Empty(mail_manager.InstanceManager.MailstackMails);
