@@ -22,15 +22,10 @@ public static class GameScenes
 		Engine.RegisterScene("Main", Main);
 		Engine.RegisterPrefab("UIpanel/MainMenu", Hud);
 		Engine.RegisterPrefab("UI/panel_plan/Panel_plan", Plan);
-		Engine.RegisterPrefab("UIpanel/Panel_player_info", () => New("Panel_player_info", null, typeof(CanvasGroup), typeof(BasePanel), typeof(player_valuegroup)));
-		Engine.RegisterPrefab("UIpanel/Panel_activity", () => New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily)));
-		Engine.RegisterPrefab("UIpanel/Panel_task", () => New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task)));
-		Engine.RegisterPrefab("UIpanel/Panel_skill", () => New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill)));
-		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
+		Panels();
 		Engine.RegisterPrefab("UI/trick/Panel_trick", () => New("Panel_trick", null, typeof(item_manager_trick)));
 		Engine.RegisterPrefab("UIpanel/Panel_end_info", EndInfo);
 		Engine.RegisterPrefab("UIpanel/Panel_end_info_bad", () => New("Panel_end_info_bad", null, typeof(panel_end_info_bad)));
-		Engine.RegisterPrefab("UIPanel/Panel_Lottery", () => New("Panel_Lottery", null, typeof(Panel_Lottery)));
 		Engine.RegisterPrefab("UI/transition/Panel_transition_openeye", () => New("Panel_transition_openeye", null, typeof(panel_transition_openeye)));
 		Engine.RegisterPrefab("UI/transition/Panel_transition_yiyuanchusheng", () => New("Panel_transition_yiyuanchusheng", null, typeof(panel_transition_yiyuanchusheng)));
 		Engine.RegisterPrefab("UI/transition/Panel_transition_birth", () => New("Panel_transition_birth", null, typeof(Button), typeof(Panel_transition_birth)));
@@ -159,6 +154,7 @@ public static class GameScenes
 		// Start reads them past round 23).
 		foreach (Type s in new[] { typeof(girlmanager), typeof(week_player), typeof(shop), typeof(facereward_manager), typeof(Panel_player_info), typeof(open_system) })
 			hud.AddComponent(s);
+		Side(hud);
 		return hud;
 	}
 
@@ -267,11 +263,103 @@ public static class GameScenes
 		return plan;
 	}
 
+	/// <summary>UIManager's panels, each with the close button it held: Panel_task and Panel_skill pop themselves, the
+	/// player-info and activity panels are plain BasePanels that UI_panel_close destroys.</summary>
+	static void Panels()
+	{
+		Engine.RegisterPrefab("UIpanel/Panel_player_info", () => Closed(New("Panel_player_info", null, typeof(CanvasGroup), typeof(BasePanel), typeof(player_valuegroup)),
+			"age", "IQ", "EQ", "imagine", "stamina", "confidence", "mood", "charm", "memory"));
+		Engine.RegisterPrefab("UIpanel/Panel_activity", () => Closed(New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily))));
+		Engine.RegisterPrefab("UIpanel/Panel_task", () => Closed(New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task))));
+		Engine.RegisterPrefab("UIpanel/Panel_skill", () => Closed(New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill))));
+		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
+		Engine.RegisterPrefab("UIPanel/Panel_Lottery", Lottery);
+	}
+
+	/// <summary>A panel with Texts named as given and its "close" button: the panel's OnclosePanel, else UI_panel_close.</summary>
+	static GameObject Closed(GameObject panel, params string[] texts)
+	{
+		foreach (string t in texts) New(t, panel.transform, typeof(Text));
+		var close = (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), panel.GetComponent<BasePanel>(), "OnclosePanel", false, false);
+		Click(New("close", panel.transform, typeof(Button)), close ?? panel.AddComponent<UI_panel_close>().close);
+		return panel;
+	}
+
 	static GameObject Mail()
 	{
 		GameObject mail = New("Panel_mail", null, typeof(CanvasGroup), typeof(Panel_mail));
 		item_manager_mail items = New("mail", mail.transform).AddComponent<item_manager_mail>();
 		Click(items.transform.Find("Button").gameObject, items.click_next);
 		return mail;
+	}
+
+	/// <summary>The side systems on the HUD: the buttons that pushed UIManager's panels (BasePanel.onPushPanel in the
+	/// Inspector), and the prefabs that carry a script nothing looks up: the shop, face reward, work, girls and review
+	/// panels.</summary>
+	static void Side(GameObject hud)
+	{
+		BasePanel menu = hud.GetComponent<Panel_mainMenu>();
+		foreach (string p in new[] { "player_data", "task", "skill", "activity" })
+			Click(New("Button_" + p, hud.transform, typeof(Button)), () => menu.onPushPanel(p));
+		// The shop's twelve item slots (four for each of the three types); the lottery entry shows only with a ticket.
+		GameObject shop = hud.GetComponent<shop>().PanelShopGameObject = Asset("Panel_shop", typeof(panel_shop));
+		Engine.BuildAsset(() => New("Image_Lottery", shop.transform)).SetActive(false);
+		for (int i = 0; i < 12; i++) Engine.BuildAsset(() => New("slot" + i, shop.transform.Find("mask/Rect/list")));
+		facereward_manager face = hud.GetComponent<facereward_manager>();
+		face.PanelGameObject = Engine.BuildAsset(FaceReward);
+		face.PanelworkGameObject = Asset("Panel_work", typeof(panel_work));
+		hud.GetComponent<girlmanager>().PanelGameObject = Engine.BuildAsset(Girls);
+		hud.transform.Find("plan_button").GetComponent<myplayer>().ReviewGameObject = Engine.BuildAsset(Review);
+	}
+
+	/// <summary>The lottery ticket: UI.GetText/GetImage key its parts by the name after "_".</summary>
+	static GameObject Lottery()
+	{
+		GameObject panel = New("Panel_Lottery", null);
+		Transform p = panel.transform;
+		foreach (string i in new[] { "UpBg", "Buy", "Close", "Brought", "Open", "Paper" })
+			New("Image_" + i, p, typeof(Image)).SetActive(i == "Buy" || i == "Paper");
+		New("RewardSpine", p.Find("Image_Open"), typeof(SkeletonGraphic)).SetActive(false);
+		New("Text_TotalNum", p, typeof(Text));
+		for (int i = 1; i <= 4; i++)
+		{
+			New("Text_Num" + i, p, typeof(Text));
+			New("Text_Paper" + i, p.Find("Image_Paper"), typeof(Text));
+		}
+		panel.AddComponent<Panel_Lottery>();
+		return panel;
+	}
+
+	/// <summary>The face reward panel (found by its name): three cards whose Button asked the parents, facereward.is_win
+	/// in the Inspector.</summary>
+	static GameObject FaceReward()
+	{
+		GameObject panel = New("Panel_facereward", null);
+		for (int i = 1; i <= 3; i++)
+		{
+			Transform card = panel.transform.Find("main/item" + i);
+			Click(card.Find("Button").gameObject, card.gameObject.AddComponent<facereward>().is_win);
+		}
+		return panel;
+	}
+
+	/// <summary>The girls panel: the seven rows' backgrounds, named bg_bg1..7 (panel_girls reads the row from the name).</summary>
+	static GameObject Girls()
+	{
+		GameObject panel = New("Panel_girls", null);
+		for (int i = 1; i <= 7; i++) New("bg_bg" + i, panel.transform.Find("Panel/Bgs"), typeof(Button));
+		panel.AddComponent<panel_girls>();
+		return panel;
+	}
+
+	/// <summary>The review: its question rows and answer buttons are its own children.</summary>
+	static GameObject Review()
+	{
+		GameObject panel = New("Panel_review", null);
+		panel_review review = panel.AddComponent<panel_review>();
+		GameObject[] parts = "need1 need2 need3 answer1 answer2 answer3".Split(' ').Select(n => New(n, panel.transform)).ToArray();
+		review.need1 = parts[0]; review.need2 = parts[1]; review.need3 = parts[2];
+		review.answer1 = parts[3]; review.answer2 = parts[4]; review.answer3 = parts[5];
+		return panel;
 	}
 }
