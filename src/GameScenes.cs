@@ -27,7 +27,7 @@ public static class GameScenes
 		Engine.RegisterPrefab("UIpanel/Panel_task", () => New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task)));
 		Engine.RegisterPrefab("UIpanel/Panel_skill", () => New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill)));
 		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
-		Engine.RegisterPrefab("UI/trick/Panel_trick", () => New("Panel_trick", null, typeof(item_manager_trick)));
+		Engine.RegisterPrefab("UI/trick/Panel_trick", Trick);
 		Engine.RegisterPrefab("UIpanel/Panel_end_info", () => New("Panel_end_info", null, typeof(end_panel_info)));
 		Engine.RegisterPrefab("UIpanel/Panel_end_info_bad", () => New("Panel_end_info_bad", null, typeof(panel_end_info_bad)));
 		Engine.RegisterPrefab("UIPanel/Panel_Lottery", () => New("Panel_Lottery", null, typeof(Panel_Lottery)));
@@ -118,6 +118,7 @@ public static class GameScenes
 		GameObject canvas = New("Canvas", null, typeof(Canvas));
 		New("Panel_info_tips", canvas.transform);
 		New("TipsManager", canvas.transform, typeof(TipsManager));
+		Tips(canvas);
 		New("dialogue", canvas.transform, typeof(dialogue));
 		New("chat_manager", canvas.transform, typeof(chat_manager));
 		lifeprocess_manager process = New("lifeprocess_manager", canvas.transform).AddComponent<lifeprocess_manager>();
@@ -145,6 +146,7 @@ public static class GameScenes
 		GameObject play = New("Panel_mainplay", t, typeof(skill_manager), typeof(task_manager));
 		New("list_learn", play.transform.Find("mask/learn"), typeof(item_manager_skill));
 		New("list_task", play.transform.Find("mask/task"), typeof(item_manager_task));
+		Items(play);
 		New("emailbox", t, typeof(Image), typeof(emailbox), typeof(emailbox_mask));
 		New("action", t, typeof(action_manager));
 		map_init map = New("map", t).AddComponent<map_init>();
@@ -155,7 +157,7 @@ public static class GameScenes
 		foreach (var f in typeof(guide_manager).GetFields().Where(f => f.Name.StartsWith("guide_")))
 			f.SetValue(guide, Engine.BuildAsset(() => Guide(f.Name, 2)));
 		// Scripts that look up the plan button or other HUD parts as their own children.
-		foreach (Type s in new[] { typeof(week_player), typeof(shop), typeof(facereward_manager), typeof(girlmanager), typeof(Panel_player_info), typeof(open_system) })
+		foreach (Type s in new[] { typeof(girlmanager), typeof(week_player), typeof(shop), typeof(facereward_manager), typeof(Panel_player_info), typeof(open_system) })
 			hud.AddComponent(s);
 		return hud;
 	}
@@ -186,6 +188,43 @@ public static class GameScenes
 		start.onClick.AddListener(() => lifeprocess_manager.InstanceLifeprocessManager.RoundProcessBegin());
 		start.onClick.AddListener(plan.GetComponent<Panel_plan>().delete_panel);
 		return plan;
+	}
+
+	/// <summary>The tips go under the canvas: TipsManager puts them beside its Inspector's scene object.</summary>
+	static void Tips(GameObject canvas)
+	{
+		canvas.transform.Find("TipsManager").GetComponent<TipsManager>().transfomparent = New("tips", canvas.transform);
+	}
+
+	/// <summary>The HUD's tabs of tasks (shown first) and skills, each showing its list; the lists' items, whose buttons
+	/// completed the task and learned the skill in the Inspector.</summary>
+	static void Items(GameObject play)
+	{
+		ToggleGroup tabs = play.AddComponent<ToggleGroup>();
+		foreach (string tab in new[] { "learn", "task" })
+		{
+			Toggle toggle = play.transform.Find("Toggle_" + tab).GetComponent<Toggle>();
+			GameObject list = play.transform.Find("mask/" + tab + "/list_" + tab).gameObject;
+			list.SetActive(tab == "task");
+			toggle.group = tabs;
+			tabs.RegisterToggle(toggle);
+			toggle.onValueChanged.AddListener(list.SetActive);
+			toggle.isOn = tab == "task";
+		}
+		GameObject item = play.transform.Find("mask/learn/list_learn").GetComponent<item_manager_skill>().skill_item = Asset("skill_item", typeof(Image), typeof(skill));
+		Click(item.transform.Find("Button").gameObject, item.GetComponent<skill>().learnstart);
+		item = play.transform.Find("mask/task/list_task").GetComponent<item_manager_task>().task_item = Asset("task_item", typeof(task));
+		Click(item.transform.Find("Button").gameObject, item.GetComponent<task>().complete_task);
+	}
+
+	/// <summary>The talents' list, its items' backgrounds one sprite a rank (1 to 3), and the talents' catalogue.</summary>
+	static GameObject Trick()
+	{
+		item_manager_trick trick = New("Panel_trick", null, typeof(item_manager_trick)).GetComponent<item_manager_trick>();
+		trick.BgSprites.AddRange(new[] { new Sprite(), new Sprite(), new Sprite() });
+		trick.PaneltrickMap = New("Panel_trickmap", null, typeof(Panel_trickmap));
+		trick.PaneltrickMap.GetComponent<Panel_trickmap>().ListGameObject = New("list", trick.PaneltrickMap.transform);
+		return trick.gameObject;
 	}
 
 	static GameObject Mail()

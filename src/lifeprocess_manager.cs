@@ -575,8 +575,6 @@ public class lifeprocess_manager : MonoBehaviour
                 templist.Add(item.Value);
                 print("任务随着自身时间移除了！");
                 TipsManager.instance.AddTips("未达成父母的期望：" + item.Value.name, 1);
-                // The lose effect is applied once per expired task, during collection.
-                effect_data.Instance.Effect(item.Value.lose_effect, false);
             }
         }
         for (int i = 0; i < templist.Count; i++)

@@ -54,11 +54,11 @@ public class naodong_list : MonoBehaviour
 				   //得到当前按钮的naodong脚本
 				   naodong naodongscript = child.GetComponent<naodong>();
 				   naodongscript.is_gate_naodong = false;//去掉这个瓶颈设置
-				   // Preset layouts are read from index 1, since mapid starts at 1, and stop at
-				   // yxtd.Count - 1; later slots fall back to random setup.
-				   if (yxtd != null && mapid < yxtd.Count) //英雄通道
+				   // A saved layout gives slot mapid (from 1) the id at mapid - 1; slots past it
+				   // fall back to random setup.
+				   if (yxtd != null && mapid <= yxtd.Count) //英雄通道
 				   {
-					   naodongscript.InitData(yxtd[mapid]);
+					   naodongscript.InitData(yxtd[mapid - 1]);
 				   }
 				   else
 				   {
