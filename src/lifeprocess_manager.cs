@@ -594,6 +594,7 @@ public class lifeprocess_manager : MonoBehaviour
         }
         map_init.Instantce.idelist_change();
         week_player.instance.week_start(player_data.Player_data_instance.Round_current + 1);
+        MessageCenter.sendMessage("refresh_ui_data", null);
         myplayer.instanceMyplayer.CheckReview();
     }
     /// <summary>

@@ -66,10 +66,9 @@ public class WeekTests : TestGame
 	static string[] Mails() { return Find(Hud + "/emailbox").GetComponentsInChildren<Text>().Select(t => t.text).ToArray(); }
 
 	[Fact]
-	public void APlanOfSixCoursesRunsNineStepsOfTheirEffectsAndTheNextWeekUnlocksItsSkill()
+	public void APlanOfSixCoursesRunsNineStepsOfTheirEffectsAndTheNextWeekStartsWithItsActions()
 	{
 		NewGame();
-		PD.Round_current = 3;
 		Click(Hud + "/plan_button");
 		Assert.Equal("Reading", Text(Plan + "/info/name"));
 		for (int i = 0; i < 5; i++) Click(Plan + "/info/Button_Arrange");
@@ -82,20 +81,20 @@ public class WeekTests : TestGame
 		Assert.False(Get<CanvasGroup>(Hud + "/plan_button").interactable);
 		Assert.Contains(Text("Canvas/lifeprocess_manager/Panel_process_table_1(Clone)/head"), new[] { "Reading", "Nap" });
 		for (int i = 0; i < 8; i++) Key();
-		Assert.Equal(3, PD.Round_current);
+		Assert.Equal(1, PD.Round_current);
 		// Six readings (wisdom 5, face, IQ and memory 1, pressure 2) and three naps (stamina 1, pressure -2).
 		Assert.Equal(new float[] { 30, 6, 6, 6, 3, 6 }, new[] { PD.Wisdom, PD.Face, PD.Iq, PD.Memory, PD.Stamination, PD.Pressure });
 		Key();
-		Assert.Equal(4, PD.Round_current);
+		// The next week adds each stat's gain a round.
+		Assert.Equal(2, PD.Round_current);
 		Assert.Equal(new float[] { 7, 7, 4 }, new[] { PD.Iq, PD.Memory, PD.Stamination });
+		Assert.Equal("7", Text(Hud + "/panel_property/property_value_update/property_IQ/value"));
 		Assert.Equal("30", Text(Hud + "/panel_wisdom/Text"));
+		Assert.Equal("3", Text(Hud + "/left_round"));
 		Assert.True(Get<CanvasGroup>(Hud + "/plan_button").interactable);
-		Assert.Equal("Drawing", Text("Canvas/lifeprocess_manager/Panel_open_skill(Clone)/list/skill_open_item(Clone)/name"));
-		Click(Hud + "/Panel_mainplay/Toggle_learn");
-		Assert.Equal(new[] { "skilltree_button(Clone)", "8020001" }, Children(Learn));
-		Assert.False(Find(Tasks).activeSelf);
+		Assert.Equal(new[] { "name" }, Children(Hud + "/action/list"));
 		Assert.Equal(new[] { 1001 }, task_manager.InstancManager.TaskDictionary.Keys);
-		Assert.Equal(4, (int)JObject.Parse(File.ReadAllText(record_manager.SavePath))["Player"]["Round_current"]);
+		Assert.Equal(2, (int)JObject.Parse(File.ReadAllText(record_manager.SavePath))["Player"]["Round_current"]);
 	}
 
 	[Fact]
@@ -165,19 +164,22 @@ public class WeekTests : TestGame
 	}
 
 	[Fact]
-	public void AWeeksEndIsSavedAndContinueRestoresIt()
+	public void AWeeksEndIsSavedWithTheNextWeeksUnlocksAndContinueRestoresIt()
 	{
 		NewGame(true);
-		PD.Round_current = 2;
+		PD.Round_current = 3;
 		PlayWeek();
+		Assert.Equal("Drawing", Text("Canvas/lifeprocess_manager/Panel_open_skill(Clone)/list/skill_open_item(Clone)/name"));
 		JObject player = JObject.FromObject(PD);
-		var lists = new { Process = Ids(), Maps = map_init.Instantce.NaodongMaps };
+		var lists = new { Ids = Ids(), Maps = map_init.Instantce.NaodongMaps };
 		Title("Panel_newgame(Clone)/continue");
-		Assert.Equal(3, PD.Round_current);
+		Assert.Equal(4, PD.Round_current);
 		Assert.Equal(player.ToString(), JObject.FromObject(PD).ToString());
 		Assert.Equal(PD.Wisdom.ToString(), Text(Hud + "/panel_wisdom/Text"));
 		Assert.Equal(new[] { "1001" }, Children(Tasks));
-		Assert.Equal(lists.Process, Ids());
+		Assert.Equal(lists.Ids, Ids());
+		Click(Hud + "/Panel_mainplay/Toggle_learn");
+		Assert.Equal(new[] { "skilltree_button(Clone)", "8020001" }, Children(Learn));
 		Click(Hud + "/naodong_button");
 		Assert.Equal(lists.Maps, map_init.Instantce.NaodongMaps);
 	}
@@ -209,6 +211,6 @@ public class WeekTests : TestGame
 	static string Ids()
 	{
 		return string.Join(",", lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList.Select(l => l.Id))
-			+ ";" + string.Join(",", trick_manager.InstanceManager.LearnedTricks.Keys) + ";" + string.Join(",", task_manager.InstancManager.TaskDictionary.Keys);
+			+ ";" + string.Join(",", trick_manager.InstanceManager.LearnedTricks.Keys) + ";" + string.Join(",", task_manager.InstancManager.TaskDictionary.Keys) + ";" + string.Join(",", skill_manager.InstanceManager.UnlockDictionary.Keys);
 	}
 }
