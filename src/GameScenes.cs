@@ -23,7 +23,7 @@ public static class GameScenes
 		Engine.RegisterPrefab("UIpanel/MainMenu", Hud);
 		Engine.RegisterPrefab("UI/panel_plan/Panel_plan", Plan);
 		Panels();
-		Engine.RegisterPrefab("UI/trick/Panel_trick", () => New("Panel_trick", null, typeof(item_manager_trick)));
+		Engine.RegisterPrefab("UI/trick/Panel_trick", Trick);
 		Engine.RegisterPrefab("UIpanel/Panel_end_info", EndInfo);
 		Engine.RegisterPrefab("UIpanel/Panel_end_info_bad", () => New("Panel_end_info_bad", null, typeof(panel_end_info_bad)));
 		Engine.RegisterPrefab("UI/transition/Panel_transition_openeye", () => New("Panel_transition_openeye", null, typeof(panel_transition_openeye)));
@@ -140,6 +140,7 @@ public static class GameScenes
 		GameObject play = New("Panel_mainplay", t, typeof(skill_manager), typeof(task_manager));
 		New("list_learn", play.transform.Find("mask/learn"), typeof(item_manager_skill));
 		New("list_task", play.transform.Find("mask/task"), typeof(item_manager_task));
+		Items(play);
 		New("emailbox", t, typeof(Image), typeof(emailbox), typeof(emailbox_mask));
 		Actions(New("action", t, typeof(action_manager)).GetComponent<action_manager>());
 		map_init map = New("map", t).AddComponent<map_init>();
@@ -283,6 +284,37 @@ public static class GameScenes
 		var close = (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), panel.GetComponent<BasePanel>(), "OnclosePanel", false, false);
 		Click(New("close", panel.transform, typeof(Button)), close ?? panel.AddComponent<UI_panel_close>().close);
 		return panel;
+	}
+
+	/// <summary>The HUD's tabs of tasks (shown first) and skills, each showing its list; the lists' items, whose buttons
+	/// completed the task and learned the skill in the Inspector.</summary>
+	static void Items(GameObject play)
+	{
+		ToggleGroup tabs = play.AddComponent<ToggleGroup>();
+		foreach (string tab in new[] { "learn", "task" })
+		{
+			Toggle toggle = play.transform.Find("Toggle_" + tab).GetComponent<Toggle>();
+			GameObject list = play.transform.Find("mask/" + tab + "/list_" + tab).gameObject;
+			list.SetActive(tab == "task");
+			toggle.group = tabs;
+			tabs.RegisterToggle(toggle);
+			toggle.onValueChanged.AddListener(list.SetActive);
+			toggle.isOn = tab == "task";
+		}
+		GameObject item = play.transform.Find("mask/learn/list_learn").GetComponent<item_manager_skill>().skill_item = Asset("skill_item", typeof(Image), typeof(skill));
+		Click(item.transform.Find("Button").gameObject, item.GetComponent<skill>().learnstart);
+		item = play.transform.Find("mask/task/list_task").GetComponent<item_manager_task>().task_item = Asset("task_item", typeof(task));
+		Click(item.transform.Find("Button").gameObject, item.GetComponent<task>().complete_task);
+	}
+
+	/// <summary>The talents' list, its items' backgrounds one sprite a rank (1 to 3), and the talents' catalogue.</summary>
+	static GameObject Trick()
+	{
+		item_manager_trick trick = New("Panel_trick", null, typeof(item_manager_trick)).GetComponent<item_manager_trick>();
+		trick.BgSprites.AddRange(new[] { new Sprite(), new Sprite(), new Sprite() });
+		trick.PaneltrickMap = New("Panel_trickmap", null, typeof(Panel_trickmap));
+		trick.PaneltrickMap.GetComponent<Panel_trickmap>().ListGameObject = New("list", trick.PaneltrickMap.transform);
+		return trick.gameObject;
 	}
 
 	static GameObject Mail()
