@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace GameAnalyticsSDK
 {
-	public enum GAResourceFlowType { Source = 1, Sink = 2 }
+	public enum GAResourceFlowType { Sink = 2 }
 
 	public static class GameAnalytics
 	{

@@ -8,7 +8,7 @@ namespace Spine.Unity
 {
 	public class SkeletonDataAsset : Object { }
 
-	public class SkeletonGraphic : MaskableGraphic
+	public class SkeletonGraphic : Graphic
 	{
 		public SkeletonDataAsset skeletonDataAsset;
 		public string startingAnimation;

@@ -33,16 +33,12 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
+			var go = new GameObject(src.name, false) { tag = src.tag };
 			go.activeSelfFlag = src.activeSelfFlag;
 			go.complete = src.complete;
 			Transform s = src.transform, t = go.transform;
 			t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
-			if (s is RectTransform sr && t is RectTransform tr)
-			{
-				tr.sizeDelta = sr.sizeDelta; tr.anchorMin = sr.anchorMin; tr.anchorMax = sr.anchorMax; tr.pivot = sr.pivot;
-				tr.offsetMin = sr.offsetMin; tr.offsetMax = sr.offsetMax;
-			}
+			if (s is RectTransform sr && t is RectTransform tr) tr.sizeDelta = sr.sizeDelta;
 			map[src] = go; map[s] = t;
 			foreach (Component c in src.components)
 			{

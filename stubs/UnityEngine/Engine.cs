@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop, headless: a simulated clock (every frame is 1/30 s), the lifecycle calls by
-// reflection (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, Invoke, deferred Destroy,
-// scene loading through registered builders, and the input that a host or a test feeds for one frame.
+// reflection (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, deferred Destroy, scene
+// loading through registered builders, and the input that a host or a test feeds for one frame.
 // Engine's public members are the one API beside Unity's, for the host and the tests. Not the real Unity engine.
 using System;
 using System.Collections;
@@ -19,7 +19,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
-		static readonly List<(MonoBehaviour mb, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
@@ -96,7 +95,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-			objects.Clear(); behaviours.Clear(); routines.Clear(); destroys.Clear(); invokes.Clear();
+			objects.Clear(); behaviours.Clear(); routines.Clear(); destroys.Clear();
 			scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); pendingInput.Clear();
 			keysDown.Clear(); keysUp.Clear(); pendingScene = null; OnFrame = null; Errors.Clear();
 			frame = 0; sceneStart = 0; QuitRequested = false; ActiveScene = "";
@@ -126,7 +125,7 @@ namespace UnityEngine
 		public static void PointerExit(GameObject go) { pendingInput.Add(() => Pointer<IPointerExitHandler>(go, (h, e) => h.OnPointerExit(e))); }
 		static void Pointer<T>(GameObject go, Action<T, PointerEventData> send) where T : class
 		{
-			var e = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go, rawPointerPress = go, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
+			var e = new PointerEventData(EventSystem.current);
 			for (Transform t = go.transform; t != null; t = t.parent)
 			{
 				var handlers = t.gameObject.components.OfType<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
@@ -149,13 +148,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
 			RunRoutines(false);
-			foreach (var inv in invokes.ToArray())
-			{
-				if (inv.at > Time.time + 1e-4f || !invokes.Contains(inv)) continue;
-				invokes.Remove(inv);
-				if (inv.repeat >= 0) invokes.Add((inv.mb, inv.method, inv.at + Math.Max(inv.repeat, FrameTime), inv.repeat));
-				if (!inv.mb.destroyed) Call(inv.mb, inv.method);
-			}
 			if (OnFrame != null) foreach (Action a in OnFrame.GetInvocationList()) Guard(a);
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
 			RunRoutines(true);
@@ -229,7 +221,7 @@ namespace UnityEngine
 				if (nowActive) { if (!c.awoken) Wake(c); else if (c is Behaviour b && b.enabled) Call(c, "OnEnable"); }
 				else if (c.awoken && c is Behaviour b && b.enabled)
 				{
-					if (c is MonoBehaviour mb) StopRoutines(mb, null);
+					if (c is MonoBehaviour mb) StopRoutines(mb);
 					Call(c, "OnDisable");
 				}
 			}
@@ -253,7 +245,7 @@ namespace UnityEngine
 				if (c is Transform) { DestroyNow(c.go); return; }
 				if (c.awoken && c is Behaviour b && b.enabled && c.go.activeInHierarchy) Call(c, "OnDisable");
 				if (c.awoken) Call(c, "OnDestroy");
-				if (c is MonoBehaviour mb) { StopRoutines(mb, null); CancelInvoke(mb, null); behaviours.Remove(mb); }
+				if (c is MonoBehaviour mb) { StopRoutines(mb); behaviours.Remove(mb); }
 				c.go?.components.Remove(c);
 				c.destroyed = true;
 			}
@@ -261,7 +253,7 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-		internal static void Call(Object target, string name, object arg = null, bool withArg = false)
+		internal static void Call(Object target, string name)
 		{
 			Type t = target.GetType();
 			if (!methods.TryGetValue((t, name), out MethodInfo m))
@@ -272,17 +264,13 @@ namespace UnityEngine
 				methods[(t, name)] = m;
 			}
 			if (m == null) return;
-			object[] args = m.GetParameters().Length == 1 ? new[] { arg } : null;
+			object[] args = m.GetParameters().Length == 1 ? new object[1] : null;
 			object result = null;
 			Guard(() => result = m.Invoke(target, args));
 			if (result is IEnumerator routine && target is MonoBehaviour mb && (name == "Start" || name == "OnEnable" || name == "Awake")) StartRoutine(mb, routine);
 		}
-		internal static void Send(GameObject go, string method, object value)
-		{
-			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb && mb.isActiveAndEnabled) Call(c, method, value, true);
-		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			var co = new Coroutine { owner = owner };
@@ -291,9 +279,9 @@ namespace UnityEngine
 			Advance(co);
 			return co;
 		}
-		internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopRoutines(MonoBehaviour owner)
 		{
-			foreach (Coroutine co in routines) if (co.owner == (object)owner && (routine == null || co.stack.Contains(routine))) co.done = true;
+			foreach (Coroutine co in routines) if (co.owner == (object)owner) co.done = true;
 		}
 		static void RunRoutines(bool endOfFrame)
 		{
@@ -306,7 +294,6 @@ namespace UnityEngine
 				else if (co.wait is WaitForSeconds) ready = Time.time + 1e-4f >= co.resumeAt;
 				else if (co.wait is Coroutine inner) ready = inner.done;
 				else if (co.wait is AsyncOperation op) ready = op.isDone;
-				else if (co.wait is CustomYieldInstruction cy) ready = !cy.keepWaiting;
 				else ready = true;
 				if (ready) Advance(co);
 				if (co.done) routines.Remove(co);
@@ -323,16 +310,13 @@ namespace UnityEngine
 				if (failed) break;
 				if (!more) { co.stack.Pop(); continue; }
 				object y = top.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
+				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
 				co.wait = y;
 				if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 				return;
 			}
 			co.done = true;
 		}
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat) { invokes.Add((mb, method, Time.time + time, repeat)); }
-		internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => i.mb == (object)mb && i.method == method); }
 
 		/// <summary>The object at a path of names from a root, e.g. Canvas/MainMenu(Clone)/plan_button (an active one
 		/// first where names repeat).</summary>

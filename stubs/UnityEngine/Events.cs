@@ -6,13 +6,11 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	public abstract class UnityEventBase
 	{
 		protected readonly List<Delegate> listeners = new List<Delegate>();
 		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
 		/// <summary>A copy for Instantiate, each listener passed through remap.</summary>
 		internal UnityEventBase CopyWith(Func<Delegate, Delegate> remap)
 		{
@@ -26,7 +24,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
 	}
 
@@ -34,7 +31,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
 	}
 }

@@ -14,47 +14,31 @@ namespace UnityEngine
 	{
 		public static float time { get { return Engine.frame * Engine.FrameTime; } }
 		public static float deltaTime { get { return Engine.FrameTime; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float realtimeSinceStartup { get { return time; } }
-		public static float unscaledTime { get { return time; } }
 		public static float timeSinceLevelLoad { get { return Math.Max(0, time - Engine.sceneStart); } }
-		public static int frameCount { get { return Engine.frame; } }
-		public static float timeScale { get; set; } = 1f;
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-		public static void Assert(bool condition) { }
 	}
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, LeftControl, RightControl, LeftShift, RightShift, LeftAlt, UpArrow, DownArrow,
-		LeftArrow, RightArrow, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, F1, F2, F3, F4, F5, F12, Mouse0, Mouse1, Mouse2
+		Escape, Space, LeftControl, R, Mouse0
 	}
 
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return Engine.keysUp.Contains(key); }
 		public static bool GetKey(KeyCode key) { return Engine.keysDown.Contains(key); }
-		public static bool GetKeyDown(string key) { return Enum.TryParse(key, true, out KeyCode k) && GetKeyDown(k); }
 		public static bool GetMouseButtonDown(int button) { return Engine.keysDown.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return Engine.keysUp.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButton(int button) { return GetMouseButtonDown(button); }
 		public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }
-		public static bool anyKey { get { return Engine.keysDown.Count > 0; } }
-		public static Vector3 mousePosition { get; set; }
-		public static float GetAxis(string axis) { return 0f; }
 	}
 
 	/// <summary>Kept in a file under Application.persistentDataPath.</summary>
@@ -100,11 +84,8 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue;
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, OSXPlayer }
 	public static class Application
 	{
 		/// <summary>$GAME_DATA_DIR when set, else a folder under the user's local data.</summary>
@@ -116,14 +97,7 @@ namespace UnityEngine
 				return string.IsNullOrEmpty(dir) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game") : dir;
 			}
 		}
-		public static string dataPath { get { return Engine.ResourcesRoot; } }
-		public static string streamingAssetsPath { get { return Path.Combine(Engine.ResourcesRoot, "StreamingAssets"); } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string version { get { return "1.0"; } }
-		public static bool runInBackground { get; set; }
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
@@ -136,12 +110,10 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorMode { Auto }
 	public static class Cursor
 	{
 		public static bool visible { get; set; } = true;
-		public static CursorLockMode lockState { get; set; }
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
 	}
 
@@ -151,57 +123,36 @@ namespace UnityEngine
 		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; } = "";
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		public override string ToString() { return text; }
 	}
-	public class Texture : Object { public int width { get; set; } = 1; public int height { get; set; } = 1; }
-	public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; } = new Texture2D();
-		public Rect rect { get { return new Rect(0, 0, 100, 100); } }
-	}
+	public class Texture2D : Object { }
+	public class Sprite : Object { }
 	public class Material : Object
 	{
-		public Material() { }
-		public Material(Material m) { name = m?.name; color = m != null ? m.color : Color.white; }
 		public Color color { get; set; } = Color.white;
-		public void SetFloat(string n, float v) { }
-		public void SetColor(string n, Color c) { if (n == "_Color") color = c; }
 	}
-	public class Font : Object { }
-	public class AudioClip : Object { public float length { get { return 1f; } } }
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; }
-		public bool isPlaying { get; private set; }
 		/// <summary>The clips played here, newest last; nothing is heard headless, each is printed with the volume.</summary>
 		public List<string> Played { get; } = new List<string>();
 		void Log(AudioClip c) { Played.Add(c?.name); Debug.Log("AudioSource: " + c?.name + " at volume " + volume); }
-		public void Play() { isPlaying = clip != null; Log(clip); }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { Log(clip); }
 		public void PlayOneShot(AudioClip c) { Log(c); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { Log(c); }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public Color startColor { get; set; } = Color.white;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public sealed class Canvas : Behaviour
 	{
-		public RenderMode renderMode { get; set; }
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; }
 		public bool overrideSorting { get; set; }
@@ -210,10 +161,7 @@ namespace UnityEngine
 	{
 		Material material;
 		public Material GetMaterial() { return material ?? (material = new Material { name = "Default UI Material" }); }
-		public void SetMaterial(Material m, int index) { material = m; }
-		public void SetAlpha(float a) { }
 	}
-	public class Camera : Behaviour { public static Camera main { get { return null; } } }
 
 	public static class Resources
 	{
@@ -244,32 +192,22 @@ namespace UnityEngine
 		}
 		public static Object Load(string path) { return Load(path, null); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public bool isLoaded { get { return true; } }
-	}
-	public enum LoadSceneMode { Single, Additive }
 	/// <summary>Loads at the end of the frame: every root object not kept by DontDestroyOnLoad is destroyed and the
 	/// scene builder registered with Engine.RegisterScene runs.</summary>
 	public static class SceneManager
 	{
 		public static void LoadScene(string name) { Engine.RequestScene(name, null); }
-		public static void LoadScene(string name, LoadSceneMode mode) { LoadScene(name); }
 		public static AsyncOperation LoadSceneAsync(string name)
 		{
 			var op = new AsyncOperation();
 			Engine.RequestScene(name, op);
 			return op;
 		}
-		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) { return LoadSceneAsync(name); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 	}
 }

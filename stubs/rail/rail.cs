@@ -16,8 +16,8 @@ namespace rail
 	public class CheckAllDlcsStateReadyResult : EventBase { }
 	public class PlayerAchievementReceived : EventBase { }
 	public class RailGameID { public ulong id_; }
-	public class RailID { public ulong id_; public RailID(ulong id) { id_ = id; } }
-	public class RailDlcID { public ulong id_; public RailDlcID(ulong id) { id_ = id; } }
+	public class RailID { public RailID(ulong id) { } }
+	public class RailDlcID { public RailDlcID(ulong id) { } }
 
 	public interface IRailComponent { void Release(); }
 	public interface IRailFile : IRailComponent
