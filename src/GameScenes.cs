@@ -130,7 +130,7 @@ public static class GameScenes
 		Transform t = hud.transform;
 		New("plan_button", t, typeof(Image), typeof(Button), typeof(CanvasGroup), typeof(myplayer));
 		New("Text", New("panel_money", t, typeof(panel_money)).transform, typeof(Text), typeof(Panel_money_text));
-		New("Text", New("panel_wisdom", t).transform, typeof(Text), typeof(panel_wisdom_text));
+		New("Text", New("panel_wisdom", t, typeof(panel_wisdom)).transform, typeof(Text), typeof(panel_wisdom_text));
 		New("Text", New("panel_potential", t, typeof(panel_potential)).transform, typeof(Text), typeof(panel_potential_text));
 		New("Text", New("panel_face", t).transform, typeof(Text), typeof(Panel_face_bg_text));
 		New("panel_pressure", t, typeof(panel_pressure_slider));
@@ -155,6 +155,20 @@ public static class GameScenes
 		// Start reads them past round 23).
 		foreach (Type s in new[] { typeof(girlmanager), typeof(week_player), typeof(shop), typeof(facereward_manager), typeof(Panel_player_info), typeof(open_system) })
 			hud.AddComponent(s);
+		// The systems that open by round (week_player.system_open) start hidden.
+		open_system open = hud.GetComponent<open_system>();
+		GameObject[] systems = { open.skillbutton = play.transform.Find("Toggle_learn").gameObject, open.ParentdreamGameObject = t.Find("panel_parentdream").gameObject,
+			open.PressureGameObject = t.Find("panel_pressure").gameObject, open.FacerewardGameObject = t.Find("face_reward").gameObject,
+			open.MoneyGameObject = t.Find("panel_money").gameObject, open.ShopGameObject = t.Find("button_shop").gameObject, open.GirlGameObject = t.Find("button_girl").gameObject };
+		foreach (GameObject system in systems) system.SetActive(false);
+		// The player profile, with the hover tips of its friend and shadow parts.
+		hud.GetComponent<Panel_player_info>().PrefabGameObject = Engine.BuildAsset(() =>
+		{
+			GameObject profile = New("Panel_info", null);
+			New("friend", profile.transform, typeof(hangover_friend));
+			New("shadow", profile.transform, typeof(hangover_shadow));
+			return profile;
+		});
 		Side(hud);
 		return hud;
 	}
@@ -256,6 +270,9 @@ public static class GameScenes
 	{
 		GameObject plan = New("Panel_plan", null, typeof(Panel_plan));
 		for (int i = 0; i < 6; i++) New("slot", plan.transform.Find("list_plan"), typeof(Image), typeof(Button));
+		// The sort list and its mask start closed.
+		New("List", New("Sort", plan.transform).transform).SetActive(false);
+		New("SortMask", plan.transform).SetActive(false);
 		plan.GetComponent<Panel_plan>().item_learn = Asset("item_learn", typeof(Button), typeof(plan_choose));
 		// The start button began the week and closed the plan in the Inspector.
 		Button start = plan.transform.Find("Panel/Button_start").GetComponent<Button>();
@@ -265,24 +282,26 @@ public static class GameScenes
 	}
 
 	/// <summary>UIManager's panels, each with the close button it held: Panel_task and Panel_skill pop themselves, the
-	/// player-info and activity panels are plain BasePanels that UI_panel_close destroys.</summary>
+	/// player-info and activity panels are plain BasePanels that leave the stack and UI_panel_close destroys.</summary>
 	static void Panels()
 	{
-		Engine.RegisterPrefab("UIpanel/Panel_player_info", () => Closed(New("Panel_player_info", null, typeof(CanvasGroup), typeof(BasePanel), typeof(player_valuegroup)),
+		Engine.RegisterPrefab("UIpanel/Panel_player_info", () => Closed(New("Panel_player_info", null, typeof(CanvasGroup), typeof(BasePanel), typeof(player_valuegroup)), UIPanelType.player_data,
 			"age", "IQ", "EQ", "imagine", "stamina", "confidence", "mood", "charm", "memory"));
-		Engine.RegisterPrefab("UIpanel/Panel_activity", () => Closed(New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily))));
-		Engine.RegisterPrefab("UIpanel/Panel_task", () => Closed(New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task))));
-		Engine.RegisterPrefab("UIpanel/Panel_skill", () => Closed(New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill))));
+		Engine.RegisterPrefab("UIpanel/Panel_activity", () => Closed(New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily)), UIPanelType.activity));
+		Engine.RegisterPrefab("UIpanel/Panel_task", () => Closed(New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task)), UIPanelType.task));
+		Engine.RegisterPrefab("UIpanel/Panel_skill", () => Closed(New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill)), UIPanelType.skill));
 		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
 		Engine.RegisterPrefab("UIPanel/Panel_Lottery", Lottery);
 	}
 
-	/// <summary>A panel with Texts named as given and its "close" button: the panel's OnclosePanel, else UI_panel_close.</summary>
-	static GameObject Closed(GameObject panel, params string[] texts)
+	/// <summary>A panel with Texts named as given and its "close" button: the panel's OnclosePanel, else the panel taken
+	/// off UIManager's stack (remove_from_PanelDict) and UI_panel_close.</summary>
+	static GameObject Closed(GameObject panel, UIPanelType type, params string[] texts)
 	{
 		foreach (string t in texts) New(t, panel.transform, typeof(Text));
 		var close = (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), panel.GetComponent<BasePanel>(), "OnclosePanel", false, false);
-		Click(New("close", panel.transform, typeof(Button)), close ?? panel.AddComponent<UI_panel_close>().close);
+		UI_panel_close destroy = close == null ? panel.AddComponent<UI_panel_close>() : null;
+		Click(New("close", panel.transform, typeof(Button)), close ?? (() => { UIManager.instance.remove_from_PanelDict(type); destroy.close(); }));
 		return panel;
 	}
 
@@ -301,7 +320,9 @@ public static class GameScenes
 			toggle.onValueChanged.AddListener(list.SetActive);
 			toggle.isOn = tab == "task";
 		}
-		GameObject item = play.transform.Find("mask/learn/list_learn").GetComponent<item_manager_skill>().skill_item = Asset("skill_item", typeof(Image), typeof(skill));
+		item_manager_skill skills = play.transform.Find("mask/learn/list_learn").GetComponent<item_manager_skill>();
+		skills.skilltree_Panel = Asset("Panel_skilltree", typeof(panel_skilltree));
+		GameObject item = skills.skill_item = Asset("skill_item", typeof(Image), typeof(skill));
 		Click(item.transform.Find("Button").gameObject, item.GetComponent<skill>().learnstart);
 		item = play.transform.Find("mask/task/list_task").GetComponent<item_manager_task>().task_item = Asset("task_item", typeof(task));
 		Click(item.transform.Find("Button").gameObject, item.GetComponent<task>().complete_task);

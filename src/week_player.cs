@@ -131,7 +131,9 @@ public class week_player : MonoBehaviour
 		}
 	}
 
-	public void system_open()
+	/// <summary>Opens the systems whose round has come; restore (a continued game) opens them without the opening
+	/// round's pocket money, which week_start gave before the save.</summary>
+	public void system_open(bool restore = false)
 	{
 		if (player_data.Player_data_instance.Round_current >=
 		player_data.skill_open_round)//技能解锁
@@ -177,7 +179,7 @@ public class week_player : MonoBehaviour
 			open_system.InstanceOpenSystem.opensystem(open_system.InstanceOpenSystem.ShopGameObject);
 			// Pocket money for the father's job is granted only in the opening round, added to
 			// both the round tally and the balance.
-			if (player_data.Player_data_instance.Round_current == player_data.shop_open_round)
+			if (player_data.Player_data_instance.Round_current == player_data.shop_open_round && !restore)
 			{
 				int money = ReadXml.GetData("ending", player_data.Player_data_instance.father_job)
 					.GetInt("pocket_money"); ;
@@ -414,6 +416,8 @@ public class week_player : MonoBehaviour
 		instance = this;
 		// The current round number is used as the week_data id, so rows are keyed by round.
 		instance.action_week_start(player_data.Player_data_instance.Round_current);
+		// Past round 1 the game was continued: week_start opened the systems before the save.
+		if (player_data.Player_data_instance.Round_current > 1) instance.system_open(true);
 	}
 
 	// Update is called once per frame

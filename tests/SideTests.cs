@@ -50,8 +50,17 @@ public class SideTests : TestGame
 			if (p == "player_data") Assert.Equal("12", Text(panel + "/IQ"));
 			Click(panel + "/close");
 			Assert.Null(GameObject.Find(panel.Substring(7)));
-			// Panel_task and Panel_skill pop themselves off the stack.
-			if (p == "task" || p == "skill") Assert.Single(UIManager.instance.panelStack);
+			Assert.Single(UIManager.instance.panelStack);
+		}
+		// The HUD's hover tips still show, the wisdom panel's and the profile's friend and shadow parts'.
+		Click(Hud + "/personal_info_button");
+		foreach (string part in new[] { "panel_wisdom", "Panel_info(Clone)/friend", "Panel_info(Clone)/shadow" })
+		{
+			Engine.PointerEnter(Find(Hud + "/" + part));
+			Engine.Run(0.1f);
+			Assert.True(Find("tips_property_manager/PaneltipsGameObject(Clone)").activeSelf, part);
+			Engine.PointerExit(Find(Hud + "/" + part));
+			Engine.Run(0.1f);
 		}
 	}
 

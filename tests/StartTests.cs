@@ -17,7 +17,9 @@ public class StartTests : TestGame
 		Assert.IsType<Panel_mainMenu>(UIManager.instance.panelStack.Peek());
 		Assert.Equal(1, PD.Round_current);
 		Assert.Equal("40/100", Text(Hud + "/panel_potential/Text"));
-		Assert.Equal(PD.Money.ToString(), Text(Hud + "/panel_money/Text"));
+		// The systems that open by later rounds are hidden.
+		Assert.All(new[] { "panel_money", "button_shop", "button_girl", "face_reward", "panel_pressure", "panel_parentdream", "Panel_mainplay/Toggle_learn" },
+			p => Assert.False(Find(Hud + "/" + p).activeSelf));
 	}
 
 	[Fact]

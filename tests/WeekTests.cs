@@ -71,6 +71,10 @@ public class WeekTests : TestGame
 		NewGame();
 		Click(Hud + "/plan_button");
 		Assert.Equal("Reading", Text(Plan + "/info/name"));
+		// The sort list opens on the first click.
+		Assert.False(Find(Plan + "/Sort/List").activeSelf);
+		Click(Plan + "/Sort");
+		Assert.True(Find(Plan + "/Sort/List").activeSelf);
 		for (int i = 0; i < 5; i++) Click(Plan + "/info/Button_Arrange");
 		Assert.False(Get<Button>(Plan + "/Panel/Button_start").interactable);
 		Click(Plan + "/info/Button_Arrange");
@@ -141,6 +145,11 @@ public class WeekTests : TestGame
 		Assert.Equal(new[] { "skilltree_button(Clone)" }, Children(Learn));
 		Assert.Contains("已学会：Drawing", Mails());
 		Assert.Contains(8020001, lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList.Select(l => l.Id));
+		// The skill tree lists the learned skill's category, the skill and its category's unknown ones.
+		Click(Learn + "/skilltree_button(Clone)/Button_skill");
+		const string Tree = "Canvas/chat_manager/Panel_skilltree(Clone)/Panel";
+		Assert.Equal(new[] { ReadXml.GetData("skill", 8020001).GetString("type") }, Children(Tree + "/mask/list/grid"));
+		Assert.Equal(new[] { "Drawing" }, Children(Tree + "/info/mask/list/list", "Text"));
 	}
 
 	[Fact]
@@ -182,6 +191,25 @@ public class WeekTests : TestGame
 		Assert.Equal(new[] { "skilltree_button(Clone)", "8020001" }, Children(Learn));
 		Click(Hud + "/naodong_button");
 		Assert.Equal(lists.Maps, map_init.Instantce.NaodongMaps);
+	}
+
+	[Fact]
+	public void TheShopOpensAtItsRoundWithThePocketMoneyOnceAndStaysOpenOnContinue()
+	{
+		Saved(new record_data { RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 9, ["Pressure"] = 50, ["Parentdream"] = 50 });
+		Assert.False(Find(Hud + "/button_shop").activeSelf);
+		// The week's flower first (its chat), then the week.
+		Click(Hud + "/action/list/flower");
+		for (int i = 0; i < 3; i++) Key();
+		PlayWeek();
+		Assert.Equal(10, PD.Round_current);
+		float money = ReadXml.GetData("ending", PD.father_job).GetInt("pocket_money");
+		Assert.Equal(money, PD.Money);
+		Assert.True(Find(Hud + "/button_shop").activeSelf);
+		Title("Panel_newgame(Clone)/continue");
+		Assert.True(Find(Hud + "/button_shop").activeSelf && Find(Hud + "/panel_money").activeSelf);
+		Assert.False(Find(Hud + "/button_girl").activeSelf);
+		Assert.Equal(money, PD.Money);
 	}
 
 	[Fact]
