@@ -287,11 +287,21 @@ public static class GameScenes
 	{
 		Engine.RegisterPrefab("UIpanel/Panel_player_info", () => Closed(New("Panel_player_info", null, typeof(CanvasGroup), typeof(BasePanel), typeof(player_valuegroup)), UIPanelType.player_data,
 			"age", "IQ", "EQ", "imagine", "stamina", "confidence", "mood", "charm", "memory"));
-		Engine.RegisterPrefab("UIpanel/Panel_activity", () => Closed(New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily)), UIPanelType.activity));
+		Engine.RegisterPrefab("UIpanel/Panel_activity", Activity);
 		Engine.RegisterPrefab("UIpanel/Panel_task", () => Closed(New("Panel_task", null, typeof(CanvasGroup), typeof(Panel_task)), UIPanelType.task));
 		Engine.RegisterPrefab("UIpanel/Panel_skill", () => Closed(New("Panel_skill", null, typeof(CanvasGroup), typeof(Panel_skill)), UIPanelType.skill));
 		Engine.RegisterPrefab("UIpanel/Panel_mail", Mail);
 		Engine.RegisterPrefab("UIPanel/Panel_Lottery", Lottery);
+	}
+
+	/// <summary>The activities of the three types in one list; an item's Button used the activity in the Inspector.</summary>
+	static GameObject Activity()
+	{
+		GameObject panel = Closed(New("Panel_activity", null, typeof(CanvasGroup), typeof(BasePanel), typeof(item_manager_daily), typeof(item_manager_amusement), typeof(item_manager_duty)), UIPanelType.activity);
+		GameObject item = Asset("activity_item", typeof(activity));
+		Click(item.transform.Find("Button").gameObject, item.GetComponent<activity>().activity_use);
+		panel.GetComponent<item_manager_daily>().activity_item = panel.GetComponent<item_manager_amusement>().activity_item = panel.GetComponent<item_manager_duty>().activity_item = item;
+		return panel;
 	}
 
 	/// <summary>A panel with Texts named as given and its "close" button: the panel's OnclosePanel, else the panel taken

@@ -211,6 +211,14 @@ public class effect_data : MonoBehaviour
 			mail_manager.InstanceManager.add_mail(data.mail_id);
 			mail_manager.InstanceManager.show_mail();
 		}
+		if (data.unlock_activity != 0)
+		{
+			activity_manager_daily.instance.add_activity(data.unlock_activity);
+		}
+		if (data.close_activity != 0)
+		{
+			activity_manager_daily.instance.remove_activity(data.close_activity);
+		}
 		if (data.unlock_work != 0)
 		{ if (!workmanager.InstanceWorkmanager.MyworkInts.Contains(data.unlock_work))
 			{

@@ -115,6 +115,16 @@ public class WeekTests : TestGame
 		Assert.Empty(task_manager.InstancManager.TaskDictionary);
 		Assert.Empty(Children(Tasks));
 		Assert.Contains("完成了父母的期望：Smart start", Mails());
+		// Its reward opens the morning run: listed in the activity panel, used for its potential and its effect.
+		Click(Hud + "/Button_activity");
+		const string Run = "Canvas/Panel_activity(Clone)/item_list/1";
+		Assert.Equal("Morning run", Text(Run + "/name"));
+		PD.Potentiality = 7;
+		Click(Run + "/Button");
+		Assert.Equal(new float[] { 2, 30 }, new[] { PD.Potentiality, PD.Wisdom });
+		Click(Run + "/Button");
+		Assert.Equal(new float[] { 2, 30 }, new[] { PD.Potentiality, PD.Wisdom });
+		Assert.Contains("行动力不足，无法进行当前活动！下一回合可恢复行动力！", Mails());
 	}
 
 	[Fact]
@@ -203,8 +213,9 @@ public class WeekTests : TestGame
 		for (int i = 0; i < 3; i++) Key();
 		PlayWeek();
 		Assert.Equal(10, PD.Round_current);
-		float money = ReadXml.GetData("ending", PD.father_job).GetInt("pocket_money");
-		Assert.Equal(money, PD.Money);
+		// The week's events may give money too.
+		float money = PD.Money;
+		Assert.True(money >= ReadXml.GetData("ending", PD.father_job).GetInt("pocket_money"));
 		Assert.True(Find(Hud + "/button_shop").activeSelf);
 		Title("Panel_newgame(Clone)/continue");
 		Assert.True(Find(Hud + "/button_shop").activeSelf && Find(Hud + "/panel_money").activeSelf);
