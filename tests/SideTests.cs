@@ -78,6 +78,23 @@ public class SideTests : TestGame
 		Assert.Equal(12, map_init.Instantce.NaodongMaps[1].Count);
 	}
 
+	/// <summary>Round 1 spends potential only on the board, so digging all of it must bring the plan (below 10).</summary>
+	[Theory, MemberData(nameof(Seeds))]
+	public void DiggingTheFirstBoardLeadsToThePlan(int seed)
+	{
+		UnityEngine.Random.InitState(seed);
+		StartGame();
+		Engine.Run(3);
+		Click(Hud + "/guide_player(Clone)/0", 1);
+		Click(Hud + "/guide_player(Clone)/1", 1);
+		Click(Hud + "/naodong_button");
+		for (int i = 0; i < 36; i++) Click(Hud + "/map/naodonglist_0(Clone)/naodong" + i % 12, 1);
+		Assert.True(PD.Potentiality < 10, PD.Potentiality + " potential left");
+		Assert.True(Find(Hud + "/plan_button").activeSelf);
+	}
+
+	public static IEnumerable<object[]> Seeds() { return Enumerable.Range(0, 20).Select(s => new object[] { s }); }
+
 	[Fact]
 	public void AnItemBoughtCostsItsPriceAndGivesItsEffect()
 	{
