@@ -58,9 +58,14 @@ public class week_player : MonoBehaviour
 			skill_manager.InstanceManager.unlock_skill(skill_open);
 		}
 
-		// Action setup reads the same week_data row; it also runs refresh_mood and last_round, so
-		// those run twice in a week.
+		// Action setup reads the same week_data row; it also runs last_round, so that runs twice in a
+		// week. Continue runs it again for the buttons, so the week's ticket and mood are counted here.
 		action_week_start(id);
+		if (tmp.GetInt("lottery") != 0)
+		{
+			player_data.Player_data_instance.lotteryCount++;
+		}
+		refresh_mood();
 		
 		if (task_open != 0)
 		{
@@ -260,15 +265,8 @@ public class week_player : MonoBehaviour
             action_manager.InstanceActionManager.AddButttonRedPacket();
         }
 
-        if (tmp.GetInt("lottery") != 0)
-        {
-            player_data.Player_data_instance.lotteryCount++;
-            
-
-        }
         // The lottery purchase flag is reset each week, while lotteryCount keeps adding up.
         player_data.Player_data_instance.lotteryBought = false;
-        refresh_mood();
 		last_round();
 //至此，活动开始添加完毕
 

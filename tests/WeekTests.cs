@@ -185,6 +185,18 @@ public class WeekTests : TestGame
 	}
 
 	[Fact]
+	public void AQuitAndContinueKeepsTheWeeksLotteryTicket()
+	{
+		NewGame(true);
+		PD.Round_current = 11;
+		PlayWeek();
+		Assert.Equal(1, PD.lotteryCount);
+		Title("Panel_newgame(Clone)/continue");
+		Assert.Equal(12, PD.Round_current);
+		Assert.Equal(1, PD.lotteryCount);
+	}
+
+	[Fact]
 	public void ASkillsPriceFallsAsTheStatsItTrainsRise()
 	{
 		Saved(new record_data { UnlockskillList = { 8020001 } }, new JObject { ["Round_current"] = 4, ["Wisdom"] = 100, ["Imagination"] = 1 });
