@@ -146,12 +146,9 @@ public class WeekTests : TestGame
 	[Fact]
 	public void ATalentGainedIsListedAndExpiresAtTheEndOfItsLastRound()
 	{
-		Saved(new record_data { UnlockskillList = { 8030001 }, LearnedTrickList = { 8010001 }, RecordcomedyInts = { 5001 } },
-			new JObject { ["Round_current"] = 19, ["Wisdom"] = 100, ["Eq"] = 20, ["Memory"] = 20, ["Pressure"] = 50, ["Parentdream"] = 50 });
+		Saved(new record_data { LearnedTrickList = { 8030001, 8010001 }, RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 19, ["Pressure"] = 50, ["Parentdream"] = 50 });
 		PD.Round_current = 20;
 		Click(Hud + "/Panel_mainplay/Toggle_learn");
-		Click(Learn + "/8030001/Button", 2);
-		Click("Canvas/chat_manager/PanelGameObject(Clone)", 1);
 		Click(Learn + "/skilltree_button(Clone)/Button_trick", 1);
 		Assert.Equal(new[] { "Poems", "Singing" }, Children(Talents, "Text"));
 		Assert.Equal(new[] { "25回合", "0回合" }, Children(Talents, "lefttime"));
@@ -161,6 +158,20 @@ public class WeekTests : TestGame
 		Assert.Contains(8030001, trick_manager.InstanceManager.LearnedTricks.Keys);
 		Assert.DoesNotContain("Singing", Children(Talents, "Text"));
 		Assert.Contains("Singing已经无法再继续为父母赢得面子了！", Mails());
+	}
+
+	[Fact]
+	public void ATalentIsGainedAndRecordedByArrangingTheCourseItsCatalogueNames()
+	{
+		Saved(new record_data { LifeprocessList = { 8010001, 8030001 }, RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 19, ["Pressure"] = 50, ["Parentdream"] = 50 });
+		Click(Hud + "/plan_button");
+		Click(Plan + "/Panel_plan_learn/Panel/list/8030001");
+		for (int i = 0; i < 6; i++) Click(Plan + "/info/Button_Arrange");
+		Click(Plan + "/Panel/Button_start", 1);
+		for (int i = 0; i < 9; i++) Click(Step, 1);
+		Assert.Equal("Chinese", ReadXml.GetData("trick", 8030001).GetString("origin"));
+		Assert.Contains(8030001, trick_manager.InstanceManager.LearnedTricks.Keys);
+		Assert.True(Record.RecordTrickDictionary.ContainsKey(8030001));
 	}
 
 	[Fact]
