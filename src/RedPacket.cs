@@ -280,6 +280,7 @@ public class RedPacket : MonoBehaviour
                 // Money and the achievement are granted only on success. Both failure outcomes
                 // lead to a chat instead.
                 player_data.Player_data_instance.Money += money;
+                MessageCenter.sendMessage("refresh_ui_data");
                 global_data.InstanceGlobalData.SetAchievement("Red envelope");
             }
             else

@@ -532,6 +532,7 @@ public class panel_fight : MonoBehaviour
 
             // The Face change is the HP gap, which can be negative.
             player_data.Player_data_instance.Face += (Hp_self - Hp_monster);
+            MessageCenter.sendMessage("refresh_ui_data");
             GameObject.Destroy(gameObject);
 
         }
@@ -547,6 +548,7 @@ public class panel_fight : MonoBehaviour
         if (current_round >= 5)
         {
             player_data.Player_data_instance.Face += (Hp_self - Hp_monster);
+            MessageCenter.sendMessage("refresh_ui_data");
             if (Hp_self < Hp_monster)
             {
                 TipsManager.instance.AddTips("一番唇枪舌剑，对方略胜一筹！", 1);

@@ -59,6 +59,7 @@ public class ActionTests : TestGame
 		Assert.False(GameObject.Find("Panel_fighting(Clone)"));
 		// (100 - 6 - 7 - 8 - 9 - 10) - (30 - 10 - 15)
 		Assert.Equal(face + 55, PD.Face);
+		Assert.Equal(PD.Face.ToString(), Text(Hud + "/panel_face/Text"));
 		Assert.Equal("+55", Text("Canvas/Panel_CommonReward(Clone)/Panel/Text"));
 		Assert.Empty(action_manager.InstanceActionManager.FacefightList);
 	}
@@ -265,6 +266,7 @@ public class ActionTests : TestGame
 		}
 		Assert.Equal("+100", Text(panel + "/Panel_CommonReward(Clone)/Panel/Text"));
 		Assert.Equal(money + 100, PD.Money);
+		Assert.Equal(PD.Money.ToString(), Text(Hud + "/panel_money/Text"));
 		Assert.True(Achieved("Red envelope"));
 		Click(panel + "/Panel_CommonReward(Clone)");
 		Assert.Equal("Take this red packet.", Chat());
