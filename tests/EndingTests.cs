@@ -193,4 +193,15 @@ public class EndingTests : TestGame
 		Assert.Equal(new[] { "Class cadre" }, Steamworks.SteamUserStats.Achieved);
 		Assert.Equal(new[] { "Class cadre" }, rail.rail_api.Achieved);
 	}
+
+	[Fact]
+	public void TheWegameDlcChecksResultArrivesAndTheDlcStaysUnowned()
+	{
+		Continue(new JObject { ["Round_current"] = 3 });
+		// Update pumps the rail events once InitRail has initialized rail; the check's result is then taken.
+		Assert.True((bool)typeof(wegame).GetField("isInit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wegame.Instance));
+		Assert.Empty((System.Collections.IList)typeof(rail.rail_api).GetField("events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+		Assert.False(wegame.Instance.wegameDlc);
+		Assert.DoesNotContain("comedy5003", Find(Hud + "/action/list").transform.Cast<Transform>().Select(t => t.name));
+	}
 }

@@ -66,12 +66,14 @@ namespace rail
 		static readonly HashSet<string> achieved = new HashSet<string>();
 		static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 		static readonly List<(RAILEventID id, EventBase data)> events = new List<(RAILEventID, EventBase)>();
+		static bool initialized;
 		/// <summary>The achievements made so far, for tests.</summary>
 		public static IReadOnlyCollection<string> Achieved { get { return achieved; } }
 
 		public static bool RailNeedRestartAppForCheckingEnvironment(RailGameID game_id, int argc, string[] argv) { return false; }
-		public static bool RailInitialize() { return true; }
-		public static void RailFinalize() { }
+		// True once an earlier call initialized rail: the game's first call asks whether it already is.
+		public static bool RailInitialize() { bool was = initialized; initialized = true; return was; }
+		public static void RailFinalize() { initialized = false; }
 		public static IRailFactory RailFactory() { return new Rail(); }
 		public static void RailFireEvents()
 		{
