@@ -165,12 +165,9 @@ public class WeekTests : TestGame
 	[Fact]
 	public void ATalentGainedIsListedAndExpiresAtTheEndOfItsLastRound()
 	{
-		Saved(new record_data { UnlockskillList = { 8030001 }, LearnedTrickList = { 8010001 }, RecordcomedyInts = { 5001 } },
-			new JObject { ["Round_current"] = 19, ["Wisdom"] = 100, ["Eq"] = 20, ["Memory"] = 20, ["Pressure"] = 50, ["Parentdream"] = 50 });
+		Saved(new record_data { LearnedTrickList = { 8030001, 8010001 }, RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 19, ["Pressure"] = 50, ["Parentdream"] = 50 });
 		PD.Round_current = 20;
 		Click(Hud + "/Panel_mainplay/Toggle_learn");
-		Click(Learn + "/8030001/Button", 2);
-		Click("Canvas/chat_manager/PanelGameObject(Clone)", 1);
 		Click(Learn + "/skilltree_button(Clone)/Button_trick", 1);
 		Assert.Equal(new[] { "Poems", "Singing" }, Children(Talents, "Text"));
 		Assert.Equal(new[] { "25回合", "0回合" }, Children(Talents, "lefttime"));
@@ -180,6 +177,20 @@ public class WeekTests : TestGame
 		Assert.Contains(8030001, trick_manager.InstanceManager.LearnedTricks.Keys);
 		Assert.DoesNotContain("Singing", Children(Talents, "Text"));
 		Assert.Contains("Singing已经无法再继续为父母赢得面子了！", Mails());
+	}
+
+	[Fact]
+	public void ATalentIsGainedAndRecordedByArrangingTheCourseItsCatalogueNames()
+	{
+		Saved(new record_data { LifeprocessList = { 8010001, 8030001 }, RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 19, ["Pressure"] = 50, ["Parentdream"] = 50 });
+		Click(Hud + "/plan_button");
+		Click(Plan + "/Panel_plan_learn/Panel/list/8030001");
+		for (int i = 0; i < 6; i++) Click(Plan + "/info/Button_Arrange");
+		Click(Plan + "/Panel/Button_start", 1);
+		for (int i = 0; i < 9; i++) Click(Step, 1);
+		Assert.Equal("Chinese", ReadXml.GetData("trick", 8030001).GetString("origin"));
+		Assert.Contains(8030001, trick_manager.InstanceManager.LearnedTricks.Keys);
+		Assert.True(Record.RecordTrickDictionary.ContainsKey(8030001));
 	}
 
 	[Fact]
@@ -221,6 +232,21 @@ public class WeekTests : TestGame
 		Assert.True(Find(Hud + "/button_shop").activeSelf && Find(Hud + "/panel_money").activeSelf);
 		Assert.False(Find(Hud + "/button_girl").activeSelf);
 		Assert.Equal(money, PD.Money);
+	}
+
+	[Fact]
+	public void AQuitAndContinueKeepsTheWeeksLotteryTicket()
+	{
+		Saved(new record_data { RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 11, ["Pressure"] = 50, ["Parentdream"] = 50 });
+		// The week's question answered first, then the week.
+		Click(Hud + "/action/list/question", 2.5f);
+		Click(Hud + "/QuestionPanel(Clone)/Panel/Button1", 2);
+		Click(Hud + "/QuestionPanel(Clone)");
+		PlayWeek();
+		Assert.Equal(1, PD.lotteryCount);
+		Title("Panel_newgame(Clone)/continue");
+		Assert.Equal(12, PD.Round_current);
+		Assert.Equal(1, PD.lotteryCount);
 	}
 
 	[Fact]
