@@ -39,6 +39,7 @@ public class Panel_GuideBase : MonoBehaviour, IPointerClickHandler, IPointerDown
 			EventTriggerListener.Get (gameObject).onClick = Func;
 		} else {
 			foreach (GameObject item in objects) {
+				EventTriggerListener.Get (item).onClick -= Func;
 				EventTriggerListener.Get (item).onClick += Func;
 			}
 		}
@@ -105,7 +106,8 @@ public class Panel_GuideBase : MonoBehaviour, IPointerClickHandler, IPointerDown
 	{
 		List<RaycastResult> results  = new List<RaycastResult> ();
 		EventSystem.current.RaycastAll (data, results);
-		// A destroyed target triggers a fresh lookup and resubscription before forwarding.
+		// A destroyed target triggers a fresh lookup and resubscription before forwarding; AddListener
+		// subscribes each target once.
 		for (int i = 0; i < objects.Count; i++) {
 			if (objects [i] == null) {
 				InitButtons ();

@@ -23,4 +23,9 @@ public class Panel_face_bg_text : MonoBehaviour
         player_data.Player_data_instance.panel_face_text = base.gameObject;
         MessageCenter.AddMsgListener("refresh_ui_data", new MessageCenter.delmsgdelivery(this.updatevalue));
     }
+
+    private void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", new MessageCenter.delmsgdelivery(this.updatevalue));
+    }
 }

@@ -248,6 +248,11 @@ public class guide_manager : MonoBehaviour {
         MessageCenter.sendMessage("refresh_ui_data", null);
     }
 
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", receveguide);
+    }
+
     void receveguide(keyValueUpdate keyValue)
     {
         // Each flag is set right after its panel opens, so each of these guides shows at most once

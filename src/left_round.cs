@@ -10,6 +10,10 @@ public class left_round : MonoBehaviour
     {
         MessageCenter.AddMsgListener("refresh_ui_data", refreshui);
     }
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", refreshui);
+    }
     void refreshui(keyValueUpdate kv)
     {
         // Rounds left in the current block of five. Round 7 gives 7 % 5 = 2 and shows 3; any

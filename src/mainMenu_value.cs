@@ -23,6 +23,10 @@ public class mainMenu_value : MonoBehaviour
         getchilds();
         MessageCenter.AddMsgListener("refresh_ui_data", getchilds);
     }
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", getchilds);
+    }
 
 
     // Update is called once per frame

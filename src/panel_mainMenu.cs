@@ -54,7 +54,10 @@ public class Panel_mainMenu : BasePanel
         anpai();
     }
 
-
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
+    }
 
     #region Public Member Function
 

@@ -20,6 +20,11 @@ public class Panel_money_text : MonoBehaviour
         MessageCenter.AddMsgListener("refresh_ui_data", updatevalue);
     }
 
+    private void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -14,9 +14,8 @@ public class panel_parentdream_slider : MonoBehaviour, IPointerEnterHandler, IPo
         // tweened over 1 second.
         gameObject.transform.Find("Slider").GetComponent<Slider>().DOValue(Mathf.CeilToInt(player_data.Player_data_instance.Parentdream) / 100.0f, 1);
 
-        // The fill color reads the slider value at this moment, before the 1-second tween has
-        // moved it; below 0.2 the fill turns red.
-        if (gameObject.transform.Find("Slider").GetComponent<Slider>().value < 0.2f)
+        // The fill color follows the value the tween moves to; below 0.2 the fill turns red.
+        if (Mathf.CeilToInt(player_data.Player_data_instance.Parentdream) / 100.0f < 0.2f)
         {
             gameObject.transform.Find("Slider").gameObject.transform.Find("Fill Area").gameObject.transform.Find("Fill").transform.GetComponent<Image>().color = new Color(1, 0.4f, 0.4f);
         }
@@ -54,7 +53,7 @@ public class panel_parentdream_slider : MonoBehaviour, IPointerEnterHandler, IPo
     }
     private void OnDisable()
     {
-        player_data.Player_data_instance.panel_parentdream_slider = this.gameObject;
+        player_data.Player_data_instance.panel_parentdream_slider = null;
     }
     // Awake is called when the script instance is being loaded.
     private void Awake()
@@ -65,6 +64,12 @@ public class panel_parentdream_slider : MonoBehaviour, IPointerEnterHandler, IPo
         MessageCenter.AddMsgListener("refresh_ui_data", updatevalue);
         MessageCenter.AddMsgListener("parentdream_shake", shake);
         MessageCenter.AddMsgListener("close_slider_effect", AnimationState_Complete);
+    }
+    private void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
+        MessageCenter.RemoveMsgListener("parentdream_shake", shake);
+        MessageCenter.RemoveMsgListener("close_slider_effect", AnimationState_Complete);
     }
 
     // Update is called once per frame

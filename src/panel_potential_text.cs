@@ -20,6 +20,10 @@ public class panel_potential_text : MonoBehaviour
         this.gameObject.GetComponent<Text>().text = Mathf.CeilToInt(player_data.Player_data_instance.Potentiality) + "/" + player_data.Player_data_instance.Potential_max;
         MessageCenter.AddMsgListener("refresh_ui_data", updatevalue);
     }
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
+    }
 
     // Update is called once per frame
     void Update()

@@ -83,7 +83,14 @@ public class panel_pressure_slider : MonoBehaviour, IPointerEnterHandler, IPoint
 
     void OnDisable()
     {
-        player_data.Player_data_instance.panel_pressure_slider = gameObject;
+        player_data.Player_data_instance.panel_pressure_slider = null;
+    }
+
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
+        MessageCenter.RemoveMsgListener("pressure_shake", shake);
+        MessageCenter.RemoveMsgListener("close_slider_effect", AnimationState_Complete);
     }
 
     //显示tips

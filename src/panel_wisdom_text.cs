@@ -22,6 +22,11 @@ public class panel_wisdom_text : MonoBehaviour
 
      }
 
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -1,4 +1,7 @@
 using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -35,5 +38,36 @@ public class StartTests : TestGame
 		Assert.Equal(7, PD.Round_current);
 		Assert.Equal(2, PD.Generations);
 		Assert.Equal("124", Text(Hud + "/panel_wisdom/Text"));
+	}
+
+	[Fact]
+	public void GoingBackToTheTitleLeavesNoHudListenerOnTheDestroyedGameScreen()
+	{
+		IOHelper.SetData(record_manager.SavePath, new record_data { Player = new JObject { ["Round_current"] = 12 } });
+		StartGame(); // the money and the sliders show from round 12
+		Assert.True(Find(Hud + "/panel_money").activeSelf);
+		Engine.LoadScene("main_menu");
+		string[] hud = { "Panel_mainMenu", "Panel_face_bg_text", "Panel_money_text", "panel_parentdream_slider", "panel_pressure_slider",
+			"panel_wisdom_text", "panel_potential_text", "left_round", "mainMenu_value", "guide_manager" };
+		var listeners = (Dictionary<string, MessageCenter.delmsgdelivery>)typeof(MessageCenter)
+			.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.Empty(listeners.Values.Where(d => d != null).SelectMany(d => d.GetInvocationList())
+			.Select(d => d.Target).OfType<MonoBehaviour>().Where(mb => mb == null && hud.Contains(mb.GetType().Name)));
+	}
+
+	[Fact]
+	public void AGuideStepWhoseTargetWasRebuiltAdvancesOncePerClick()
+	{
+		StartGame();
+		GameObject a = new GameObject("guide_a"), b = new GameObject("guide_b"), step = new GameObject("0");
+		step.SetActive(false);
+		step.AddComponent<Panel_GuideBase>().Name = new[] { "guide_a", "guide_b" };
+		step.SetActive(true);
+		step.GetComponent<Panel_GuideBase>().AddListener();
+		Object.Destroy(b);
+		Engine.Run(0.1f);
+		new GameObject("guide_b");
+		Click("0"); // the overlay looks its targets up again
+		Assert.Single(EventTriggerListener.Get(a).onClick.GetInvocationList());
 	}
 }
