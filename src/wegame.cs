@@ -153,7 +153,7 @@ public class wegame : MonoBehaviour
             byte[] data = new byte[size];
 
             uint lenth = file.Read(data, size, out dwret);
-            str = Encoding.Default.GetString(data);
+            str = Encoding.UTF8.GetString(data);
             //关闭文件句柄，释放资源
             file.Close();
             (file as IRailComponent).Release();
@@ -177,7 +177,7 @@ public class wegame : MonoBehaviour
             {
                 return;
             }
-            byte[] info = Encoding.ASCII.GetBytes(data);
+            byte[] info = Encoding.UTF8.GetBytes(data);
 
             file.Write(info, (uint)info.Length, out dwret);
 

@@ -204,4 +204,12 @@ public class EndingTests : TestGame
 		Assert.False(wegame.Instance.wegameDlc);
 		Assert.DoesNotContain("comedy5003", Find(Hud + "/action/list").transform.Cast<Transform>().Select(t => t.name));
 	}
+
+	[Fact]
+	public void TheWegameCloudStorageKeepsChineseText()
+	{
+		Continue(new JObject { ["Round_current"] = 3 });
+		wegame.Instance.WriteStorage("family", "林家");
+		Assert.Equal("林家", wegame.Instance.ReadStorage("family"));
+	}
 }
