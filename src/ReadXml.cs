@@ -28,7 +28,7 @@ public struct XmlData{
 		return value[name];
 	}
 	public float GetFloat(string name){
-		return float.Parse(value[name]);
+		return float.Parse(value[name], System.Globalization.CultureInfo.InvariantCulture);
 	}
 }
 

@@ -27,8 +27,9 @@ public class Text_ChangeNum : MonoBehaviour
 
 	public void Change(int num)
 	{
-		// Compared by whole part, so a target equal to the shown number is ignored.
-		if (num == (int)curNum)
+		// Compared by whole part, so a target equal to the shown number is ignored unless a count
+		// toward another target is running.
+		if (num == (int)curNum && !inChange)
 		{
 			return;
 		}

@@ -113,11 +113,10 @@ public class ending_manager : MonoBehaviour {
 		score_science = Mathf.Min (300, Mathf.CeilToInt((float)player_data.Player_data_instance.science));
 		// Both branches compute the same sum, so gaokaotype does not change the score.
 		if (player_data.Player_data_instance.gaokaotype == 1) {
-			// The halving is integer division before the cast, so CeilToInt never rounds up;
-			// 301+300 gives 300, not 301.
-			score_final = score_math + score_english + score_chinese + Mathf.CeilToInt((float)((score_science + score_liberalarts) / 2));
+			// The halving is done in float, so CeilToInt rounds up; 301+300 gives 301.
+			score_final = score_math + score_english + score_chinese + Mathf.CeilToInt((float)(score_science + score_liberalarts) / 2);
 		} else {
-			score_final = score_math + score_english + score_chinese + Mathf.CeilToInt((float)((score_science + score_liberalarts) / 2));
+			score_final = score_math + score_english + score_chinese + Mathf.CeilToInt((float)(score_science + score_liberalarts) / 2);
 		}
 
         // Random factor 0.9 to 1.1, rounded up and capped at 750; 600 becomes 540 to 660.

@@ -113,7 +113,7 @@ public class gatemenu : MonoBehaviour
         // here.
         if (Input.GetKey(KeyCode.LeftControl) && Input.GetKeyDown(KeyCode.R))
         {
-            Screen.SetResolution(1289, 720, !Screen.fullScreen);
+            Screen.SetResolution(1280, 720, !Screen.fullScreen);
         }
     }
 }

@@ -16,9 +16,9 @@ public class loading : MonoBehaviour
         yield return new WaitForEndOfFrame();
         do
         {
-
+            yield return null;
         }
-        while (op.progress == 1);
+        while (op.progress < 1);
         
     }
 

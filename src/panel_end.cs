@@ -26,9 +26,10 @@ public class panel_end : MonoBehaviour
 		/// </summary>
 		public void init()
 		{
-			// Instantiate copies the new GameObject, so the original empty object stays in the
-			// scene root.
-			GameObject endButton = Object.Instantiate<GameObject>(new GameObject(), base.transform.position, Quaternion.identity, base.transform);
+			// Instantiate copies the new GameObject; the original empty object is then destroyed.
+			GameObject original = new GameObject();
+			GameObject endButton = Object.Instantiate<GameObject>(original, base.transform.position, Quaternion.identity, base.transform);
+			Object.Destroy(original);
 			endButton.name = "end_button";
 			endButton.AddComponent<Image>();
 			endButton.AddComponent<Button>();
