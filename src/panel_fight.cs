@@ -107,15 +107,14 @@ public class panel_fight : MonoBehaviour
         {
             return current_round;
         }
-        // The label is written before the field is updated, so it shows the count from the
-        // previous round. With current_round 1 and value 2, it reads "剩余3回合".
+        // The label shows the rounds left after the new one. With value 2, it reads "剩余2回合".
         set
         {
             if (RoundText == null)
             {
                 RoundText = transform.Find("RoundText").GetComponent<Text>();
             }
-            RoundText.text = "剩余" + (4 - current_round) + "回合";
+            RoundText.text = "剩余" + (4 - value) + "回合";
             current_round = value;
         }
     }
@@ -362,10 +361,10 @@ public class panel_fight : MonoBehaviour
         seq.Append(mSlider.DOValue(curValue / 100.0f, 1.0f)
             .OnComplete(() =>
             {
-                // is_finish may destroy this panel, but my_turn still runs after it in the same
-                // callback.
+                // is_finish may destroy this panel; the player's turn comes only while the
+                // player still has HP.
                 is_finish();
-                my_turn();
+                if (Hp_self > 0) my_turn();
             })
         );
 
@@ -483,9 +482,9 @@ public class panel_fight : MonoBehaviour
 
 
                 Hp_monster = Mathf.Max(0, Hp_monster);
-                // Slider target is a fraction of the max. Integer division happens before
-                // CeilToInt, so 33 HP of 70 gives 100 * 33 / 70 = 47, then 0.47.
-                float targetValue = Mathf.CeilToInt(100 * Hp_monster / hp_monster_max) / 100.0f;
+                // Slider target is a fraction of the max, rounded up to whole percents, so 33 HP
+                // of 70 gives CeilToInt(47.14) = 48, then 0.48.
+                float targetValue = Mathf.CeilToInt(100f * Hp_monster / hp_monster_max) / 100.0f;
 
                 var seq = DOTween.Sequence();
                 seq.Append(otherSlider.DOValue(targetValue, 1.0f));
@@ -498,7 +497,7 @@ public class panel_fight : MonoBehaviour
                         // number.
                         Current_round += 1;
                         is_finish();
-                        if (current_round < 5) monster_attck(Current_round);
+                        if (current_round < 5 && Hp_monster > 0) monster_attck(Current_round);
                     })
                 );
                 seq.Play();
@@ -534,7 +533,8 @@ public class panel_fight : MonoBehaviour
             player_data.Player_data_instance.Face += (Hp_self - Hp_monster);
             MessageCenter.sendMessage("refresh_ui_data");
             GameObject.Destroy(gameObject);
-
+            // The fight is over, so roundover must not count the Face change a second time.
+            return;
         }
 
         roundover();

@@ -64,6 +64,25 @@ public class ActionTests : TestGame
 		Assert.Empty(action_manager.InstanceActionManager.FacefightList);
 	}
 
+	/// <summary>The opponent's HP reaching zero on the fifth round gives the HP gap to face once.</summary>
+	[Fact]
+	public void FaceFightWonOnTheFifthRoundAddsTheHpGapOnce()
+	{
+		Week(5, 8010001);
+		float face = PD.Face;
+		Click(List + "facefight");
+		Chat();
+		Click(Hud + "/action/1/confirm");
+		Engine.Run(8);
+		// As after four rounds: the opponent has 10 HP left, which the talent takes.
+		panel_fight fight = Get<panel_fight>(Hud + "/action/Panel_fighting(Clone)");
+		fight.Current_round = 4;
+		fight.Hp_monster = 10;
+		Click(Child(Hud + "/action/Panel_fighting(Clone)/list"), 5);
+		Assert.False(GameObject.Find("Panel_fighting(Clone)"));
+		Assert.Equal(face + 100 - 6, PD.Face);
+	}
+
 	[Fact]
 	public void MessageShowsItsTextUntilClosed()
 	{
