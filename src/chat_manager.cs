@@ -90,7 +90,7 @@ public class chat_manager : MonoBehaviour
         {
             if(instanceChatManager == null)
             {
-                instanceChatManager = new chat_manager();
+                instanceChatManager = new GameObject("chat_manager").AddComponent<chat_manager>();
             }
             return instanceChatManager;
         }
@@ -355,7 +355,6 @@ public class chat_manager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        InstanceChatManager = this;
     }
     private void SpaceAction()
     {
@@ -374,6 +373,8 @@ public class chat_manager : MonoBehaviour
     /// </summary>
     private void Awake()
     {
+        // Set here, not in Start, so that a read before Start finds this manager and makes no other.
+        InstanceChatManager = this;
         SpaceController.Instance.SetAction(SpaceAction);
     }
     private void OnDestroy()

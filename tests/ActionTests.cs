@@ -131,6 +131,17 @@ public class ActionTests : TestGame
 		Assert.Equal(wisdom + 10, PD.Wisdom);
 	}
 
+	/// <summary>A chat started as the game screen is built, before the chat manager's Start has run.</summary>
+	[Fact]
+	public void ChatStartedBeforeTheChatManagerStartsIsShown()
+	{
+		Engine.LoadScene("Main");
+		bool closed = false;
+		chat_manager.InstanceChatManager.start_chat(620004, 0, 0, () => closed = true, "Hello!");
+		Assert.Equal("Hello!", Chat());
+		Assert.True(closed);
+	}
+
 	[Fact]
 	public void ScoreChatGivesMoney()
 	{
