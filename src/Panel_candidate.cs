@@ -106,9 +106,9 @@ public class Panel_candidate : MonoBehaviour {
             // turns it back on.
             mask.GetComponent<Image>().raycastTarget = false;
             mText.text = string.Empty;
-            // The match ends only after the player's own turn (type 3) once left_round has reached
-            // 0; any other click starts the next turn.
-            if (left_round == 0 && current_round_type == 3)
+            // The match ends only after the player's own turn (type 3) in the last round, where
+            // left_round is 1; any other click starts the next turn.
+            if (left_round == 1 && current_round_type == 3)
             {
                 this.end();
             }

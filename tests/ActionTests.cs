@@ -231,14 +231,15 @@ public class ActionTests : TestGame
 		Click(List + "candidate", 2.5f);
 		const string panel = Hud + "/Panel_candidate(Clone)";
 		Assert.StartsWith("这次选班干部", Chat());
-		// Five turns of the three candidates; on its own turn the child helps classmates.
-		for (int turn = 0; turn < 15; turn++)
+		// Four rounds of the three candidates' turns; on its own turn the child helps classmates.
+		for (int turn = 0; turn < 12; turn++)
 		{
 			Engine.Run(5);
 			GameObject skills = Find(panel + "/Panel/player3/trigger_list");
 			if (skills.transform.childCount > 0 && skills.activeSelf) Click(Child(panel + "/Panel/player3/trigger_list").transform.Find("Text").gameObject, 5);
 			Click(panel + "/Mask");
 		}
+		Assert.Equal("当前剩余1回合", Text(panel + "/Text"));
 		Assert.Equal("这次班干部选举的结果很明显，我们给掌声鼓励下！", Chat());
 		Assert.False(GameObject.Find("Panel_candidate(Clone)"));
 		Assert.Equal(wisdom + 20 * 18, PD.Wisdom);
