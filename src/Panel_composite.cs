@@ -399,10 +399,15 @@ public class Panel_composite : MonoBehaviour
 		gameObject.name = randomID.ToString();
 		gameObject.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", randomID).GetString("name");
 		gameObject.transform.DOShakeScale(1f, 0.2f, 2, 20f);
-		// An unclicked inspiration is removed after 2 seconds.
-		Destroy(gameObject, 2f);
+		// An unclicked inspiration is removed after 2 seconds; a click takes the removal back, so that
+		// the flight below ends and gives the gain.
+		Tweener removal = DOTween.To(() => Vector3.zero, v => { }, Vector3.zero, 2f).OnComplete(delegate
+		{
+			Destroy(gameObject);
+		});
 		gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate
 		{
+			removal.OnComplete(null);
 			// On click every other inspiration under "list" is destroyed, keeping only those with
 			// the same id name.
 			for (int i = 0; i < transform.Find("list").childCount; i++)

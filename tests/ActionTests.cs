@@ -271,6 +271,29 @@ public class ActionTests : TestGame
 		Assert.True(Achieved("No first"));
 	}
 
+	/// <summary>An inspiration clicked late in its 2 s still flies to the stats and gives its gain (with the
+	/// child's stats at 0 the writing itself gives nothing).</summary>
+	[Fact]
+	public void EssayInspirationClickedLateGivesItsGain()
+	{
+		Week(20);
+		PD.Iq = PD.Eq = PD.Imagination = PD.Memory = 0;
+		Click(List + "composition");
+		const string panel = Hud + "/Panel_composite(Clone)";
+		for (int chat = 0; chat < 4; chat++) Chat();
+		Click(Child(panel + "/buttons"), 1);
+		Chat();
+		Click(Child(panel + "/buttons"), 1);
+		Engine.Run(6);
+		Engine.Click(Child("Canvas/chat_manager"));
+		while (Find(panel + "/list").transform.childCount == 0) Engine.Step();
+		Panel_composite essay = Get<Panel_composite>(panel);
+		int score = essay.Logic + essay.Imagination + essay.Conception + essay.Skill;
+		Engine.Run(1.85f);
+		Click(Child(panel + "/list"), 1);
+		Assert.True(essay.Logic + essay.Imagination + essay.Conception + essay.Skill > score);
+	}
+
 	/// <summary>The red packet of round 13 from its button to the start of its first round.</summary>
 	static string RedPacket()
 	{
