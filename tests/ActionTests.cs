@@ -64,6 +64,25 @@ public class ActionTests : TestGame
 		Assert.Empty(action_manager.InstanceActionManager.FacefightList);
 	}
 
+	/// <summary>The opponent's HP reaching zero on the fifth round gives the HP gap to face once.</summary>
+	[Fact]
+	public void FaceFightWonOnTheFifthRoundAddsTheHpGapOnce()
+	{
+		Week(5, 8010001);
+		float face = PD.Face;
+		Click(List + "facefight");
+		Chat();
+		Click(Hud + "/action/1/confirm");
+		Engine.Run(8);
+		// As after four rounds: the opponent has 10 HP left, which the talent takes.
+		panel_fight fight = Get<panel_fight>(Hud + "/action/Panel_fighting(Clone)");
+		fight.Current_round = 4;
+		fight.Hp_monster = 10;
+		Click(Child(Hud + "/action/Panel_fighting(Clone)/list"), 5);
+		Assert.False(GameObject.Find("Panel_fighting(Clone)"));
+		Assert.Equal(face + 100 - 6, PD.Face);
+	}
+
 	[Fact]
 	public void MessageShowsItsTextUntilClosed()
 	{
@@ -110,6 +129,17 @@ public class ActionTests : TestGame
 		Engine.Run(0.5f);
 		Assert.Equal(0, Find("Canvas/chat_manager").transform.childCount);
 		Assert.Equal(wisdom + 10, PD.Wisdom);
+	}
+
+	/// <summary>A chat started as the game screen is built, before the chat manager's Start has run.</summary>
+	[Fact]
+	public void ChatStartedBeforeTheChatManagerStartsIsShown()
+	{
+		Engine.LoadScene("Main");
+		bool closed = false;
+		chat_manager.InstanceChatManager.start_chat(620004, 0, 0, () => closed = true, "Hello!");
+		Assert.Equal("Hello!", Chat());
+		Assert.True(closed);
 	}
 
 	[Fact]
@@ -201,14 +231,15 @@ public class ActionTests : TestGame
 		Click(List + "candidate", 2.5f);
 		const string panel = Hud + "/Panel_candidate(Clone)";
 		Assert.StartsWith("这次选班干部", Chat());
-		// Five turns of the three candidates; on its own turn the child helps classmates.
-		for (int turn = 0; turn < 15; turn++)
+		// Four rounds of the three candidates' turns; on its own turn the child helps classmates.
+		for (int turn = 0; turn < 12; turn++)
 		{
 			Engine.Run(5);
 			GameObject skills = Find(panel + "/Panel/player3/trigger_list");
 			if (skills.transform.childCount > 0 && skills.activeSelf) Click(Child(panel + "/Panel/player3/trigger_list").transform.Find("Text").gameObject, 5);
 			Click(panel + "/Mask");
 		}
+		Assert.Equal("当前剩余1回合", Text(panel + "/Text"));
 		Assert.Equal("这次班干部选举的结果很明显，我们给掌声鼓励下！", Chat());
 		Assert.False(GameObject.Find("Panel_candidate(Clone)"));
 		Assert.Equal(wisdom + 20 * 18, PD.Wisdom);
@@ -238,6 +269,29 @@ public class ActionTests : TestGame
 		Assert.False(GameObject.Find("Panel_composite(Clone)"));
 		Assert.Equal(wisdom + 1000, PD.Wisdom);
 		Assert.True(Achieved("No first"));
+	}
+
+	/// <summary>An inspiration clicked late in its 2 s still flies to the stats and gives its gain (with the
+	/// child's stats at 0 the writing itself gives nothing).</summary>
+	[Fact]
+	public void EssayInspirationClickedLateGivesItsGain()
+	{
+		Week(20);
+		PD.Iq = PD.Eq = PD.Imagination = PD.Memory = 0;
+		Click(List + "composition");
+		const string panel = Hud + "/Panel_composite(Clone)";
+		for (int chat = 0; chat < 4; chat++) Chat();
+		Click(Child(panel + "/buttons"), 1);
+		Chat();
+		Click(Child(panel + "/buttons"), 1);
+		Engine.Run(6);
+		Engine.Click(Child("Canvas/chat_manager"));
+		while (Find(panel + "/list").transform.childCount == 0) Engine.Step();
+		Panel_composite essay = Get<Panel_composite>(panel);
+		int score = essay.Logic + essay.Imagination + essay.Conception + essay.Skill;
+		Engine.Run(1.85f);
+		Click(Child(panel + "/list"), 1);
+		Assert.True(essay.Logic + essay.Imagination + essay.Conception + essay.Skill > score);
 	}
 
 	/// <summary>The red packet of round 13 from its button to the start of its first round.</summary>
