@@ -26,7 +26,7 @@ public class panel_work : MonoBehaviour
 
     /// <summary>
     /// Builds one button per owned job named by its id; show_id later finds the button by that
-    /// name. MyworkInts must not be empty because index 0 is selected by default.
+    /// name. The first job, if any, is selected by default.
     /// </summary>
     public void init()
     {
@@ -50,7 +50,8 @@ public class panel_work : MonoBehaviour
         }
         //default 
 
-        show_id(workmanager.InstanceWorkmanager.MyworkInts[0]);
+        if (workmanager.InstanceWorkmanager.MyworkInts.Count > 0)
+            show_id(workmanager.InstanceWorkmanager.MyworkInts[0]);
 
      	
     }
@@ -108,11 +109,12 @@ public class panel_work : MonoBehaviour
                 break;
         }
 
-        // Non-type-1 jobs are consumed: their button goes and the first job left is shown.
+        // Non-type-1 jobs are consumed: their button goes and the first job left, if any, is shown.
         if(xmlData.GetString("type") != 1.ToString()){
             workmanager.InstanceWorkmanager.MyworkInts.Remove(id);
             Destroy(ListGameObject.transform.Find(id.ToString()).gameObject);
-            show_id(workmanager.InstanceWorkmanager.MyworkInts[0]);
+            if (workmanager.InstanceWorkmanager.MyworkInts.Count > 0)
+                show_id(workmanager.InstanceWorkmanager.MyworkInts[0]);
         }    
         MessageCenter.sendMessage("refresh_ui_data");
     }

@@ -159,8 +159,8 @@ public class panel_working : MonoBehaviour
         MyGraphic.Initialize(true);
         lzhspine.change_anim_ui2(MyGraphic, MyGraphic.skeletonDataAsset, workData.GetString("idle"), true);
 
-        // Rounded up; money 10 with multiplier 1.6 pays 16.
-        int getvalue=Mathf.CeilToInt( workData.GetInt("money")*Para );
+        // Rounded up at the shown multiplier (one decimal); money 10 with multiplier 1.6 pays 16.
+        int getvalue=Mathf.CeilToInt( workData.GetInt("money")*Mathf.RoundToInt(Para*10)/10f );
         string desc=workData.GetString("name")+"的工作终于完成了！"+"获得零用钱： "+getvalue+"！";
         player_data.Player_data_instance.Money+=getvalue;
         MessageCenter.sendMessage("refresh_ui_data");

@@ -33,7 +33,7 @@ public class workmanager : MonoBehaviour
 	public static workmanager InstanceWorkmanager {
 		get {
 			if (instanceWorkmanager == null) {
-				instanceWorkmanager = new workmanager();
+				instanceWorkmanager = new GameObject("workmanager").AddComponent<workmanager>();
 			}
 
 			return instanceWorkmanager;
