@@ -212,12 +212,13 @@ public class facereward_manager : MonoBehaviour {
     }
     private void ClearButtons()
     {
-        // Child 0 is the base button; everything after it was made by CreateButton.
-        while (mFaceReward.childCount > 1)
+        // Only the clones of ButtonGameObject were made by CreateButton; the fixed children (the
+        // base button, cue) stay.
+        for (int i = mFaceReward.childCount - 1; i >= 0; i--)
         {
-            // Immediate destroy so childCount drops inside the loop; plain Destroy would keep the
-            // count unchanged and loop forever.
-            DestroyImmediate(mFaceReward.GetChild(1).gameObject);
+            // Immediate destroy so the buttons are gone before enter_button makes new ones.
+            if (mFaceReward.GetChild(i).name == ButtonGameObject.name + "(Clone)")
+                DestroyImmediate(mFaceReward.GetChild(i).gameObject);
         }
     }
     /// <summary>

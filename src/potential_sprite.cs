@@ -12,6 +12,7 @@ public class potential_sprite : MonoBehaviour, IPointerEnterHandler
 
     public SkeletonGraphic SpineGraphic;
     int add_value = 2;
+    bool is_collected;
 
 	void Start () 
     {
@@ -27,6 +28,9 @@ public class potential_sprite : MonoBehaviour, IPointerEnterHandler
 
     public void collect()
     {
+        // Collected once: entering again during the death animation adds nothing.
+        if (is_collected) return;
+        is_collected = true;
         add_potential();
         StartCoroutine(endEnumerator());
     }
@@ -35,6 +39,7 @@ public class potential_sprite : MonoBehaviour, IPointerEnterHandler
         SpineGraphic.Skeleton.SetToSetupPose();
         SpineGraphic.AnimationState.SetAnimation(0, "play",false);
         yield return new WaitForSeconds(0.3f);
+        if (is_collected) yield break;
         SpineGraphic.Skeleton.SetToSetupPose();
         SpineGraphic.AnimationState.SetAnimation(0, "idle",true);
         yield return 0;
