@@ -180,11 +180,11 @@ public class Panel_blinddate : MonoBehaviour
     /// <returns></returns>
     public bool is_condition(int winrate)
     {
-        // Range(0, 100) yields 0 to 99 and the check is <=, so a winrate of 50 succeeds on 51 of
-        // 100 results and a winrate of 0 still succeeds on a roll of 0.
+        // Range(0, 100) yields 0 to 99 and the check is <, so a winrate of 50 succeeds on 50 of
+        // 100 results and a winrate of 0 never succeeds.
         var result = UnityEngine.Random.Range(0, 100);
         print(result);
-        if (result <= winrate)
+        if (result < winrate)
         {
             return true;
         }
@@ -230,7 +230,7 @@ public class Panel_blinddate : MonoBehaviour
         // third random pick only runs when no favourite was found.
         if (Blinddates.Count <= 2)
         {
-            var randomId2 = Random.Range(0, blinddateIDList.Count - 1);
+            var randomId2 = Random.Range(0, blinddateIDList.Count);
             Blinddates.Add(blinddate.create(blinddateIDList[randomId2]));
         }
         print(Blinddates.Count);

@@ -9,8 +9,8 @@ public class blinddate_manager : MonoBehaviour
 {
     private static blinddate_manager instanceManager=null;
     /// <summary>
-    /// Falls back to a new instance when none exists yet, so reads before Start get a separate
-    /// object from the one in the scene.
+    /// Falls back to a manager on a new GameObject when none exists yet, so reads before Start get a
+    /// separate object from the one in the scene.
     /// </summary>
     public static blinddate_manager InstanceManager
     {
@@ -18,7 +18,7 @@ public class blinddate_manager : MonoBehaviour
         {
             if(instanceManager == null)
             {
-                instanceManager = new blinddate_manager();
+                instanceManager = new GameObject("blinddate_manager").AddComponent<blinddate_manager>();
             }
             return instanceManager;
         }

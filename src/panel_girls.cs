@@ -325,9 +325,10 @@ public class panel_girls : MonoBehaviour {
 		if (girlmanager.InstanceGirlmanager.GirlsDictionary.ContainsKey(girl_id))
 		{
 			// Gain is love plus base_loving, capped at the gift's max_loving. For example, 40 + 5
-			// + 3 = 48 when max is 100.
+			// + 3 = 48 when max is 100; affection already above the cap is kept, not lowered.
+			int loving = girlmanager.InstanceGirlmanager.GirlsDictionary[girl_id];
 			girlmanager.InstanceGirlmanager.GirlsDictionary[girl_id] += love + gift.GetInt("base_loving");
-            girlmanager.InstanceGirlmanager.GirlsDictionary[girl_id] = Mathf.Min(girlmanager.InstanceGirlmanager.GirlsDictionary[girl_id], gift.GetInt("max_loving"));
+            girlmanager.InstanceGirlmanager.GirlsDictionary[girl_id] = Mathf.Min(girlmanager.InstanceGirlmanager.GirlsDictionary[girl_id], Mathf.Max(gift.GetInt("max_loving"), loving));
             CheckAchievement();
 		}   
     }
