@@ -16,11 +16,10 @@ public class emailbox : MonoBehaviour
 
     public void Addemail(string email)
     {
-        // Destroy takes effect at the end of the frame, so childCount still counts children
-        // destroyed earlier in the same frame.
+        // Destroyed at once, so several lines added in one frame each remove a different oldest one.
         if (transform.childCount > 10)
         {
-            Destroy(transform.GetChild(0).gameObject);
+            DestroyImmediate(transform.GetChild(0).gameObject);
         }
         GameObject e = Instantiate(PrefabEmail, gameObject.transform);
 
@@ -34,7 +33,7 @@ public class emailbox : MonoBehaviour
 
         if (transform.childCount > 10)
         {
-            Destroy(transform.GetChild(0).gameObject);
+            DestroyImmediate(transform.GetChild(0).gameObject);
         }
     }
     void Start()

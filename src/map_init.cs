@@ -58,9 +58,8 @@ public class map_init : MonoBehaviour
         }
         else
         {
-            // Random.Range over ints excludes the upper bound, so the last SceneList entry is
-            // never picked here.
-            randomint = Random.Range(0, SceneList.Count - 1);
+            // Random.Range over ints excludes the upper bound, so any SceneList entry can be picked.
+            randomint = Random.Range(0, SceneList.Count);
         }
         NaodongListGameObject = SceneList[randomint];
     }

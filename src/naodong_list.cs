@@ -39,8 +39,7 @@ public class naodong_list : MonoBehaviour
 			   }
 		   }
 
-		   // If no slot is Locked the list is empty, and smallHome_NBG[index] below throws once a
-		   // slot reaches the non-preset branch.
+		   // If no slot is Locked the list is empty, and no slot becomes a gate below.
 		   int index = Random.Range(0, smallHome_NBG.Count);
 		   if (map_init.Instantce.NaodongMaps.ContainsKey(map_init.Instantce.curDateListNum))
 		   {
@@ -64,7 +63,7 @@ public class naodong_list : MonoBehaviour
 				   {
 					   // A gate appears only when the naodong level is not a multiple of 4 and not
 					   // in the first round, e.g. level 5 in round 2.
-					   if (i == smallHome_NBG[index] && player_data.Player_data_instance.naodong_level % 4 != 0 &&
+					   if (smallHome_NBG.Count > 0 && i == smallHome_NBG[index] && player_data.Player_data_instance.naodong_level % 4 != 0 &&
 					       player_data.Player_data_instance.Round_current > 1)
 					   {
 						   naodongscript.is_gate_naodong = true;

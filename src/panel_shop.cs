@@ -316,7 +316,8 @@ public class panel_shop : MonoBehaviour
         }
         // Selects the first filtered item by default; an empty finalList throws here.
         current_item_id = shop.InstanceShop.finalList[0];
-        ItemlistGameObject.transform.GetChild(0).transform.Find("spine").gameObject.SetActive(true);
+        // Its slot is the first of its type's row: 0, 4 or 8.
+        ItemlistGameObject.transform.GetChild((ReadXml.GetData("shop", current_item_id).GetInt("type") - 1) * 4).transform.Find("spine").gameObject.SetActive(true);
         showinfo();
     }
 
