@@ -166,8 +166,29 @@ public class SideTests : TestGame
 		Assert.True(PD.Money >= 20);
 		Assert.Equal(Mathf.CeilToInt(20 * working.Para), PD.Money);
 		Assert.Equal(PD.Money.ToString(), Text(Hud + "/panel_money/Text"));
-		Click(work + "/PanelworkinGameObject(Clone)");
+		// A multiplier of 1.3 reached by three boosts of 0.1 pays 1.3 times the money, not one more.
+		working.Para = 1f;
+		for (int i = 0; i < 3; i++) working.Para += 0.1f;
+		int money = PD.Money;
+		working.done();
+		Assert.Equal("1.3", working.ValueText.text);
+		Assert.Equal(money + 26, PD.Money);
+		Click(work + "/PanelworkinGameObject(Clone)", 2);
 		Assert.False(panel_work.InstancePanelWork.isWorking);
+	}
+
+	[Fact]
+	public void TheLastJobConsumedLeavesAnEmptyListThatStillOpens()
+	{
+		Begin(12);
+		workmanager.InstanceWorkmanager.MyworkInts = new List<int> { 1003 };
+		FaceButton(1);
+		string work = Hud + "/Panel_work(Clone)";
+		Click(work + "/info/Button");
+		Assert.Equal(50, PD.Money);
+		Assert.Equal(0, Find(work + "/mask/Rect/list").transform.childCount);
+		FaceButton(1);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -185,6 +206,41 @@ public class SideTests : TestGame
 		Assert.Equal("Sell papers", Text(work + "/info/name"));
 		Click(work + "/info/Button");
 		Assert.NotNull(Find(work + "/PanelworkinGameObject(Clone)"));
+	}
+
+	[Fact]
+	public void HoveringTheFaceRewardIconKeepsItsOwnParts()
+	{
+		Begin(12);
+		GameObject icon = Find(Hud + "/face_reward");
+		GameObject cue = icon.transform.Find("cue").gameObject;
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.PointerEnter(icon);
+			Engine.Run(0.2f);
+			Engine.PointerExit(icon);
+			Engine.Run(0.2f);
+		}
+		Engine.PointerEnter(icon);
+		Engine.Run(0.2f);
+		Assert.False(cue == null);
+		Assert.Equal(4, icon.transform.childCount);
+	}
+
+	[Fact]
+	public void APotentialSpriteIsCollectedOnce()
+	{
+		Begin(10);
+		GameObject sprite = new GameObject("potential_sprite");
+		sprite.AddComponent<potential_sprite>();
+		Engine.Run(0.1f);
+		float potential = PD.Potentiality;
+		Engine.PointerEnter(sprite);
+		Engine.Run(0.1f);
+		Engine.PointerEnter(sprite);
+		Engine.Run(1);
+		Assert.Equal(potential + 2, PD.Potentiality);
+		Assert.True(sprite == null);
 	}
 
 	[Fact]
@@ -221,6 +277,38 @@ public class SideTests : TestGame
 		Assert.Equal(gift.GetInt("girl1001") + gift.GetInt("base_loving"), girlmanager.InstanceGirlmanager.GirlsDictionary[1001]);
 		Assert.True(girlmanager.InstanceGirlmanager.GirlsDictionary[1001] > 0);
 		Assert.Equal(100 - gift.GetInt("needmoney"), PD.Money);
+	}
+
+	[Fact]
+	public void AGiftNeverLowersAffectionAboveItsCap()
+	{
+		Begin(28);
+		PD.Money = 100;
+		Click(Hud + "/button_girl");
+		girlmanager.InstanceGirlmanager.GirlsDictionary[1001] = 150;
+		Click(Hud + "/Panel_girls(Clone)/Panel/Bgs/bg_bg1");
+		// The best gift, capped at 100 or less, keeps the 150 already earned.
+		XmlList gifts = ReadXml.GetList("girl_gift");
+		int Gain(int i) { XmlData g = gifts.Get(ReadXml.GetIDList("girl_gift").First(id => gifts.Get(id).GetString("name") == Text(Hud + "/ChatGameObject(Clone)/Panel/Button" + i + "/Text"))); return g.GetInt("girl1001") + g.GetInt("base_loving"); }
+		int best = Enumerable.Range(1, 3).OrderBy(i => -Gain(i)).First();
+		Assert.True(Gain(best) > 0);
+		Click(Hud + "/ChatGameObject(Clone)/Panel/Button" + best);
+		Assert.True(PD.Money < 100);
+		Assert.Equal(150, girlmanager.InstanceGirlmanager.GirlsDictionary[1001]);
+	}
+
+	[Fact]
+	public void EveryNaodongBoardCanBeDrawnForANewSlot()
+	{
+		Begin(3);
+		map_init map = map_init.Instantce;
+		var drawn = new HashSet<int>();
+		for (map.curDateListNum = 100; map.curDateListNum < 130; map.curDateListNum++)
+		{
+			map.randomlist();
+			drawn.Add(map.SceneList.IndexOf(map.NaodongListGameObject));
+		}
+		Assert.Equal(new[] { 0, 1, 2 }, drawn.OrderBy(i => i));
 	}
 
 	/// <summary>The review the week's end opens every fifth round (myplayer.CheckReview, from endweek).</summary>
