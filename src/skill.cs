@@ -234,10 +234,11 @@ public class skill : MonoBehaviour
 
     /// <summary>
     /// The price is checked against Wisdom and deducted before finish_skill starts the coroutine,
-    /// so the spend happens even if the skill turns out not to be in UnlockDictionary.
+    /// only while the skill is still in UnlockDictionary, so a second press pays nothing.
     /// </summary>
     public void learnstart()
 	{
+		if (!skill_manager.InstanceManager.UnlockDictionary.ContainsKey(this.id)) return;
 		if (need_wisdom <= player_data.Player_data_instance.Wisdom) {
 			gameObject.transform.Find ("Button").gameObject.transform.Find("Text").gameObject.SetActive(false);
 
@@ -383,13 +384,11 @@ public class skill : MonoBehaviour
     }
 
     /// <summary>
-    /// Registration happens in Awake and removal in OnDisable, so a re-enabled item does not
-    /// register again; Start only refreshes it once.
+    /// Registration happens in OnEnable and removal in OnDisable, so a re-enabled item registers
+    /// again; Start only refreshes it once.
     /// </summary>
     void Awake()
     {
-        MessageCenter.AddMsgListener("refresh_ui_data", updatavalue);
-
         buttonGameObject = transform.Find("Button").gameObject;
         button = buttonGameObject.GetComponent<Button>();
         buttonText = buttonGameObject.transform.Find("Text").GetComponent<Text>();
@@ -401,6 +400,10 @@ public class skill : MonoBehaviour
 
         EventTriggerListener.Get(gameObject).onEnter = OnEnter;
         EventTriggerListener.Get(gameObject).onExit = OnExit;
+    }
+    void OnEnable()
+    {
+        MessageCenter.AddMsgListener("refresh_ui_data", updatavalue);
     }
     void OnDisable()
     {
