@@ -111,42 +111,41 @@ public class lifeprocess : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every stat is appended, including zeros, so the result is never empty and the NothingChange
-    /// fallback on the last line is never reached.
+    /// Only the stats that change are appended; when none does, the NothingChange text is returned.
     /// </summary>
     public string valuestring()
     {
         string result = string.Empty;
         string temp = Wisdom > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Wisdom") + temp + Wisdom;
+        if (Wisdom != 0) result += ReadXml.GetString("Wisdom") + temp + Wisdom;
         temp = Potentiality > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Potentiality") + temp + Potentiality;
+        if (Potentiality != 0) result += ReadXml.GetString("Potentiality") + temp + Potentiality;
         temp = Face > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("ParentFace") + temp + Face;
+        if (Face != 0) result += ReadXml.GetString("ParentFace") + temp + Face;
         temp = IQ > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("IQ") + temp + IQ;
+        if (IQ != 0) result += ReadXml.GetString("IQ") + temp + IQ;
         temp = Eq > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("EQ") + temp + Eq;
+        if (Eq != 0) result += ReadXml.GetString("EQ") + temp + Eq;
         temp = Imagination > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Imagination") + temp + Imagination;
+        if (Imagination != 0) result += ReadXml.GetString("Imagination") + temp + Imagination;
         temp = Memory > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Memory") + temp + Memory;
+        if (Memory != 0) result += ReadXml.GetString("Memory") + temp + Memory;
         temp = Stamination > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Stamination") + temp + Stamination;
+        if (Stamination != 0) result += ReadXml.GetString("Stamination") + temp + Stamination;
         temp = Charm > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Charm") + temp + Charm;
+        if (Charm != 0) result += ReadXml.GetString("Charm") + temp + Charm;
         temp = Confidence > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("Confidence") + temp + Confidence;
+        if (Confidence != 0) result += ReadXml.GetString("Confidence") + temp + Confidence;
         temp = IQ_round > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("RoundIQ") + temp + IQ_round;
+        if (IQ_round != 0) result += ReadXml.GetString("RoundIQ") + temp + IQ_round;
         temp = EQ_round > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("RoundEQ") + temp + EQ_round;
+        if (EQ_round != 0) result += ReadXml.GetString("RoundEQ") + temp + EQ_round;
         temp = imagination_round > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("RoundImagination") + temp + imagination_round;
+        if (imagination_round != 0) result += ReadXml.GetString("RoundImagination") + temp + imagination_round;
         temp = memory_round > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("RoundMemory") + temp + memory_round;
+        if (memory_round != 0) result += ReadXml.GetString("RoundMemory") + temp + memory_round;
         temp = stamination_round > 0 ? "+" : string.Empty;
-        result += ReadXml.GetString("RoundStamination") + temp + stamination_round;
+        if (stamination_round != 0) result += ReadXml.GetString("RoundStamination") + temp + stamination_round;
         result = result == string.Empty ? ReadXml.GetString("NothingChange") : result;
         return result;
     }
@@ -296,7 +295,7 @@ public class lifeprocess : MonoBehaviour {
         else if (player_data.Player_data_instance.Pressure > 0 && player_data.Player_data_instance.Pressure < 30 && player_data.Player_data_instance.Round_current > 12 && !lifeprocess_manager.InstanceLifeprocessManager.already_self && NumbercialDesigner.probability((int)(Math.Pow(1f - player_data.Player_data_instance.Pressure / 100f, 3) * 100)))//没压力
         {
             print("压力刚好，动力十足！");
-            audio_manager.InstanceAudioManager.PlayAudio("badthing");
+            audio_manager.InstanceAudioManager.PlayAudio("goodthing");
             emotion_thing(3);
             lifeprocess_manager.InstanceLifeprocessManager.already_self = true;
 
@@ -310,10 +309,9 @@ public class lifeprocess : MonoBehaviour {
     {
         lifeprocess_manager.InstanceLifeprocessManager.inEvent = true;
         List<int> m_emotion_list = ReadXml.GetIDList("emotion", "type", type.ToString());
-        // Random.Range with int bounds excludes the maximum, so the last id in the list is never
-        // picked; a single-entry list still picks index 0, while an empty list makes the index
-        // lookup throw.
-        int rnd = UnityEngine.Random.Range(0, m_emotion_list.Count - 1);
+        // Random.Range with int bounds excludes the maximum, so any id in the list can be picked;
+        // an empty list makes the index lookup throw.
+        int rnd = UnityEngine.Random.Range(0, m_emotion_list.Count);
         int chatId = ReadXml.GetData("emotion", m_emotion_list[rnd]).GetInt("chat");
         if(chatId!=0)
         {
@@ -343,8 +341,8 @@ public class lifeprocess : MonoBehaviour {
             else remove_status(1);
         }
         List<int> m_list = ReadXml.GetIDList("status", "type", type.ToString());
-        // Same exclusive upper bound as above, so the last status id is never chosen.
-        int rnd = UnityEngine.Random.Range(0, m_list.Count - 1);
+        // Same exclusive upper bound as above, so any status id of the type can be chosen.
+        int rnd = UnityEngine.Random.Range(0, m_list.Count);
         //重复检测
         if (!player_data.Player_data_instance.status.Contains(m_list[rnd]))
         {
@@ -423,9 +421,9 @@ public class lifeprocess : MonoBehaviour {
 
 
         Color m_Color = new Color();
-        // If every stat is zero, num stays empty and int.Parse throws here. A "%" suffix is
+        // If every stat is zero, num stays empty and the label stays empty. A "%" suffix is
         // stripped only for the sign check; the label keeps it.
-        if (int.Parse(num.Replace("%",string.Empty)) >= 0)
+        if (num != string.Empty && int.Parse(num.Replace("%",string.Empty)) >= 0)
         {
             num = "+" + num;
             m_Color = Color.yellow;
