@@ -145,8 +145,8 @@ public class task_manager : MonoBehaviour
 		public  void  ShowCue(bool isTrue=false)
 		{
 			
-			// true forces the cue on. false turns it off only when no entry reports complete, and
-			// the early return leaves it as it was.
+			// true forces the cue on. false turns it off only when no shown item reports complete,
+			// and the early return leaves it as it was.
 			if (isTrue)
 			{
 				itemobj.SetActive(true);
@@ -154,9 +154,9 @@ public class task_manager : MonoBehaviour
 			}
 			else
 			{
-				foreach (var item in TaskDictionary)
+				foreach (var item in TaskGameObject)
 				{
-					if (item.Value.isComplete)
+					if (item.GetComponent<task>().isComplete)
 					{
                         return;
 
@@ -182,9 +182,9 @@ public class task_manager : MonoBehaviour
     //判断需求是否失败
     public void isclose()
     {
-        foreach (var item in TaskDictionary)
+        foreach (var item in new List<task>(TaskDictionary.Values))
         {
-            item.Value.islose();
+            item.islose();
         }
     }
     //添加一个随机可以执行的需求，目前是添加的短期短时间需求
