@@ -414,7 +414,7 @@ public class Panel_plan : MonoBehaviour
         else
         {
             button_start.GetComponent<Button>().interactable = false;
-            button_start.transform.Find("Text").GetComponent<Text>().color = new Color(223, 223, 223, 255);
+            button_start.transform.Find("Text").GetComponent<Text>().color = new Color32(223, 223, 223, 255);
             // Marks the first empty slot as the next one to fill; reached only when fewer than six
             // entries exist.
             list_plan_gameobject[lifeprocess_manager.InstanceLifeprocessManager.PlanLifeprocesses.Count].gameObject.transform.Find("circle").gameObject.SetActive(true);

@@ -413,7 +413,7 @@ public class lifeprocess_manager : MonoBehaviour
                 print(Skill_open_list[i]);
                 var createitem = Instantiate(skill_open_item, obj_new.gameObject.transform.Find("list").gameObject.transform.position, Quaternion.identity, obj_new.gameObject.transform.Find("list").gameObject.transform);
                 createitem.transform.Find("name").gameObject.GetComponent<Text>().text = ReadXml.GetData("skill", Skill_open_list[i]).GetString("name");
-                string imagestring = ReadXml.GetData("lifeprocess", Skill_open_list[i]).GetString("Image");
+                string imagestring = ReadXml.GetData("lifeprocess", ReadXml.GetData("skill", Skill_open_list[i]).GetInt("process")).GetString("Image");
                 createitem.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + imagestring, typeof(Sprite)) as Sprite;
 
                 Tweener aTweener = createitem.transform.DOScale(new Vector3(1.5f, 1.5f, 0), 0.2f);
@@ -696,6 +696,7 @@ public class lifeprocess_manager : MonoBehaviour
             PanelProcesscurrent.transform.Find("choose").Find("no").gameObject.SetActive(true);
             PanelProcesscurrent.transform.Find("choose").Find("Text").GetComponent<Text>().text = "你也有相似经历吗？";
 
+            PanelProcesscurrent.transform.Find("choose").Find("yes").GetComponent<Button>().onClick.RemoveAllListeners();
             PanelProcesscurrent.transform.Find("choose").Find("yes").GetComponent<Button>().onClick.AddListener(() =>
             {
                 PanelProcesscurrent.transform.Find("choose").Find("yes").gameObject.SetActive(false);
@@ -703,6 +704,7 @@ public class lifeprocess_manager : MonoBehaviour
                 PanelProcesscurrent.transform.Find("choose").Find("Text").GetComponent<Text>().text = thisLifeprocess.consensus + "人与你有相似经历";
             });
 
+            PanelProcesscurrent.transform.Find("choose").Find("no").GetComponent<Button>().onClick.RemoveAllListeners();
             PanelProcesscurrent.transform.Find("choose").Find("no").GetComponent<Button>().onClick.AddListener(() =>
             {
                 PanelProcesscurrent.transform.Find("choose").Find("yes").gameObject.SetActive(false);
