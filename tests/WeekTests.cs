@@ -265,6 +265,37 @@ public class WeekTests : TestGame
 	}
 
 	[Fact]
+	public void ASkillPressedTwiceWhileItIsLearnedIsPaidOnce()
+	{
+		Saved(new record_data { UnlockskillList = { 8020001 } }, new JObject { ["Round_current"] = 4, ["Wisdom"] = 100, ["Imagination"] = 20 });
+		Click(Hud + "/Panel_mainplay/Toggle_learn");
+		Click(Learn + "/8020001/Button", 0);
+		Click(Learn + "/8020001/Button", 2);
+		Assert.Equal(90, PD.Wisdom);
+	}
+
+	[Fact]
+	public void ALifeEventIsDescribedByTheStatsItChanges()
+	{
+		Assert.Equal(ReadXml.GetString("Stamination") + "+1", lifeprocess.create(3000).valuestring());
+		Assert.Equal(ReadXml.GetString("NothingChange"), new lifeprocess().valuestring());
+	}
+
+	[Fact]
+	public void AHeartStateCanBeAnyOfItsType()
+	{
+		StartGame();
+		var states = new System.Collections.Generic.HashSet<int>();
+		for (int i = 0; i < 40; i++)
+		{
+			PD.status.Clear();
+			lifeprocess.create(3000).addstatus(1);
+			states.UnionWith(PD.status);
+		}
+		Assert.Equal(ReadXml.GetIDList("status", "type", "1").OrderBy(id => id), states.OrderBy(id => id));
+	}
+
+	[Fact]
 	public void ATalentStaysUntilTheWeekOfItsLastRound()
 	{
 		Saved(new record_data { LearnedTrickList = { 8010001 }, RecordcomedyInts = { 5001 } }, new JObject { ["Round_current"] = 19, ["Pressure"] = 50, ["Parentdream"] = 50 });
