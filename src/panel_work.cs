@@ -109,12 +109,15 @@ public class panel_work : MonoBehaviour
                 break;
         }
 
-        // Non-type-1 jobs are consumed: their button goes and the first job left, if any, is shown.
+        // Non-type-1 jobs are consumed: their button goes and the first job left, if any, is shown;
+        // with none left, the start button starts nothing.
         if(xmlData.GetString("type") != 1.ToString()){
             workmanager.InstanceWorkmanager.MyworkInts.Remove(id);
             Destroy(ListGameObject.transform.Find(id.ToString()).gameObject);
             if (workmanager.InstanceWorkmanager.MyworkInts.Count > 0)
                 show_id(workmanager.InstanceWorkmanager.MyworkInts[0]);
+            else
+                EventTriggerListener.Get(StartButton.gameObject).onClick = null;
         }    
         MessageCenter.sendMessage("refresh_ui_data");
     }

@@ -83,6 +83,11 @@ public class property_value_update : MonoBehaviour
 		
 	}
 
+	void OnDestroy()
+	{
+		MessageCenter.RemoveMsgListener("refresh_ui_data",updatevalue);
+	}
+
 	public void init()
 	{
 		// Replaces the static instance with this scene object before the listener is added.

@@ -221,6 +221,10 @@ public class task_manager : MonoBehaviour
             MessageCenter.AddMsgListener("refresh_ui_data", refreshui);
             showcount();
 		  }
+    void OnDestroy()
+    {
+        MessageCenter.RemoveMsgListener("refresh_ui_data", refreshui);
+    }
       
     void Update()
     {

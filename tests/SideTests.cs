@@ -187,6 +187,8 @@ public class SideTests : TestGame
 		Click(work + "/info/Button");
 		Assert.Equal(50, PD.Money);
 		Assert.Equal(0, Find(work + "/mask/Rect/list").transform.childCount);
+		Click(work + "/info/Button");
+		Assert.Equal(50, PD.Money);
 		FaceButton(1);
 		Assert.Empty(Engine.Errors);
 	}

@@ -47,12 +47,10 @@ public class StartTests : TestGame
 		StartGame(); // the money and the sliders show from round 12
 		Assert.True(Find(Hud + "/panel_money").activeSelf);
 		Engine.LoadScene("main_menu");
-		string[] hud = { "Panel_mainMenu", "Panel_face_bg_text", "Panel_money_text", "panel_parentdream_slider", "panel_pressure_slider",
-			"panel_wisdom_text", "panel_potential_text", "left_round", "mainMenu_value", "guide_manager" };
 		var listeners = (Dictionary<string, MessageCenter.delmsgdelivery>)typeof(MessageCenter)
 			.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		Assert.Empty(listeners.Values.Where(d => d != null).SelectMany(d => d.GetInvocationList())
-			.Select(d => d.Target).OfType<MonoBehaviour>().Where(mb => mb == null && hud.Contains(mb.GetType().Name)));
+			.Select(d => d.Target).OfType<MonoBehaviour>().Where(mb => mb == null).Select(mb => mb.GetType().Name));
 	}
 
 	[Fact]
