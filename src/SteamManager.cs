@@ -20,7 +20,7 @@ public class SteamManager : MonoBehaviour {
 		}
 	}
 
-	private static bool s_EverInialized = false;
+	private static bool s_EverInitialized = false;
 
 	private bool m_bInitialized = false;
 	public static bool Initialized {
@@ -45,7 +45,7 @@ public class SteamManager : MonoBehaviour {
 
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent(begin_analytic.StartUP + "steam");
 
-        if (s_EverInialized) {
+        if (s_EverInitialized) {
 			// This is almost always an error.
 			// The most common case where this happens is when SteamManager gets destroyed because of Application.Quit(),
 			// and then some Steamworks code in some other OnDestroy gets called afterwards, creating a new SteamManager.
@@ -103,7 +103,7 @@ public class SteamManager : MonoBehaviour {
 
 		// This is set only after a successful Init, so a failed Init does not trigger the
 		// double-initialisation exception on a later Awake.
-		s_EverInialized = true;
+		s_EverInitialized = true;
 	}
 
 	// This should only ever get called on first load and after an Assembly reload, You should never Disable the Steamworks Manager yourself.
@@ -150,23 +150,23 @@ public class SteamManager : MonoBehaviour {
 		SteamAPI.RunCallbacks();
 	}
 
-    bool isRequest = false;
+    bool isStatsRequested = false;
     /// <summary>
     /// Stats are requested once at Start. SetAchievement retries the request if that first call
     /// returned false.
     /// </summary>
     private void Start()
     {
-        isRequest = SteamUserStats.RequestCurrentStats();
+        isStatsRequested = SteamUserStats.RequestCurrentStats();
     }
 
     public void SetAchievement(string name) {
-        if(!isRequest)
-            isRequest = SteamUserStats.RequestCurrentStats();
+        if(!isStatsRequested)
+            isStatsRequested = SteamUserStats.RequestCurrentStats();
 
         // StoreStats sends the unlock to Steam right away; SetAchievement alone changes it only
         // locally.
-        if (isRequest)
+        if (isStatsRequested)
         {
             SteamUserStats.SetAchievement(name);
             SteamUserStats.StoreStats();

@@ -26,7 +26,7 @@ public abstract class TestGame : IDisposable
 		UnityEngine.Random.InitState(7);
 		MessageCenter.ClearAllListener();
 		UIManager.instance.panelStack = new Stack<BasePanel>();
-		typeof(SteamManager).GetField("s_EverInialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(SteamManager).GetField("s_EverInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		GameScenes.Register();
 	}
 
