@@ -73,26 +73,26 @@ public class ReadXml :MonoBehaviour{
 		LoadAchievement ();
 	}
 		
-	static XmlList LoadOne(string str)
+	static XmlList LoadOne(string fileName)
 	{
-		XmlDocument xmlDoc = LoadXmlList("/"+str);
+		XmlDocument xmlDoc = LoadXmlList("/"+fileName);
 		//按照表的格式读取，即如下： <root>。。。。。。</root>
 		XmlNode root = xmlDoc.SelectSingleNode ("root");
 
-		XmlList temp2 = new XmlList (new Dictionary<int,XmlData> ());
+		XmlList xmlList = new XmlList (new Dictionary<int,XmlData> ());
 		// Each child element of root becomes one row, and each of its child nodes becomes a column
 		// named by the node.
 		foreach (XmlElement xmlElem in root) {
-			XmlData temp4 = new XmlData (new Dictionary<string,string> ());
+			XmlData xmlData = new XmlData (new Dictionary<string,string> ());
 
-			foreach (XmlNode xmlNote in xmlElem) {
-				temp4.value.Add (xmlNote.Name, xmlNote.InnerText);
+			foreach (XmlNode xmlNode in xmlElem) {
+				xmlData.value.Add (xmlNode.Name, xmlNode.InnerText);
 			}
 			// A row without an id attribute gives GetAttribute an empty string, and int.Parse then
 			// throws.
-			temp2.value.Add (int.Parse (xmlElem.GetAttribute ("id")), temp4);
+			xmlList.value.Add (int.Parse (xmlElem.GetAttribute ("id")), xmlData);
 		}
-		return temp2;
+		return xmlList;
 	}
 
 	static void LoadString(){
@@ -102,20 +102,20 @@ public class ReadXml :MonoBehaviour{
 		StringXml = new Dictionary<string,string> ();
 		foreach (XmlElement xmlElem in root) {
 			string Name = string.Empty;
-			string String = string.Empty;
-			foreach (XmlNode xmlNote in xmlElem) {
-				if (xmlNote.Name == "name") {
-					Name = xmlNote.InnerText;
-				} else if (xmlNote.Name == "string") {
-					String = xmlNote.InnerText;
+			string text = string.Empty;
+			foreach (XmlNode xmlNode in xmlElem) {
+				if (xmlNode.Name == "name") {
+					Name = xmlNode.InnerText;
+				} else if (xmlNode.Name == "string") {
+					text = xmlNode.InnerText;
 					// The table stores line breaks as the two characters backslash and n; they are
 					// turned into real newlines here.
-					String = String.Replace ("\\n", "\n");
+					text = text.Replace ("\\n", "\n");
 				}
 			}
 			// A row with no name node is stored under the empty key, and a second such row makes
 			// Add throw.
-			StringXml.Add (Name, String);
+			StringXml.Add (Name, text);
 		}
 	}
 
@@ -126,16 +126,16 @@ public class ReadXml :MonoBehaviour{
 		AchievementXml = new Dictionary<string,int> ();
 		foreach (XmlElement xmlElem in root) {
 			string Name = string.Empty;
-			int String = 0;
-			foreach (XmlNode xmlNote in xmlElem) {
-				if (xmlNote.Name == "key_name") {
-					Name = xmlNote.InnerText;
-				} else if (xmlNote.Name == "value") {
-					String = int.Parse(xmlNote.InnerText);
+			int value = 0;
+			foreach (XmlNode xmlNode in xmlElem) {
+				if (xmlNode.Name == "key_name") {
+					Name = xmlNode.InnerText;
+				} else if (xmlNode.Name == "value") {
+					value = int.Parse(xmlNode.InnerText);
 				}
 			}
 			// A missing value node stores 0; a repeated key_name makes Add throw.
-			AchievementXml.Add (Name, String);
+			AchievementXml.Add (Name, value);
 		}
 	}
 
@@ -165,31 +165,31 @@ public class ReadXml :MonoBehaviour{
 		// Resources.Load needs the path without its extension; a missing asset returns null and
 		// the next line throws.
 		var asset = Resources.Load (path);
-		string str = asset.ToString ();
+		string text = asset.ToString ();
 		XmlDocument xmlDoc = new XmlDocument ();
 		// With no resolver, external entities and DTDs referenced by the table are never fetched.
 		xmlDoc.XmlResolver = null;
 		//从字符串中读取XML文档
-		xmlDoc.LoadXml (str);
+		xmlDoc.LoadXml (text);
 		return xmlDoc;
 	}
 
 	//查找表中id
 	public static List<int> GetIDList(string fileName,string nodeName = null,string value = null)
 	{
-		List<int>id = new List<int>();
-		XmlList temp = GetList (fileName);
+		List<int>ids = new List<int>();
+		XmlList table = GetList (fileName);
 		// With both filters null every id is returned; otherwise a row matches only when the named
 		// column equals value exactly.
 		if(nodeName == null &&  value == null)
 		{
-			foreach (KeyValuePair<int, XmlData> entry in temp.value)
+			foreach (KeyValuePair<int, XmlData> entry in table.value)
 			{
-				id.Add(entry.Key);
+				ids.Add(entry.Key);
 			}
 		}
 		else{
-		foreach (KeyValuePair<int, XmlData> entry in temp.value)
+		foreach (KeyValuePair<int, XmlData> entry in table.value)
 		{
 			// 该寻找该遍历 表中所有的列 以找到对应的参数
 			foreach (KeyValuePair<string, string> data in entry.Value.value)
@@ -197,7 +197,7 @@ public class ReadXml :MonoBehaviour{
 				// 找到相应的列 并且和目标值相同
 				if(data.Key == nodeName && data.Value == value)
 				{
-						id.Add(entry.Key);
+						ids.Add(entry.Key);
 					// continue only moves on to the next column, but a row has each column name at
 					// most once, so an id is never added twice.
 					continue;
@@ -205,15 +205,14 @@ public class ReadXml :MonoBehaviour{
 			}
 		}
 		}
-		return id;
+		return ids;
 	}
 	public static int GetRandomID(string name,string type = null,string para = null)
 	{
 		List<int> list = ReadXml.GetIDList(name,type,para);
         // An empty match list gives Range(0, 0) = 0, and list[0] then throws.
         int index = UnityEngine.Random.Range(0, list.Count);
-		int id = list[index];
-		return id;
+		return list[index];
 	}
 	public static string GetString(string name)
 	{
