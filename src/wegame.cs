@@ -13,10 +13,10 @@ public class wegame : MonoBehaviour
 
     public bool wegameDlc { get; private set; }
     PlayerAchievementReceived receiver = null;
-    IRailAchievementHelper achiHelper = null;
+    IRailAchievementHelper achievementHelper = null;
     RailID player = null;
     RailDlcID dlcId = null;
-    IRailPlayerAchievement achievemnt = null;
+    IRailPlayerAchievement achievement = null;
     IRailDlcHelper dlcHelper = null;
     IRailStorageHelper storageHelper = null;
     CheckAllDlcsStateReadyResult dlc_data = null;
@@ -42,7 +42,7 @@ public class wegame : MonoBehaviour
         factory = rail_api.RailFactory();
         InitAchievement();
         InitDLC();
-        InitStorgae();
+        InitStorage();
         // Kept across scene loads so Update keeps pumping Rail events.
         DontDestroyOnLoad(this.gameObject);
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent(begin_analytic.StartUP + "wegame");
@@ -79,15 +79,15 @@ public class wegame : MonoBehaviour
     {
         if (factory != null)
         {
-            achiHelper = factory.RailAchievementHelper();
+            achievementHelper = factory.RailAchievementHelper();
         }
-        if (achiHelper != null)
+        if (achievementHelper != null)
         {
             player = new RailID(0);
-            achievemnt = achiHelper.CreatePlayerAchievement(player);
-            if (achievemnt != null)
+            achievement = achievementHelper.CreatePlayerAchievement(player);
+            if (achievement != null)
             {
-                RailResult ret = achievemnt.AsyncRequestAchievement(string.Empty);
+                RailResult ret = achievement.AsyncRequestAchievement(string.Empty);
             }
         }
     }
@@ -120,7 +120,7 @@ public class wegame : MonoBehaviour
         }
     }
 
-    public void InitStorgae()
+    public void InitStorage()
     {
         if (factory != null)
         {
@@ -141,7 +141,7 @@ public class wegame : MonoBehaviour
         string str = string.Empty;
         if (storageHelper != null)
         {
-            RailResult dwret = RailResult.kFailure;
+            RailResult result = RailResult.kFailure;
             IRailFile file = storageHelper.OpenFile(name);
             if (file == null)
             {
@@ -152,7 +152,7 @@ public class wegame : MonoBehaviour
             //把读取的数据存入data中
             byte[] data = new byte[size];
 
-            uint lenth = file.Read(data, size, out dwret);
+            uint length = file.Read(data, size, out result);
             str = Encoding.UTF8.GetString(data);
             //关闭文件句柄，释放资源
             file.Close();
@@ -171,7 +171,7 @@ public class wegame : MonoBehaviour
         // Does nothing when there is no storage helper or the file cannot be created.
         if (storageHelper != null)
         {
-            RailResult dwret = RailResult.kFailure;
+            RailResult result = RailResult.kFailure;
             IRailFile file = storageHelper.CreateFile(name);
             if (file == null)
             {
@@ -179,7 +179,7 @@ public class wegame : MonoBehaviour
             }
             byte[] info = Encoding.UTF8.GetBytes(data);
 
-            file.Write(info, (uint)info.Length, out dwret);
+            file.Write(info, (uint)info.Length, out result);
 
             file.Close();
             (file as IRailComponent).Release();
@@ -242,25 +242,25 @@ public class wegame : MonoBehaviour
     /// </summary>
     public bool MakeAchievement(string name)
     {
-        bool hasAchi = false;
+        bool hasAchieved = false;
         bool hasResult = false;
         //获取成就信息
-        if (achievemnt == null)
+        if (achievement == null)
         {
             print("No IRailPlayerAchievement!!");
             return false;
         }
 
         //获取指定成就是否达成
-        achievemnt.HasAchieved(name, out hasAchi);
-        if (hasAchi == false)
+        achievement.HasAchieved(name, out hasAchieved);
+        if (hasAchieved == false)
         {
-            hasResult = achievemnt.MakeAchievement(name) == RailResult.kSuccess;
+            hasResult = achievement.MakeAchievement(name) == RailResult.kSuccess;
             //维持数据一致性
             if (hasResult)
             {
                 // The unlock is then stored; the method still returns true if storing fails.
-                RailResult ret = achievemnt.AsyncStoreAchievement(string.Empty);
+                RailResult ret = achievement.AsyncStoreAchievement(string.Empty);
                 if (ret != RailResult.kSuccess)
                 {
                     print("MakeAchievement Failed!");
