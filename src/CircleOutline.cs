@@ -27,8 +27,8 @@ public class CircleOutline : ModifiedShadow
 
         // Total copies over all rings, an arithmetic series. firstSample 4, increment 2 and 2
         // rings give (8+2)*2/2 = 10, so capacity is verts*11.
-        int predict = ((m_firstSample * 2 + m_sampleIncrement * (m_circleCount - 1)) * m_circleCount / 2);
-        int newVerticesCount = verts.Count * (predict + 1);
+        int totalSamples = ((m_firstSample * 2 + m_sampleIncrement * (m_circleCount - 1)) * m_circleCount / 2);
+        int newVerticesCount = verts.Count * (totalSamples + 1);
 
         if (verts.Capacity < newVerticesCount)
         {

@@ -21,42 +21,42 @@ public class DropdownGrid : MonoBehaviour
 		EventTriggerListener.Get(gameObject).onClick = OnClick;
 		showText = transform.Find("Text").GetComponent<Text>();
 		mask = transform.parent.Find("SortMask").gameObject;
-		EventTriggerListener.Get(mask).onClick += (GameObject gObject) =>
+		EventTriggerListener.Get(mask).onClick += (GameObject go) =>
 		 {
-			 ChangeEnabke(false);
+			 ChangeEnable(false);
 		 };
 	}
 
 	void OnClick(GameObject go)
 	{
 		//图表列表是否显示
-		ChangeEnabke(!list.gameObject.activeSelf);
+		ChangeEnable(!list.gameObject.activeSelf);
 	}
 
 	public void AddItem(string text, EventTriggerListener.VoidDelegate voidDelegate)
 	{
-		GameObject obj = Object.Instantiate(item, list);
-		obj.transform.Find("Text").GetComponent<Text>().text = text;
+		GameObject itemObject = Object.Instantiate(item, list);
+		itemObject.transform.Find("Text").GetComponent<Text>().text = text;
 		// Names follow the sibling index at creation, so with an empty List the items become
 		// Item_0, Item_1 and so on in the order added.
-		obj.name = "Item_" + obj.transform.GetSiblingIndex();
+		itemObject.name = "Item_" + itemObject.transform.GetSiblingIndex();
 		// The caller's handler is added first, so it runs before the shown text updates and the
 		// list closes.
-		EventTriggerListener.Get(obj).onClick += voidDelegate;
-		EventTriggerListener.Get(obj).onClick += (GameObject gObject) =>
+		EventTriggerListener.Get(itemObject).onClick += voidDelegate;
+		EventTriggerListener.Get(itemObject).onClick += (GameObject go) =>
 		{
 			showText.text = text;
-			ChangeEnabke(false);
+			ChangeEnable(false);
 		};
-		items.Add(obj);
+		items.Add(itemObject);
 	}
 
 	/// <summary>
 	/// The mask is always shown and hidden together with the list.
 	/// </summary>
-	void ChangeEnabke(bool isTrue)
+	void ChangeEnable(bool active)
 	{
-		list.gameObject.SetActive(isTrue);
-		mask.gameObject.SetActive(isTrue);
+		list.gameObject.SetActive(active);
+		mask.gameObject.SetActive(active);
 	}
 }

@@ -17,19 +17,19 @@ public class ScrollRectListener : EventTriggerListener
 	/// </summary>
 	public static ScrollRectListener GetGameobject(GameObject go)
 	{
-		var curObj = go.GetComponent<ScrollRectListener>();
+		var listener = go.GetComponent<ScrollRectListener>();
 
-		if (curObj == null)
+		if (listener == null)
 		{
-			curObj = go.AddComponent<ScrollRectListener>();
+			listener = go.AddComponent<ScrollRectListener>();
 		}
 		
 		return go.GetComponent<ScrollRectListener>();
 	}
 
-	public void SetScrollRect(ScrollRect sroll)
+	public void SetScrollRect(ScrollRect scrollRect)
 	{
-		scrollView = sroll;
+		scrollView = scrollRect;
 	}
 	public override void OnDrag(PointerEventData eventData)
 	{

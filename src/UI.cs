@@ -16,9 +16,9 @@ public static class UI {
         foreach(Text t in texts) {
             // Names without an underscore are skipped.
             if (t.name.Split('_').Length <= 1) continue;
-            string[] changeName = t.name.Split('_');       //格式｛Label_***｝ 用于存储到字典时使用键。截取后缀用作引用标示
+            string[] nameParts = t.name.Split('_');       //格式｛Label_***｝ 用于存储到字典时使用键。截取后缀用作引用标示
             // Two names with the same key make Dictionary.Add throw an ArgumentException.
-            dic.Add(changeName[1],t);
+            dic.Add(nameParts[1],t);
 		}
 		return dic;
 	}
@@ -30,9 +30,9 @@ public static class UI {
         foreach(Image i in images) {
             //只保留"_"分割的第二个字符串。 用作代码中引用
             if (i.name.Split('_').Length <= 1) continue;
-            string[] changeName = i.name.Split('_');       //格式｛Label_***｝ 用于存储到字典时使用键。截取后缀用作引用标示
+            string[] nameParts = i.name.Split('_');       //格式｛Label_***｝ 用于存储到字典时使用键。截取后缀用作引用标示
             
-            dic.Add(changeName[1],i);
+            dic.Add(nameParts[1],i);
 		}
 		return dic;
 	}

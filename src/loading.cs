@@ -22,7 +22,7 @@ public class loading : MonoBehaviour
         
     }
 
-    private void Op_completed(AsyncOperation obj)
+    private void Op_completed(AsyncOperation operation)
     {
         audio_manager.InstanceAudioManager.PlayBGM("bgm_age1", true);
     }

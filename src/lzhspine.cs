@@ -18,13 +18,13 @@ public class lzhspine : MonoBehaviour {
         skeletonGraphic.Skeleton.SetToSetupPose();
         skeletonGraphic.UpdateMesh();
         skeletonGraphic.Initialize(true);
-        TrackEntry temp = skeletonGraphic.AnimationState.SetAnimation(0, anim, loop);
+        TrackEntry trackEntry = skeletonGraphic.AnimationState.SetAnimation(0, anim, loop);
         if (action != null) {
             skeletonGraphic.AnimationState.Complete += delegate (TrackEntry entry) {
                 action();
             };
         }
-        return temp;
+        return trackEntry;
     }
     /// <summary>
     /// Only the asset field is swapped and Initialize is not called, so anim is looked up in the
