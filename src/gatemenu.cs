@@ -25,7 +25,7 @@ public class gatemenu : MonoBehaviour
         // Every message listener is cleared before this menu registers its own, so no handler
         // added earlier stays attached.
         MessageCenter.ClearAllListener();
-        MessageCenter.AddMsgListener("open_startgame_panel", open_panel_newgame2);
+        MessageCenter.AddMsgListener("open_startgame_panel", open_panel_newgame_on_message);
 
         gameObject.transform.Find("menu/setting").GetComponent<Button>().onClick.AddListener(
         () =>
@@ -78,11 +78,9 @@ public class gatemenu : MonoBehaviour
     /// Message handler for "open_startgame_panel". It always opens the new-game panel, whether or
     /// not a save file exists.
     /// </summary>
-    public void open_panel_newgame2(keyValueUpdate aKeyValueUpdate)
+    public void open_panel_newgame_on_message(keyValueUpdate aKeyValueUpdate)
     {
         print("open start panel");
-        string savePath = Application.persistentDataPath
-                                            + DEF.PATH_SAVE_GAME;
         Instantiate(Panel_newgame, gameObject.transform.position, Quaternion.identity, gameObject.transform);
     }
     public void open_panel_setting()

@@ -9,8 +9,8 @@ using DG.Tweening;
 
 public class setting_in : MonoBehaviour
 {
-	Slider voice;
-	Slider BGM;
+	Slider voiceSlider;
+	Slider bgmSlider;
 	AudioSource audioSource;
 	AudioSource bgmSource;
 	public Toggle is_window;
@@ -19,7 +19,7 @@ public class setting_in : MonoBehaviour
 	public GameObject panelcredit;
 
 	int[] frames = new int[]{ 30, 60 };
-	DropdownGrid dropdown;
+	DropdownGrid resolutionDropdown;
 	DropdownGrid frameDropdown;
 
 	public void init ()
@@ -34,8 +34,8 @@ public class setting_in : MonoBehaviour
 			PlayerPrefs.SetInt ("Windowed", is_window.isOn ? 1 : 0);
 		});
 		//初始化两个音量
-		InitAudio (voice, audioSource, "VoiceVolume");
-		InitAudio (BGM, bgmSource, "BGMVolume");
+		InitAudio (voiceSlider, audioSource, "VoiceVolume");
+		InitAudio (bgmSlider, bgmSource, "BGMVolume");
 		//初始化分辨率选项
 		InitResolution ();
 		InitFrame ();
@@ -55,7 +55,7 @@ public class setting_in : MonoBehaviour
 	void InitResolution ()
 	{
 		foreach (string item in DEF.ResolutionNames) {
-			dropdown.AddItem (item, RefreshResolution);
+			resolutionDropdown.AddItem (item, RefreshResolution);
 		}
 		int height = PlayerPrefs.GetInt ("ResolutionHeight");
 		int width = PlayerPrefs.GetInt ("ResolutionWidth");
@@ -69,14 +69,14 @@ public class setting_in : MonoBehaviour
 		} else {
 			value = width + "x" + height;
 		}
-		dropdown.showText.text = value;
+		resolutionDropdown.showText.text = value;
 	}
 
 	void InitAudio (Slider slider, AudioSource source, string saveName)
 	{
 		// The slider starts from the live source volume, not the saved value.
 		slider.value = source.volume;
-		slider.onValueChanged.AddListener ((float a) =>
+		slider.onValueChanged.AddListener ((float value) =>
 		{
 			//只用来，保存数据修改音量，声音之前定义的时候已经绑定过这个东西了
 			source.volume = slider.value;
@@ -94,13 +94,13 @@ public class setting_in : MonoBehaviour
 	{
 		mImages = UI.GetImage (transform);
 
-		voice = transform.Find ("VoiceSlider").GetComponent<Slider> ();
-		BGM = transform.Find ("BGMSlider").GetComponent<Slider> ();
+		voiceSlider = transform.Find ("VoiceSlider").GetComponent<Slider> ();
+		bgmSlider = transform.Find ("BGMSlider").GetComponent<Slider> ();
 		audioSource = audio_manager.InstanceAudioManager.audioSource;
 		bgmSource = audio_manager.InstanceAudioManager.bgmSource;
 		is_window = transform.Find ("is_window").GetComponent<Toggle> ();
 
-		dropdown = transform.Find ("Resolution").GetComponent<DropdownGrid> ();
+		resolutionDropdown = transform.Find ("Resolution").GetComponent<DropdownGrid> ();
 		frameDropdown = transform.Find ("Frame").GetComponent<DropdownGrid> ();
 
 		EventTriggerListener.Get (mImages ["Mask"].gameObject).onClick = (GameObject go) =>
@@ -124,11 +124,11 @@ public class setting_in : MonoBehaviour
 		// Dropdown item names must look like "prefix_index"; the part after the first underscore
 		// indexes the names list.
 		int index = int.Parse (go.name.Split ('_') [1]);
-		var temp = DEF.Resolutions [DEF.ResolutionNames [index]];
+		var resolution = DEF.Resolutions [DEF.ResolutionNames [index]];
 		// Full screen is kept in line with the windowed toggle.
-		Screen.SetResolution (temp.width, temp.height, !is_window.isOn);
-		PlayerPrefs.SetInt ("ResolutionHeight", temp.height);
-		PlayerPrefs.SetInt ("ResolutionWidth", temp.width);
+		Screen.SetResolution (resolution.width, resolution.height, !is_window.isOn);
+		PlayerPrefs.SetInt ("ResolutionHeight", resolution.height);
+		PlayerPrefs.SetInt ("ResolutionWidth", resolution.width);
 	}
 
 	void RefreshFrame (GameObject go)
