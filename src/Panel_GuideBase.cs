@@ -30,29 +30,29 @@ public class Panel_GuideBase : MonoBehaviour, IPointerClickHandler, IPointerDown
 		}
 	}
 
-	bool areadyAdd;
+	bool alreadyAdded;
 
 	public void AddListener ()
 	{	
 		// With no targets named, clicking the overlay itself advances the guide.
 		if (Name.Length == 0) {
-			EventTriggerListener.Get (gameObject).onClick = Func;
+			EventTriggerListener.Get (gameObject).onClick = OnTargetClick;
 		} else {
 			foreach (GameObject item in objects) {
-				EventTriggerListener.Get (item).onClick -= Func;
-				EventTriggerListener.Get (item).onClick += Func;
+				EventTriggerListener.Get (item).onClick -= OnTargetClick;
+				EventTriggerListener.Get (item).onClick += OnTargetClick;
 			}
 		}
-		areadyAdd = true;
+		alreadyAdded = true;
 	}
 
-	private void Func (GameObject go)
+	private void OnTargetClick (GameObject go)
 	{
         // Fades out, then deactivates. next_point parses the overlay's own name, so it must be a
         // number.
         CanvasGroup canvasgroup = gameObject.AddComponent<CanvasGroup>();
-        Tweener twee = canvasgroup.DOFade(0f, 0.2f);
-        twee.OnComplete(() =>
+        Tweener tween = canvasgroup.DOFade(0f, 0.2f);
+        tween.OnComplete(() =>
         {
             gameObject.SetActive(false);
         });
@@ -69,7 +69,7 @@ public class Panel_GuideBase : MonoBehaviour, IPointerClickHandler, IPointerDown
 	void OnDisable() {
 		foreach (GameObject item in objects) {
 			if (item != null) {
-                EventTriggerListener.Get(item).onClick -= Func;
+                EventTriggerListener.Get(item).onClick -= OnTargetClick;
             }
 		}
     }
@@ -77,7 +77,7 @@ public class Panel_GuideBase : MonoBehaviour, IPointerClickHandler, IPointerDown
 	void OnDestroy() {
 		foreach (GameObject item in objects) {
 			if (item != null) {
-                EventTriggerListener.Get(item).onClick -= Func;
+                EventTriggerListener.Get(item).onClick -= OnTargetClick;
             }
 		}
     }
@@ -118,7 +118,7 @@ public class Panel_GuideBase : MonoBehaviour, IPointerClickHandler, IPointerDown
 		for (int i = 0; i < results.Count; i++) {
 			foreach (GameObject item in objects) {
 				// Nothing is forwarded until AddListener has run.
-				if (results [i].gameObject == item && areadyAdd) {
+				if (results [i].gameObject == item && alreadyAdded) {
 					ExecuteEvents.Execute (results [i].gameObject, data, function);
 					return;
 				}

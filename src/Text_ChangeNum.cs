@@ -18,7 +18,7 @@ public class Text_ChangeNum : MonoBehaviour
 
 	private ChangeOne changeOne;
 
-	private float once = 0.2f;
+	private float step = 0.2f;
 
 	void Awake()
 	{
@@ -55,14 +55,14 @@ public class Text_ChangeNum : MonoBehaviour
 
 	void Add()
 	{
-		curNum += once;
+		curNum += step;
 		// Clamped so the text never passes the target even when the last step overshoots.
 		mText.text = ((int)Mathf.Min(curNum, toNum)).ToString();
 	}
 
 	void Reduce()
 	{
-		curNum -= once;
+		curNum -= step;
 		mText.text = ((int)Mathf.Max(curNum, toNum)).ToString();
 	}
 
