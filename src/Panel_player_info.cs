@@ -65,28 +65,28 @@ public class Panel_player_info : MonoBehaviour
         }
         PanelGameObject.transform.Find("head").GetComponent<Image>().sprite = Resources.Load("UI/player_info/" + headName, typeof(Sprite)) as Sprite;
         //性格
-        string temp_status = string.Empty;
+        string status_text = string.Empty;
         // An empty status list gets the default text; a non-empty one is joined with a trailing
         // space after each name.
         if (player_data.Player_data_instance.status.Count == 0)
         {
-            temp_status = "童心依旧，天真烂漫";
+            status_text = "童心依旧，天真烂漫";
         }
         foreach (int i in player_data.Player_data_instance.status)
         {
-            temp_status += ReadXml.GetData("status", i).GetString("name") + " ";
+            status_text += ReadXml.GetData("status", i).GetString("name") + " ";
         }
-        PanelGameObject.transform.Find("shadow").Find("status").GetComponent<Text>().text = temp_status;
+        PanelGameObject.transform.Find("shadow").Find("status").GetComponent<Text>().text = status_text;
         //交友
 
-        List<KeyValuePair<int, int>> tempFriendSorted = player_data.Player_data_instance.FriendlistDictionary.OrderByDescending(s => s.Value).ToList();
+        List<KeyValuePair<int, int>> friendsSorted = player_data.Player_data_instance.FriendlistDictionary.OrderByDescending(s => s.Value).ToList();
 
         // Reads the top three friends by descending value, so FriendlistDictionary must hold at
         // least three entries or indexing throws.
         for (int i = 1; i <= 3; i++)
         {
-            string temp_name = ReadXml.GetData("friend", tempFriendSorted.ToList()[i - 1].Key).GetString("name");
-            PanelGameObject.transform.Find("friend").Find(i.ToString()).GetComponent<Text>().text = temp_name;
+            string friend_name = ReadXml.GetData("friend", friendsSorted.ToList()[i - 1].Key).GetString("name");
+            PanelGameObject.transform.Find("friend").Find(i.ToString()).GetComponent<Text>().text = friend_name;
         }
         //家庭
         PanelGameObject.transform.Find("parent").Find("name").GetComponent<Text>().text = "父亲：" + player_data.Player_data_instance.father_name;
@@ -94,18 +94,18 @@ public class Panel_player_info : MonoBehaviour
         // pocket money.
         PanelGameObject.transform.Find("parent").Find("job").GetComponent<Text>().text = "职业：" + ReadXml.GetData("ending", player_data.Player_data_instance.father_job).GetString("name") +
         "（零用钱" + ReadXml.GetData("ending", player_data.Player_data_instance.father_job).GetString("pocket_money") + "元/月）";
-        string tempFatherStatus = "性格特征：";
+        string fatherStatusText = "性格特征：";
         foreach (int i in player_data.Player_data_instance.father_status)
         {
-            tempFatherStatus += ReadXml.GetData("status", i).GetString("name") + " ";
+            fatherStatusText += ReadXml.GetData("status", i).GetString("name") + " ";
         }
         // The fallback text is appended after the prefix only when the father has no status
         // entries.
         if (player_data.Player_data_instance.father_status.Count == 0)
         {
-            tempFatherStatus += "高深莫测，无法捉摸！";
+            fatherStatusText += "高深莫测，无法捉摸！";
         }
-        PanelGameObject.transform.Find("parent").Find("status").GetComponent<Text>().text = tempFatherStatus;
+        PanelGameObject.transform.Find("parent").Find("status").GetComponent<Text>().text = fatherStatusText;
         //发展
         List<string> suggestList = new List<string>();
         // Subject advice appears only once one of these skills is learned; with three subjects,
@@ -114,14 +114,14 @@ public class Panel_player_info : MonoBehaviour
             skill_manager.InstanceManager.LearnedDictionary.ContainsKey(8040001) ||
             skill_manager.InstanceManager.LearnedDictionary.ContainsKey(8050001))
         {
-            Dictionary<string, int> dict = new Dictionary<string, int>();
-            dict.Add("语文", player_data.Player_data_instance.chinese);
-            dict.Add("英语", player_data.Player_data_instance.english);
-            dict.Add("数学", player_data.Player_data_instance.math);
-            var dictSorted = dict.OrderByDescending(s => s.Value);
-            print(dictSorted.ToList()[0].Key);
-            suggestList.Add(dictSorted.ToList()[0].Key + "目前是你的优势学科，可以继续学习发展壮大！");
-            suggestList.Add(dictSorted.ToList()[2].Key + "目前是你的弱势学科，需要补足！");
+            Dictionary<string, int> subjectScores = new Dictionary<string, int>();
+            subjectScores.Add("语文", player_data.Player_data_instance.chinese);
+            subjectScores.Add("英语", player_data.Player_data_instance.english);
+            subjectScores.Add("数学", player_data.Player_data_instance.math);
+            var subjectsSorted = subjectScores.OrderByDescending(s => s.Value);
+            print(subjectsSorted.ToList()[0].Key);
+            suggestList.Add(subjectsSorted.ToList()[0].Key + "目前是你的优势学科，可以继续学习发展壮大！");
+            suggestList.Add(subjectsSorted.ToList()[2].Key + "目前是你的弱势学科，需要补足！");
         }
         if (skill_manager.InstanceManager.LearnedDictionary.ContainsKey(8060001) ||
             skill_manager.InstanceManager.LearnedDictionary.ContainsKey(8070001))
@@ -156,16 +156,16 @@ public class Panel_player_info : MonoBehaviour
     /// <summary>
     /// The parameter index shadows the field; the counter shows a one-based position, e.g. "2/5".
     /// </summary>
-    public void show(List<string> myList, int index)
+    public void show(List<string> suggestList, int index)
     {
-        PanelGameObject.transform.Find("develop").Find("desc").GetComponent<Text>().text = myList[index];
-        PanelGameObject.transform.Find("develop").Find("Text").GetComponent<Text>().text = (index + 1).ToString() + "/" + myList.Count;
+        PanelGameObject.transform.Find("develop").Find("desc").GetComponent<Text>().text = suggestList[index];
+        PanelGameObject.transform.Find("develop").Find("Text").GetComponent<Text>().text = (index + 1).ToString() + "/" + suggestList.Count;
     }
 
-    public void next(List<string> myList)
+    public void next(List<string> suggestList)
     {
         // Wraps from the last suggestion back to the first.
-        if (index == myList.Count - 1)
+        if (index == suggestList.Count - 1)
         {
             index = 0;
         }
@@ -173,21 +173,21 @@ public class Panel_player_info : MonoBehaviour
         {
             index += 1;
         }
-        show(myList, index);
+        show(suggestList, index);
     }
 
-    public void back(List<string> myList)
+    public void back(List<string> suggestList)
     {
         // Wraps from the first suggestion to the last.
         if (index == 0)
         {
-            index = myList.Count - 1;
+            index = suggestList.Count - 1;
         }
         else
         {
             index -= 1;
         }
-        show(myList, index);
+        show(suggestList, index);
     }
 
     private void Start()
