@@ -34,31 +34,31 @@ public class ending : MonoBehaviour
     public static ending create(int id)
     {
         ending end = new ending();
-        XmlData temp = ReadXml.GetData("ending", id);
+        XmlData row = ReadXml.GetData("ending", id);
 
         end.id = id;
-        end.name = temp.GetString("name").ToString();
-        end.rank = temp.GetInt("rank");
-        end.contain_skill1 = temp.GetInt("contain_skill1");
-        end.contain_skill2 = temp.GetInt("contain_skill2");
-        end.contain_skill3 = temp.GetInt("contain_skill3");
-        end.min_IQ = temp.GetInt("min_IQ");
-        end.min_EQ = temp.GetInt("min_EQ");
-        end.min_imagination = temp.GetInt("min_imagination");
-        end.min_memory = temp.GetInt("min_memory");
-        end.min_stamination = temp.GetInt("min_stamination");
-        end.min_charm = temp.GetInt("min_charm");
-        end.min_confidence = temp.GetInt("min_confidence");
+        end.name = row.GetString("name").ToString();
+        end.rank = row.GetInt("rank");
+        end.contain_skill1 = row.GetInt("contain_skill1");
+        end.contain_skill2 = row.GetInt("contain_skill2");
+        end.contain_skill3 = row.GetInt("contain_skill3");
+        end.min_IQ = row.GetInt("min_IQ");
+        end.min_EQ = row.GetInt("min_EQ");
+        end.min_imagination = row.GetInt("min_imagination");
+        end.min_memory = row.GetInt("min_memory");
+        end.min_stamination = row.GetInt("min_stamination");
+        end.min_charm = row.GetInt("min_charm");
+        end.min_confidence = row.GetInt("min_confidence");
         // job is read from the "name" field, so it always equals name.
-        end.job = temp.GetString("name");
-        end.IQ_round = temp.GetInt("IQ_round");
-        end.EQ_round = temp.GetInt("EQ_round");
-        end.imagination_round = temp.GetInt("imagination_round");
-        end.memory_round = temp.GetInt("memory_round");
-        end.stamination_round = temp.GetInt("stamination_round");
-        end.dialogue = temp.GetInt("dialogue");
-        end.graph = temp.GetString("graph");
-        end.min_score = temp.GetInt("min_score");
+        end.job = row.GetString("name");
+        end.IQ_round = row.GetInt("IQ_round");
+        end.EQ_round = row.GetInt("EQ_round");
+        end.imagination_round = row.GetInt("imagination_round");
+        end.memory_round = row.GetInt("memory_round");
+        end.stamination_round = row.GetInt("stamination_round");
+        end.dialogue = row.GetInt("dialogue");
+        end.graph = row.GetString("graph");
+        end.min_score = row.GetInt("min_score");
         return end;
     }
 
@@ -85,17 +85,17 @@ public class ending : MonoBehaviour
     public static bool is_condition_id(int id, bool is_ideal = false)
     {
         XmlData xmldata = ReadXml.GetData("ending", id);
-        int num = xmldata.GetInt("min_IQ");
-        int num2 = xmldata.GetInt("min_EQ");
-        int num3 = xmldata.GetInt("min_imagination");
-        int num4 = xmldata.GetInt("min_memory");
-        int num5 = xmldata.GetInt("min_stamination");
-        int num6 = xmldata.GetInt("min_charm");
-        int num7 = xmldata.GetInt("min_confidence");
-        int num8 = xmldata.GetInt("min_score");
+        int min_IQ = xmldata.GetInt("min_IQ");
+        int min_EQ = xmldata.GetInt("min_EQ");
+        int min_imagination = xmldata.GetInt("min_imagination");
+        int min_memory = xmldata.GetInt("min_memory");
+        int min_stamination = xmldata.GetInt("min_stamination");
+        int min_charm = xmldata.GetInt("min_charm");
+        int min_confidence = xmldata.GetInt("min_confidence");
+        int min_score = xmldata.GetInt("min_score");
         if (((xmldata.GetInt("contain_skill1") == 0) || skill_manager.InstanceManager.LearnedDictionary.ContainsKey(xmldata.GetInt("contain_skill1"))) && (((xmldata.GetInt("contain_skill2") == 0) || skill_manager.InstanceManager.LearnedDictionary.ContainsKey(xmldata.GetInt("contain_skill2"))) && ((xmldata.GetInt("contain_skill3") == 0) || skill_manager.InstanceManager.LearnedDictionary.ContainsKey(xmldata.GetInt("contain_skill3")))))
         {
-            if ((((((player_data.Player_data_instance.Iq >= num) && (player_data.Player_data_instance.Eq >= num2)) && ((player_data.Player_data_instance.Imagination >= num3) && (player_data.Player_data_instance.Memory >= num4))) && ((player_data.Player_data_instance.Stamination >= num5) && (player_data.Player_data_instance.Charm >= num6))) && (player_data.Player_data_instance.Confidence >= num7)) && (UnityEngine.PlayerPrefs.GetInt("gaokao_score") >= num8))
+            if ((((((player_data.Player_data_instance.Iq >= min_IQ) && (player_data.Player_data_instance.Eq >= min_EQ)) && ((player_data.Player_data_instance.Imagination >= min_imagination) && (player_data.Player_data_instance.Memory >= min_memory))) && ((player_data.Player_data_instance.Stamination >= min_stamination) && (player_data.Player_data_instance.Charm >= min_charm))) && (player_data.Player_data_instance.Confidence >= min_confidence)) && (UnityEngine.PlayerPrefs.GetInt("gaokao_score") >= min_score))
             {
                 // When is_ideal is set, the player's ideal must equal the row's "type" as well, or
                 // the result is false even if every stat passes.
