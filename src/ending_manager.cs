@@ -23,22 +23,22 @@ public class ending_manager : MonoBehaviour {
         ResultList = new List<int>();
 		IdList = ReadXml.GetIDList("ending");
 		resultfinal = ending.create(1);
-		foreach (int id_one in IdList) {
-			id_one.ToString ();
-			EndingList.Add (id_one);
+		foreach (int id in IdList) {
+			id.ToString ();
+			EndingList.Add (id);
         }
-		foreach (int id_one_one in EndingList) {
-			if (ending.is_condition_id (id_one_one)) {
-                ResultList.Add (id_one_one);
-                print(id_one_one);
+		foreach (int id in EndingList) {
+			if (ending.is_condition_id (id)) {
+                ResultList.Add (id);
+                print(id);
             }
             // An id may land in both lists; the ideal list later replaces the plain one when
             // non-empty.
-            if(ending.is_condition_id (id_one_one,true))
+            if(ending.is_condition_id (id,true))
             {
                 // idealresultList is never created here, so it must be assigned before this call
                 // or Add throws.
-                idealresultList.Add(id_one_one);
+                idealresultList.Add(id);
             }
         }
         // Assigns the same list object, so later edits to ResultList also change idealresultList.
@@ -48,10 +48,10 @@ public class ending_manager : MonoBehaviour {
         }
         audio_manager.InstanceAudioManager.PlayBGM("end");
         var type_ending_list = new List<int> ();
-		foreach (int n_id_one_one in ResultList) {
+		foreach (int id in ResultList) {
 			// Prefers endings whose type matches the player's ideal value.
-			if (ReadXml.GetData ("ending", n_id_one_one).GetInt ("type") == player_data.Player_data_instance.ideal) {
-				type_ending_list.Add (n_id_one_one);
+			if (ReadXml.GetData ("ending", id).GetInt ("type") == player_data.Player_data_instance.ideal) {
+				type_ending_list.Add (id);
 			}
 		}
 		if (type_ending_list.Count == 0) {
@@ -127,22 +127,22 @@ public class ending_manager : MonoBehaviour {
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent(begin_analytic.AchievementScore+ score_final);
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent(begin_analytic.AchievementGeneration + player_data.Player_data_instance.Generations);
         print ("gaokao:" + score_final);
-		string univeristy_name = string.Empty;
+		string university_name = string.Empty;
 	
-		List<int> univeristyids = new List<int>();
+		List<int> university_ids = new List<int>();
 
 		// Scans university ids 1 to 312.
 		for (int i = 1; i < 313; i++) {
 			var score_university = ReadXml.GetData ("university", i).GetInt ("score");
 			if (score_university <= score_final) {
-				univeristyids.Add (i);
+				university_ids.Add (i);
 			}
 		}
 		// Takes the lowest qualifying id; if no university score is at or below the exam score,
 		// Min() on the empty list throws.
-		univeristy_name = ReadXml.GetData ("university", univeristyids.Min()).GetString ("name");
-		print ("univ"+univeristy_name);
-        PlayerPrefs.SetString("university_name", univeristy_name);
+		university_name = ReadXml.GetData ("university", university_ids.Min()).GetString ("name");
+		print ("univ"+university_name);
+        PlayerPrefs.SetString("university_name", university_name);
        
     }
 	// Use this for initialization
