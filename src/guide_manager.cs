@@ -114,14 +114,14 @@ public class guide_manager : MonoBehaviour {
 
     public void start_panel(GameObject panelGameObject)
     {
-        GameObject answerPanel = Instantiate(panelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
+        GameObject guidePanel = Instantiate(panelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
         // The previous panel is kept in last_panel and is not destroyed, so next_point keeps
         // advancing that older panel while it exists.
         last_panel = current_panel;
-        current_panel = answerPanel;
-        current_count = answerPanel.transform.childCount;
+        current_panel = guidePanel;
+        current_count = guidePanel.transform.childCount;
 
-        // The plan button stays hidden until receveguide shows it again for the first-round plan
+        // The plan button stays hidden until receiveguide shows it again for the first-round plan
         // guide.
         transform.Find("plan_button").gameObject.SetActive(false);
 
@@ -131,14 +131,14 @@ public class guide_manager : MonoBehaviour {
         // A child missing from the "0".."n-1" sequence makes Find return null and this line throw.
         for (int i = 0; i < current_count; i++)
         {
-            answerPanel.transform.Find(i.ToString()).gameObject.SetActive(false);
+            guidePanel.transform.Find(i.ToString()).gameObject.SetActive(false);
 
         }
-        set_active(answerPanel.transform.Find(0.ToString()).gameObject);
+        set_active(guidePanel.transform.Find(0.ToString()).gameObject);
     }
     public void start_normal_panel(GameObject panelGameObject)
     {
-        GameObject answerPanel = Instantiate(panelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
+        GameObject guidePanel = Instantiate(panelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
         last_panel = current_panel;
         // Unlike start_panel, this destroys the panel that was current, so only the new one
         // remains on screen.
@@ -146,27 +146,27 @@ public class guide_manager : MonoBehaviour {
         {
             Destroy(last_panel);
         }
-        current_panel = answerPanel;
-        current_count = answerPanel.transform.childCount;
+        current_panel = guidePanel;
+        current_count = guidePanel.transform.childCount;
 
         for (int i = 0; i < current_count; i++)
         {
-            answerPanel.transform.Find(i.ToString()).gameObject.SetActive(false);
+            guidePanel.transform.Find(i.ToString()).gameObject.SetActive(false);
         }
-        set_active(answerPanel.transform.Find(0.ToString()).gameObject);
+        set_active(guidePanel.transform.Find(0.ToString()).gameObject);
     }
 
     public void start_playerinfo_panel(GameObject panelGameObject)
     {
-        GameObject answerPanel = Instantiate(panelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
+        GameObject guidePanel = Instantiate(panelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
         last_panel = current_panel;
-        current_panel = answerPanel;
-        current_count = answerPanel.transform.childCount;
+        current_panel = guidePanel;
+        current_count = guidePanel.transform.childCount;
 
         // This path neither hides the steps nor calls set_active, so step 0 appears as authored.
         // When step 0 raises its other listener, the player-info guide runs once, guarded by
         // is_guide_playerinfo.
-        Panel_GuideBase panel_GuideBase = answerPanel.transform.Find("0").GetComponent<Panel_GuideBase>();
+        Panel_GuideBase panel_GuideBase = guidePanel.transform.Find("0").GetComponent<Panel_GuideBase>();
         panel_GuideBase.AddListener();
         panel_GuideBase.AddOtherListener((GameObject go) => {
             if (!InstanceGuideManager.is_guide_playerinfo)
@@ -198,19 +198,19 @@ public class guide_manager : MonoBehaviour {
 
     }
 
-    public void set_active(GameObject aGameObject)
+    public void set_active(GameObject stepGameObject)
     {
-        aGameObject.SetActive(true);
+        stepGameObject.SetActive(true);
         // The cursor stays hidden while the 0.5 s typewriter effect runs. The step's
         // Panel_GuideBase listeners are attached only once the text is complete.
         Cursor.visible = false;
         // Each step must contain an Image/Text child, and that text is retyped from empty.
-        string tempstr = aGameObject.transform.Find("Image").transform.Find("Text").GetComponent<Text>().text;
-        aGameObject.transform.Find("Image").transform.Find("Text").GetComponent<Text>().text = string.Empty;
-        Tweener tweener = aGameObject.transform.Find("Image").transform.Find("Text").GetComponent<Text>().DOText(tempstr, 0.5f);
+        string fullText = stepGameObject.transform.Find("Image").transform.Find("Text").GetComponent<Text>().text;
+        stepGameObject.transform.Find("Image").transform.Find("Text").GetComponent<Text>().text = string.Empty;
+        Tweener tweener = stepGameObject.transform.Find("Image").transform.Find("Text").GetComponent<Text>().DOText(fullText, 0.5f);
         tweener.OnComplete(() => {
             Cursor.visible = true;
-            aGameObject.GetComponent<Panel_GuideBase>().AddListener();
+            stepGameObject.GetComponent<Panel_GuideBase>().AddListener();
         });
     }
     public void add_task_guide()
@@ -221,7 +221,7 @@ public class guide_manager : MonoBehaviour {
             task_manager.InstancManager.add_task(1001, true);
             lifeprocess_manager.InstanceLifeprocessManager.Task_open_list.Clear();
         }
-        // This broadcast also reaches receveguide, which may open the next guide.
+        // This broadcast also reaches receiveguide, which may open the next guide.
         MessageCenter.sendMessage("refresh_ui_data", null);
 
     }
@@ -244,16 +244,16 @@ public class guide_manager : MonoBehaviour {
 
         // The listener is registered before the first send so that this manager handles the
         // initial refresh itself.
-        MessageCenter.AddMsgListener("refresh_ui_data", receveguide);
+        MessageCenter.AddMsgListener("refresh_ui_data", receiveguide);
         MessageCenter.sendMessage("refresh_ui_data", null);
     }
 
     void OnDestroy()
     {
-        MessageCenter.RemoveMsgListener("refresh_ui_data", receveguide);
+        MessageCenter.RemoveMsgListener("refresh_ui_data", receiveguide);
     }
 
-    void receveguide(keyValueUpdate keyValue)
+    void receiveguide(keyValueUpdate keyValue)
     {
         // Each flag is set right after its panel opens, so each of these guides shows at most once
         // per instance.
@@ -292,12 +292,12 @@ public class guide_manager : MonoBehaviour {
         if ((player_data.Player_data_instance.Round_current <= 6) && player_data.Player_data_instance.Round_current != 1 && !is_show_tips)
         {
             is_show_tips = true;
-            var temp = Instantiate(TipsGameObject, transform.parent.transform.position, Quaternion.identity, transform.parent.transform);
-            temp.GetComponent<Image>().DOFade(1, 2).OnComplete(() => {
-                temp.GetComponent<Image>().DOFade(0.2f, 0.5f).OnComplete(() =>
+            var tip = Instantiate(TipsGameObject, transform.parent.transform.position, Quaternion.identity, transform.parent.transform);
+            tip.GetComponent<Image>().DOFade(1, 2).OnComplete(() => {
+                tip.GetComponent<Image>().DOFade(0.2f, 0.5f).OnComplete(() =>
                 {
                     is_show_tips = false;
-                    Destroy(temp);
+                    Destroy(tip);
                 });
             });
         }
