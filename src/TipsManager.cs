@@ -70,7 +70,7 @@ public class TipsManager : MonoBehaviour
         // Types other than 1 and 2 create nothing but still wait and advance the queue.
         if(type==1)
         {
-            GameObject textobj = Instantiate(TipsPrefab, transform.parent.position, Quaternion.identity) as GameObject;
+            GameObject textobj = Instantiate(TipsPrefab, transform.parent.position, Quaternion.identity);
             textobj.gameObject.GetComponent<Image>().sprite = textobj.GetComponent<Text_tips>().get_trick;
 
             //添加父类
@@ -91,18 +91,18 @@ public class TipsManager : MonoBehaviour
         }
         if(type == 2)
         {
-            GameObject textobj = Instantiate(TipsspineGameObject, new Vector3(transform.parent.transform.position.x, transform.parent.transform.position.y, transform.parent.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject textobj = Instantiate(TipsspineGameObject, new Vector3(transform.parent.transform.position.x, transform.parent.transform.position.y, transform.parent.transform.position.z), Quaternion.identity);
 
-            Canvas cansa = textobj.GetComponent<Canvas>();
+            Canvas canvas = textobj.GetComponent<Canvas>();
 
-            RectTransform token = textobj.GetComponent<RectTransform>();
+            RectTransform rectTransform = textobj.GetComponent<RectTransform>();
 
-            Spine.Unity.SkeletonGraphic skillEffect = textobj.GetComponent<Spine.Unity.SkeletonGraphic>();
+            Spine.Unity.SkeletonGraphic skeleton = textobj.GetComponent<Spine.Unity.SkeletonGraphic>();
 
             // Texts longer than 11 characters select animation "s", shorter ones "l"; for example,
             // a 12-character text plays "s".
             string anim = text.Length > 11 ? "s" : "l";
-            lzhspine.change_anim_ui(skillEffect, skillEffect.SkeletonDataAsset, anim, true);
+            lzhspine.change_anim_ui(skeleton, skeleton.SkeletonDataAsset, anim, true);
 
 
             //添加父类
@@ -111,13 +111,13 @@ public class TipsManager : MonoBehaviour
 
             // 改变显示文本
             textobj.transform.Find("Text").GetComponent<Text>().text = text;
-            token.localScale = new Vector3(1f, 1f, 1f);
-            token.anchoredPosition = new Vector3(0, 0, 0);
+            rectTransform.localScale = new Vector3(1f, 1f, 1f);
+            rectTransform.anchoredPosition = new Vector3(0, 0, 0);
             //最前面
             textobj.transform.SetAsLastSibling();
-            cansa.overrideSorting = true;
-            cansa.sortingLayerName = "New Layer";
-            cansa.sortingOrder = 500;
+            canvas.overrideSorting = true;
+            canvas.sortingLayerName = "New Layer";
+            canvas.sortingOrder = 500;
 
             // Scales to zero instantly and then grows to full size over 0.5 seconds, giving the
             // pop-in effect.
