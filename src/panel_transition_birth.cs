@@ -15,26 +15,26 @@ public class Panel_transition_birth : MonoBehaviour
 	public void self_word(){
 		gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(0, 0);
 		gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 0);
-		var  Tween=gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(1, 2);
-		Tween.OnComplete(delegate()
+		var  wordFadeIn=gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(1, 2);
+		wordFadeIn.OnComplete(delegate()
 		{
 			gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 0);
-			var  Tween2=gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(1, 2);
-			Tween2.OnComplete(delegate()
+			var  word2FadeIn=gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(1, 2);
+			word2FadeIn.OnComplete(delegate()
 			{
-				var  Tween3=gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 2);
-				var  Tween4=gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(0, 2);
-				Tween4.OnComplete(delegate()
+				var  word2FadeOut=gameObject.transform.Find("word2").gameObject.GetComponent<Text>().DOFade(0, 2);
+				var  wordFadeOut=gameObject.transform.Find("word").gameObject.GetComponent<Text>().DOFade(0, 2);
+				wordFadeOut.OnComplete(delegate()
 				{
 				});
-				Tween3.OnComplete(delegate()
+				word2FadeOut.OnComplete(delegate()
 				{
 					gameObject.transform.Find("word").gameObject.SetActive(false);
 					gameObject.transform.Find("word2").gameObject.SetActive(false);
 					gameObject.transform.Find("comic").gameObject.SetActive(true);
 					gameObject.transform.Find("Text").gameObject.SetActive(true);
-					var  Tween5=gameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText("你..出生了", 1, true);
-					Tween5.OnComplete(delegate()
+					var  typing=gameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText("你..出生了", 1, true);
+					typing.OnComplete(delegate()
 					{
 						Destroy(gameObject, 3);
 					});
@@ -55,8 +55,8 @@ public class Panel_transition_birth : MonoBehaviour
 					gameObject.transform.Find("comic").gameObject.SetActive(true);
 					gameObject.transform.Find("jiantou").gameObject.SetActive(false);
 					gameObject.transform.Find("Text").gameObject.SetActive(true);
-					var Tween5=gameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText("你..出生了", 1, true);
-					Tween5.OnComplete(delegate ()
+					var typing=gameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText("你..出生了", 1, true);
+					typing.OnComplete(delegate ()
 					{
 						gameObject.transform.Find("jiantou").gameObject.SetActive(true);
 						gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate ()

@@ -37,7 +37,7 @@ public class panel_transition_openeye : MonoBehaviour
         {
             // The next transition is created under the same parent before this panel is destroyed,
             // so the screen is never left bare.
-            GameObject lol2 = (GameObject)GameObject.Instantiate(Resources.Load("UI/transition/Panel_transition_yiyuanchusheng"), gameObject.transform.position, Quaternion.identity, gameObject.transform.parent);
+            GameObject nextPanel = (GameObject)GameObject.Instantiate(Resources.Load("UI/transition/Panel_transition_yiyuanchusheng"), gameObject.transform.position, Quaternion.identity, gameObject.transform.parent);
             Destroy(gameObject);
         });
 

@@ -42,7 +42,7 @@ public class panel_transition_yiyuanchusheng : MonoBehaviour
         // panel is destroyed.
         gameObject.transform.Find("bg").transform.GetComponent<CanvasRenderer>().GetMaterial().DOFade(1, 5f).OnComplete(delegate(){
             gameObject.transform.Find("bg").transform.GetComponent<UnityEngine.UI.Image>().DOColor(UnityEngine.Color.black, 2f).OnComplete(delegate(){
-                GameObject panel_trans_yiyuanchusheng = (GameObject)Instantiate(Resources.Load("UI/transition/Panel_transition_birth"), 
+                GameObject panel_trans_birth = (GameObject)Instantiate(Resources.Load("UI/transition/Panel_transition_birth"), 
             gameObject.transform.position, Quaternion.identity, gameObject.transform.parent);
             Destroy(gameObject);
             });
