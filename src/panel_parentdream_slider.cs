@@ -42,7 +42,7 @@ public class panel_parentdream_slider : MonoBehaviour, IPointerEnterHandler, IPo
     /// <summary>
     /// Hides the effect object when the close_slider_effect message arrives.
     /// </summary>
-    private void AnimationState_Complete(keyValueUpdate aKeyValueUpdate)
+    private void close_effect(keyValueUpdate keyValue)
     {
         gameObject.transform.Find("effect").gameObject.SetActive(false);
     }
@@ -63,13 +63,13 @@ public class panel_parentdream_slider : MonoBehaviour, IPointerEnterHandler, IPo
         updatevalue(null);
         MessageCenter.AddMsgListener("refresh_ui_data", updatevalue);
         MessageCenter.AddMsgListener("parentdream_shake", shake);
-        MessageCenter.AddMsgListener("close_slider_effect", AnimationState_Complete);
+        MessageCenter.AddMsgListener("close_slider_effect", close_effect);
     }
     private void OnDestroy()
     {
         MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
         MessageCenter.RemoveMsgListener("parentdream_shake", shake);
-        MessageCenter.RemoveMsgListener("close_slider_effect", AnimationState_Complete);
+        MessageCenter.RemoveMsgListener("close_slider_effect", close_effect);
     }
 
     // Update is called once per frame

@@ -64,7 +64,7 @@ public class panel_pressure_slider : MonoBehaviour, IPointerEnterHandler, IPoint
     /// <summary>
     /// Hides the effect when a "close_slider_effect" message arrives.
     /// </summary>
-    private void AnimationState_Complete(keyValueUpdate trackEntry)
+    private void close_effect(keyValueUpdate keyValue)
     {
         effect.gameObject.SetActive(false);
 
@@ -72,7 +72,7 @@ public class panel_pressure_slider : MonoBehaviour, IPointerEnterHandler, IPoint
 
     void Start()
     {
-        MessageCenter.AddMsgListener("close_slider_effect", AnimationState_Complete);
+        MessageCenter.AddMsgListener("close_slider_effect", close_effect);
 
     }
 
@@ -90,7 +90,7 @@ public class panel_pressure_slider : MonoBehaviour, IPointerEnterHandler, IPoint
     {
         MessageCenter.RemoveMsgListener("refresh_ui_data", updatevalue);
         MessageCenter.RemoveMsgListener("pressure_shake", shake);
-        MessageCenter.RemoveMsgListener("close_slider_effect", AnimationState_Complete);
+        MessageCenter.RemoveMsgListener("close_slider_effect", close_effect);
     }
 
     //显示tips

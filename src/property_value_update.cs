@@ -63,13 +63,13 @@ public class property_value_update : MonoBehaviour
 		property_confidence.GetComponent<Text>().text = player_data.Player_data_instance.Confidence.ToString();
 		// Shows the name, then on a new line the age followed by the localized "Age" string.
 		InfoText.text = player_data.Player_data_instance.self_name+"\n"+player_data.Player_data_instance.age+ReadXml.GetString("Age");
-		var curString = ReadXml.GetString("Round");
+		var roundSuffix = ReadXml.GetString("Round");
 		// Each gain line reads "+", the amount, then the localized "Round" suffix.
-		iq_round.text =  "+" + player_data.Player_data_instance.IQ_round + curString;
-		eq_round.text =  "+" + player_data.Player_data_instance.EQ_round + curString;
-		imagination_round.text =  "+" + player_data.Player_data_instance.Imagination_round + curString;
-		stamination_round.text =  "+" + player_data.Player_data_instance.Stamination_round + curString;
-		memory_round.text =  "+" + player_data.Player_data_instance.Memory_round + curString;
+		iq_round.text =  "+" + player_data.Player_data_instance.IQ_round + roundSuffix;
+		eq_round.text =  "+" + player_data.Player_data_instance.EQ_round + roundSuffix;
+		imagination_round.text =  "+" + player_data.Player_data_instance.Imagination_round + roundSuffix;
+		stamination_round.text =  "+" + player_data.Player_data_instance.Stamination_round + roundSuffix;
+		memory_round.text =  "+" + player_data.Player_data_instance.Memory_round + roundSuffix;
 		// Remaining rounds are counted against 48, e.g. Round_current 10 fills RemainRound with
 		// 38.
 		round_left.text = string.Format(ReadXml.GetString("RemainRound"),(48 - player_data.Player_data_instance.Round_current));
