@@ -31,23 +31,23 @@ public class tips_property_manager : MonoBehaviour {
 	public GameObject a;
 	string[] effectStr = { "wisdom","potentiality","IQ","EQ","imagination","memory","stamination","charm","confidence"};
 
-	public void create_propertytips(tips_property aProperty)
+	public void create_propertytips(tips_property tipProperty)
     {
 		
 		// The tip is parented under Canvas/Panel_info_tips, found by name on every call, so that
 		// panel must exist in the scene.
-		GameObject obj = Instantiate(this.prefab,GameObject.Find("Canvas").transform.Find("Panel_info_tips"));
+		GameObject tipObject = Instantiate(this.prefab,GameObject.Find("Canvas").transform.Find("Panel_info_tips"));
 
 
-		obj.transform.Find("Text").GetComponent<Text>().text = aProperty.text.ToString();
+		tipObject.transform.Find("Text").GetComponent<Text>().text = tipProperty.text.ToString();
 	}
 
-	public void add_proptips(tips_property aProperty, string value)
+	public void add_proptips(tips_property tipProperty, string value)
     {
 		// The item is queued before its text is set, so send_proptips reads the new value through
 		// the same reference.
-		propertips_dict.Enqueue(aProperty);
-		aProperty.text =value;
+		propertips_dict.Enqueue(tipProperty);
+		tipProperty.text =value;
 		send_proptips();
 	}
 
@@ -83,8 +83,8 @@ public class tips_property_manager : MonoBehaviour {
 		instance = this;
 		a = Instantiate(PaneltipsGameObject, transform.position,Quaternion.identity,this.gameObject.transform);
 		a.SetActive(false);
-		var ss = Resources.Load("UI/hangover_tips") as GameObject;
-		HangovertipsGameObject = Instantiate(ss, transform.position, Quaternion.identity,this.transform);
+		var hangoverTipsPrefab = Resources.Load("UI/hangover_tips") as GameObject;
+		HangovertipsGameObject = Instantiate(hangoverTipsPrefab, transform.position, Quaternion.identity,this.transform);
 		mTitleText = a.transform.Find("Text_Title").GetComponent<Text>();
 		mDetailText = a.transform.Find("Text_Detail").GetComponent<Text>();
 		hangoverTitleText=HangovertipsGameObject.transform.Find("Text_Title").GetComponent<Text>();
@@ -96,7 +96,7 @@ public class tips_property_manager : MonoBehaviour {
 		
 	}
 
-	public void panel_tips(string text, GameObject myGameObject = null, float delay = 0, int offx = 0, int offy = 0, bool showTitle = false)
+	public void panel_tips(string text, GameObject anchorGameObject = null, float delay = 0, int offx = 0, int offy = 0, bool showTitle = false)
 	{
 		// Panel tips only appear when exactly one panel is on UIManager's stack. panelStack is
 		// created by the first pushPanel, so calling this before any push throws.
@@ -109,10 +109,10 @@ public class tips_property_manager : MonoBehaviour {
 			a.SetActive(false);
 			mTitleText.gameObject.SetActive(showTitle);
 
-			var rect = myGameObject.GetComponent<RectTransform>();
+			var rect = anchorGameObject.GetComponent<RectTransform>();
 			// Places the tip below the anchor: x plus offx, and y minus half the anchor's height
 			// plus offy. An anchor at y 100 and 40 high with offy 0 puts the tip at y 80.
-			// myGameObject must be non-null despite its default.
+			// anchorGameObject must be non-null despite its default.
 			mRect.localPosition = new Vector2(rect.localPosition.x + offx, rect.localPosition.y - 0.5f * rect.sizeDelta.y + offy);
 			if (delay > 0) { StartCoroutine(waitEnumerator(delay)); }
 			else { a.SetActive(true); }
@@ -126,10 +126,10 @@ public class tips_property_manager : MonoBehaviour {
     /// Sets the title and then shows it through the main overload, so the title text is ready
     /// before showTitle turns it on.
     /// </summary>
-    public void panel_tips(string title, string detail, GameObject myGameObject = null, float delay = 0, int offx = 0, int offy = 0)
+    public void panel_tips(string title, string detail, GameObject anchorGameObject = null, float delay = 0, int offx = 0, int offy = 0)
     {
         mTitleText.text = title;
-        panel_tips(detail, myGameObject, delay, offx, offy, true);
+        panel_tips(detail, anchorGameObject, delay, offx, offy, true);
     }
 
     IEnumerator waitEnumerator(float time)
@@ -147,22 +147,22 @@ public class tips_property_manager : MonoBehaviour {
 		a.SetActive(false);
 	}
 
-    public void hangOverTipsShow(string content,Vector3 postionVector3,bool showTitle=false)
+    public void hangOverTipsShow(string content,Vector3 positionVector3,bool showTitle=false)
     {
         hangoverTitleText.gameObject.SetActive(showTitle);
         // Turns a literal backslash-n in the content into a real line break, since such text may
         // arrive with escaped newlines.
         hangoverDetailText.text = content.Replace("\\n","\n");
         HangovertipsGameObject.SetActive(true);
-        HangovertipsGameObject.transform.localPosition = postionVector3;
+        HangovertipsGameObject.transform.localPosition = positionVector3;
         // Moving it to the last sibling draws the hover tip above the other children of this
         // manager.
         HangovertipsGameObject.transform.SetAsLastSibling();
 	}
-    public void hangOverTipsShow(string title,string content, Vector3 postionVector3)
+    public void hangOverTipsShow(string title,string content, Vector3 positionVector3)
     {
         hangoverTitleText.text = title;
-        hangOverTipsShow(content, postionVector3, true);
+        hangOverTipsShow(content, positionVector3, true);
     }
 
 	public void hangOverTipsclose()
@@ -170,7 +170,7 @@ public class tips_property_manager : MonoBehaviour {
 		HangovertipsGameObject.SetActive(false);
 	}
 
-	IEnumerator showhangoverEnumerator(Vector3 postionVector3)
+	IEnumerator showhangoverEnumerator(Vector3 positionVector3)
     {
 		yield return new WaitForSeconds(0.1f);
 	}
@@ -189,24 +189,24 @@ public class tips_property_manager : MonoBehaviour {
 
 	IEnumerator show_complete_task(task thisTask)
     {
-		GameObject thisGameObject = Instantiate(complete_task_gameobject, this.gameObject.transform.position,Quaternion.identity, this.transform);
+		GameObject popup = Instantiate(complete_task_gameobject, this.gameObject.transform.position,Quaternion.identity, this.transform);
 		
-		thisGameObject.transform.Find("Panel/Text").GetComponent<Text>().text = thisTask.name;
-		playereffect_show_item(thisTask.reward_effect, thisGameObject.transform.Find("Panel"));
+		popup.transform.Find("Panel/Text").GetComponent<Text>().text = thisTask.name;
+		playereffect_show_item(thisTask.reward_effect, popup.transform.Find("Panel"));
 
 		// The cursor is hidden while the popup plays and shown again after 1.3 seconds.
 		Cursor.visible = false;
 		yield return new WaitForSeconds(1.3f);
 		// The popup is destroyed 0.5 seconds after the wait, so the click listener added below
 		// only works for that half second.
-		Destroy(thisGameObject.gameObject, 0.5f);
+		Destroy(popup.gameObject, 0.5f);
 		Cursor.visible = true;
 		//点击关闭
-		thisGameObject.GetComponent<Button>().onClick.AddListener(() =>
+		popup.GetComponent<Button>().onClick.AddListener(() =>
 		{
 			if (Input.GetMouseButtonUp(0))
 			{
-				Destroy(thisGameObject.gameObject);
+				Destroy(popup.gameObject);
 			}
 		});
 		// The task list is rebuilt only after the popup has played, with the refresh flag cleared
@@ -220,22 +220,22 @@ public class tips_property_manager : MonoBehaviour {
 
 	IEnumerator show_complete_skill(skill thisskill)
     {
-		GameObject thisGameObject = Instantiate(complete_task_gameobject, this.gameObject.transform.position,Quaternion.identity, this.gameObject.transform);
-		thisGameObject.transform.Find("Panel").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/panel/complete_skill_bg", typeof(Sprite)) as Sprite;
-		thisGameObject.transform.Find("Panel").transform.Find("Text").GetComponent<Text>().text = thisskill.name;
+		GameObject popup = Instantiate(complete_task_gameobject, this.gameObject.transform.position,Quaternion.identity, this.gameObject.transform);
+		popup.transform.Find("Panel").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/panel/complete_skill_bg", typeof(Sprite)) as Sprite;
+		popup.transform.Find("Panel").transform.Find("Text").GetComponent<Text>().text = thisskill.name;
 		// The skill's reward_id is used as the player_effect row, while tasks use reward_effect.
-		playereffect_show_item(thisskill.reward_id, thisGameObject.transform.Find("Panel").transform);
+		playereffect_show_item(thisskill.reward_id, popup.transform.Find("Panel").transform);
 		Cursor.visible = false;
 		yield return new WaitForSeconds(1.2f);
 
-		thisGameObject.GetComponent<Button>().onClick.AddListener(() =>
+		popup.GetComponent<Button>().onClick.AddListener(() =>
 		{
 			if (Input.GetMouseButtonUp(0))
 			{
-				Destroy(thisGameObject.gameObject);
+				Destroy(popup.gameObject);
 			}
 		});
-		Destroy(thisGameObject, 0.5f);
+		Destroy(popup, 0.5f);
 		Cursor.visible = true;
 
 		// This last wait delays nothing, because no steps follow it.
@@ -249,25 +249,25 @@ public class tips_property_manager : MonoBehaviour {
 	/// Adds one reward row for each stat in effectStr that has a non-zero value in this
 	/// player_effect entry, in the array's order.
 	/// </summary>
-	void playereffect_show_item(int effectid, Transform parenTransform)
+	void playereffect_show_item(int effectid, Transform parentTransform)
     {
 		XmlData info = ReadXml.GetData("player_effect", effectid);
 		foreach (var str in effectStr)
 		{
 			if (info.GetInt(str) != 0)
 			{
-				load_show_item(str,parenTransform,effectid);
+				load_show_item(str,parentTransform,effectid);
 			}
 		}
 	}
 
-	void load_show_item(string property,Transform parenTransform,int effectid)
+	void load_show_item(string property,Transform parentTransform,int effectid)
     {
 		// The row goes under a child named Panel of the given parent, so the popup prefab needs
 		// Panel/Panel.
-		GameObject tempObject = Instantiate(property_item_gameobject, parenTransform.position, Quaternion.identity, parenTransform.transform.Find("Panel"));
-		tempObject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/"+property, typeof(Sprite)) as Sprite;
-		tempObject.transform.Find("Text").GetComponent<Text>().text = "+"+ ReadXml.GetData("player_effect", effectid).GetString(property);
+		GameObject itemObject = Instantiate(property_item_gameobject, parentTransform.position, Quaternion.identity, parentTransform.transform.Find("Panel"));
+		itemObject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/"+property, typeof(Sprite)) as Sprite;
+		itemObject.transform.Find("Text").GetComponent<Text>().text = "+"+ ReadXml.GetData("player_effect", effectid).GetString(property);
 	}
 
 
@@ -358,7 +358,7 @@ public class UIManager
 	/// The cache is cleared on every call, so each request creates a fresh instance from Resources.
 	/// An unmapped type gives a null path, and Resources.Load then fails.
 	/// </summary>
-	public BasePanel getPanel(UIPanelType a)
+	public BasePanel getPanel(UIPanelType panelType)
 	{
 		if (PanelDict == null)
 		{
@@ -367,18 +367,18 @@ public class UIManager
 		//看缓存字典里面有没有对应的找不到
 		PanelDict.Clear();//每次刷新新的场景必须全部清空
 		BasePanel panel;
-		PanelDict.TryGetValue(a, out panel);
+		PanelDict.TryGetValue(panelType, out panel);
 		//判断是不是空
 		if (panel == null)
 		{
-			string p = null;
+			string path = null;
 			//把路径赋值给p
-			PanelPath.TryGetValue(a, out p);
-			GameObject a2 = (GameObject)GameObject.Instantiate(Resources.Load(p));
-			a2.transform.SetParent(Canvas_transform, false);
+			PanelPath.TryGetValue(panelType, out path);
+			GameObject panelObject = (GameObject)GameObject.Instantiate(Resources.Load(path));
+			panelObject.transform.SetParent(Canvas_transform, false);
 
-			PanelDict.Add(a, a2.GetComponent<BasePanel>());//加进去好找下次
-			return a2.GetComponent<BasePanel>();
+			PanelDict.Add(panelType, panelObject.GetComponent<BasePanel>());//加进去好找下次
+			return panelObject.GetComponent<BasePanel>();
 		}
 		else
 		{
@@ -390,12 +390,12 @@ public class UIManager
 
 
 
-	public void remove_from_PanelDict(UIPanelType a)
+	public void remove_from_PanelDict(UIPanelType panelType)
 	{
-	    if (PanelDict.ContainsKey(a))
+	    if (PanelDict.ContainsKey(panelType))
         {
-            PanelDict.Remove(a);
-            // Pops the stack top whatever panel it is, so this is correct only when type a is the
+            PanelDict.Remove(panelType);
+            // Pops the stack top whatever panel it is, so this is correct only when type panelType is the
             // top panel.
             panelStack.Pop();
         }
@@ -418,9 +418,9 @@ public class UIManager
 			basePanel.OnPause();
 		}
 
-		BasePanel panle = getPanel(paneltype);
-		panle.OnEnter();
-		panelStack.Push(panle);
+		BasePanel panel = getPanel(paneltype);
+		panel.OnEnter();
+		panelStack.Push(panel);
 	}
 
 	public void popPanel()
@@ -483,7 +483,7 @@ public class tips_property : MonoBehaviour
 		text = txt;
 	}
 
-	void fundtiontwo()
+	void move_up()
 	{
 		// Rises to local y 200 over 0.5 seconds, easing out.
 		var tweenTool = transform.DOLocalMoveY(200, 0.5f);
@@ -503,7 +503,7 @@ public class tips_property : MonoBehaviour
 
 	void Start()
 	{
-		fundtiontwo();
+		move_up();
 	}
 
 	void Update()
