@@ -17,10 +17,10 @@ public class TipsManager : MonoBehaviour
         public string text;
         public int type;
 
-        public Tip(string str, int t)
+        public Tip(string tipText, int tipType)
         {
-            text = str;
-            type = t;
+            text = tipText;
+            type = tipType;
         }
     }
 

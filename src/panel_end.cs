@@ -33,8 +33,8 @@ public class panel_end : MonoBehaviour
 			endButton.name = "end_button";
 			endButton.AddComponent<Image>();
 			endButton.AddComponent<Button>();
-			Button component = endButton.GetComponent<Button>();
-			component.onClick.AddListener(delegate {
+			Button button = endButton.GetComponent<Button>();
+			button.onClick.AddListener(delegate {
                 this.openEnd();
             });
 		}
