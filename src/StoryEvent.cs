@@ -40,32 +40,32 @@ public class storyevent:MonoBehaviour
 	}
 	public static storyevent create(int id)
 	{
-		storyevent curevent = new storyevent();
-        XmlData edata = ReadXml.GetData("story_event", id);
-		curevent.id = id;
-		curevent.name = edata.GetString("name").ToString();
-		curevent.percent = edata.GetFloat("percent");
-		curevent.type = edata.GetInt("type");
-        curevent.min_round = edata.GetInt("min_round");
-        curevent.max_round = edata.GetInt("max_round");
+		storyevent storyEvent = new storyevent();
+        XmlData eventData = ReadXml.GetData("story_event", id);
+		storyEvent.id = id;
+		storyEvent.name = eventData.GetString("name").ToString();
+		storyEvent.percent = eventData.GetFloat("percent");
+		storyEvent.type = eventData.GetInt("type");
+        storyEvent.min_round = eventData.GetInt("min_round");
+        storyEvent.max_round = eventData.GetInt("max_round");
 
-        curevent.contain_skill = edata.GetInt("contain_skill");
-		curevent.uncontain_skill = edata.GetInt("uncontain_skill");
-		curevent.min_IQ = edata.GetInt("min_IQ");
-		curevent.min_EQ = edata.GetInt("min_EQ");
-		curevent.min_imagination = edata.GetInt("min_imagination");
-		curevent.min_memory = edata.GetInt("min_memory");
-		curevent.min_stamination = edata.GetInt("min_stamination");
-		curevent.min_charm = edata.GetInt("min_charm");
-		curevent.min_confidence = edata.GetInt("min_confidence");
-		curevent.effectid = edata.GetInt("effectid");
-        curevent.sex = edata.GetInt("sex");
-        curevent.min_face = edata.GetInt("min_face");
-        curevent.process = edata.GetInt("process");
+        storyEvent.contain_skill = eventData.GetInt("contain_skill");
+		storyEvent.uncontain_skill = eventData.GetInt("uncontain_skill");
+		storyEvent.min_IQ = eventData.GetInt("min_IQ");
+		storyEvent.min_EQ = eventData.GetInt("min_EQ");
+		storyEvent.min_imagination = eventData.GetInt("min_imagination");
+		storyEvent.min_memory = eventData.GetInt("min_memory");
+		storyEvent.min_stamination = eventData.GetInt("min_stamination");
+		storyEvent.min_charm = eventData.GetInt("min_charm");
+		storyEvent.min_confidence = eventData.GetInt("min_confidence");
+		storyEvent.effectid = eventData.GetInt("effectid");
+        storyEvent.sex = eventData.GetInt("sex");
+        storyEvent.min_face = eventData.GetInt("min_face");
+        storyEvent.process = eventData.GetInt("process");
 
-        curevent.can_active = true;
+        storyEvent.can_active = true;
 
-		return curevent;
+		return storyEvent;
 
 	}
 
@@ -202,10 +202,10 @@ public class storyevent_manager : MonoBehaviour
 	public void init()
 	{
         print(Time.realtimeSinceStartup);
-        List<int> elist = ReadXml.GetIDList("story_event");
+        List<int> eventIds = ReadXml.GetIDList("story_event");
         print(Time.realtimeSinceStartup);
         InstanceManager.MainDictionary.Clear();
-        foreach (int item in elist)
+        foreach (int item in eventIds)
         {
             InstanceManager.MainDictionary.Add(item, storyevent.create(item));
         }
@@ -223,9 +223,9 @@ public class storyevent_manager : MonoBehaviour
     {
         if (MainDictionary == null)
             return;
-        foreach (KeyValuePair<int,storyevent> sevent in MainDictionary)
+        foreach (KeyValuePair<int,storyevent> pair in MainDictionary)
         {
-            sevent.Value.is_triggerevent();
+            pair.Value.is_triggerevent();
         }
         delete_storyeventlist();
 

@@ -17,14 +17,14 @@ public class action_message : MonoBehaviour
         id = this.id;
 
 
-        GameObject aGameObject = (GameObject)Instantiate(PanelGameObject, gameObject.transform.parent.transform.parent.transform.parent.transform.position, Quaternion.identity, gameObject.transform.parent.transform.parent.transform.parent.transform);
+        GameObject messagePanel = Instantiate(PanelGameObject, gameObject.transform.parent.transform.parent.transform.parent.transform.position, Quaternion.identity, gameObject.transform.parent.transform.parent.transform.parent.transform);
         print(id);
-        aGameObject.gameObject.transform.Find("Button").transform.GetComponent<Button>().onClick.AddListener(delegate ()
+        messagePanel.gameObject.transform.Find("Button").transform.GetComponent<Button>().onClick.AddListener(delegate ()
         {
-            Destroy(aGameObject.gameObject);
+            Destroy(messagePanel.gameObject);
         });
-        string descval = ReadXml.GetData("message", id).GetString("desc");
-        aGameObject.gameObject.transform.Find("Text").transform.GetComponent<Text>().text =descval.Replace("\\n","\n");
+        string desc = ReadXml.GetData("message", id).GetString("desc");
+        messagePanel.gameObject.transform.Find("Text").transform.GetComponent<Text>().text =desc.Replace("\\n","\n");
 
         // The panel is parented three levels up, so it survives this object's destruction; the
         // list entry is removed after Destroy, which only takes effect at frame end.

@@ -13,12 +13,12 @@ public class dialogue : MonoBehaviour
     /// </summary>
     public void start_dialogue(int id)
     {
-        XmlData temp = ReadXml.GetData("dialogue", id);
-        string desc = temp.GetString("desc");
-        int next = temp.GetInt("next");
-        GameObject obj = GameObject.Instantiate(this.DialogueGameObject, GameObject.Find("Canvas").transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
-        obj.transform.Find("text_bg").transform.Find("Text").GetComponent<dialogueText>().next = next;
-        obj.transform.Find("text_bg").transform.Find("Text").GetComponent<dialogueText>().innertext = desc;
+        XmlData dialogueData = ReadXml.GetData("dialogue", id);
+        string desc = dialogueData.GetString("desc");
+        int next = dialogueData.GetInt("next");
+        GameObject dialogueBox = GameObject.Instantiate(this.DialogueGameObject, GameObject.Find("Canvas").transform.position, Quaternion.identity, GameObject.Find("Canvas").transform);
+        dialogueBox.transform.Find("text_bg").transform.Find("Text").GetComponent<dialogueText>().next = next;
+        dialogueBox.transform.Find("text_bg").transform.Find("Text").GetComponent<dialogueText>().innertext = desc;
     }
 
     // Use this for initialization

@@ -10,10 +10,10 @@ public class facefight : MonoBehaviour {
 	public void create_choose_panel(int id)
 	{
 		// The panel is parented two levels up because this object is destroyed right after.
-		GameObject Panel_main = Instantiate (Panel_choose, this.gameObject.transform.parent.transform.parent.transform.position, Quaternion.identity, this.gameObject.transform.parent.transform.parent.transform);
-		Panel_main.name = id.ToString ();
-		Panel_main.GetComponent<panel_fight_choose> ().facefight_id = id;
-		Panel_main.GetComponent<panel_fight_choose> ().init (id);
+		GameObject choosePanel = Instantiate (Panel_choose, this.gameObject.transform.parent.transform.parent.transform.position, Quaternion.identity, this.gameObject.transform.parent.transform.parent.transform);
+		choosePanel.name = id.ToString ();
+		choosePanel.GetComponent<panel_fight_choose> ().facefight_id = id;
+		choosePanel.GetComponent<panel_fight_choose> ().init (id);
 		// Removes this fight from the action list, the manager list and the saved record so it is
 		// not offered again.
 		action_manager.InstanceActionManager.ActionGameObjectsliList.Remove (this.gameObject);

@@ -8,20 +8,20 @@ using UnityEngine.SceneManagement;
 
 public class panel_name_banword : MonoBehaviour
 {
-    XmlDocument banworDocument;
+    XmlDocument banwordDocument;
     public static panel_name_banword instance;
     /// <summary>
     /// Returns false and clears the input field on the first listed banned word found in the text;
     /// empty input is never flagged and returns true.
     /// </summary>
-    public bool onvaluechange(string t)
+    public bool onvaluechange(string text)
     {
         List<string> banwords = global_data.InstanceGlobalData.BanwordList;
-        foreach (string i in banwords)
+        foreach (string banword in banwords)
         {
-            if (t.Contains(i) && t.Length!=0)
+            if (text.Contains(banword) && text.Length!=0)
             {
-                UnityEngine.Debug.Log("包含敏感词汇:" + i + ",需要进行替换");
+                UnityEngine.Debug.Log("包含敏感词汇:" + banword + ",需要进行替换");
                 transform.GetComponent<InputField>().text = string.Empty;
                 return false;
             }

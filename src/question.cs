@@ -92,13 +92,13 @@ public class question : MonoBehaviour
     /// The answer id is captured here, but its condition is read again at click time, not when the
     /// listener is added.
     /// </summary>
-    public void click_delegate( GameObject buttonGameObject , int answerid )
+    public void click_delegate( GameObject buttonGameObject , int answerId )
     {
         buttonGameObject.GetComponent<Button>().onClick.AddListener( () =>
         {
-            if( is_condition( answerid ) )
+            if( is_condition( answerId ) )
             {
-                effect( ReadXml.GetData( "answer" , answerid ).GetInt( "effect_id" ) , ReadXml.GetData( "answer" , answerid ).GetString( "text" ) );
+                effect( ReadXml.GetData( "answer" , answerId ).GetInt( "effect_id" ) , ReadXml.GetData( "answer" , answerId ).GetString( "text" ) );
             }
             else
             {
