@@ -221,12 +221,12 @@ public class Panel_candidate : MonoBehaviour {
                 AIcandidate.skill_add_relation(AIcandidate, AIcandidate);
             if (selectCount >= 75)
             {
-                candidate temp = new candidate();
+                candidate allyCandidate = new candidate();
                 if (AIcandidate.type == playerCandidate[0].type)
-                    temp = playerCandidate[1].masses >= playerCandidate[2].masses ? playerCandidate[2] : playerCandidate[1];
+                    allyCandidate = playerCandidate[1].masses >= playerCandidate[2].masses ? playerCandidate[2] : playerCandidate[1];
                 else if (AIcandidate.type == playerCandidate[1].type)
-                    temp = playerCandidate[0].masses >= playerCandidate[2].masses ? playerCandidate[2] : playerCandidate[0];
-                AIcandidate.Ally(AIcandidate, temp);
+                    allyCandidate = playerCandidate[0].masses >= playerCandidate[2].masses ? playerCandidate[2] : playerCandidate[0];
+                AIcandidate.Ally(AIcandidate, allyCandidate);
             }
         }
         else
@@ -234,8 +234,8 @@ public class Panel_candidate : MonoBehaviour {
             candidate defendEnemy = new candidate();
             // The attack goes to the player (index 2) half the time; otherwise it goes to the
             // other computer candidate, which is index 1 for index 0 and index 0 for index 1.
-            int test = ( AIcandidate.type == playerCandidate[0].type)?1:0;
-            defendEnemy = NumbercialDesigner.probability(50f)?playerCandidate[test]:playerCandidate[2] ;
+            int otherIndex = ( AIcandidate.type == playerCandidate[0].type)?1:0;
+            defendEnemy = NumbercialDesigner.probability(50f)?playerCandidate[otherIndex]:playerCandidate[2] ;
             print("attack"+ defendEnemy);
             int selectCount = UnityEngine.Random.Range(0, 100);
             if (selectCount < 33)
@@ -258,8 +258,8 @@ public class Panel_candidate : MonoBehaviour {
     }
     //刷新各个角色数值
     public void refresh_candidate(candidate candidate) {
-        Text name = candidate.transform.Find("name").GetComponent<Text>();
-        Text_ChangeNum rate = candidate.transform.Find("rate").GetComponent<Text_ChangeNum>();
+        Text nameText = candidate.transform.Find("name").GetComponent<Text>();
+        Text_ChangeNum rateText = candidate.transform.Find("rate").GetComponent<Text_ChangeNum>();
         Slider[] sliders = new Slider[3] { candidate.transform.Find("masses").GetComponent<Slider>(),
                                             candidate.transform.Find("moral").GetComponent<Slider>(),
                                             candidate.transform.Find("relation").GetComponent<Slider>()};
@@ -274,7 +274,7 @@ public class Panel_candidate : MonoBehaviour {
             all_relation += playerCandidate[i].relation;
         }
          
-        name.text = candidate.name;
+        nameText.text = candidate.name;
         // Each bar shows this candidate's share of that property across all three candidates, so
         // the values run from 0 to 1.
         sliders[0].DOValue(((float)candidate.masses/(float)all_masses), 1).OnStart(() => { change_color_slider(sliders[0]); });
@@ -306,7 +306,7 @@ public class Panel_candidate : MonoBehaviour {
         }
         candidate.rate =  now_rate;
 
-        rate.Change((int)candidate.rate);
+        rateText.Change((int)candidate.rate);
 
         GameObject huabing = candidate.transform.Find("huabing").gameObject;
         huabing.SetActive(candidate.excuse_count > 0);
@@ -317,13 +317,13 @@ public class Panel_candidate : MonoBehaviour {
     //闪烁动画
     public void change_color_slider(Slider mySlider)
     {
-        Color thisColor = new Color(0.3f, 0.5f, 1, 1);
+        Color fillColor = new Color(0.3f, 0.5f, 1, 1);
         mySlider.gameObject.transform.Find("Fill Area").Find("Fill").GetComponent<Image>()
                 .DOColor(new Color(0.3f, 0.5f, 0.8f, 0.5f), 0.5f)
                 .OnComplete(() =>
                 {
                     mySlider.gameObject.transform.Find("Fill Area").Find("Fill").GetComponent<Image>()
-                    .DOColor(thisColor, 0.5f);
+                    .DOColor(fillColor, 0.5f);
                 });
     }
     public void close_triggerlist()
@@ -370,16 +370,16 @@ public class Panel_candidate : MonoBehaviour {
         this.create_skill_button("结盟", candidate.Ally, playerGameObject, playerCandidate[2], candidate);
     }
     //一个按钮
-    public void create_skill_button(string name, Action<candidate, candidate> myAction, GameObject playerGameObject, candidate c1, candidate c2) {
-        GameObject temp = Instantiate(SkillbuttonGameObject, playerGameObject.transform.Find("trigger_list"));
-        Text tempButtonText = temp.transform.Find("Text").GetComponent<Text>();
-        tempButtonText.text = name;
-        EventTriggerListener.Get((tempButtonText.gameObject)).onClick = go =>
+    public void create_skill_button(string name, Action<candidate, candidate> myAction, GameObject playerGameObject, candidate actor, candidate target) {
+        GameObject skillButton = Instantiate(SkillbuttonGameObject, playerGameObject.transform.Find("trigger_list"));
+        Text buttonText = skillButton.transform.Find("Text").GetComponent<Text>();
+        buttonText.text = name;
+        EventTriggerListener.Get((buttonText.gameObject)).onClick = go =>
         {
             descGameObject.SetActive(false);
             // The action runs before the list is closed, and the list is closed on every path, so
             // the player gets one move per turn.
-            myAction(c1, c2);
+            myAction(actor, target);
             close_triggerlist();
         };
         string desc=string.Empty ;
@@ -408,12 +408,12 @@ public class Panel_candidate : MonoBehaviour {
                 desc = "和对方结盟，互相吹捧。双方群众基础会有所增加，同时和老师关系都会恶化。";
                 break;
         }
-        EventTriggerListener.Get(tempButtonText.gameObject).onEnter = go =>
+        EventTriggerListener.Get(buttonText.gameObject).onEnter = go =>
         {
             descGameObject.transform.Find("Text").GetComponent<Text>().text = desc;
             descGameObject.gameObject.SetActive(true);
         };
-        EventTriggerListener.Get(tempButtonText.gameObject).onExit = go =>
+        EventTriggerListener.Get(buttonText.gameObject).onExit = go =>
         {
             descGameObject.transform.Find("Text").GetComponent<Text>().text =string.Empty;
             descGameObject.gameObject.SetActive(false);
@@ -422,7 +422,7 @@ public class Panel_candidate : MonoBehaviour {
 
     }
     //动画过程
-    public void showEnumerator(string talk, candidate playerCandidate, int type=0, candidate otherCandidate = null)
+    public void showTalk(string talk, candidate playerCandidate, int type=0, candidate otherCandidate = null)
     {
         print(talk);
         playerCandidate.transform.Find("talk").gameObject.SetActive(true);
@@ -502,7 +502,7 @@ public class Panel_candidate : MonoBehaviour {
         this.refresh_all();
     }
     //显示
-    void PlayerSetActvie(bool isTrue)
+    void PlayerSetActive(bool isTrue)
     {
         for (int i = 0; i < 3; i++)
         {
@@ -519,14 +519,14 @@ public class Panel_candidate : MonoBehaviour {
         panel.gameObject.GetComponent<SkeletonGraphic>().AnimationState.Complete +=
             AnimationState_Panel_Complete;
 
-        this.PlayerSetActvie(false);
+        this.PlayerSetActive(false);
         mText.gameObject.SetActive(false);
     }
 
     //动画
     void AnimationState_Panel_Complete(TrackEntry trackEntry)
     {
-        this.PlayerSetActvie(true);
+        this.PlayerSetActive(true);
         mText.gameObject.SetActive(true);
         init();
     }
@@ -588,10 +588,10 @@ public class Panel_candidate : MonoBehaviour {
     }
     public void end() {
         this.end_process();
-        GameObject temp = UnityEngine.GameObject.Instantiate(PanelEnd, this.transform);
+        GameObject endPanel = UnityEngine.GameObject.Instantiate(PanelEnd, this.transform);
         for (int i = 0; i < 3; i++)
         {
-            this.panel_end_init(playerCandidate[i], temp.transform.Find("player" + (i + 1)).gameObject);
+            this.panel_end_init(playerCandidate[i], endPanel.transform.Find("player" + (i + 1)).gameObject);
         }
         this.panel.gameObject.SetActive(false);
         chat_manager.InstanceChatManager.start_chat(30101, 0, 0, delegate
@@ -637,28 +637,28 @@ public class Panel_candidate : MonoBehaviour {
         for (int i = 0; i < zheng_num; i++)
         {
             string thisImg = syvenex_lib.randomId_inList<string>(ZhengList);
-            GameObject temp = Instantiate(ZhengGameObject, listGameObject.transform);
-            temp.transform.GetComponent<Image>().sprite =
+            GameObject zheng = Instantiate(ZhengGameObject, listGameObject.transform);
+            zheng.transform.GetComponent<Image>().sprite =
                 Resources.Load("UI/candidate/" + thisImg, typeof(Sprite)) as Sprite;
         }
         // A remainder of 0 adds no partial image.
         if (left_rate < 3 && left_rate > 0) {
             
-            GameObject temp = Instantiate(ZhengGameObject, listGameObject.transform);
-            temp.transform.GetComponent<Image>().sprite =
+            GameObject zheng = Instantiate(ZhengGameObject, listGameObject.transform);
+            zheng.transform.GetComponent<Image>().sprite =
                 Resources.Load("UI/candidate/" + "canzheng1", typeof(Sprite)) as Sprite;
             
         }
         if (left_rate >= 3 & left_rate< 6) {
-            GameObject temp = Instantiate(ZhengGameObject, listGameObject.transform);
-            temp.transform.GetComponent<Image>().sprite =
+            GameObject zheng = Instantiate(ZhengGameObject, listGameObject.transform);
+            zheng.transform.GetComponent<Image>().sprite =
                 Resources.Load("UI/candidate/" + "canzheng2", typeof(Sprite)) as Sprite;
                  
         }
         if (left_rate >= 6)
         {
-            GameObject temp = Instantiate(ZhengGameObject, listGameObject.transform);
-            temp.transform.GetComponent<Image>().sprite =
+            GameObject zheng = Instantiate(ZhengGameObject, listGameObject.transform);
+            zheng.transform.GetComponent<Image>().sprite =
                 Resources.Load("UI/candidate/" + "canzheng3", typeof(Sprite)) as Sprite;
         }
     }

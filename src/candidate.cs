@@ -96,7 +96,7 @@ public class candidate : MonoBehaviour
         {
 
         }
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate, defenderCandidate, 1),this,1);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate, defenderCandidate, 1),this,1);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 1, excuse_text);
 
 
@@ -108,7 +108,7 @@ public class candidate : MonoBehaviour
         this.moral += this.moral_add;
         // 道德增加时子女舆论随机减少的5%~10%
         this.masses -= Mathf.CeilToInt(this.masses * UnityEngine.Random.Range(0.05f, 0.1f));
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate, defenderCandidate, 2), this, 2);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate, defenderCandidate, 2), this, 2);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 2, string.Empty);
 
     }
@@ -132,7 +132,7 @@ public class candidate : MonoBehaviour
         {
 
         }
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate,defenderCandidate, 3), this, 3);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate,defenderCandidate, 3), this, 3);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 3, excuse_text);
     }
 
@@ -157,7 +157,7 @@ public class candidate : MonoBehaviour
         {
 
         }
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate, defenderCandidate, 4),attackCandidate, 4, defenderCandidate);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate, defenderCandidate, 4),attackCandidate, 4, defenderCandidate);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 4, excuse_text);
 
 
@@ -172,7 +172,7 @@ public class candidate : MonoBehaviour
         attackCandidate.relation += Mathf.CeilToInt(defenderCandidate.relation * UnityEngine.Random.Range(0.05f, 0.1f));
         attackCandidate.masses -= Mathf.CeilToInt(attackCandidate.masses * UnityEngine.Random.Range(0.05f, 0.15f));
         defenderCandidate.excuse_count = 0;
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate, defenderCandidate, 5), attackCandidate, 5, defenderCandidate);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate, defenderCandidate, 5), attackCandidate, 5, defenderCandidate);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 5, string.Empty);
     }
 
@@ -194,7 +194,7 @@ public class candidate : MonoBehaviour
         {
 
         }
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate, defenderCandidate, 6), attackCandidate, 6, defenderCandidate);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate, defenderCandidate, 6), attackCandidate, 6, defenderCandidate);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 6, excuse_text);
     }
 
@@ -206,136 +206,136 @@ public class candidate : MonoBehaviour
         defenderCandidate.masses += Mathf.CeilToInt(defenderCandidate.masses * UnityEngine.Random.Range(0.1f, 0.25f));
         attackCandidate.relation -= Mathf.CeilToInt(attackCandidate.relation * UnityEngine.Random.Range(0.05f, 0.15f));
         defenderCandidate.relation -= Mathf.CeilToInt(defenderCandidate.relation * UnityEngine.Random.Range(0.05f, 0.15f));
-        Panel_candidate.InstanceCandidate.showEnumerator(this.GetTalk(attackCandidate, defenderCandidate, 7), attackCandidate, 7, defenderCandidate);
+        Panel_candidate.InstanceCandidate.showTalk(this.GetTalk(attackCandidate, defenderCandidate, 7), attackCandidate, 7, defenderCandidate);
         Panel_candidate.InstanceCandidate.showText(attackCandidate, defenderCandidate, 7, string.Empty);
     }
 
     // 设置工作坊里面候选人的语音
-    public string GetTalk(candidate attackCandidate, candidate denfednCandidate, int type)
+    public string GetTalk(candidate attackCandidate, candidate defenderCandidate, int type)
     {
-        List<string> tempTextList = new List<string>();
+        List<string> talkList = new List<string>();
         switch (type)
         {
             case 1:
-                tempTextList.Add("毫无疑问，选" + denfednCandidate.name + "大家选我，我为大家！");
-                tempTextList.Add("我绝对不拿同学一针一线！");
-                tempTextList.Add("让我们班再次伟大！！");
-                tempTextList.Add("为同学们服务，是我一贯宗旨！");
-                tempTextList.Add("大家选我之后，一定不会失望");
-                tempTextList.Add("相信大家会投我庄严的一票！");
-                tempTextList.Add("我最爱服务，做人不能自顾自！");
-                tempTextList.Add("忠于同学，也忠于内心！选我，选我！");
-                tempTextList.Add("现在老师抓得严，我会给大家更多的喘息空间！");
-                tempTextList.Add("作业问题不用担心，我最喜欢为大家服务了！");
+                talkList.Add("毫无疑问，选" + defenderCandidate.name + "大家选我，我为大家！");
+                talkList.Add("我绝对不拿同学一针一线！");
+                talkList.Add("让我们班再次伟大！！");
+                talkList.Add("为同学们服务，是我一贯宗旨！");
+                talkList.Add("大家选我之后，一定不会失望");
+                talkList.Add("相信大家会投我庄严的一票！");
+                talkList.Add("我最爱服务，做人不能自顾自！");
+                talkList.Add("忠于同学，也忠于内心！选我，选我！");
+                talkList.Add("现在老师抓得严，我会给大家更多的喘息空间！");
+                talkList.Add("作业问题不用担心，我最喜欢为大家服务了！");
                 break;
             case 2:
-                tempTextList.Add("我觉得我" + denfednCandidate.name + "可以为大家做个表率！");
-                tempTextList.Add("我" + denfednCandidate.name + "一定能起模范带头作用！");
-                tempTextList.Add("大海航行靠舵手，我是道德小能手");
-                tempTextList.Add("道德谁先行？全靠我车头带！");
-                tempTextList.Add("扶老奶奶过马路，我每星期都做一次！");
-                tempTextList.Add("值日的时候，我从不迟到早退！");
-                tempTextList.Add("有困难就找我，我是道德小楷模！");
-                tempTextList.Add("我只说一句！我爸是处长！");
-                tempTextList.Add("根正苗红这个成语，就是为我量身定做");
-                tempTextList.Add("班里谁能比我更有带头作用呢？");
+                talkList.Add("我觉得我" + defenderCandidate.name + "可以为大家做个表率！");
+                talkList.Add("我" + defenderCandidate.name + "一定能起模范带头作用！");
+                talkList.Add("大海航行靠舵手，我是道德小能手");
+                talkList.Add("道德谁先行？全靠我车头带！");
+                talkList.Add("扶老奶奶过马路，我每星期都做一次！");
+                talkList.Add("值日的时候，我从不迟到早退！");
+                talkList.Add("有困难就找我，我是道德小楷模！");
+                talkList.Add("我只说一句！我爸是处长！");
+                talkList.Add("根正苗红这个成语，就是为我量身定做");
+                talkList.Add("班里谁能比我更有带头作用呢？");
                 break;
             case 3:
-                tempTextList.Add("我可是老师的得力小助手！");
-                tempTextList.Add("老师，上次那块手表跑的还准吗？");
-                tempTextList.Add("为老师分忧！让老师开心！");
-                tempTextList.Add("一日为师终身为父");
-                tempTextList.Add("班主任真是赛过我亲爷爷啊~");
-                tempTextList.Add("老师说东，我绝不往西！");
-                tempTextList.Add("我给老师解决每年活动的赞助费！");
-                tempTextList.Add("老师太辛苦了！要多保重身体啊！");
-                tempTextList.Add("老师，您最大的缺点就是太不注意身体了！");
-                tempTextList.Add("我和老师沟通最多！最合适！");
+                talkList.Add("我可是老师的得力小助手！");
+                talkList.Add("老师，上次那块手表跑的还准吗？");
+                talkList.Add("为老师分忧！让老师开心！");
+                talkList.Add("一日为师终身为父");
+                talkList.Add("班主任真是赛过我亲爷爷啊~");
+                talkList.Add("老师说东，我绝不往西！");
+                talkList.Add("我给老师解决每年活动的赞助费！");
+                talkList.Add("老师太辛苦了！要多保重身体啊！");
+                talkList.Add("老师，您最大的缺点就是太不注意身体了！");
+                talkList.Add("我和老师沟通最多！最合适！");
                 break;
             case 4:
-                tempTextList.Add(denfednCandidate.name + "做过什么大家都清楚！！");
-                tempTextList.Add(denfednCandidate.name + "想继续搞自己那套，我们坚决不答应！");
-                tempTextList.Add(denfednCandidate.name + "似乎还没脱离低级趣味啊！");
-                tempTextList.Add("不知道给老师打小报告的那位，心里无愧吗？");
-                tempTextList.Add("我就知道是" + denfednCandidate.name + "干的！");
-                tempTextList.Add("看来" + denfednCandidate.name + "的事，大家都清楚了吧！");
-                tempTextList.Add("我从未见过" + denfednCandidate.name + "如此厚颜无耻之人");
-                tempTextList.Add("我从没说过" + denfednCandidate.name + "的不是，大家自己分析");
-                tempTextList.Add("生活最喜欢" + denfednCandidate.name + "的不是，大家自己分析");
-                tempTextList.Add(denfednCandidate.name + "一屋都不扫，怎么扫天下？");
+                talkList.Add(defenderCandidate.name + "做过什么大家都清楚！！");
+                talkList.Add(defenderCandidate.name + "想继续搞自己那套，我们坚决不答应！");
+                talkList.Add(defenderCandidate.name + "似乎还没脱离低级趣味啊！");
+                talkList.Add("不知道给老师打小报告的那位，心里无愧吗？");
+                talkList.Add("我就知道是" + defenderCandidate.name + "干的！");
+                talkList.Add("看来" + defenderCandidate.name + "的事，大家都清楚了吧！");
+                talkList.Add("我从未见过" + defenderCandidate.name + "如此厚颜无耻之人");
+                talkList.Add("我从没说过" + defenderCandidate.name + "的不是，大家自己分析");
+                talkList.Add("生活最喜欢" + defenderCandidate.name + "的不是，大家自己分析");
+                talkList.Add(defenderCandidate.name + "一屋都不扫，怎么扫天下？");
                 break;
             case 5:
-                tempTextList.Add("老师我举报" + denfednCandidate.name + "!");
-                tempTextList.Add("我举报" + denfednCandidate.name + "，邪不压正！");
-                tempTextList.Add("我不匿名了！" + denfednCandidate.name + "就是那件事的罪魁祸首！");
-                tempTextList.Add(denfednCandidate.name + "别想逍遥法外了！");
-                tempTextList.Add(denfednCandidate.name + "，你的事，我已经告诉老师了！");
-                tempTextList.Add(denfednCandidate.name + "我已经举报你了，你自首吧！");
-                tempTextList.Add(denfednCandidate.name + "的事情，早晚大白于天下！");
-                tempTextList.Add("我检举！我揭发！");
-                tempTextList.Add("我检举！绝不让" + denfednCandidate.name + "逍遥法外！");
+                talkList.Add("老师我举报" + defenderCandidate.name + "!");
+                talkList.Add("我举报" + defenderCandidate.name + "，邪不压正！");
+                talkList.Add("我不匿名了！" + defenderCandidate.name + "就是那件事的罪魁祸首！");
+                talkList.Add(defenderCandidate.name + "别想逍遥法外了！");
+                talkList.Add(defenderCandidate.name + "，你的事，我已经告诉老师了！");
+                talkList.Add(defenderCandidate.name + "我已经举报你了，你自首吧！");
+                talkList.Add(defenderCandidate.name + "的事情，早晚大白于天下！");
+                talkList.Add("我检举！我揭发！");
+                talkList.Add("我检举！绝不让" + defenderCandidate.name + "逍遥法外！");
                 break;
             case 6:
-                tempTextList.Add("我们都别理" + denfednCandidate.name);
-                tempTextList.Add("你看" + denfednCandidate.name + "这样的人，真不好过啊！");
-                tempTextList.Add("别理" + denfednCandidate.name + "，就他戏多！");
-                tempTextList.Add("咱们聊聊" + denfednCandidate.name + "的事儿，好不好？");
-                tempTextList.Add("你们没发现最近" + denfednCandidate.name + "特烦人吗？");
-                tempTextList.Add("我就觉得" + denfednCandidate.name + "不像好人！");
-                tempTextList.Add("都说" + denfednCandidate.name + "爱说别人闲话！");
-                tempTextList.Add("我就觉得" + denfednCandidate.name + "偷偷跟老师说了什么！");
-                tempTextList.Add("最好" + denfednCandidate.name + "跟咱们解释下到底谁告密了！");
+                talkList.Add("我们都别理" + defenderCandidate.name);
+                talkList.Add("你看" + defenderCandidate.name + "这样的人，真不好过啊！");
+                talkList.Add("别理" + defenderCandidate.name + "，就他戏多！");
+                talkList.Add("咱们聊聊" + defenderCandidate.name + "的事儿，好不好？");
+                talkList.Add("你们没发现最近" + defenderCandidate.name + "特烦人吗？");
+                talkList.Add("我就觉得" + defenderCandidate.name + "不像好人！");
+                talkList.Add("都说" + defenderCandidate.name + "爱说别人闲话！");
+                talkList.Add("我就觉得" + defenderCandidate.name + "偷偷跟老师说了什么！");
+                talkList.Add("最好" + defenderCandidate.name + "跟咱们解释下到底谁告密了！");
                 break;
             case 7:
-                tempTextList.Add(denfednCandidate.name + ",大家对咱们都很期待啊！");
-                tempTextList.Add(denfednCandidate.name + "和我是好朋友！我们共同进步！");
-                tempTextList.Add(denfednCandidate.name + "和我一直是战略合作关系！");
-                tempTextList.Add(denfednCandidate.name + "的事，就是我的事！");
-                tempTextList.Add(denfednCandidate.name + "和我一样，都为大家服务！");
-                tempTextList.Add(denfednCandidate.name + "和我特别投缘");
-                tempTextList.Add(denfednCandidate.name + "就是我的代言人！");
-                tempTextList.Add(denfednCandidate.name + "的意见就是我的意见！！");
-                tempTextList.Add("没人能分裂我和" + denfednCandidate.name);
-                tempTextList.Add("我和" + denfednCandidate.name + "是不可分割的一部分！");
+                talkList.Add(defenderCandidate.name + ",大家对咱们都很期待啊！");
+                talkList.Add(defenderCandidate.name + "和我是好朋友！我们共同进步！");
+                talkList.Add(defenderCandidate.name + "和我一直是战略合作关系！");
+                talkList.Add(defenderCandidate.name + "的事，就是我的事！");
+                talkList.Add(defenderCandidate.name + "和我一样，都为大家服务！");
+                talkList.Add(defenderCandidate.name + "和我特别投缘");
+                talkList.Add(defenderCandidate.name + "就是我的代言人！");
+                talkList.Add(defenderCandidate.name + "的意见就是我的意见！！");
+                talkList.Add("没人能分裂我和" + defenderCandidate.name);
+                talkList.Add("我和" + defenderCandidate.name + "是不可分割的一部分！");
                 break;
         }
 
-        return syvenex_lib.randomId_inList<string>(tempTextList);
+        return syvenex_lib.randomId_inList<string>(talkList);
     }
 
     // 找出基础属性加成最大的属性
     public CandidateProperty FindMaxAdd()
     {
-        int[] tempAdds = { this.masses_add, this.moral_add, this.relation_add };
-        int tempMax = 0;
-        int tempId = 0;
+        int[] adds = { this.masses_add, this.moral_add, this.relation_add };
+        int maxAdd = 0;
+        int propertyIndex = 0;
         for (int i = 0; i < 3; i++)
         {
-            if (tempAdds[i] > tempMax)
+            if (adds[i] > maxAdd)
             {
-                tempMax = tempAdds[i];
-                tempId = i;
+                maxAdd = adds[i];
+                propertyIndex = i;
             }
         }
-        return (CandidateProperty)tempId;
+        return (CandidateProperty)propertyIndex;
     }
 
     // 找出基础属性加成最小的属性
     public CandidateProperty FindMinAdd()
     {
-        int[] tempAdds = { this.masses_add, this.moral_add, this.relation_add };
+        int[] adds = { this.masses_add, this.moral_add, this.relation_add };
         // Starting from int.MaxValue makes any real value replace it; ties keep the earliest stat.
-        int tempMin = int.MaxValue;
-        int tempId = 0;
+        int minAdd = int.MaxValue;
+        int propertyIndex = 0;
         for (int i =0;i<3;i++)
         {
-            if(tempAdds[i]<tempMin)
+            if(adds[i]<minAdd)
             {
-                tempMin = tempAdds[i];
-                tempId = i;
+                minAdd = adds[i];
+                propertyIndex = i;
             }
         }
-        return (CandidateProperty)tempId;
+        return (CandidateProperty)propertyIndex;
     }
 
 
