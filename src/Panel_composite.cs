@@ -51,7 +51,7 @@ public class Panel_composite : MonoBehaviour
 
 	public float skill_rate;
 
-	private float allcount;
+	private float rate_sum;
 
 	private int score_rank;
 
@@ -68,10 +68,10 @@ public class Panel_composite : MonoBehaviour
 		{
 			// The change, not the new value, goes to the floating "+n" label; setting the value
 			// lower shows nothing because add_value skips values of zero or less.
-			int arg = value - skill;
+			int change = value - skill;
 			skill = value;
 			SkillText.text = skill.ToString();
-			add_value(arg, SkillText.gameObject.transform.parent.gameObject, 1);
+			add_value(change, SkillText.gameObject.transform.parent.gameObject, 1);
 		}
 	}
 
@@ -83,10 +83,10 @@ public class Panel_composite : MonoBehaviour
 		}
 		set
 		{
-			int arg = value - logic;
+			int change = value - logic;
 			logic = value;
 			LogicText.text = logic.ToString();
-			add_value(arg, LogicText.gameObject.transform.parent.gameObject, 1);
+			add_value(change, LogicText.gameObject.transform.parent.gameObject, 1);
 		}
 	}
 
@@ -98,10 +98,10 @@ public class Panel_composite : MonoBehaviour
 		}
 		set
 		{
-			int arg = value - imagination;
+			int change = value - imagination;
 			imagination = value;
 			imaginationText.text = imagination.ToString();
-			add_value(arg, imaginationText.gameObject.transform.parent.gameObject, 1);
+			add_value(change, imaginationText.gameObject.transform.parent.gameObject, 1);
 		}
 	}
 
@@ -113,10 +113,10 @@ public class Panel_composite : MonoBehaviour
 		}
 		set
 		{
-			int arg = value - conception;
+			int change = value - conception;
 			conception = value;
 			conceptionText.text = conception.ToString();
-			add_value(arg, conceptionText.gameObject.transform.parent.gameObject, 1);
+			add_value(change, conceptionText.gameObject.transform.parent.gameObject, 1);
 		}
 	}
 
@@ -183,14 +183,14 @@ public class Panel_composite : MonoBehaviour
 		}
 		while (list.Count < 3);
 		print(list);
-		foreach (int v in list)
+		foreach (int elementId in list)
 		{
-			GameObject obj = Instantiate(ChooseGameObject, ButtonListGameObject.transform);
-			obj.name = v.ToString();
-			obj.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", v).GetString("name");
-			obj.GetComponent<Button>().onClick.AddListener(delegate
+			GameObject choice = Instantiate(ChooseGameObject, ButtonListGameObject.transform);
+			choice.name = elementId.ToString();
+			choice.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", elementId).GetString("name");
+			choice.GetComponent<Button>().onClick.AddListener(delegate
 			{
-				element_choosed(int.Parse(obj.name));
+				element_choosed(int.Parse(choice.name));
 			});
 		}
 	}
@@ -213,16 +213,16 @@ public class Panel_composite : MonoBehaviour
 	{
 		// The title sets the base rates and the theme element's base values scale them. Example:
 		// base_logic 10 with logic rate 1.5 gives CeilToInt(15) = 15 logic.
-		XmlData data = ReadXml.GetData("composition_title", id);
-		XmlData data2 = ReadXml.GetData("composition_element", element_id);
-		logic_rate = data.GetFloat("logic");
-		imagination_rate = data.GetFloat("imagination");
-		conception_rate = data.GetFloat("conception");
-		skill_rate = data.GetFloat("skill");
-		Logic = Mathf.CeilToInt((float)data2.GetInt("base_logic") * logic_rate);
-		Imagination = Mathf.CeilToInt((float)data2.GetInt("base_imagination") * imagination_rate);
-		Conception = Mathf.CeilToInt((float)data2.GetInt("base_conception") * conception_rate);
-		Skill = Mathf.CeilToInt((float)data2.GetInt("base_skill") * skill_rate);
+		XmlData titleData = ReadXml.GetData("composition_title", id);
+		XmlData elementData = ReadXml.GetData("composition_element", element_id);
+		logic_rate = titleData.GetFloat("logic");
+		imagination_rate = titleData.GetFloat("imagination");
+		conception_rate = titleData.GetFloat("conception");
+		skill_rate = titleData.GetFloat("skill");
+		Logic = Mathf.CeilToInt((float)elementData.GetInt("base_logic") * logic_rate);
+		Imagination = Mathf.CeilToInt((float)elementData.GetInt("base_imagination") * imagination_rate);
+		Conception = Mathf.CeilToInt((float)elementData.GetInt("base_conception") * conception_rate);
+		Skill = Mathf.CeilToInt((float)elementData.GetInt("base_skill") * skill_rate);
 		print(Logic);
 		MyText.text = string.Empty;
 	}
@@ -239,23 +239,23 @@ public class Panel_composite : MonoBehaviour
 				list.Add(randomID);
 			}
 		}
-		foreach (int v in list)
+		foreach (int elementId in list)
 		{
-			GameObject obj = Instantiate(ChooseGameObject, ButtonListGameObject.transform);
-			obj.name = v.ToString();
-			obj.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", v).GetString("name");
-			obj.GetComponent<Button>().onClick.AddListener(delegate
+			GameObject choice = Instantiate(ChooseGameObject, ButtonListGameObject.transform);
+			choice.name = elementId.ToString();
+			choice.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", elementId).GetString("name");
+			choice.GetComponent<Button>().onClick.AddListener(delegate
 			{
-				type_choosed(int.Parse(obj.name));
+				type_choosed(int.Parse(choice.name));
 			});
 		}
 	}
 
-	private void type_choosed(int v)
+	private void type_choosed(int elementId)
 	{
 		syvenex_lib.clear_childs(ButtonListGameObject);
 		MyText.text = string.Empty;
-		XmlData data = ReadXml.GetData("composition_element", v);
+		XmlData data = ReadXml.GetData("composition_element", elementId);
 		// DOText only starts the tween, so the rate changes below run at once, before the writing
 		// coroutine is started in the callback.
 		MyText.DOText("这次的风格就定为" + data.GetString("name"), 0.1f, true).OnComplete(delegate
@@ -268,10 +268,10 @@ public class Panel_composite : MonoBehaviour
 		});
 		// The style multiplies each rate by its own factor times a random 0.8 to 1.2. Example: 1.5
 		// × 1.2 × 0.9 = 1.62.
-		logic_rate *= (float)data.GetFloat("logic") * Random.Range(0.8f, 1.2f);
-		imagination_rate *= (float)data.GetFloat("imagination") * Random.Range(0.8f, 1.2f);
-		conception_rate *= (float)data.GetFloat("conception") * Random.Range(0.8f, 1.2f);
-		skill_rate *= (float)data.GetFloat("skill") * Random.Range(0.8f, 1.2f);
+		logic_rate *= data.GetFloat("logic") * Random.Range(0.8f, 1.2f);
+		imagination_rate *= data.GetFloat("imagination") * Random.Range(0.8f, 1.2f);
+		conception_rate *= data.GetFloat("conception") * Random.Range(0.8f, 1.2f);
+		skill_rate *= data.GetFloat("skill") * Random.Range(0.8f, 1.2f);
 		print(logic_rate);
 	}
 
@@ -279,7 +279,7 @@ public class Panel_composite : MonoBehaviour
 	{
 		// Rates are fixed by now, so their sum is taken once as the denominator for the per-tick
 		// chances in add_value().
-		allcount = logic_rate + imagination_rate + conception_rate + skill_rate;
+		rate_sum = logic_rate + imagination_rate + conception_rate + skill_rate;
 		int count = 0;
 		lzhspine.change_anim_ui2(transform.Find("Image").Find("spine").GetComponent<Spine.Unity.SkeletonGraphic>(), transform.Find("Image").Find("spine").GetComponent<Spine.Unity.SkeletonGraphic>().SkeletonDataAsset, "play", false);
 		// 400 ticks of 0.1 s is about 40 s of writing; each tick has a 10 percent chance of an
@@ -339,11 +339,11 @@ public class Panel_composite : MonoBehaviour
 		MessageCenter.sendMessage("refresh_ui_data", null);
 	}
 
-	private void ranking_score(int min, int rankin)
+	private void ranking_score(int min, int rank)
 	{
 		if (score > min)
 		{
-			score_rank = rankin;
+			score_rank = rank;
 		}
 	}
 
@@ -351,38 +351,38 @@ public class Panel_composite : MonoBehaviour
 	{
 		// One stat is picked at random per tick, then grows with a chance equal to its share of
 		// the rate sum. Example: logic rate 2 out of a sum of 8 gives a 25 percent chance.
-		int num = Random.Range(0, 4);
-		print(num);
-		switch (num)
+		int stat = Random.Range(0, 4);
+		print(stat);
+		switch (stat)
 		{
 		case 0:
-			if (NumbercialDesigner.probability(100f * logic_rate / allcount))
+			if (NumbercialDesigner.probability(100f * logic_rate / rate_sum))
 			{
 				print(" probability");
 				// The gain scales with the matching player attribute over 500 and a random 1 to 4.
 				// Example: rate 2, Iq 250, roll 3 gives CeilToInt(3) = 3.
-				Logic += Mathf.CeilToInt(logic_rate * ((float)player_data.Player_data_instance.Iq / 500f) * (float)Random.Range(1, 5));
+				Logic += Mathf.CeilToInt(logic_rate * (player_data.Player_data_instance.Iq / 500f) * (float)Random.Range(1, 5));
 			}
 			break;
 		case 1:
-			if (NumbercialDesigner.probability(100f * conception_rate / allcount))
+			if (NumbercialDesigner.probability(100f * conception_rate / rate_sum))
 			{
 				print(" probability");
-				Conception += Mathf.CeilToInt(conception_rate * ((float)player_data.Player_data_instance.Eq / 500f) * (float)Random.Range(1, 5));
+				Conception += Mathf.CeilToInt(conception_rate * (player_data.Player_data_instance.Eq / 500f) * (float)Random.Range(1, 5));
 			}
 			break;
 		case 2:
-			if (NumbercialDesigner.probability(100f * imagination_rate / allcount))
+			if (NumbercialDesigner.probability(100f * imagination_rate / rate_sum))
 			{
 				print(" probability");
-				Imagination += Mathf.CeilToInt(imagination_rate * ((float)player_data.Player_data_instance.Imagination / 500f) * (float)Random.Range(1, 5));
+				Imagination += Mathf.CeilToInt(imagination_rate * (player_data.Player_data_instance.Imagination / 500f) * (float)Random.Range(1, 5));
 			}
 			break;
 		case 3:
-			if (NumbercialDesigner.probability(100f * skill_rate / allcount))
+			if (NumbercialDesigner.probability(100f * skill_rate / rate_sum))
 			{
 				print(" probability");
-				Skill += Mathf.CeilToInt(skill_rate * ((float)player_data.Player_data_instance.Memory / 500f) * (float)Random.Range(1, 5));
+				Skill += Mathf.CeilToInt(skill_rate * (player_data.Player_data_instance.Memory / 500f) * (float)Random.Range(1, 5));
 			}
 			break;
 		}
@@ -393,51 +393,51 @@ public class Panel_composite : MonoBehaviour
 		float x = Random.Range((0f - ListGameObject.GetComponent<RectTransform>().sizeDelta.x) / 2f, ListGameObject.GetComponent<RectTransform>().sizeDelta.x / 2f);
 		float y = Random.Range((0f - ListGameObject.GetComponent<RectTransform>().sizeDelta.y) / 2f, ListGameObject.GetComponent<RectTransform>().sizeDelta.y / 2f);
 		Vector2 anchoredPosition = new Vector2(x, y);
-		GameObject gameObject = Instantiate(InspirationGameObject, ListGameObject.transform);
-		gameObject.GetComponent<RectTransform>().anchoredPosition = anchoredPosition;
+		GameObject inspiration = Instantiate(InspirationGameObject, ListGameObject.transform);
+		inspiration.GetComponent<RectTransform>().anchoredPosition = anchoredPosition;
 		int randomID = ReadXml.GetRandomID("composition_element", "type", 3.ToString());
-		gameObject.name = randomID.ToString();
-		gameObject.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", randomID).GetString("name");
-		gameObject.transform.DOShakeScale(1f, 0.2f, 2, 20f);
+		inspiration.name = randomID.ToString();
+		inspiration.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("composition_element", randomID).GetString("name");
+		inspiration.transform.DOShakeScale(1f, 0.2f, 2, 20f);
 		// An unclicked inspiration is removed after 2 seconds; a click takes the removal back, so that
 		// the flight below ends and gives the gain.
 		Tweener removal = DOTween.To(() => Vector3.zero, v => { }, Vector3.zero, 2f).OnComplete(delegate
 		{
-			Destroy(gameObject);
+			Destroy(inspiration);
 		});
-		gameObject.transform.GetComponent<Button>().onClick.AddListener(delegate
+		inspiration.transform.GetComponent<Button>().onClick.AddListener(delegate
 		{
 			removal.OnComplete(null);
 			// On click every other inspiration under "list" is destroyed, keeping only those with
 			// the same id name.
 			for (int i = 0; i < transform.Find("list").childCount; i++)
 			{
-				if (!(transform.Find("list").GetChild(i).gameObject.name == gameObject.name))
+				if (!(transform.Find("list").GetChild(i).gameObject.name == inspiration.name))
 				{
 					Destroy(transform.Find("list").GetChild(i).gameObject);
 				}
 			}
-			Tweener tweener = gameObject.transform.DOMove(transform.Find("property_bg").gameObject.transform.position, 0.5f, false);
-			gameObject.transform.DOScale(new Vector3(0.5f, 0.5f, 1f), 0.5f);
+			Tweener tweener = inspiration.transform.DOMove(transform.Find("property_bg").gameObject.transform.position, 0.5f, false);
+			inspiration.transform.DOScale(new Vector3(0.5f, 0.5f, 1f), 0.5f);
 			// DOTimeScale ramps this tween's speed up to five times over half a second.
 			tweener.DOTimeScale(5f, 0.5f);
 			tweener.OnComplete(delegate
 			{
-				get_inspiration(int.Parse(gameObject.name));
-				Destroy(gameObject);
+				get_inspiration(int.Parse(inspiration.name));
+				Destroy(inspiration);
 			});
 		});
-		EventTriggerListener.Get(gameObject).onEnter = delegate(GameObject buttonGameObject)
+		EventTriggerListener.Get(inspiration).onEnter = delegate(GameObject buttonGameObject)
 		{
-			buttonGameObject.transform.Find("desc").GetComponent<Text>().text = insprition_enter_text(int.Parse(buttonGameObject.name));
+			buttonGameObject.transform.Find("desc").GetComponent<Text>().text = inspiration_enter_text(int.Parse(buttonGameObject.name));
 		};
-		EventTriggerListener.Get(gameObject).onExit = delegate(GameObject buttonGameObject)
+		EventTriggerListener.Get(inspiration).onExit = delegate(GameObject buttonGameObject)
 		{
 			buttonGameObject.transform.Find("desc").GetComponent<Text>().text = string.Empty;
 		};
 	}
 
-	private string insprition_enter_text(int id)
+	private string inspiration_enter_text(int id)
 	{
 		string text = string.Empty;
 		XmlData data = ReadXml.GetData("composition_element", id);
@@ -496,35 +496,35 @@ public class Panel_composite : MonoBehaviour
 		XmlData data = ReadXml.GetData("composition_element", id);
 		// An inspiration is worth five times a plain element at the current rates. Example: base
 		// 2, rate 1.5 gives CeilToInt(15) = 15.
-		int num = Mathf.CeilToInt((float)data.GetInt("base_logic") * logic_rate * 5f);
-		int num2 = Mathf.CeilToInt((float)data.GetInt("base_imagination") * imagination_rate * 5f);
-		int num3 = Mathf.CeilToInt((float)data.GetInt("base_conception") * conception_rate * 5f);
-		int num4 = Mathf.CeilToInt((float)data.GetInt("base_skill") * skill_rate * 5f);
+		int logicGain = Mathf.CeilToInt((float)data.GetInt("base_logic") * logic_rate * 5f);
+		int imaginationGain = Mathf.CeilToInt((float)data.GetInt("base_imagination") * imagination_rate * 5f);
+		int conceptionGain = Mathf.CeilToInt((float)data.GetInt("base_conception") * conception_rate * 5f);
+		int skillGain = Mathf.CeilToInt((float)data.GetInt("base_skill") * skill_rate * 5f);
 		// Fields are set directly so the setters spawn no labels; the white type-2 labels below
 		// are shown instead.
-		logic += num;
-		imagination += num2;
-		conception += num3;
-		skill += num4;
+		logic += logicGain;
+		imagination += imaginationGain;
+		conception += conceptionGain;
+		skill += skillGain;
 		conceptionText.text = Conception.ToString();
 		LogicText.text = Logic.ToString();
 		imaginationText.text = Imagination.ToString();
 		SkillText.text = Skill.ToString();
-		add_value(num, LogicText.gameObject.transform.parent.gameObject, 2);
-		add_value(num2, imaginationText.gameObject.transform.parent.gameObject, 2);
-		add_value(num3, conceptionText.gameObject.transform.parent.gameObject, 2);
-		add_value(num4, SkillText.gameObject.transform.parent.gameObject, 2);
+		add_value(logicGain, LogicText.gameObject.transform.parent.gameObject, 2);
+		add_value(imaginationGain, imaginationText.gameObject.transform.parent.gameObject, 2);
+		add_value(conceptionGain, conceptionText.gameObject.transform.parent.gameObject, 2);
+		add_value(skillGain, SkillText.gameObject.transform.parent.gameObject, 2);
 	}
 
 	/// <summary>
 	/// Only gains make a label; type 2 turns it white at once, then it floats up 150, fades over 2
 	/// seconds and destroys itself.
 	/// </summary>
-	private void add_value(int value, GameObject obj, int type = 1)
+	private void add_value(int value, GameObject statGameObject, int type = 1)
 	{
 		if (value > 0)
 		{
-			GameObject valueGameObject = Instantiate(AddvalueGameObject, obj.transform);
+			GameObject valueGameObject = Instantiate(AddvalueGameObject, statGameObject.transform);
 			valueGameObject.transform.GetComponent<Text>().text = "+" + value;
 			if (type == 2)
 			{
