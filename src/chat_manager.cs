@@ -81,7 +81,7 @@ public class chat_manager : MonoBehaviour
     private int nextId;
     private int next;
     private int next2;
-    private GameObject aGameObject;
+    private GameObject chatPanel;
     private begintalkoverAction completeAction;
     private bool isOnComplete;
     public static chat_manager InstanceChatManager
@@ -121,29 +121,29 @@ public class chat_manager : MonoBehaviour
         }
        
         // Panels are children of this manager unless parentTransform is given later.
-        GameObject aGameObject = (GameObject)Instantiate(PanelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
+        GameObject chatPanel = Instantiate(PanelGameObject, gameObject.transform.position, Quaternion.identity, gameObject.transform);
 
-        aGameObject.transform.Find("next").gameObject.SetActive(false);
+        chatPanel.transform.Find("next").gameObject.SetActive(false);
        
 
         XmlData chatData = ReadXml.GetData("chat", id);
         string image = chatData.GetString("image");
         if (chatData.GetString("loving_effect") == "1")
         {
-            GameObject aLovingGameObject = (GameObject)Instantiate(LovinggoodGameObject, aGameObject.gameObject.transform.position, Quaternion.identity, aGameObject.gameObject.transform);
-            Destroy(aLovingGameObject, 1f);
+            GameObject lovingEffect = Instantiate(LovinggoodGameObject, chatPanel.gameObject.transform.position, Quaternion.identity, chatPanel.gameObject.transform);
+            Destroy(lovingEffect, 1f);
         }
         if (chatData.GetString("loving_effect") == "2")
         {
-            GameObject aLovingGameObject = (GameObject)Instantiate(LovingbadGameObject, aGameObject.gameObject.transform.position, Quaternion.identity, aGameObject.gameObject.transform);
-            Destroy(aLovingGameObject, 1f);
+            GameObject lovingEffect = Instantiate(LovingbadGameObject, chatPanel.gameObject.transform.position, Quaternion.identity, chatPanel.gameObject.transform);
+            Destroy(lovingEffect, 1f);
         }
 
        
         if (image == "0")
         {
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<Image>().sprite = null;
-            aGameObject.transform.Find("Image").gameObject.SetActive(false);
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<Image>().sprite = null;
+            chatPanel.transform.Find("Image").gameObject.SetActive(false);
         }
         if (image == "chat_son"
                 || image == "chat_son_a"
@@ -153,45 +153,45 @@ public class chat_manager : MonoBehaviour
                 || image == "chat_son_e")
         {
 
-            int tempId = 0;
-            tempId = chat_son_list.FindIndex(delegate (string item)
+            int sonIndex = 0;
+            sonIndex = chat_son_list.FindIndex(delegate (string item)
             {
                 return item.Equals(image);
             });
 
             // If no stage range matches the round, this placeholder sprite stays in use.
-            Sprite temphead = new Sprite();
+            Sprite head = new Sprite();
 
             if (player_data.Player_data_instance.Round_current >= player_data.start_youeryuan_round && player_data.Player_data_instance.Round_current < player_data.start_xiaoxue_round)
             {
-                temphead = Resources.Load("UI/Main_ui/chat/" + chat_son3_list[tempId], typeof(Sprite)) as Sprite;
+                head = Resources.Load("UI/Main_ui/chat/" + chat_son3_list[sonIndex], typeof(Sprite)) as Sprite;
             }
             if (player_data.Player_data_instance.Round_current >= player_data.start_xiaoxue_round && player_data.Player_data_instance.Round_current < player_data.start_xiaoxuezhong_round)
             {
-                temphead = Resources.Load("UI/Main_ui/chat/" + chat_son7_list[tempId], typeof(Sprite)) as Sprite;
+                head = Resources.Load("UI/Main_ui/chat/" + chat_son7_list[sonIndex], typeof(Sprite)) as Sprite;
             }
             if (player_data.Player_data_instance.Round_current >= player_data.start_xiaoxuezhong_round && player_data.Player_data_instance.Round_current < player_data.start_chuzhong_round)
             {
-                temphead = Resources.Load("UI/Main_ui/chat/" + chat_son10_list[tempId], typeof(Sprite)) as Sprite;
+                head = Resources.Load("UI/Main_ui/chat/" + chat_son10_list[sonIndex], typeof(Sprite)) as Sprite;
             }
             if (player_data.Player_data_instance.Round_current >= player_data.start_chuzhong_round && player_data.Player_data_instance.Round_current < player_data.start_gaozhong_round)
             {
-                temphead = Resources.Load("UI/Main_ui/chat/" + chat_son13_list[tempId], typeof(Sprite)) as Sprite;
+                head = Resources.Load("UI/Main_ui/chat/" + chat_son13_list[sonIndex], typeof(Sprite)) as Sprite;
             }
             if (player_data.Player_data_instance.Round_current >= player_data.start_gaozhong_round)
             {
-                temphead = Resources.Load("UI/Main_ui/chat/" + chat_son16_list[tempId], typeof(Sprite)) as Sprite;
+                head = Resources.Load("UI/Main_ui/chat/" + chat_son16_list[sonIndex], typeof(Sprite)) as Sprite;
             }
 
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<Image>().sprite = temphead;
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<Image>().SetNativeSize();
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<Image>().sprite = head;
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<Image>().SetNativeSize();
         }
         else
         {
 
-            Sprite temphead = (Sprite)Resources.Load("UI/Main_ui/chat/" + image, typeof(Sprite));
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<Image>().sprite = temphead;
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<Image>().SetNativeSize();
+            Sprite head = (Sprite)Resources.Load("UI/Main_ui/chat/" + image, typeof(Sprite));
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<Image>().sprite = head;
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<Image>().SetNativeSize();
         }
 
         if (image == "chat_son"
@@ -203,30 +203,30 @@ public class chat_manager : MonoBehaviour
         {
            
             // The child's portrait sits on the right and every other speaker on the left.
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(663, -540);
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(663, -540);
         }
         else
         {
-            aGameObject.transform.Find("Image").gameObject.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-663, -540);
+            chatPanel.transform.Find("Image").gameObject.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-663, -540);
         }
-        aGameObject.transform.Find("Image").gameObject.transform.GetComponent<RectTransform>().DOScale(new Vector3(1.15f, 1.15f, 1f), 0);
+        chatPanel.transform.Find("Image").gameObject.transform.GetComponent<RectTransform>().DOScale(new Vector3(1.15f, 1.15f, 1f), 0);
 
         if (chatData.GetString("shake") == "1")
         {
-            aGameObject.transform.Find("inner_bg").DOPunchScale(new Vector3(0.1f, 0.1f), 0.2f, 1, 0.5f);
+            chatPanel.transform.Find("inner_bg").DOPunchScale(new Vector3(0.1f, 0.1f), 0.2f, 1, 0.5f);
 
         }
-        aGameObject.transform.Find("name").Find("Text").gameObject.GetComponent<Text>().text = chatData.GetString("player");
-        aGameObject.transform.Find("Text").gameObject.GetComponent<Text>().text = string.Empty;
+        chatPanel.transform.Find("name").Find("Text").gameObject.GetComponent<Text>().text = chatData.GetString("player");
+        chatPanel.transform.Find("Text").gameObject.GetComponent<Text>().text = string.Empty;
 
 
         if (chatData.GetString("graph") == "0")
         {
-            aGameObject.transform.Find("bg").gameObject.SetActive(false);
+            chatPanel.transform.Find("bg").gameObject.SetActive(false);
         }
         else
         {
-            aGameObject.transform.Find("bg").gameObject.transform.GetComponent<Image>().sprite = Resources.Load("graph/" + chatData.GetString("graph"), typeof(Sprite)) as Sprite;
+            chatPanel.transform.Find("bg").gameObject.transform.GetComponent<Image>().sprite = Resources.Load("graph/" + chatData.GetString("graph"), typeof(Sprite)) as Sprite;
         }
 
         string showtext;
@@ -242,60 +242,60 @@ public class chat_manager : MonoBehaviour
 
         // Typing runs at 0.1 s per character: a 30 character line takes 3 s, or 0.6 s once sped
         // up.
-        Tweener aTweener = aGameObject.transform.Find("Text").gameObject.GetComponent<Text>().DOText(showtext, showtext.Length * 0.1f).SetEase(Ease.Linear);
+        Tweener typing = chatPanel.transform.Find("Text").gameObject.GetComponent<Text>().DOText(showtext, showtext.Length * 0.1f).SetEase(Ease.Linear);
 
         //增加空格键事件。
-        bool doneclik = false;
-        // A first Space press or click speeds typing fivefold; doneclik stops later presses from
+        bool doneClick = false;
+        // A first Space press or click speeds typing fivefold; doneClick stops later presses from
         // acting again.
-        SpaceController.SpaceAction doNoThing = () =>
+        SpaceController.SpaceAction speedUp = () =>
         {
-            if (!doneclik)
+            if (!doneClick)
             {
-                aTweener.timeScale = 5;
-                doneclik = true;
+                typing.timeScale = 5;
+                doneClick = true;
             }
         };
 
-        SpaceController.Instance.SetAction(doNoThing);
-        aTweener.OnUpdate(delegate () {
+        SpaceController.Instance.SetAction(speedUp);
+        typing.OnUpdate(delegate () {
             if (Input.GetMouseButtonDown(0))
             {
-                if (!doneclik)
+                if (!doneClick)
                 {
-                    aTweener.timeScale = 5;
-                    doneclik = true;
+                    typing.timeScale = 5;
+                    doneClick = true;
                 }
             }
         });
-        int temptask = chatData.GetInt("add_task");
-        if (temptask != 0)
+        int taskId = chatData.GetInt("add_task");
+        if (taskId != 0)
         {
-            task_manager.InstancManager.add_task(temptask, false);
+            task_manager.InstancManager.add_task(taskId, false);
             MessageCenter.sendMessage("refresh_ui_data");
         }
         // With no parentTransform the panel waits for a click to advance; with one it is moved
         // under that parent and never advances by itself.
         if (!parentTransform)
         {
-            aTweener.OnComplete(delegate ()
+            typing.OnComplete(delegate ()
             {
                 isOnComplete = true;
-                aGameObject.transform.Find("next").gameObject.SetActive(true);
+                chatPanel.transform.Find("next").gameObject.SetActive(true);
               
 
                 effectId = (chatData.GetInt("effect"));
                 nextId = chatData.GetInt("next_id");
                 // State is stored on the manager, so only the latest finished panel can be
                 // advanced.
-                this.aGameObject = aGameObject;
+                this.chatPanel = chatPanel;
                 this.next = next;
                 this.next2 = next2;
                 this.completeAction = completeAction;
 
                 
                 
-                aGameObject.transform.GetComponent<Button>().onClick.AddListener(delegate ()
+                chatPanel.transform.GetComponent<Button>().onClick.AddListener(delegate ()
                 {
                     OnChatComplete();
                 });
@@ -308,12 +308,12 @@ public class chat_manager : MonoBehaviour
         }
         else
         {
-            aTweener.OnComplete(delegate ()
+            typing.OnComplete(delegate ()
             {
                
             });
-            aGameObject.transform.parent = parentTransform;
-            aGameObject.transform.SetAsFirstSibling();
+            chatPanel.transform.parent = parentTransform;
+            chatPanel.transform.SetAsFirstSibling();
         }
 
 
@@ -324,7 +324,7 @@ public class chat_manager : MonoBehaviour
         isOnComplete = false;
         // Destroy runs before the next chat starts, and the effect fires after it, so the effect
         // applies once the next panel is already built.
-        Destroy(aGameObject);
+        Destroy(chatPanel);
 
 
         if (next == 0)
