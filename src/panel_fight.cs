@@ -89,7 +89,7 @@ public class panel_fight : MonoBehaviour
 
 
     /// <summary>
-    /// Filled from value1..value5 and desc1..desc5; monster_attck indexes these by round, so rounds
+    /// Filled from value1..value5 and desc1..desc5; monster_attack indexes these by round, so rounds
     /// 0 to 4 are valid.
     /// </summary>
     public int[] value = new int[5];
@@ -97,8 +97,8 @@ public class panel_fight : MonoBehaviour
     public List<string> DescArrayList;
     public List<int> ValueArrayList;
 
-    private Slider mSlider;
-    private Slider otherSlider;
+    private Slider meSlider;
+    private Slider monsterSlider;
     public bool can_continue;
     private int current_round;
     public int Current_round
@@ -120,9 +120,9 @@ public class panel_fight : MonoBehaviour
     }
     private void Awake()
     {
-        mSlider = transform.Find("Panel/Slider_me").GetComponent<Slider>();
+        meSlider = transform.Find("Panel/Slider_me").GetComponent<Slider>();
 
-        otherSlider = transform.Find("Panel/Slider_monster").GetComponent<Slider>();
+        monsterSlider = transform.Find("Panel/Slider_monster").GetComponent<Slider>();
     }
 
     private CanvasGroup canvasgroup;
@@ -172,21 +172,21 @@ public class panel_fight : MonoBehaviour
     /// </summary>
     void Init(int id)
     {
-        XmlData d = ReadXml.GetData("facefight", id);
+        XmlData fightData = ReadXml.GetData("facefight", id);
         fight_id = id;
-        name = d.GetString("name");
-        level = d.GetInt("level");
-        hp = d.GetInt("hp");
-        hp_monster_max = d.GetInt("hp");
+        name = fightData.GetString("name");
+        level = fightData.GetInt("level");
+        hp = fightData.GetInt("hp");
+        hp_monster_max = fightData.GetInt("hp");
         print(hp_monster_max);
-        face = d.GetInt("face");
-        head = d.GetString("head");
-        scene = d.GetString("scene");
-        intro = d.GetString("intro").ToString();
+        face = fightData.GetInt("face");
+        head = fightData.GetString("head");
+        scene = fightData.GetString("scene");
+        intro = fightData.GetString("intro").ToString();
         for (int i = 1; i <= 5; i++)
         {
-            value[i - 1] = d.GetInt("value" + i);
-            desc[i - 1] = d.GetString("desc" + i);
+            value[i - 1] = fightData.GetInt("value" + i);
+            desc[i - 1] = fightData.GetString("desc" + i);
         }
     }
 
@@ -217,29 +217,29 @@ public class panel_fight : MonoBehaviour
         mSkeletonGraphic.AnimationState.Complete +=
             delegate (Spine.TrackEntry trackEntry)
             {
-                GameObject obj_self = new GameObject();
-                obj_self.transform.SetParent(gameObject.transform);
-                obj_self.AddComponent<Image>();
-                obj_self.GetComponent<Image>().sprite = MefaceSprite;
-                obj_self.transform.position = new Vector3(-1200, 540, 0);
-                obj_self.transform.DOLocalMoveX(-400, 0.5f);
+                GameObject selfFace = new GameObject();
+                selfFace.transform.SetParent(gameObject.transform);
+                selfFace.AddComponent<Image>();
+                selfFace.GetComponent<Image>().sprite = MefaceSprite;
+                selfFace.transform.position = new Vector3(-1200, 540, 0);
+                selfFace.transform.DOLocalMoveX(-400, 0.5f);
 
-                GameObject obj_me = new GameObject();
-                obj_me.transform.SetParent(gameObject.transform);
-                obj_me.AddComponent<Image>();
-                obj_me.GetComponent<Image>().sprite = MonsterFaceSprites[face];
-                obj_me.transform.position = new Vector3(2200, 540, 0);
-                obj_me.transform.DOLocalMoveX(400, 0.5f);
+                GameObject monsterFace = new GameObject();
+                monsterFace.transform.SetParent(gameObject.transform);
+                monsterFace.AddComponent<Image>();
+                monsterFace.GetComponent<Image>().sprite = MonsterFaceSprites[face];
+                monsterFace.transform.position = new Vector3(2200, 540, 0);
+                monsterFace.transform.DOLocalMoveX(400, 0.5f);
 
                 transform.Find("Panel").gameObject.SetActive(true);
 
                 GameObject img_me = transform.Find("Panel").Find("Image_me").gameObject;
                 img_me.SetActive(false);
-                GameObject obj_master = transform.Find("Panel").Find("Image_monster").gameObject;
-                obj_master.SetActive(false);
+                GameObject img_monster = transform.Find("Panel").Find("Image_monster").gameObject;
+                img_monster.SetActive(false);
 
-                mSlider.gameObject.SetActive(false);
-                otherSlider.gameObject.SetActive(false);
+                meSlider.gameObject.SetActive(false);
+                monsterSlider.gameObject.SetActive(false);
 
                 GameObject monster_Text = transform.Find("Panel").Find("Text_monster").gameObject;
                 monster_Text.SetActive(false);
@@ -256,28 +256,28 @@ public class panel_fight : MonoBehaviour
 
                 img_me.SetActive(true);
                 img_me.GetComponent<Image>().sprite = MefaceSprite;
-                Tween myTween = img_me.transform.DOShakeScale(0.2f, new Vector3(1.1f, 1.1f, 0.0f));
+                Tween meShake = img_me.transform.DOShakeScale(0.2f, new Vector3(1.1f, 1.1f, 0.0f));
 
-                obj_master.SetActive(true);
-                obj_master.GetComponent<Image>().sprite = Resources.Load("UI/headSculpture/" + head, typeof(Sprite)) as Sprite;
+                img_monster.SetActive(true);
+                img_monster.GetComponent<Image>().sprite = Resources.Load("UI/headSculpture/" + head, typeof(Sprite)) as Sprite;
                 print("face head is:" + face);
-                Tween myTween2 = obj_master.transform.DOShakeScale(0.2f, new Vector3(1.1f, 1.1f, 0.0f));
+                Tween monsterShake = img_monster.transform.DOShakeScale(0.2f, new Vector3(1.1f, 1.1f, 0.0f));
 
-                mSlider.gameObject.SetActive(true);
-                otherSlider.gameObject.SetActive(true);
+                meSlider.gameObject.SetActive(true);
+                monsterSlider.gameObject.SetActive(true);
 
                 // Sliders fill from 0 to 1 over 2 s as an entrance effect. Round 0 only begins
                 // when the monster slider's fill completes.
                 Hp_monster = hp;
-                mSlider.value = 0;
-                otherSlider.value = 0;
-                mSlider.DOValue(1, 2.0f);
-                otherSlider.DOValue(1, 2.0f).OnComplete(delegate ()
+                meSlider.value = 0;
+                monsterSlider.value = 0;
+                meSlider.DOValue(1, 2.0f);
+                monsterSlider.DOValue(1, 2.0f).OnComplete(delegate ()
                 {
 
                     RoundText.text = "剩余" + (4 - current_round) + "回合";
 
-                    monster_attck(Current_round);
+                    monster_attack(Current_round);
                 });
 
             };
@@ -333,7 +333,7 @@ public class panel_fight : MonoBehaviour
     /// Opponent's turn: types desc[round] over 2 s, then deals value[round] damage. After the
     /// player's slider drops, it checks for the end and hands over to the player.
     /// </summary>
-    public void monster_attck(int round)
+    public void monster_attack(int round)
     {
         GameObject cur_monster_speak = Instantiate(fight_speak_monster, transform.Find("Panel"), false);
         cur_monster_speak.GetComponent<Image>().sprite = MonsterdiglogueList[face];
@@ -347,18 +347,18 @@ public class panel_fight : MonoBehaviour
         var seq = DOTween.Sequence();
         // Damage is worked out now, from the HP before the text animation. HP is clamped at 0, so
         // 30 HP against 45 damage becomes 0.
-        int curValue = Hp_self - value[round];
-        curValue = Mathf.Max(0, curValue);
+        int hpAfter = Hp_self - value[round];
+        hpAfter = Mathf.Max(0, hpAfter);
         seq.Append(cur_monster_speak.transform.Find("Text").GetComponent<Text>().DOText(strWithNewLine, 2.0f)
             .OnComplete(() =>
             {
                 PlayAttackAnim(0);
-                Hp_self = curValue;
+                Hp_self = hpAfter;
             })
         );
         seq.Append(transform.Find("Panel/Image_me").DOShakePosition(0.5f, new Vector3(0, 20, 0)));
         // 血量条降低
-        seq.Append(mSlider.DOValue(curValue / 100.0f, 1.0f)
+        seq.Append(meSlider.DOValue(hpAfter / 100.0f, 1.0f)
             .OnComplete(() =>
             {
                 // is_finish may destroy this panel; the player's turn comes only while the
@@ -378,41 +378,41 @@ public class panel_fight : MonoBehaviour
     public void my_turn()
     {
         print("我方选择：" + round);
-        List<int> thr = new List<int>();
+        List<int> trickIds = new List<int>();
 
         if (finalList.Count > 0)
         {
-            foreach (trick d in finalList)
+            foreach (trick offered in finalList)
             {
-                if (thr.Count < 3)
+                if (trickIds.Count < 3)
                 {
-                    thr.Add(d.id);
+                    trickIds.Add(offered.id);
                 }
             }
         }
         else
         {
-            thr.Add(0);
+            trickIds.Add(0);
         }
 
-        foreach (int d in thr)
+        foreach (int trickId in trickIds)
         {
 
             GameObject chooseObj = Instantiate(ChooseGameObject, gameObject.transform.Find("list").transform.position, Quaternion.identity, gameObject.transform.Find("list").transform);
-            if (d == 0)
+            if (trickId == 0)
             {
                 chooseObj.transform.Find("Text").GetComponent<Text>().text = string.Empty;
                 chooseObj.transform.Find("Text").GetComponent<Text>().DOText("无可奈何", 0);
                 chooseObj.transform.Find("value").GetComponent<Text>().text = 0.ToString();
                 // The button name holds the trick id, and the click handler parses it back.
-                chooseObj.name = d.ToString();
+                chooseObj.name = trickId.ToString();
             }
             else
             {
                 chooseObj.transform.Find("Text").GetComponent<Text>().text = string.Empty;
-                chooseObj.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("trick", d).GetString("name");
-                chooseObj.transform.Find("value").GetComponent<Text>().text = ReadXml.GetData("trick", d).GetString("attack");
-                chooseObj.name = d.ToString();
+                chooseObj.transform.Find("Text").GetComponent<Text>().text = ReadXml.GetData("trick", trickId).GetString("name");
+                chooseObj.transform.Find("value").GetComponent<Text>().text = ReadXml.GetData("trick", trickId).GetString("attack");
+                chooseObj.name = trickId.ToString();
             }
             chooseObj.AddComponent<Button>();
             chooseObj.GetComponent<Button>().onClick.AddListener(
@@ -487,7 +487,7 @@ public class panel_fight : MonoBehaviour
                 float targetValue = Mathf.CeilToInt(100f * Hp_monster / hp_monster_max) / 100.0f;
 
                 var seq = DOTween.Sequence();
-                seq.Append(otherSlider.DOValue(targetValue, 1.0f));
+                seq.Append(monsterSlider.DOValue(targetValue, 1.0f));
                 // Scaling to the current scale is only a 0.5 s delay before the next round.
                 seq.Append(transform.DOScale(Vector3.one, 0.5f)
                     .OnComplete(delegate ()
@@ -497,7 +497,7 @@ public class panel_fight : MonoBehaviour
                         // number.
                         Current_round += 1;
                         is_finish();
-                        if (current_round < 5 && Hp_monster > 0) monster_attck(Current_round);
+                        if (current_round < 5 && Hp_monster > 0) monster_attack(Current_round);
                     })
                 );
                 seq.Play();
