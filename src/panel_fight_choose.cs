@@ -34,11 +34,11 @@ public class panel_fight_choose : MonoBehaviour
     /// </summary>
     public void create_panel(int id, List<trick> myTricks)
     {
-        GameObject obj_fight = Instantiate(Panel_fighting, transform.parent.position, Quaternion.identity, gameObject.transform.parent.transform);
-        lib_ui.open_panel(obj_fight, true);
-        obj_fight.GetComponent<panel_fight>().fight_id = facefight_id;
-        obj_fight.GetComponent<panel_fight>().finalList = myTricks;
-        print(obj_fight.GetComponent<panel_fight>().finalList.Count);
+        GameObject fightPanel = Instantiate(Panel_fighting, transform.parent.position, Quaternion.identity, gameObject.transform.parent.transform);
+        lib_ui.open_panel(fightPanel, true);
+        fightPanel.GetComponent<panel_fight>().fight_id = facefight_id;
+        fightPanel.GetComponent<panel_fight>().finalList = myTricks;
+        print(fightPanel.GetComponent<panel_fight>().finalList.Count);
         action_manager.InstanceActionManager.ActionGameObjectsliList.Remove(gameObject);
         action_manager.InstanceActionManager.FacefightList.Remove(facefight_id);
         record_manager.InstanceManagerRecord.CurrentRecord.FacefightList.Remove(facefight_id);
@@ -51,8 +51,8 @@ public class panel_fight_choose : MonoBehaviour
     /// </summary>
     public void init(int id)
     {
-        XmlData d = ReadXml.GetData("facefight", id);
-        transform.Find("Text").GetComponent<Text>().DOText(d.GetString("intro"), 1f);
+        XmlData fightData = ReadXml.GetData("facefight", id);
+        transform.Find("Text").GetComponent<Text>().DOText(fightData.GetString("intro"), 1f);
 
 
         // 我有的特长随机
@@ -62,41 +62,41 @@ public class panel_fight_choose : MonoBehaviour
             print(trick_manager.InstanceManager.LearnedTricks.Count);
             finalList = new List<trick>();
 
-            foreach (var i in trick_manager.InstanceManager.LearnedTricks)
+            foreach (var pair in trick_manager.InstanceManager.LearnedTricks)
             {
-                finalList.Add(i.Value);
-                print(i);
+                finalList.Add(pair.Value);
+                print(pair);
                 GameObject item = Instantiate(ItemGameObject, list.position, Quaternion.identity, list);
-                item.transform.Find("Text").GetComponent<Text>().text = i.Value.name;
-                item.transform.Find("value").GetComponent<Text>().text = i.Value.attack.ToString();
-                change_image(item.GetComponent<Image>(), i.Value);
+                item.transform.Find("Text").GetComponent<Text>().text = pair.Value.name;
+                item.transform.Find("value").GetComponent<Text>().text = pair.Value.attack.ToString();
+                change_image(item.GetComponent<Image>(), pair.Value);
             }
             print(finalList.Count);
         }
         else
         {
-            List<trick> trickTemp = new List<trick>();
+            List<trick> trickPool = new List<trick>();
             finalList = new List<trick>();
-            foreach (var i in trick_manager.InstanceManager.LearnedTricks)
+            foreach (var pair in trick_manager.InstanceManager.LearnedTricks)
             {
-                trickTemp.Add(i.Value);
+                trickPool.Add(pair.Value);
             }
 
             for (int i = 0; i < 9; i++)
             {
-                int temp = UnityEngine.Random.Range(0, trickTemp.Count);
-                finalList.Add(trickTemp[temp]);
-                trickTemp.RemoveAt(temp);
+                int pick = UnityEngine.Random.Range(0, trickPool.Count);
+                finalList.Add(trickPool[pick]);
+                trickPool.RemoveAt(pick);
             }
 
-            foreach (var i in finalList)
+            foreach (var offered in finalList)
             {
                 GameObject item = Instantiate(ItemGameObject, list.position, Quaternion.identity, list);
 
-                item.transform.Find("Text").GetComponent<Text>().text = i.name;
-                item.transform.Find("value").GetComponent<Text>().text = i.attack.ToString();
+                item.transform.Find("Text").GetComponent<Text>().text = offered.name;
+                item.transform.Find("value").GetComponent<Text>().text = offered.attack.ToString();
 
-                change_image(item.GetComponent<Image>(), i);
+                change_image(item.GetComponent<Image>(), offered);
             }
 
         }
@@ -131,36 +131,36 @@ public class panel_fight_choose : MonoBehaviour
             }
             else
             {
-                List<trick> trickTemp = new List<trick>();
+                List<trick> trickPool = new List<trick>();
                 finalList = new List<trick>();
-                foreach (var i in trick_manager.InstanceManager.LearnedTricks)
+                foreach (var pair in trick_manager.InstanceManager.LearnedTricks)
                 {
-                    trickTemp.Add(i.Value);
+                    trickPool.Add(pair.Value);
                 }
 
                 for (int i = 0; i < 9; i++)
                 {
-                    int temp = UnityEngine.Random.Range(0, trickTemp.Count);
-                    finalList.Add(trickTemp[temp]);
-                    trickTemp.RemoveAt(temp);
+                    int pick = UnityEngine.Random.Range(0, trickPool.Count);
+                    finalList.Add(trickPool[pick]);
+                    trickPool.RemoveAt(pick);
                 }
 
                 for (int i = 0; i < finalList.Count; i++)
                 {
-                    GameObject col = list.GetChild(i).gameObject;
+                    GameObject row = list.GetChild(i).gameObject;
 
-                    string temp =  finalList[i].name;
-                    string temp_2=  finalList[i].attack.ToString();
+                    string trickName =  finalList[i].name;
+                    string trickAttack=  finalList[i].attack.ToString();
                     // Values are copied into locals so each tween callback keeps its own row's
                     // data.
-                    trick temp_3 = finalList[i];
-                    col.transform.DOScaleY(0, 0.5f)
+                    trick rowTrick = finalList[i];
+                    row.transform.DOScaleY(0, 0.5f)
                         .OnComplete(delegate ()
                         {
-                            col.transform.Find("Text").GetComponent<Text>().text = temp;
-                            col.transform.Find("value").GetComponent<Text>().text = temp_2;
-                            change_image(col.GetComponent<Image>(), temp_3);
-                            col.transform.DOScaleY(1, 0.5f);
+                            row.transform.Find("Text").GetComponent<Text>().text = trickName;
+                            row.transform.Find("value").GetComponent<Text>().text = trickAttack;
+                            change_image(row.GetComponent<Image>(), rowTrick);
+                            row.transform.DOScaleY(1, 0.5f);
                         }
                         );
                 }
@@ -182,21 +182,21 @@ public class panel_fight_choose : MonoBehaviour
     /// <summary>
     /// Rank 1 to 4 picks the frame sprite. Any other rank leaves the existing sprite.
     /// </summary>
-    public void change_image(Image aImage, trick myTrick)
+    public void change_image(Image frameImage, trick myTrick)
     {
         switch (myTrick.rank)
         {
             case 1:
-                aImage.sprite = Resources.Load("UI/Main_ui/item/trick_normal", typeof(Sprite)) as Sprite;
+                frameImage.sprite = Resources.Load("UI/Main_ui/item/trick_normal", typeof(Sprite)) as Sprite;
                 break;
             case 2:
-                aImage.sprite = Resources.Load("UI/Main_ui/item/trick_rare", typeof(Sprite)) as Sprite;
+                frameImage.sprite = Resources.Load("UI/Main_ui/item/trick_rare", typeof(Sprite)) as Sprite;
                 break;
             case 3:
-                aImage.sprite = Resources.Load("UI/Main_ui/item/trick_song", typeof(Sprite)) as Sprite;
+                frameImage.sprite = Resources.Load("UI/Main_ui/item/trick_song", typeof(Sprite)) as Sprite;
                 break;
             case 4:
-                aImage.sprite = Resources.Load("UI/Main_ui/item/trick_legend", typeof(Sprite)) as Sprite;
+                frameImage.sprite = Resources.Load("UI/Main_ui/item/trick_legend", typeof(Sprite)) as Sprite;
                 break;
         }
     }
