@@ -46,7 +46,7 @@ public class RedPacket : MonoBehaviour
     private Result result;
     private XmlList monster;
     private XmlList talk;
-    private int openTaskId;
+    private int openChatId;
     private int monsterNum;
 
     private Sprite inside;
@@ -101,7 +101,7 @@ public class RedPacket : MonoBehaviour
     {
             openHengFuSpine.gameObject.SetActive(true);
             mask.SetActive(true);
-            // This is subscribed before Init. Init fills openTaskId, which HengFuComplete then
+            // This is subscribed before Init. Init fills openChatId, which HengFuComplete then
             // uses to pick the opening chat.
             openHengFuSpine.AnimationState.Complete += HengFuComplete;
             Init(ReadXml.GetRandomID("RedPacket_monster", "type", "1"));
@@ -115,7 +115,7 @@ public class RedPacket : MonoBehaviour
         {
             bg.gameObject.SetActive(true);
             couplet.gameObject.SetActive(true);
-            chat_manager.InstanceChatManager.start_chat(openTaskId, 0, 0, () =>
+            chat_manager.InstanceChatManager.start_chat(openChatId, 0, 0, () =>
             {
                 Next();
             });
@@ -144,22 +144,22 @@ public class RedPacket : MonoBehaviour
         Slider_value = 0.5f;
         Slider_add_base = 0.05f;
         Slider_add_speed = 0.06f;
-        XmlData data = monster.Get(id);
-        min_value = data.GetFloat("min_value");
-        max_value = data.GetFloat("max_value");
-        attack_value = data.GetFloat("attack_value");
-        money = data.GetInt("money");
-        openTaskId = data.GetInt("open_talk");
+        XmlData monsterData = monster.Get(id);
+        min_value = monsterData.GetFloat("min_value");
+        max_value = monsterData.GetFloat("max_value");
+        attack_value = monsterData.GetFloat("attack_value");
+        money = monsterData.GetInt("money");
+        openChatId = monsterData.GetInt("open_talk");
         timeText.text = allTime.ToString();
-        coupletLeft.text = data.GetString("couplet_left");
-        coupletRight.text = data.GetString("couplet_right");
+        coupletLeft.text = monsterData.GetString("couplet_left");
+        coupletRight.text = monsterData.GetString("couplet_right");
         // The target band's width is its share of the slider. For example, min 0.3 and max 0.6 on
         // a 600-wide slider give a 180-wide band.
         rightRange.sizeDelta = new Vector2(sliderWidth * (max_value - min_value), rightRange.sizeDelta.y);
         // This gives the band's centre measured from the slider's centre. With the numbers above:
         // (0.3-0.5)*600 + 90 = -30, so the band spans -120..60, which is 0.3..0.6 of the width.
-        float up = (min_value - 0.5f) * sliderWidth + 0.5f * rightRange.sizeDelta.x;
-        rightRange.transform.localPosition = new Vector3(up, 0, 0);
+        float bandCenter = (min_value - 0.5f) * sliderWidth + 0.5f * rightRange.sizeDelta.x;
+        rightRange.transform.localPosition = new Vector3(bandCenter, 0, 0);
         mySlider.value = Slider_value;
         CheckValue();
     }
@@ -302,10 +302,10 @@ public class RedPacket : MonoBehaviour
             {
                 Destroy(rewardPanel);
             }
-            // Init runs before the chat, so openTaskId already holds the new monster's opening
+            // Init runs before the chat, so openChatId already holds the new monster's opening
             // talk.
             Init(ReadXml.GetRandomID("RedPacket_monster", "type", "2"));
-            chat_manager.InstanceChatManager.start_chat(openTaskId, 0, 0, () =>
+            chat_manager.InstanceChatManager.start_chat(openChatId, 0, 0, () =>
             {
                 Next();
             });

@@ -33,16 +33,16 @@ public class panel_career : MonoBehaviour
     {
         // A list with Contains keeps the first-seen order of end types and drops repeats, so two
         // skills sharing an end type give one button.
-        List<int> list = new List<int>();
+        List<int> endTypes = new List<int>();
         foreach (KeyValuePair<int, skill> pair in skill_manager.InstanceManager.LearnedDictionary)
         {
             int endType = ReadXml.GetData("skill", pair.Key).GetInt("end_type");
-            if (!list.Contains(endType))
+            if (!endTypes.Contains(endType))
             {
-                list.Add(endType);
+                endTypes.Add(endType);
             }
         }
-        foreach (int endTypeId in list)
+        foreach (int endTypeId in endTypes)
         {
             GameObject item = UnityEngine.Object.Instantiate<GameObject>(this.ItemGameObject, base.gameObject.transform.position, Quaternion.identity, base.gameObject.transform.Find("mask").Find("rect").Find("list"));
             item.name = endTypeId.ToString();
@@ -55,7 +55,7 @@ public class panel_career : MonoBehaviour
         }
         // With no learned skills there would be no buttons at all, so end type 0 is offered as the
         // only choice.
-        if (list.Count == 0)
+        if (endTypes.Count == 0)
         {
             GameObject item = UnityEngine.Object.Instantiate<GameObject>(this.ItemGameObject, base.gameObject.transform.position, Quaternion.identity, base.gameObject.transform.Find("mask").Find("rect").Find("list"));
             item.name = 0.ToString();

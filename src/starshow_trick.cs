@@ -38,14 +38,14 @@ public class starshow_trick : MonoBehaviour
             print(pair.Key);
             GameObject newItem = GameObject.Instantiate(TrickGameObject, gameObject.gameObject.transform.position, Quaternion.identity, gameObject.gameObject.transform);
             newItem.GetComponent<trick>().createItem_starshow(pair.Key);
-            XmlData data = ReadXml.GetData("trick", pair.Key);
-            int a = data.GetInt("starshow_learn");
-            int b = data.GetInt("starshow_charm");
-            int c = data.GetInt("starshow_weird");
-            int d = data.GetInt("starshow_shock");
-            int[] intArray = new int[4] { a, b, c, d};
+            XmlData trickData = ReadXml.GetData("trick", pair.Key);
+            int learn = trickData.GetInt("starshow_learn");
+            int charm = trickData.GetInt("starshow_charm");
+            int weird = trickData.GetInt("starshow_weird");
+            int shock = trickData.GetInt("starshow_shock");
+            int[] typeValues = new int[4] { learn, charm, weird, shock};
             // starshow_type must be 0–3 or the array index throws.
-            newItem.GetComponent<trick>().value = intArray[action_manager.InstanceActionManager.starshow_type];
+            newItem.GetComponent<trick>().value = typeValues[action_manager.InstanceActionManager.starshow_type];
             // Each foreach iteration has its own newItem, so every button confirms its own trick.
             newItem.GetComponent<Button>().onClick.AddListener(() => confirm(newItem.GetComponent<trick>().id));//注意newItem的变化
 
@@ -78,13 +78,13 @@ public class starshow_trick : MonoBehaviour
         record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.Remove(id);
         record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.Add(id, true);
         // Parented to the panel, so destroying the panel also removes this dialog.
-        GameObject confirmobject = Instantiate(ConfirmGameObject, (gameObject.gameObject.transform.parent).transform.parent.position, Quaternion.identity, ((gameObject.gameObject.transform.parent).transform.parent).transform);
-        lib_ui.open_panel(confirmobject, true);
-        XmlData data = ReadXml.GetData("trick", id);
+        GameObject confirmObject = Instantiate(ConfirmGameObject, (gameObject.gameObject.transform.parent).transform.parent.position, Quaternion.identity, ((gameObject.gameObject.transform.parent).transform.parent).transform);
+        lib_ui.open_panel(confirmObject, true);
+        XmlData trickData = ReadXml.GetData("trick", id);
         XmlData starData = ReadXml.GetData("starshow", action_manager.InstanceActionManager.current_starshow_id);
-        string trickName = data.GetString("name");
-        confirmobject.transform.Find("Text").GetComponent<Text>().text = "确认参选的特长是" + trickName + "？";
-        confirmobject.transform.Find("close").GetComponent<Button>().onClick.AddListener(() => Destroy(confirmobject));
+        string trickName = trickData.GetString("name");
+        confirmObject.transform.Find("Text").GetComponent<Text>().text = "确认参选的特长是" + trickName + "？";
+        confirmObject.transform.Find("close").GetComponent<Button>().onClick.AddListener(() => Destroy(confirmObject));
         int personal_value = 0;
         // The chosen stat divided by 200 and rounded up, so Iq 450 gives 3 and a stat of 0 gives
         // 0. A type outside 0–3 leaves the value at 0.
@@ -113,7 +113,7 @@ public class starshow_trick : MonoBehaviour
         this.myscore = myscore;
         MonoBehaviour.print(myscore);
         action_manager.InstanceActionManager.Current_reward = 0;//先将奖励归零
-        (confirmobject.transform.Find("Button")).GetComponent<Button>().onClick.AddListener(() =>
+        (confirmObject.transform.Find("Button")).GetComponent<Button>().onClick.AddListener(() =>
         {
             gameObject.transform.parent.gameObject.SetActive(false);//关闭节目选择
             (gameObject.transform.parent.parent.Find("Button")).gameObject.SetActive(false);//关闭节目选择
@@ -135,7 +135,7 @@ public class starshow_trick : MonoBehaviour
                                 chat_manager.InstanceChatManager.start_chat(620005, 0, 0, () =>
                                 {
                                     string afterTitle;
-                                    string afternName;
+                                    string afterName;
                                     // Only a score above base_score and at most high_score wins
                                     // this award for the player. A score above high_score falls to
                                     // the else branch here and instead wins the grand prize in
@@ -145,15 +145,15 @@ public class starshow_trick : MonoBehaviour
                                         player_data.Player_data_instance.Face += 100;
                                         action_manager.InstanceActionManager.Current_reward = 1;
                                         afterTitle = trickName;
-                                        afternName = player_data.Player_data_instance.self_name;
+                                        afterName = player_data.Player_data_instance.self_name;
                                         global_data.InstanceGlobalData.SetAchievement("First-handed");
                                         }
                                     else
                                     {
                                         afterTitle = starData.GetString("base_player");
-                                        afternName = starData.GetString("base_name");
+                                        afterName = starData.GetString("base_name");
                                     }
-                                    show_screen("最具潜力奖",afterTitle,afternName, () =>
+                                    show_screen("最具潜力奖",afterTitle,afterName, () =>
                                     {
                                         chat_manager.InstanceChatManager.start_chat(620004, 0, 0, () =>
                                         {
@@ -170,7 +170,7 @@ public class starshow_trick : MonoBehaviour
             action_manager.InstanceActionManager.Current_reward = current_reward;
 
 
-            Destroy(confirmobject);
+            Destroy(confirmObject);
         });
 
     }
@@ -267,12 +267,12 @@ public class starshow_trick : MonoBehaviour
     public void lost(int id)
     {
 
-        GameObject confirmobject = Instantiate(ConfirmGameObject, (gameObject.gameObject.transform.parent).transform.parent.position, Quaternion.identity, ((gameObject.gameObject.transform.parent).transform.parent).transform);
-        confirmobject.transform.Find("Text").GetComponent<Text>().text = "是否确认放弃参赛？";
-        confirmobject.transform.Find("close").GetComponent<Button>().onClick.AddListener(() => Destroy(confirmobject));
-        (confirmobject.transform.Find("Button")).GetComponent<Button>().onClick.AddListener(() =>
+        GameObject confirmObject = Instantiate(ConfirmGameObject, (gameObject.gameObject.transform.parent).transform.parent.position, Quaternion.identity, ((gameObject.gameObject.transform.parent).transform.parent).transform);
+        confirmObject.transform.Find("Text").GetComponent<Text>().text = "是否确认放弃参赛？";
+        confirmObject.transform.Find("close").GetComponent<Button>().onClick.AddListener(() => Destroy(confirmObject));
+        (confirmObject.transform.Find("Button")).GetComponent<Button>().onClick.AddListener(() =>
         {
-            Destroy(confirmobject.transform.parent.gameObject);
+            Destroy(confirmObject.transform.parent.gameObject);
 
         });
 
