@@ -201,9 +201,9 @@ public class Panel_candidate : MonoBehaviour {
         else
             AI_choose_skill( playerCandidate[current_round_type - 1]);
     }
-    private void change_pos(GameObject aGameObject, Vector2 posVector2)
+    private void change_pos(GameObject playerGameObject, Vector2 offset)
     {
-        aGameObject.GetComponent<RectTransform>().anchoredPosition += posVector2;
+        playerGameObject.GetComponent<RectTransform>().anchoredPosition += offset;
     }
 
     public void AI_choose_skill(candidate AIcandidate) {
@@ -422,21 +422,21 @@ public class Panel_candidate : MonoBehaviour {
 
     }
     //动画过程
-    public void showTalk(string talk, candidate playerCandidate, int type=0, candidate otherCandidate = null)
+    public void showTalk(string talk, candidate speaker, int type=0, candidate otherCandidate = null)
     {
         print(talk);
-        playerCandidate.transform.Find("talk").gameObject.SetActive(true);
-        playerCandidate.transform.Find("talk").Find("Text").GetComponent<Text>().text = string.Empty;
+        speaker.transform.Find("talk").gameObject.SetActive(true);
+        speaker.transform.Find("talk").Find("Text").GetComponent<Text>().text = string.Empty;
 
-        playerCandidate.transform.Find("talk").Find("Text").GetComponent<Text>()
+        speaker.transform.Find("talk").Find("Text").GetComponent<Text>()
           .DOText(talk, 1)
           .OnComplete(() =>
           {
-              playerCandidate.transform.Find("talk").Find("Text").GetComponent<Text>()
+              speaker.transform.Find("talk").Find("Text").GetComponent<Text>()
               .DOFade(1, 1)
               .OnComplete(() =>
               {
-                  playerCandidate.transform.Find("talk").gameObject.SetActive(false);
+                  speaker.transform.Find("talk").gameObject.SetActive(false);
                   // The values are refreshed one second after the speech bubble hides, so the bars
                   // move after the line has been read.
                   this.StartCoroutine("refreshIenumber");
@@ -468,13 +468,13 @@ public class Panel_candidate : MonoBehaviour {
                           // other candidate below, so both sides show it.
                           case 7:
                               effect_name = "jiemeng";
-                              this.show_effect(playerCandidate, effect_name);
+                              this.show_effect(speaker, effect_name);
                               break;
 
                       }
                       if (otherCandidate == null)
                       {
-                          this.show_effect(playerCandidate, effect_name);
+                          this.show_effect(speaker, effect_name);
                       }
                       else
                           this.show_effect(otherCandidate, effect_name);
@@ -484,9 +484,9 @@ public class Panel_candidate : MonoBehaviour {
           });
     }
     //动画，持续特效
-    public void show_effect(candidate playerCandidate, string anim)
+    public void show_effect(candidate target, string anim)
     {
-        var skeleton = playerCandidate.transform.Find("spine").GetComponent<SkeletonGraphic>();
+        var skeleton = target.transform.Find("spine").GetComponent<SkeletonGraphic>();
         skeleton.gameObject.SetActive(true);
         skeleton.timeScale = 1;
         lzhspine.change_anim_ui(skeleton, skeleton.SkeletonDataAsset, anim, false, null);
