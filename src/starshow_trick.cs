@@ -179,12 +179,12 @@ public class starshow_trick : MonoBehaviour
     /// <summary>
     /// The action is handed to change_anim_ui as its completion callback.
     /// </summary>
-    public void show_screen(string title,string name,string belonger,chat_manager.begintalkoverAction action = null)
+    public void show_screen(string title,string name,string person,chat_manager.begintalkoverAction action = null)
     {
         GameObject screenGameObject = PanelGameObject.gameObject.transform.Find("screen_star").gameObject;
         screenGameObject.transform.Find("title").GetComponent<Text>().text = title;
         screenGameObject.transform.Find("name").GetComponent<Text>().text =name;
-        screenGameObject.transform.Find("person").GetComponent<Text>().text = belonger;
+        screenGameObject.transform.Find("person").GetComponent<Text>().text = person;
         screenGameObject.SetActive(true);
         PanelGameObject.transform.Find("bg").gameObject.SetActive(false);
         PanelGameObject.transform.Find("bg").gameObject.SetActive(true);
