@@ -45,7 +45,7 @@ public class naodong : MonoBehaviour
     private GameObject mParticleEffectGameObject;
     private GameObject mBoomEffectGameObject;
     private RectTransform mRect;
-    private naodong[] naodongTransform;
+    private naodong[] siblingNaodongs;
     void Awake()
     {
         currentSpineGameObject = transform.Find("spine(Clone)").gameObject;
@@ -68,12 +68,12 @@ public class naodong : MonoBehaviour
     {
         // Gate tiles always load row 127, whatever id is passed in.
         if (is_gate_naodong)
-            data_assigh(127);
+            data_assign(127);
         else
-            data_assigh(dataId);
+            data_assign(dataId);
     }
 
-    public void data_assigh(int dataId)
+    public void data_assign(int dataId)
     {
         this.dataId = dataId;
         XmlData naodongData = ReadXml.GetData("naodong", dataId);
@@ -157,7 +157,7 @@ public class naodong : MonoBehaviour
 
     void check_guide()
     {
-        // typeData can be empty if state_change(Unlock) runs before data_assigh, so it is loaded
+        // typeData can be empty if state_change(Unlock) runs before data_assign, so it is loaded
         // here from the current type.
         if (typeData.value == null)
             typeData = ReadXml.GetData("naodong_type", (int)type);
@@ -181,7 +181,7 @@ public class naodong : MonoBehaviour
         print(panel);
         GameObject newnaodongGuide = Instantiate(Resources.Load("UI/naodong_new_cue") as GameObject, gameObject.transform);
 
-        GameObject panelGameObject = (GameObject)(GameObject)Instantiate(Resources.Load("UIpanel/" + panel),
+        GameObject panelGameObject = (GameObject)Instantiate(Resources.Load("UIpanel/" + panel),
             open_system.InstanceOpenSystem.transform.position, Quaternion.identity, open_system.InstanceOpenSystem.transform);
         lib_ui.open_panel(panelGameObject, true);
         // The panel's child named "0" is expected to be its close button.
@@ -193,11 +193,11 @@ public class naodong : MonoBehaviour
 
     }
 
-    IEnumerator waitEnumerator(float waitfloat, GameObject a)
+    IEnumerator waitEnumerator(float seconds, GameObject effect)
     {
-        a.transform.SetParent(GameObjectPool.instance.transform);
-        yield return new WaitForSeconds(waitfloat);
-        GameObjectPool.instance.IntoPool(a.gameObject);
+        effect.transform.SetParent(GameObjectPool.instance.transform);
+        yield return new WaitForSeconds(seconds);
+        GameObjectPool.instance.IntoPool(effect.gameObject);
     }
     IEnumerator showunlock()
     {
@@ -329,11 +329,11 @@ public class naodong : MonoBehaviour
                 var tween = currentSpineGameObject.transform.DOShakePosition(0.6f, new Vector3(8, 8, 0), 20, 40, true);
                 // After the shake, the tile is moved back to its local origin so it does not stay
                 // offset.
-                tween.OnComplete(setrotation);
+                tween.OnComplete(resetPosition);
             }
         }
     }
-    void setrotation()
+    void resetPosition()
     {
         currentSpineGameObject.transform.DOLocalMove(new Vector3(0, 0, 0), 0.2f);
     }
@@ -372,10 +372,10 @@ public class naodong : MonoBehaviour
                 case 3:
                     // Grants 10% to 50% of potentiality_round, rounded up. With 40 per round, that
                     // is 4 to 20.
-                    int temppp = Mathf.CeilToInt(player_data.Player_data_instance.potentiality_round * Random.Range(0.1f, 0.5f));
-                    player_data.Player_data_instance.Potentiality += temppp;
+                    int potentialGain = Mathf.CeilToInt(player_data.Player_data_instance.potentiality_round * Random.Range(0.1f, 0.5f));
+                    player_data.Player_data_instance.Potentiality += potentialGain;
 
-                    emailbox.InstanceEmailbox.Addemail(ReadXml.GetString("Naodong_RandomPotentiality") + temppp);
+                    emailbox.InstanceEmailbox.Addemail(ReadXml.GetString("Naodong_RandomPotentiality") + potentialGain);
 
                     MessageCenter.sendMessage("refresh_ui_data", null);
                     break;
@@ -405,14 +405,14 @@ public class naodong : MonoBehaviour
     /// Static, but run through this tile's StartCoroutine. If this tile is disabled before the
     /// delay ends, the target is never dug and the particle is never pooled.
     /// </summary>
-    public static IEnumerator DelayToInvokeDo(GameObject VARIABLE, float delaySeconds, GameObject particleGameObject)
+    public static IEnumerator DelayToInvokeDo(GameObject targetGameObject, float delaySeconds, GameObject particleGameObject)
     {
         yield return new WaitForSeconds(delaySeconds);
         GameObjectPool.instance.IntoPool(particleGameObject.gameObject);
         particleGameObject.gameObject.transform.SetParent(GameObjectPool.instance.transform);
         // Digging the target here can chain further, since range unlock is false but its own magic
         // effect still runs.
-        VARIABLE.GetComponent<naodong>().dig_no_potential(false, true);
+        targetGameObject.GetComponent<naodong>().dig_no_potential(false, true);
     }
 
     /// <summary>
@@ -420,32 +420,32 @@ public class naodong : MonoBehaviour
     /// </summary>
     public void magic_4to8()
     {
-        naodongTransform = transform.parent.GetComponentsInChildren<naodong>();
-        foreach (naodong i in naodongTransform)
+        siblingNaodongs = transform.parent.GetComponentsInChildren<naodong>();
+        foreach (naodong tile in siblingNaodongs)
         {
             // Magic type n targets tiles of type n - 2, so types 4 to 8 reach types 2 to 6. Only
             // tiles already unlocked are hit.
-            if (i.tag == "naodong" && i.cur_state == State.Unlock && i.type == (NaodongType)(magic_type - 2))
+            if (tile.tag == "naodong" && tile.cur_state == State.Unlock && tile.type == (NaodongType)(magic_type - 2))
             {
                 GameObject particleGameObject_naodong_show =GameObjectPool.instance.GetPooltransform(ParticleGameObject_naodong2, this.transform.position, this.transform);
                 particleGameObject_naodong_show.SetActive(false);
-                ParticleSystem EffectPlaysparticleSystem = particleGameObject_naodong_show.GetComponent<ParticleSystem>();
-                Color sameNaodongColor = EffectPlaysparticleSystem.startColor;
+                ParticleSystem effectParticleSystem = particleGameObject_naodong_show.GetComponent<ParticleSystem>();
+                Color sameNaodongColor = effectParticleSystem.startColor;
                
                 sameNaodongColor = sameColor[magic_type - 4];
 
-                EffectPlaysparticleSystem.startColor = sameNaodongColor;
+                effectParticleSystem.startColor = sameNaodongColor;
                 particleGameObject_naodong_show.transform.Find("tail").GetComponent<ParticleSystem>().startColor = sameNaodongColor;
                 // z of -10 keeps the trail in front of the tiles.
                 particleGameObject_naodong_show.transform.position = new Vector3(particleGameObject_naodong_show.transform.position.x, particleGameObject_naodong_show.transform.position.y, -10);
                 particleGameObject_naodong_show.SetActive(true);
 
                 DOTween.To(() => particleGameObject_naodong_show.transform.position, x => particleGameObject_naodong_show.transform.position = x,
-                    i.transform.position, 0.3f);
+                    tile.transform.position, 0.3f);
 
                 // The 0.5 s delay outlasts the 0.3 s flight, so the target is dug after the
                 // particle arrives.
-                StartCoroutine(DelayToInvokeDo(i.gameObject, 0.5f, particleGameObject_naodong_show));
+                StartCoroutine(DelayToInvokeDo(tile.gameObject, 0.5f, particleGameObject_naodong_show));
             }
         }
         emailbox.InstanceEmailbox.Addemail(ReadXml.GetString("Naodong_Same"));
@@ -457,17 +457,17 @@ public class naodong : MonoBehaviour
     public void apperceive()
     {
         // Fixed world position, not relative to this tile.
-        mParticleEffectGameObject = (GameObject)Instantiate(ParticleGameObject_eye, new Vector3(-0.86f, 0.03f, 0f),
+        mParticleEffectGameObject = Instantiate(ParticleGameObject_eye, new Vector3(-0.86f, 0.03f, 0f),
             Quaternion.identity, transform.parent);
 
         Destroy(mParticleEffectGameObject, 1.8f);
-        naodongTransform = transform.parent.GetComponentsInChildren<naodong>();
-        foreach (naodong i in naodongTransform)
+        siblingNaodongs = transform.parent.GetComponentsInChildren<naodong>();
+        foreach (naodong tile in siblingNaodongs)
         {
             // Unlocks every locked tile under the same parent, wherever it is on the map.
-            if (i.tag == "naodong" && i.cur_state == State.Locked)
+            if (tile.tag == "naodong" && tile.cur_state == State.Locked)
             {
-                i.state_change(State.Unlock);
+                tile.state_change(State.Unlock);
             }
         }
         emailbox.InstanceEmailbox.Addemail(ReadXml.GetString("Naodong_Insight"));
@@ -561,33 +561,33 @@ public class naodong : MonoBehaviour
     /// </summary>
     public void boomNaodong()
     {
-        mBoomEffectGameObject = (GameObject)Instantiate(naodong_explode, this.transform.position, Quaternion.identity, this.transform);
+        mBoomEffectGameObject = Instantiate(naodong_explode, this.transform.position, Quaternion.identity, this.transform);
         audio_manager.InstanceAudioManager.PlayAudio("naodong_boom");
         // Scaling to 1 acts as a 0.34 s delay, so the blast lands after the explosion effect
         // starts.
         transform.DOScale(1, 0.34f).OnComplete(() =>
         {
-            boomEnumerator();
+            explodeNeighbours();
         });
     }
 
-    private void boomEnumerator()
+    private void explodeNeighbours()
     {
         float numRange = 120f;
-        naodongTransform = this.transform.parent.GetComponentsInChildren<naodong>();
-        foreach (naodong i in naodongTransform)
+        siblingNaodongs = this.transform.parent.GetComponentsInChildren<naodong>();
+        foreach (naodong tile in siblingNaodongs)
         {
             //判断点击到的naodong是否还在，防止熔合之类的没有大爆炸或者潜意识的时候出问题
-            if (i.gameObject)
+            if (tile.gameObject)
             {
-                if (i.tag == "naodong")
+                if (tile.tag == "naodong")
                 {
-                    RectTransform itemrect = i.GetComponent<RectTransform>();
+                    RectTransform itemrect = tile.GetComponent<RectTransform>();
                     // Level-advance tiles (magic 10) are left out of the blast, so an explosion
                     // never skips a level.
-                    if (Vector3.Distance(itemrect.anchoredPosition, mRect.anchoredPosition) <= numRange && i.tag != "naodonglist" && i.GetComponent<naodong>().magic_type != 10)
+                    if (Vector3.Distance(itemrect.anchoredPosition, mRect.anchoredPosition) <= numRange && tile.tag != "naodonglist" && tile.GetComponent<naodong>().magic_type != 10)
                     {
-                        startEnumerator(i.gameObject);
+                        shakeAndDig(tile.gameObject);
 
                     }
                 }
@@ -595,14 +595,14 @@ public class naodong : MonoBehaviour
         }
         Destroy(mBoomEffectGameObject,3.0f);
     }
-    private void startEnumerator(GameObject variableGameObject)
+    private void shakeAndDig(GameObject targetGameObject)
     {
-        variableGameObject.transform.DOShakePosition(0.5f, new Vector3(12, 12, 0), 40, 40, true, false);
+        targetGameObject.transform.DOShakePosition(0.5f, new Vector3(12, 12, 0), 40, 40, true, false);
         // The 0.5 s scale tween is a timer for the shake. Digging then runs with range unlock, so
         // a blast also unlocks around each hit tile.
-        variableGameObject.transform.DOScale(1, 0.5f).OnComplete(() =>
+        targetGameObject.transform.DOScale(1, 0.5f).OnComplete(() =>
         {
-            variableGameObject.GetComponent<naodong>().dig_no_potential(true, false);
+            targetGameObject.GetComponent<naodong>().dig_no_potential(true, false);
         });
     }
 
@@ -751,13 +751,13 @@ public class naodong : MonoBehaviour
         // id is only loaded, not recorded.
         if (id == -1)
         {
-            int randomI = Random.Range(0, map_init.IdList.Count);
+            int randomIndex = Random.Range(0, map_init.IdList.Count);
 
-            int dataId = int.Parse(map_init.IdList[randomI].ToString());
+            int dataId = map_init.IdList[randomIndex];
             create(dataId);//要计算通过解锁获得的和随机生成的两种脑洞
             // Gate tiles are recorded as 127 to match what create loaded.
-            int id1 = is_gate_naodong ? 127 : dataId;
-            map_init.Instantce.NaodongMaps[map_init.Instantce.curDateListNum].Add(id1);
+            int recordedId = is_gate_naodong ? 127 : dataId;
+            map_init.Instantce.NaodongMaps[map_init.Instantce.curDateListNum].Add(recordedId);
         }
         else
         {
