@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class map_init : MonoBehaviour
 {
 
-    private static map_init instantce;
+    private static map_init instance;
     public GameObject NaodongListGameObject;
     public GameObject naodong;
     public GameObject currentNaodongListGameObject;
@@ -22,7 +22,7 @@ public class map_init : MonoBehaviour
     private Dictionary<int, int> ListType;
     public int curDateListNum { get; set; }
     public GameObject mood { get; set;}
-    private int randomint = 1;
+    private int sceneIndex = 1;
 
     string saveMapPath;
     string saveTypePath;
@@ -34,14 +34,14 @@ public class map_init : MonoBehaviour
     {
         get
         {
-            if (instantce == null)
+            if (instance == null)
             {
-                instantce = new map_init();
+                instance = new map_init();
             }
 
-            return instantce;
+            return instance;
         }
-        set { instantce = value; }
+        set { instance = value; }
     }
 
     public static List<int> IdList { get; private set; }
@@ -54,14 +54,14 @@ public class map_init : MonoBehaviour
         // map.
         if (ListType.ContainsKey(curDateListNum))
         {
-            randomint = ListType[curDateListNum];
+            sceneIndex = ListType[curDateListNum];
         }
         else
         {
             // Random.Range over ints excludes the upper bound, so any SceneList entry can be picked.
-            randomint = Random.Range(0, SceneList.Count);
+            sceneIndex = Random.Range(0, SceneList.Count);
         }
-        NaodongListGameObject = SceneList[randomint];
+        NaodongListGameObject = SceneList[sceneIndex];
     }
 
     //下一个脑洞是场景升级
@@ -142,17 +142,17 @@ public class map_init : MonoBehaviour
     //场景UI参数更新
     public void update_text()
     {
-        string tempString;
+        string title;
         if (player_data.Player_data_instance.naodong_add_value != 1)
         {
             // A 1.03 multiplier shows as 3 percent, since CeilToInt(1.03*100-100) is 3.
-            tempString = string.Format(ReadXml.GetString("Naodong_PropertyAdd"), player_data.Player_data_instance.naodong_level, Mathf.CeilToInt(player_data.Player_data_instance.naodong_add_value * 100 - 100));
+            title = string.Format(ReadXml.GetString("Naodong_PropertyAdd"), player_data.Player_data_instance.naodong_level, Mathf.CeilToInt(player_data.Player_data_instance.naodong_add_value * 100 - 100));
         }
         else
         {
-            tempString = string.Format(ReadXml.GetString("Naodong_PropertyNone"), player_data.Player_data_instance.naodong_level);
+            title = string.Format(ReadXml.GetString("Naodong_PropertyNone"), player_data.Player_data_instance.naodong_level);
         }
-        titleText.text = tempString;
+        titleText.text = title;
         if (player_data.Player_data_instance.Round_current > week_player.mood_start_round)
         {
             mood.SetActive(true);
@@ -189,13 +189,13 @@ public class map_init : MonoBehaviour
         // NaodongLevel[i] inclusive, so band i-1 of idLists uses NaodongLevelID[i-1].
         for (int i = 1; i < DEF.NaodongLevel.Length; i++)
         {
-            List<int> List = new List<int>();
+            List<int> levelIds = new List<int>();
             foreach (int type in DEF.NaodongLevelID[i - 1])
             {
-                List.AddRange(ReadXml.GetIDList("naodong", "type", type.ToString()));
+                levelIds.AddRange(ReadXml.GetIDList("naodong", "type", type.ToString()));
 
             }
-            idLists.Add(List);
+            idLists.Add(levelIds);
 
         }
     }
@@ -203,12 +203,12 @@ public class map_init : MonoBehaviour
     //增减id后场景自动变更
     public void idelist_change()
     {
-        int NaodongId = player_data.Player_data_instance.naodong_level;
+        int naodongLevel = player_data.Player_data_instance.naodong_level;
         IdList = new List<int>();
         for (int i = 1; i < DEF.NaodongLevel.Length; i++)
         {
             // A level outside every band leaves IdList as an empty list.
-            if (NaodongId > DEF.NaodongLevel[i - 1] && NaodongId <= DEF.NaodongLevel[i])
+            if (naodongLevel > DEF.NaodongLevel[i - 1] && naodongLevel <= DEF.NaodongLevel[i])
             {
                 IdList = idLists[i - 1];
                 break;
@@ -291,7 +291,7 @@ public class map_init : MonoBehaviour
         if (!NaodongMaps.ContainsKey(curDateListNum))
         {
             NaodongMaps.Add(curDateListNum, new List<int>());
-            ListType.Add(curDateListNum, randomint);
+            ListType.Add(curDateListNum, sceneIndex);
         }
     }
 
@@ -314,12 +314,12 @@ public class map_init : MonoBehaviour
         curDateListNum = 1;
         if (ListType.ContainsKey(curDateListNum))
         {
-            randomint = ListType[curDateListNum];
-            NaodongListGameObject = SceneList[randomint];
+            sceneIndex = ListType[curDateListNum];
+            NaodongListGameObject = SceneList[sceneIndex];
         }
         else
         {
-            randomint = SceneList.IndexOf(NaodongListGameObject);
+            sceneIndex = SceneList.IndexOf(NaodongListGameObject);
         }
 
         List<int> idList = ReadXml.GetIDList("naodong");
@@ -328,7 +328,7 @@ public class map_init : MonoBehaviour
         ButtonGameObject.GetComponent<Button>().onClick.AddListener(delegate { set_naodonglist(false);});
         BgGameObject = gameObject.transform.Find("bg").gameObject;
         set_naodonglist(false);
-        // The starting slot is recorded after randomint has been set above.
+        // The starting slot is recorded after sceneIndex has been set above.
         MapsAdd();
         print("重新start了一次");
     }

@@ -17,14 +17,14 @@ public class naodong_list : MonoBehaviour
 		   maplist.Clear();
 		   // GetComponentsInChildren also returns this object's own transform; the tag check
 		   // filters it and any other untagged child.
-		   Transform[] naodonglist = transform.GetComponentsInChildren<Transform>();
-		   int numbers = 0;
-		   List<int> smallHome_NBG = new List<int>();
+		   Transform[] children = transform.GetComponentsInChildren<Transform>();
+		   int taggedCount = 0;
+		   List<int> lockedSlots = new List<int>();
 		   int i = 0;
 		   /*英雄通道*/
-		   List<int> yxtd = null;
+		   List<int> savedMap = null;
 		   
-		   foreach (Transform child in naodonglist)
+		   foreach (Transform child in children)
 		   {
 			   if (child.tag == "naodong")
 			   {
@@ -32,46 +32,46 @@ public class naodong_list : MonoBehaviour
 				   // whose state is Locked, as gate candidates.
 				   if (child.GetComponent<naodong>().cur_state == global::naodong.State.Locked)
 				   {
-					   smallHome_NBG.Add(numbers);
+					   lockedSlots.Add(taggedCount);
 				   }
 
-				   numbers = numbers + 1;
+				   taggedCount = taggedCount + 1;
 			   }
 		   }
 
 		   // If no slot is Locked the list is empty, and no slot becomes a gate below.
-		   int index = Random.Range(0, smallHome_NBG.Count);
+		   int index = Random.Range(0, lockedSlots.Count);
 		   if (map_init.Instantce.NaodongMaps.ContainsKey(map_init.Instantce.curDateListNum))
 		   {
-			   yxtd = map_init.Instantce.NaodongMaps[map_init.Instantce.curDateListNum];
+			   savedMap = map_init.Instantce.NaodongMaps[map_init.Instantce.curDateListNum];
 		   }
 
-		   foreach (Transform child in naodonglist)
+		   foreach (Transform child in children)
 		   {
 			   if (child.tag == "naodong")
 			   {
 				   //得到当前按钮的naodong脚本
-				   naodong naodongscript = child.GetComponent<naodong>();
-				   naodongscript.is_gate_naodong = false;//去掉这个瓶颈设置
+				   naodong naodongScript = child.GetComponent<naodong>();
+				   naodongScript.is_gate_naodong = false;//去掉这个瓶颈设置
 				   // A saved layout gives tile mapid its id at index mapid - 1 (mapid starts at 1);
 				   // slots past its end fall back to random setup.
-				   if (yxtd != null && mapid <= yxtd.Count) //英雄通道
+				   if (savedMap != null && mapid <= savedMap.Count) //英雄通道
 				   {
-					   naodongscript.InitData(yxtd[mapid - 1]);
+					   naodongScript.InitData(savedMap[mapid - 1]);
 				   }
 				   else
 				   {
 					   // A gate appears only when the naodong level is not a multiple of 4 and not
 					   // in the first round, e.g. level 5 in round 2.
-					   if (smallHome_NBG.Count > 0 && i == smallHome_NBG[index] && player_data.Player_data_instance.naodong_level % 4 != 0 &&
+					   if (lockedSlots.Count > 0 && i == lockedSlots[index] && player_data.Player_data_instance.naodong_level % 4 != 0 &&
 					       player_data.Player_data_instance.Round_current > 1)
 					   {
-						   naodongscript.is_gate_naodong = true;
+						   naodongScript.is_gate_naodong = true;
 					   }
-					   naodongscript.InitData(-1);
+					   naodongScript.InitData(-1);
 				   }
 
-				   naodongscript.mapid = mapid;
+				   naodongScript.mapid = mapid;
 				   // This adds the list's own object for every slot, not the child, so maplist
 				   // holds repeated references to one object.
 				   maplist.Add(this.gameObject);
