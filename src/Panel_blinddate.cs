@@ -67,7 +67,7 @@ public class Panel_blinddate : MonoBehaviour
     /// Types the text over one second, then waits for a click on this panel's Button before calling
     /// the callback; passing null ends the chain after the last line.
     /// </summary>
-    public void showtext(string text, mydelegate aMydelegate)
+    public void showtext(string text, mydelegate callback)
     {
 
         var aText = gameObject.transform.Find("Text").gameObject.GetComponent<Text>();
@@ -86,9 +86,9 @@ public class Panel_blinddate : MonoBehaviour
                 aText.text = string.Empty;
                 gameObject.transform.Find("next").gameObject.SetActive(false);
                 aText.text = string.Empty;
-                if (aMydelegate != null)
+                if (callback != null)
                 {
-                    aMydelegate();
+                    callback();
                 }
             });
         });
@@ -103,17 +103,17 @@ public class Panel_blinddate : MonoBehaviour
         itemGameObject.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
         {
             print(myBlinddate.name);
-            datingEnumerator(myBlinddate);
+            startDating(myBlinddate);
         });
     }
-    void datingEnumerator(blinddate myBlinddate)
+    void startDating(blinddate myBlinddate)
     {
-        var datinGameObject = Instantiate(DatinGameObject, transform);
-        myGraphic = datinGameObject.transform.Find("spine").GetComponent<SkeletonGraphic>();
+        var datingGameObject = Instantiate(DatinGameObject, transform);
+        myGraphic = datingGameObject.transform.Find("spine").GetComponent<SkeletonGraphic>();
         // The slider runs for 10 seconds, matching the ten one-second steps of
-        // changespinEnumerator, so the result is decided as the proposal animation from step 8 is
+        // changeSpineEnumerator, so the result is decided as the proposal animation from step 8 is
         // playing.
-        datinGameObject.transform.Find("Slider").GetComponent<Slider>().DOValue(1, 10).OnComplete(() =>
+        datingGameObject.transform.Find("Slider").GetComponent<Slider>().DOValue(1, 10).OnComplete(() =>
         {
 
             //做判定，生成角色
@@ -125,17 +125,17 @@ public class Panel_blinddate : MonoBehaviour
             {
                 bad_process();
             }
-            Destroy(datinGameObject);
+            Destroy(datingGameObject);
         });
-        StartCoroutine(changespinEnumerator(datinGameObject, myBlinddate));
+        StartCoroutine(changeSpineEnumerator(datingGameObject, myBlinddate));
         gameObject.transform.Find("Panel_choose").gameObject.SetActive(false);
 
     }
     /// <summary>
     /// Uses the myGraphic field set just before this coroutine starts, so it must run after
-    /// datingEnumerator assigns it.
+    /// startDating assigns it.
     /// </summary>
-    IEnumerator changespinEnumerator(GameObject datinGameObject, blinddate myBlinddate)
+    IEnumerator changeSpineEnumerator(GameObject datingGameObject, blinddate myBlinddate)
     {
         for (int i = 0; i < 10; i++)
         {
@@ -206,11 +206,11 @@ public class Panel_blinddate : MonoBehaviour
                 if (pair.Value == girlmanager.InstanceGirlmanager.GirlsDictionary.Values.Max() && Blinddates.Count == 0)
                 {
                     //发送统计ga－对最喜欢的女孩相亲次数
-                    var temp = blinddate.create(pair.Key);
+                    var favourite = blinddate.create(pair.Key);
                     // The favourite girl's rate is her dictionary value capped at 80; a value of
                     // 95 shows and rolls as 80%.
-                    temp.base_winrate = Mathf.Min(80, pair.Value);
-                    Blinddates.Add(temp);
+                    favourite.base_winrate = Mathf.Min(80, pair.Value);
+                    Blinddates.Add(favourite);
                     GameAnalytics.NewDesignEvent(begin_analytic.GirlMostPop + pair.Key);
                 }
             }
@@ -250,18 +250,18 @@ public class Panel_blinddate : MonoBehaviour
         record_manager.InstanceManagerRecord.save_data();
         //调用（配偶血脉）进行赋值
         end_panel_info.reset_record();
-        string text1 = "配偶下一代加成：";
-        text1 = text1 + "智商天赋+" + myBlinddate.IQ_round;
-        text1 = text1 + " 情商天赋+" + myBlinddate.EQ_round;
-        text1 = text1 + " 想象力天赋+" + myBlinddate.imagination_round;
-        text1 = text1 + " 记忆力天赋+" + myBlinddate.memory_round;
-        text1 = text1 + " 体魄天赋+" + myBlinddate.stamination_round;
+        string bonusText = "配偶下一代加成：";
+        bonusText = bonusText + "智商天赋+" + myBlinddate.IQ_round;
+        bonusText = bonusText + " 情商天赋+" + myBlinddate.EQ_round;
+        bonusText = bonusText + " 想象力天赋+" + myBlinddate.imagination_round;
+        bonusText = bonusText + " 记忆力天赋+" + myBlinddate.memory_round;
+        bonusText = bonusText + " 体魄天赋+" + myBlinddate.stamination_round;
         WinGameObject.SetActive(true);
         showtext("终于，在某个春风沉醉的夜晚，我求婚成功了",
             () =>     {
                 showtext("婚后的生活很美满，不久便孕育了新的生命！都说孩子容易随妈，母亲的基因对孩子至关重要啊。",
                     () => {
-                        showtext( text1 ,
+                        showtext( bonusText ,
                             () => {
                                 showtext("终于等到那一天，眼看着新生命的诞生！我也终于成为了自己孩子的父母，屏幕前的你，还会陪我的孩子继续成长吗？",
                                     () =>

@@ -27,18 +27,18 @@ public class activity : MonoBehaviour//每项td属性
     private static void InitData(activity mActivity, int activity_id)
     {
 
-        XmlData obj = ReadXml.GetData("activity", activity_id);
+        XmlData data = ReadXml.GetData("activity", activity_id);
         mActivity.id = activity_id;
-        mActivity.activity_name = obj.GetString("name").ToString();
-        mActivity.level = obj.GetInt("level");
-        mActivity.type = obj.GetInt("type");
-        mActivity.need_family = obj.GetInt("need_family");
-        mActivity.close_week = obj.GetInt("close_week");
-        mActivity.need_potentiality = obj.GetInt("need_potentiality");
-        mActivity.effectid = obj.GetInt("effectid");
-        mActivity.desc = obj.GetString("desc").ToString();
-        mActivity.open_effectid = obj.GetInt("open_effectid");
-        mActivity.close_effectid = obj.GetInt("close_effectid");
+        mActivity.activity_name = data.GetString("name").ToString();
+        mActivity.level = data.GetInt("level");
+        mActivity.type = data.GetInt("type");
+        mActivity.need_family = data.GetInt("need_family");
+        mActivity.close_week = data.GetInt("close_week");
+        mActivity.need_potentiality = data.GetInt("need_potentiality");
+        mActivity.effectid = data.GetInt("effectid");
+        mActivity.desc = data.GetString("desc").ToString();
+        mActivity.open_effectid = data.GetInt("open_effectid");
+        mActivity.close_effectid = data.GetInt("close_effectid");
     }
 
     /// <summary>

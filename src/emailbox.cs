@@ -21,14 +21,14 @@ public class emailbox : MonoBehaviour
         {
             DestroyImmediate(transform.GetChild(0).gameObject);
         }
-        GameObject e = Instantiate(PrefabEmail, gameObject.transform);
+        GameObject emailGameObject = Instantiate(PrefabEmail, gameObject.transform);
 
-        e.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-        e.GetComponent<Text>().text = email;
+        emailGameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        emailGameObject.GetComponent<Text>().text = email;
         // Flash: the text turns red over 0.1 s, then fades back to white over 0.5 s.
-        e.GetComponent<Text>().DOColor(Color.red, 0.1f).OnComplete(() =>
+        emailGameObject.GetComponent<Text>().DOColor(Color.red, 0.1f).OnComplete(() =>
         {
-            e.GetComponent<Text>().DOColor(Color.white, 0.5f);
+            emailGameObject.GetComponent<Text>().DOColor(Color.white, 0.5f);
         });
 
         if (transform.childCount > 10)

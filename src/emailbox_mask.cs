@@ -17,8 +17,8 @@ public class emailbox_mask : MonoBehaviour,
     void Start()
     {
         MaskGameObject = gameObject.transform.Find("mask").gameObject;
-        RectTransform r = gameObject.GetComponent<RectTransform>();
-        RectTransform M = MaskGameObject.GetComponent<RectTransform>();
+        RectTransform rect = gameObject.GetComponent<RectTransform>();
+        RectTransform maskRect = MaskGameObject.GetComponent<RectTransform>();
         myColor = gameObject.GetComponent<Image>().color;
     }
 

@@ -23,11 +23,11 @@ public class facereward : MonoBehaviour {
 	/// refresh or is_win on it would fail.
 	/// </summary>
 	public static facereward create(int id){
-		var newone = new facereward();
-		InitData (newone, id);
-		newone.is_done = false;
-		newone.can_do = true;
-		return newone;
+		var reward = new facereward();
+		InitData (reward, id);
+		reward.is_done = false;
+		reward.can_do = true;
+		return reward;
 	}
 
 	static void InitData(facereward face,int id){

@@ -133,11 +133,11 @@ public class facereward_manager : MonoBehaviour {
 		} else {
 			// Needs at least three faceReward entries for this week's reward_type, else the loop
 			// goes out of range.
-			var RewardList = ReadXml.GetIDList ("faceReward", "age", ReadXml.GetData ("week_data", player_data.Player_data_instance.Round_current).GetString ("reward_type"));
+			var rewardIds = ReadXml.GetIDList ("faceReward", "age", ReadXml.GetData ("week_data", player_data.Player_data_instance.Round_current).GetString ("reward_type"));
 			MyFacerewards.Clear ();
 			for (int i = 0; i < 3; i++) {
-				var story = facereward.create (RewardList [i]);
-				MyFacerewards.Add (story);
+				var reward = facereward.create (rewardIds [i]);
+				MyFacerewards.Add (reward);
 			}
 		}
 			
@@ -148,31 +148,31 @@ public class facereward_manager : MonoBehaviour {
     public void open_panel(bool isshake=true)
     {
 		// Close uses the static instance, so it closes the panel on that registered manager.
-		GameObject Panel_sroll = Instantiate (PanelGameObject, transform.position, Quaternion.identity, transform);
-		Panel_sroll.transform.Find ("main").Find ("Button").transform.GetComponent<Button> ().onClick.AddListener (() => {
+		GameObject facerewardPanel = Instantiate (PanelGameObject, transform.position, Quaternion.identity, transform);
+		facerewardPanel.transform.Find ("main").Find ("Button").transform.GetComponent<Button> ().onClick.AddListener (() => {
 			instanceFacerewardManager.close ();
 		});
-		lib_ui.open_panel (Panel_sroll.transform.gameObject,isshake);
+		lib_ui.open_panel (facerewardPanel.transform.gameObject,isshake);
 		if (player_data.Player_data_instance.Round_current >= 12) {
-			Panel_sroll.transform.Find ("Button_work").gameObject.SetActive (true);
+			facerewardPanel.transform.Find ("Button_work").gameObject.SetActive (true);
             // Old listeners are removed so repeated opens do not stack work-panel handlers.
-            Panel_sroll.transform.Find("Button_work").GetComponent<Button>().onClick.RemoveAllListeners();
-            Panel_sroll.transform.Find ("Button_work").GetComponent<Button> ().onClick.AddListener (() => {
+            facerewardPanel.transform.Find("Button_work").GetComponent<Button>().onClick.RemoveAllListeners();
+            facerewardPanel.transform.Find ("Button_work").GetComponent<Button> ().onClick.AddListener (() => {
 				instanceFacerewardManager.close ();
 				Instantiate (PanelworkGameObject, transform.position, Quaternion.identity, transform);
 			});
 		} else {
-			Panel_sroll.transform.Find ("Button_work").gameObject.SetActive (false);
+			facerewardPanel.transform.Find ("Button_work").gameObject.SetActive (false);
 		}
 		// Round 99 or later is needed before the other button is shown.
 		if (player_data.Player_data_instance.Round_current >= 99) {
-			Panel_sroll.transform.Find ("Button_other").GetComponent<Button> ().onClick.AddListener (() => {
+			facerewardPanel.transform.Find ("Button_other").GetComponent<Button> ().onClick.AddListener (() => {
 				instanceFacerewardManager.close ();
 				Instantiate (PanelothersGameObject, transform.position, Quaternion.identity, transform);
 			});
 
 		} else {
-			Panel_sroll.transform.Find ("Button_other").gameObject.SetActive (false);
+			facerewardPanel.transform.Find ("Button_other").gameObject.SetActive (false);
 		}
 			
 
@@ -259,8 +259,8 @@ public class facereward_manager : MonoBehaviour {
         });
         CreateButton(player_data.work_open_round, "打工", (GameObject go) =>
         {
-            GameObject Panel_sroll = Instantiate(PanelworkGameObject, transform.position, Quaternion.identity, transform);
-            lib_ui.open_panel(Panel_sroll);
+            GameObject workPanel = Instantiate(PanelworkGameObject, transform.position, Quaternion.identity, transform);
+            lib_ui.open_panel(workPanel);
         });
         if (faceButton != null)
         {

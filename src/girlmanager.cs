@@ -49,10 +49,10 @@ public class girlmanager : MonoBehaviour
     {
         GirlsDictionary = new Dictionary<int, int>();
         List<int> IDList = ReadXml.GetIDList("girl");
-        foreach (var item in IDList)
+        foreach (var girlId in IDList)
         {
             // Every girl id from the table starts with popularity 0.
-            GirlsDictionary.Add(item, 0);
+            GirlsDictionary.Add(girlId, 0);
         }
 
         alertness = 0;
@@ -77,8 +77,8 @@ public class girlmanager : MonoBehaviour
         }
 
         // 主角人气
-        int random = UnityEngine.Random.Range(0, ReadXml.GetIDList("girl_gift", "type", 1.ToString()).Count);
-        personLike.Add(ReadXml.GetIDList("girl_gift", "type", 1.ToString())[random]);
+        int randomIndex = UnityEngine.Random.Range(0, ReadXml.GetIDList("girl_gift", "type", 1.ToString()).Count);
+        personLike.Add(ReadXml.GetIDList("girl_gift", "type", 1.ToString())[randomIndex]);
 
         return personLike;
     }

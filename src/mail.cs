@@ -55,33 +55,33 @@ public class mail : MonoBehaviour
             //根据ID检索出年龄
             int age = int.Parse(this.id.ToString().Substring(0, 4));
 
-            XmlData effect_data = ReadXml.GetData("player_effect", age);
+            XmlData playerEffect = ReadXml.GetData("player_effect", age);
             // A stat is listed when the effect changes it (its value is not "0").
-            if (effect_data.GetString("IQ") != 0.ToString())
+            if (playerEffect.GetString("IQ") != 0.ToString())
             {
                 reward += "智商" + " ";
             }
-            if (effect_data.GetString("EQ").ToString() != 0.ToString())
+            if (playerEffect.GetString("EQ").ToString() != 0.ToString())
             {
                 reward += "情商" + " ";
             }
-            if (effect_data.GetString("imagination").ToString() != 0.ToString())
+            if (playerEffect.GetString("imagination").ToString() != 0.ToString())
             {
                 reward += "想象力" + " ";
             }
-            if (effect_data.GetString("memory").ToString() != 0.ToString())
+            if (playerEffect.GetString("memory").ToString() != 0.ToString())
             {
                 reward += "记忆力" + " ";
             }
-            if (effect_data.GetString("stamination").ToString() != 0.ToString())
+            if (playerEffect.GetString("stamination").ToString() != 0.ToString())
             {
                 reward += "体力" + " ";
             }
-            if (effect_data.GetString("charm").ToString() != 0.ToString())
+            if (playerEffect.GetString("charm").ToString() != 0.ToString())
             {
                 reward += "魅力" + " ";
             }
-            if (effect_data.GetString("confidence").ToString() != 0.ToString())
+            if (playerEffect.GetString("confidence").ToString() != 0.ToString())
             {
                 reward += "自信" + " ";
             }
