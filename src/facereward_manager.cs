@@ -153,7 +153,7 @@ public class facereward_manager : MonoBehaviour {
 			instanceFacerewardManager.close ();
 		});
 		lib_ui.open_panel (facerewardPanel.transform.gameObject,isshake);
-		if (player_data.Player_data_instance.Round_current >= 12) {
+		if (player_data.Player_data_instance.Round_current >= player_data.work_open_round) {
 			facerewardPanel.transform.Find ("Button_work").gameObject.SetActive (true);
             // Old listeners are removed so repeated opens do not stack work-panel handlers.
             facerewardPanel.transform.Find("Button_work").GetComponent<Button>().onClick.RemoveAllListeners();

@@ -12,8 +12,8 @@ using Newtonsoft.Json.Linq;
 public class panel_girls : MonoBehaviour {
 
     GameObject list;
-    GameObject girl;
-    GameObject infoPanel;
+    GameObject girlPrefab;
+    GameObject infoPanelPrefab;
     Transform bgs;
     Button[] bgButtons;
 
@@ -38,8 +38,8 @@ public class panel_girls : MonoBehaviour {
     /// Prefabs and the girl table load once here, because refresh relies on them on every rebuild.
     /// </summary>
     void Awake () {
-        girl = Resources.Load("UI/girls/girl") as GameObject;
-        infoPanel = Resources.Load("UI/girls/girl_info") as GameObject;
+        girlPrefab = Resources.Load("UI/girls/girl") as GameObject;
+        infoPanelPrefab = Resources.Load("UI/girls/girl_info") as GameObject;
 		list = transform.Find("Panel/list").gameObject;
         bgs = transform.Find("Panel/Bgs");
         bgButtons = bgs.GetComponentsInChildren<Button>();
@@ -60,12 +60,12 @@ public class panel_girls : MonoBehaviour {
 
         int index = 0;
 
-        foreach (KeyValuePair<int, int> VARIABLE in girlmanager.InstanceGirlmanager.GirlsDictionary)
+        foreach (KeyValuePair<int, int> pair in girlmanager.InstanceGirlmanager.GirlsDictionary)
         {
-            GameObject item = Instantiate (girl, list.transform.position, Quaternion.identity,list.transform);
+            GameObject item = Instantiate (girlPrefab, list.transform.position, Quaternion.identity,list.transform);
             // The row's name holds the girl id, and the handlers below parse it back with
             // int.Parse.
-            item.name = VARIABLE.Key.ToString();
+            item.name = pair.Key.ToString();
             Button nameBtn = item.transform.Find("Button_Name").GetComponent<Button>();
             Text name = nameBtn.transform.Find("Text_Name").GetComponent<Text>();
             Image head = item.transform.Find("head").GetComponent<Image>();
@@ -73,17 +73,17 @@ public class panel_girls : MonoBehaviour {
             SkeletonGraphic talkSpine = item.transform.Find("TalkBubble").GetComponent<SkeletonGraphic>();
             SkeletonGraphic heartSpine = item.transform.Find("Heart").GetComponent<SkeletonGraphic>();
 
-            if (VARIABLE.Value >= (int)HeartLevel.Level1)
+            if (pair.Value >= (int)HeartLevel.Level1)
             {
                 heartSpine.gameObject.SetActive(true);
                 item.transform.Find("NormalHeart").gameObject.SetActive(false);
             }
                 
-            XmlData VARIABLE_data = girlList.Get(VARIABLE.Key);
-            name.text = VARIABLE_data.GetString ("name");
-            head.sprite = Resources.Load("UI/girls/" + VARIABLE_data.GetString("head"), typeof(Sprite)) as Sprite;
+            XmlData girlData = girlList.Get(pair.Key);
+            name.text = girlData.GetString ("name");
+            head.sprite = Resources.Load("UI/girls/" + girlData.GetString("head"), typeof(Sprite)) as Sprite;
             head.SetNativeSize();
-            loving.text = VARIABLE.Value.ToString();
+            loving.text = pair.Value.ToString();
             // Each background button is enabled only when a girl fills its slot.
             bgButtons[index].enabled = true; 
             XmlData itemData = girlList.Get(int.Parse(item.name));
@@ -122,22 +122,22 @@ public class panel_girls : MonoBehaviour {
 
                 // Each later threshold overwrites the earlier one. For example, affection 60 gives
                 // 2 and 85 gives 3.
-                int showBubble = 0;
-                if (VARIABLE.Value >= (int)HeartLevel.Level1)
+                int heartSpeed = 0;
+                if (pair.Value >= (int)HeartLevel.Level1)
                 {
-                    showBubble = 1;
+                    heartSpeed = 1;
                 }
-                if (VARIABLE.Value >= (int)HeartLevel.Level2)
+                if (pair.Value >= (int)HeartLevel.Level2)
                 {
-                    showBubble = 2;
+                    heartSpeed = 2;
                 }
-                if (VARIABLE.Value >= (int)HeartLevel.Level3)
+                if (pair.Value >= (int)HeartLevel.Level3)
                 {
-                    showBubble = 3;
+                    heartSpeed = 3;
                 }
-                if (showBubble > 0)
+                if (heartSpeed > 0)
                 {
-                    heartSpine.timeScale = showBubble;
+                    heartSpine.timeScale = heartSpeed;
                     lzhspine.change_anim_ui2(heartSpine, heartSpine.SkeletonDataAsset, "play", true);
                 }
 
@@ -151,7 +151,7 @@ public class panel_girls : MonoBehaviour {
 				return;
                 talkSpine.gameObject.SetActive(false);
                 // Undoes the hover: heart speed back to 1 and the idle loop.
-                if (VARIABLE.Value >= (int)HeartLevel.Level1)
+                if (pair.Value >= (int)HeartLevel.Level1)
                 {
                     heartSpine.timeScale = 1;
                     lzhspine.change_anim_ui2(heartSpine, heartSpine.SkeletonDataAsset, "idle", true);
@@ -165,7 +165,7 @@ public class panel_girls : MonoBehaviour {
                 // Hiding close means the only way out is clicking the info panel, which brings
                 // close back.
                 close.gameObject.SetActive(false);
-                GameObject info = Instantiate(infoPanel, transform.position, Quaternion.identity, this.gameObject.transform);
+                GameObject info = Instantiate(infoPanelPrefab, transform.position, Quaternion.identity, this.gameObject.transform);
                 info.GetComponent<Button>().onClick.AddListener(() =>
                 {
                     close.gameObject.SetActive(true);
@@ -266,27 +266,27 @@ public class panel_girls : MonoBehaviour {
 	{
 		// Gift choice screen. The first three ids from choose() fill Button1 to Button3, so
 		// choose() must return at least three. Button4 stays hidden.
-		GameObject myGameObject = Instantiate(ChatGameObject, transform.parent.position, Quaternion.identity, this.transform.parent);
+		GameObject chatObject = Instantiate(ChatGameObject, transform.parent.position, Quaternion.identity, this.transform.parent);
 
-        List<int> myList = girlmanager.InstanceGirlmanager.choose();
+        List<int> giftIds = girlmanager.InstanceGirlmanager.choose();
         add_alert();
-		myGameObject.transform.Find("Panel/Button4").gameObject.SetActive(false);
+		chatObject.transform.Find("Panel/Button4").gameObject.SetActive(false);
         for (int i = 0; i < 3; i++)
         {
-			XmlData tempdata = ReadXml.GetData("girl_gift", myList[i]);
-			GameObject tempgameobject = myGameObject.transform.Find("Panel/Button" + (i + 1)).gameObject;
-			tempgameobject.transform.Find("Text").GetComponent<Text>().text = tempdata.GetString("name");
-			EventTriggerListener.Get(tempgameobject.gameObject).onClick = (GameObject go) => {
-				int needmoeny = tempdata.GetInt("needmoney");
-				if (player_data.Player_data_instance.Money >= needmoeny) {
+			XmlData giftData = ReadXml.GetData("girl_gift", giftIds[i]);
+			GameObject giftButton = chatObject.transform.Find("Panel/Button" + (i + 1)).gameObject;
+			giftButton.transform.Find("Text").GetComponent<Text>().text = giftData.GetString("name");
+			EventTriggerListener.Get(giftButton.gameObject).onClick = (GameObject go) => {
+				int needMoney = giftData.GetInt("needmoney");
+				if (player_data.Player_data_instance.Money >= needMoney) {
 					// "ButtonN" split on 'n' gives "Butto" and N, so the slot is N-1. The button
 					// is then renamed to the gift id that effect parses.
 					int index = int.Parse(go.name.Split(new char[]{'n'})[1]) - 1;
-					go.name = myList[index].ToString();
-					player_data.Player_data_instance.Money -= needmoeny;
+					go.name = giftIds[index].ToString();
+					player_data.Player_data_instance.Money -= needMoney;
 					effect(int.Parse(go.name), id);
 					MessageCenter.sendMessage("refresh_ui_data", null);
-					Destroy(myGameObject);
+					Destroy(chatObject);
 				} else {
 					TipsManager.instance.AddTips("零用钱不够用了~",1);
 				}
@@ -296,7 +296,7 @@ public class panel_girls : MonoBehaviour {
 
         }
         int hello = girlList.Get(id).GetInt("hello_good");
-        chat_manager.InstanceChatManager.start_chat(ReadXml.GetRandomID("chat", "type", hello.ToString()), 0, 0, null, null, myGameObject.transform);
+        chat_manager.InstanceChatManager.start_chat(ReadXml.GetRandomID("chat", "type", hello.ToString()), 0, 0, null, null, chatObject.transform);
         // This panel is destroyed once the chat opens, so the gift buttons live on the chat
         // object.
         Destroy(this.gameObject);
@@ -348,9 +348,9 @@ public class panel_girls : MonoBehaviour {
 		int sisterValue = ReadXml.GetAchievement ("Sister master");
 		// "Sister master" needs every girl at or above the threshold. One girl below it returns
 		// early.
-		foreach (KeyValuePair<int,int> VARIABLE in girlmanager.InstanceGirlmanager.GirlsDictionary)
+		foreach (KeyValuePair<int,int> pair in girlmanager.InstanceGirlmanager.GirlsDictionary)
         {
-			if (VARIABLE.Value < sisterValue) {
+			if (pair.Value < sisterValue) {
 				return;
 			}
         }

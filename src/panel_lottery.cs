@@ -23,7 +23,7 @@ public class Panel_Lottery : MonoBehaviour {
     /// Band edges for a roll of 1 to 99. Rolls of 1–2 map to band 0, 3–7 to band 1, 8–14 to band 2,
     /// 15–34 to band 3 and 35–99 to band 4.
     /// </summary>
-    int[] reward_ints = new int[] { 1, 3, 8, 15, 35, 100 };
+    int[] reward_bands = new int[] { 1, 3, 8, 15, 35, 100 };
 
     /// <summary>
     /// Indexed by rank = 4 − matches. Against the 400 pot, 4 matches pay 400, 3 pay 200, 2 pay 100,
@@ -143,11 +143,11 @@ public class Panel_Lottery : MonoBehaviour {
             return;
         }
 
-        List<int> list = rewardNums.ToList();
+        List<int> rewardList = rewardNums.ToList();
 
         for (int i = 0; i < nums.Length; i++)
         {
-            if (list.Contains(nums[i]))
+            if (rewardList.Contains(nums[i]))
             {
                 rank--;
             }
@@ -219,10 +219,10 @@ public class Panel_Lottery : MonoBehaviour {
     private void CreateRewardNums()
     {
         // The upper bound is excluded, so the roll is 1 to 99.
-        int randomNum = UnityEngine.Random.Range(1, 100);
-        for (int i = 0,count = reward_ints.Length-1; i < count; i++)
+        int roll = UnityEngine.Random.Range(1, 100);
+        for (int i = 0,count = reward_bands.Length-1; i < count; i++)
         {
-            if(randomNum >= reward_ints[i] && randomNum < reward_ints[i + 1])
+            if(roll >= reward_bands[i] && roll < reward_bands[i + 1])
             {
                 reward_result = i;
             }

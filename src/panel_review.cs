@@ -34,11 +34,11 @@ public class panel_review : MonoBehaviour
         //初始化卡牌
         for (int i = 0; i < 9; i++)
         {
-            GameObject temp = Instantiate(PointGameObject, ListGameObject.transform.position, Quaternion.identity, ListGameObject.transform);
-            temp.GetComponent<review_point>().random_create();
-            temp.transform.DOScale(0.5f, 0f).OnComplete(() =>
+            GameObject point = Instantiate(PointGameObject, ListGameObject.transform.position, Quaternion.identity, ListGameObject.transform);
+            point.GetComponent<review_point>().random_create();
+            point.transform.DOScale(0.5f, 0f).OnComplete(() =>
             {
-                temp.transform.DOScale(1f, 0.2f);
+                point.transform.DOScale(1f, 0.2f);
             });
         }
         //初始化题目
@@ -66,11 +66,11 @@ public class panel_review : MonoBehaviour
     /// Destroy takes effect at the end of the frame, so the sibling index is read first; a tile in
     /// the ninth slot (index 8) is not replaced.
     /// </summary>
-    public void remove(GameObject a, bool is_add = true)
+    public void remove(GameObject pointGameObject, bool is_add = true)
     {
-        int index = a.transform.GetSiblingIndex();
+        int index = pointGameObject.transform.GetSiblingIndex();
         print("index:" + index);
-        Destroy(a);
+        Destroy(pointGameObject);
         if (index < 8) //如果当前处于第九个位置，则不补充
         {
             if (is_add)
@@ -84,30 +84,30 @@ public class panel_review : MonoBehaviour
     /// Adds one tile only while fewer than value children exist; with 9 or more after adding, it
     /// checks again for a merge.
     /// </summary>
-    public void add(int value = 10, bool ischeck_conbine = false)
+    public void add(int value = 10, bool ischeck_combine = false)
     {
         print(ListGameObject.transform.childCount);
         if (ListGameObject.transform.childCount < value)
         {
-            GameObject temp = Instantiate(PointGameObject, ListGameObject.transform.position, Quaternion.identity, ListGameObject.transform);
-            temp.GetComponent<review_point>().random_create();
+            GameObject point = Instantiate(PointGameObject, ListGameObject.transform.position, Quaternion.identity, ListGameObject.transform);
+            point.GetComponent<review_point>().random_create();
             if (ListGameObject.transform.childCount >= 9)//如果大于九，则轮训检测
             {
-                check_conbine();
+                check_combine();
             }
 
-            temp.transform.DOScale(0.5f, 0f).OnComplete(() =>
+            point.transform.DOScale(0.5f, 0f).OnComplete(() =>
             {
-                temp.transform.DOScale(1f, 0.2f);
+                point.transform.DOScale(1f, 0.2f);
             });
         }
     }
 
     public bool is_doing_conbine;
-    bool doingSometing;
-    IEnumerator conbiEnumerator(GameObject a, GameObject b, GameObject c)
+    bool doingSomething;
+    IEnumerator combineEnumerator(GameObject a, GameObject b, GameObject c)
     {
-        // Disables the three tiles and flags a merge so check_conbine and Update do not start
+        // Disables the three tiles and flags a merge so check_combine and Update do not start
         // another until the first tile is upgraded.
         is_doing_conbine = true;
         a.GetComponent<Button>().enabled = false;
@@ -131,7 +131,7 @@ public class panel_review : MonoBehaviour
         return null;
     }
 
-    public void check_conbine()
+    public void check_combine()
     {
         if (is_doing_conbine)
         {
@@ -204,11 +204,11 @@ public class panel_review : MonoBehaviour
     }
 
     //更换题目
-    public void change_question(Text titleText, GameObject listGameObject, Button confirButton)
+    public void change_question(Text titleText, GameObject listGameObject, Button confirmButton)
     {
-        // doingSometing keeps Update from merging or refreshing buttons while a question is
+        // doingSomething keeps Update from merging or refreshing buttons while a question is
         // rebuilt.
-        doingSometing = true;
+        doingSomething = true;
         int id = ReadXml.GetRandomID("review_question");
         XmlData data = ReadXml.GetData("review_question", id);
         titleText.text = data.GetString("name") + "（悟性：+" + data.GetString("reward") + "）";
@@ -218,24 +218,24 @@ public class panel_review : MonoBehaviour
             // Each question has up to four need slots; a value of 0 marks an unused slot.
             if (data.GetInt("need_" + i) != 0)
             {
-                GameObject temp = Instantiate(PointGameObject, listGameObject.transform);
-                temp.GetComponent<review_point>().init(int.Parse(data.GetString("need_" + i)));
-                temp.GetComponent<Button>().enabled = false;
+                GameObject point = Instantiate(PointGameObject, listGameObject.transform);
+                point.GetComponent<review_point>().init(int.Parse(data.GetString("need_" + i)));
+                point.GetComponent<Button>().enabled = false;
             }
         }
         // Old listeners are cleared because this method reruns on the same button after each
         // answer or change.
-        confirButton.onClick.RemoveAllListeners();
+        confirmButton.onClick.RemoveAllListeners();
         // The button name stores the question id so change_image can read it back with int.Parse.
-        confirButton.gameObject.name = id.ToString();
+        confirmButton.gameObject.name = id.ToString();
 
-        confirButton.onClick.AddListener(() =>
+        confirmButton.onClick.AddListener(() =>
         {
             if (check_point(id))
             {
                 player_data.Player_data_instance.Wisdom = player_data.Player_data_instance.Wisdom + int.Parse(data.GetString("reward"));
                 TipsManager.instance.AddTips("获得悟性：+" + data.GetString("reward"), 1);
-                change_question(titleText, listGameObject, confirButton);
+                change_question(titleText, listGameObject, confirmButton);
                 MessageCenter.sendMessage("refresh_ui_data");
             }
             else
@@ -244,7 +244,7 @@ public class panel_review : MonoBehaviour
             }
         }
         );
-        doingSometing = false;
+        doingSomething = false;
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public class panel_review : MonoBehaviour
     /// </summary>
     public bool check_point(int id)
     {
-        doingSometing = true;
+        doingSomething = true;
         List<string> now_point_id = new List<string>();
 
         for (int i = 0; i < ListGameObject.transform.childCount; i++)
@@ -286,7 +286,7 @@ public class panel_review : MonoBehaviour
             }
         }
 
-        doingSometing = false;
+        doingSomething = false;
         // Each tile consumed took its id out of need_id: the question is answered when none is left.
         return need_id.Count == 0;
     }
@@ -397,9 +397,9 @@ public class panel_review : MonoBehaviour
         }
         else
         {
-            if (!is_doing_conbine && !doingSometing)//当还没有进入到合并流程，且没有在进行其他操作时
+            if (!is_doing_conbine && !doingSomething)//当还没有进入到合并流程，且没有在进行其他操作时
             {
-                check_conbine();
+                check_combine();
                 refresh_can_resolve();
             }
         }

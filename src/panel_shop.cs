@@ -32,10 +32,10 @@ public class panel_shop : MonoBehaviour
         // icon is "lottery_open" only when numbers exist and are not yet bought.
         if (player_data.Player_data_instance.lotteryCount > 0 || player_data.Player_data_instance.lotteryNum != null)
         {
-            int[] num = player_data.Player_data_instance.lotteryNum;
+            int[] lotteryNum = player_data.Player_data_instance.lotteryNum;
             lottery = transform.Find("Image_Lottery").gameObject;
             lottery.SetActive(true);
-            string picture = num == null || player_data.Player_data_instance.lotteryBought ? "lottery" : "lottery_open";
+            string picture = lotteryNum == null || player_data.Player_data_instance.lotteryBought ? "lottery" : "lottery_open";
             lottery.GetComponent<Image>().sprite = Resources.Load("UI/lottery/"+picture, typeof(Sprite)) as Sprite;
             EventTriggerListener.Get(lottery).onClick = OpenLotteryPanel;
         }
@@ -43,10 +43,10 @@ public class panel_shop : MonoBehaviour
 
     private void OpenLotteryPanel(GameObject go)
     {
-        Panel_Lottery panel_Lottery =
+        Panel_Lottery lotteryPanel =
             Instantiate(Resources.Load("UIPanel/Panel_Lottery") as GameObject, transform.parent)
                 .GetComponent<Panel_Lottery>();
-        panel_Lottery.Init(lottery);
+        lotteryPanel.Init(lottery);
     }
 
     /// <summary>
@@ -136,21 +136,21 @@ public class panel_shop : MonoBehaviour
     /// </summary>
     public void create_item(int itemid, int index)
     {
-        GameObject aGameObject = ItemlistGameObject.transform.GetChild(index).gameObject;
-        aGameObject.SetActive(true);
-        aGameObject.GetComponent<shop_item>().create(itemid);
-        aGameObject.transform.Find("spine").gameObject.SetActive(false);
+        GameObject slot = ItemlistGameObject.transform.GetChild(index).gameObject;
+        slot.SetActive(true);
+        slot.GetComponent<shop_item>().create(itemid);
+        slot.transform.Find("spine").gameObject.SetActive(false);
 
         // AddListener adds to any listener the slot already has, so calling refresh_panel again on
         // the same slot stacks click handlers.
-        aGameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+        slot.GetComponent<Button>().onClick.AddListener(delegate ()
         {
 
             current_item_id = itemid;
 
             print(itemid);
             show_arrow();
-            aGameObject.transform.Find("spine").gameObject.SetActive(true);
+            slot.transform.Find("spine").gameObject.SetActive(true);
         });
 
     }
@@ -178,8 +178,8 @@ public class panel_shop : MonoBehaviour
     /// </summary>
     public void showinfo()
     {
-        int aid = current_item_id;
-        XmlData data = ReadXml.GetData("shop", aid);
+        int itemId = current_item_id;
+        XmlData data = ReadXml.GetData("shop", itemId);
         NameText.text = data.GetString("name");
         DescText.text = data.GetString("desc").Replace("\\n", "\n");
         moneyText.text = data.GetString("money");
@@ -233,7 +233,7 @@ public class panel_shop : MonoBehaviour
             if (canRepeat == 0)
             {
                 shop.InstanceShop.BoughtList.Add(current_item_id);
-                GameObject SoldOutObject = (GameObject)Instantiate(Resources.Load("UI/shop/soldout"), transform.Find("mask").Find("Rect").Find("list").Find(current_item_id + "").transform.position, Quaternion.identity, transform.Find("mask").Find("Rect").Find("list").Find(current_item_id + "").transform);
+                GameObject soldOutObject = (GameObject)Instantiate(Resources.Load("UI/shop/soldout"), transform.Find("mask").Find("Rect").Find("list").Find(current_item_id + "").transform.position, Quaternion.identity, transform.Find("mask").Find("Rect").Find("list").Find(current_item_id + "").transform);
             }
             // A zero in process, effect_id, uncontain_skill or chat_id means the item grants
             // nothing of that kind.
@@ -292,26 +292,26 @@ public class panel_shop : MonoBehaviour
 
         shop.InstanceShop.filter();
 
-        int num1 = 0, num2 = 0, num3 = 0;
+        int type1Count = 0, type2Count = 0, type3Count = 0;
         for (int i = 0; i < shop.InstanceShop.finalList.Count; i++)
         {
             XmlData data = ReadXml.GetData("shop", shop.InstanceShop.finalList[i]);
-            int Type = data.GetInt("type");
+            int type = data.GetInt("type");
             // Items past the fourth of a type are silently left out.
-            if (Type == 1 && num1 < 4)
+            if (type == 1 && type1Count < 4)
             {
-                create_item(shop.InstanceShop.finalList[i], num1);
-                num1++;
+                create_item(shop.InstanceShop.finalList[i], type1Count);
+                type1Count++;
             }
-            if (Type == 2 && num2 < 4)
+            if (type == 2 && type2Count < 4)
             {
-                create_item(shop.InstanceShop.finalList[i], num2 + 4);
-                num2++;
+                create_item(shop.InstanceShop.finalList[i], type2Count + 4);
+                type2Count++;
             }
-            if (Type == 3 && num3 < 4)
+            if (type == 3 && type3Count < 4)
             {
-                create_item(shop.InstanceShop.finalList[i], num3 + 8);
-                num3++;
+                create_item(shop.InstanceShop.finalList[i], type3Count + 8);
+                type3Count++;
             }
         }
         // Selects the first filtered item by default; an empty finalList throws here.

@@ -12,7 +12,7 @@ using System.Linq;
 public class panel_working : MonoBehaviour
 {
     public float ParaSingle;
-    private float para;
+    private float multiplier;
     public bool is_done = false;
     public SkeletonGraphic MyGraphic;
     public Text ValueText;
@@ -61,13 +61,13 @@ public class panel_working : MonoBehaviour
         print(TimelistDictionary.Keys.Count);
         print(TimelistDictionary.Values.Count);
         index = 0;
-        Para = 1f;
+        Multiplier = 1f;
 
         is_continue_show = false;
 
         // Windows are consumed in insertion order: entering the first window's start plays the
         // work animation and boosts, passing its end removes it.
-        loadingvalue.onValueChanged.AddListener(delegate (float a)
+        loadingvalue.onValueChanged.AddListener(delegate (float sliderValue)
         {
             if (TimelistDictionary.Count != 0)
             {
@@ -92,7 +92,7 @@ public class panel_working : MonoBehaviour
 
     }
 
-    IEnumerator addvalue(float time)
+    IEnumerator addvalue(float windowEnd)
     {
         float scale=1f;
         // 20% chance the whole window boosts five times as fast (0.5 per step instead of 0.1).
@@ -104,21 +104,21 @@ public class panel_working : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
 
-            if (loadingvalue.value < time & loadingvalue.value < 1)
+            if (loadingvalue.value < windowEnd & loadingvalue.value < 1)
             {
-                Para += 0.1f*scale;
+                Multiplier += 0.1f*scale;
             }
 
             yield return new WaitForSeconds(0.2f);
         }
 
     }
-    public float Para
+    public float Multiplier
     {
-        get { return para; }
+        get { return multiplier; }
         set
         {
-            para = value;
+            multiplier = value;
             ValueText.text = value.ToString("f1");
             // Snaps the text to 1.2 scale then shrinks back over 0.5 s as a bump effect.
             ValueText.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), 0f);
@@ -160,9 +160,9 @@ public class panel_working : MonoBehaviour
         lzhspine.change_anim_ui2(MyGraphic, MyGraphic.skeletonDataAsset, workData.GetString("idle"), true);
 
         // Rounded up at the shown multiplier (one decimal); money 10 with multiplier 1.6 pays 16.
-        int getvalue=Mathf.CeilToInt( workData.GetInt("money")*Mathf.RoundToInt(Para*10)/10f );
-        string desc=workData.GetString("name")+"的工作终于完成了！"+"获得零用钱： "+getvalue+"！";
-        player_data.Player_data_instance.Money+=getvalue;
+        int pay=Mathf.CeilToInt( workData.GetInt("money")*Mathf.RoundToInt(Multiplier*10)/10f );
+        string desc=workData.GetString("name")+"的工作终于完成了！"+"获得零用钱： "+pay+"！";
+        player_data.Player_data_instance.Money+=pay;
         MessageCenter.sendMessage("refresh_ui_data");
        
         DialogueText.text=string.Empty;

@@ -62,19 +62,19 @@ public class shop : MonoBehaviour
 				return false;
 			}
 			//第三个条件 是否有分时  任意一个人生过程相同的都不出现
-			foreach(lifeprocess l in lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList)
+			foreach(lifeprocess process in lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList)
 			{
 				// The comparison is done on text, so "0" or a blank column simply never matches a
 				// real id.
-				if(l.Id.ToString() == data.GetString("uncontain_process"))
+				if(process.Id.ToString() == data.GetString("uncontain_process"))
 				{
 					return false;
 				}
 			}
 			//第四个条件 是否获得技能 已经获得的 不是出现
-			foreach(KeyValuePair<int,skill> l in skill_manager.InstanceManager.UnlockDictionary)
+			foreach(KeyValuePair<int,skill> skillPair in skill_manager.InstanceManager.UnlockDictionary)
 			{
-				if(l.Key.ToString() == data.GetString("uncontain_skill"))
+				if(skillPair.Key.ToString() == data.GetString("uncontain_skill"))
 				{
 					return false;
 				}
@@ -88,9 +88,9 @@ public class shop : MonoBehaviour
 	//商品筛选
 	public void filter()
 	{
-		List<int> temp = ReadXml.GetIDList ("shop");
+		List<int> allIds = ReadXml.GetIDList ("shop");
 		finalList = new  List<int> ();
-		foreach(int i in temp)
+		foreach(int i in allIds)
 		{
 			if(is_condition(i))
 			{
@@ -98,7 +98,7 @@ public class shop : MonoBehaviour
 			}
 		}
 		// This sorted query is never enumerated and has no effect on finalList.
-		var result = from number in temp orderby number.ToString() descending select number;
+		var result = from number in allIds orderby number.ToString() descending select number;
 	}
 	// Use this for initialization
 	void Start ()
@@ -110,7 +110,7 @@ public class shop : MonoBehaviour
 		filter ();
 		gameObject.transform.Find ("button_shop").GetComponent<Button> ().onClick.AddListener (() =>
 		{
-			GameObject dialog = (GameObject)GameObject.Instantiate (PanelShopGameObject,transform.position,Quaternion.identity,gameObject.transform);
+			GameObject dialog = GameObject.Instantiate (PanelShopGameObject,transform.position,Quaternion.identity,gameObject.transform);
 			audio_manager.InstanceAudioManager.PlayBGM ("shop", false);
 		});
 	}

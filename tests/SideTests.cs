@@ -164,11 +164,11 @@ public class SideTests : TestGame
 		panel_working working = Get<panel_working>(work + "/PanelworkinGameObject(Clone)");
 		Assert.True(working.is_done);
 		Assert.True(PD.Money >= 20);
-		Assert.Equal(Mathf.CeilToInt(20 * working.Para), PD.Money);
+		Assert.Equal(Mathf.CeilToInt(20 * working.Multiplier), PD.Money);
 		Assert.Equal(PD.Money.ToString(), Text(Hud + "/panel_money/Text"));
 		// A multiplier of 1.3 reached by three boosts of 0.1 pays 1.3 times the money, not one more.
-		working.Para = 1f;
-		for (int i = 0; i < 3; i++) working.Para += 0.1f;
+		working.Multiplier = 1f;
+		for (int i = 0; i < 3; i++) working.Multiplier += 0.1f;
 		int money = PD.Money;
 		working.done();
 		Assert.Equal("1.3", working.ValueText.text);
