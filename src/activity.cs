@@ -29,14 +29,14 @@ public class activity : MonoBehaviour//每项td属性
 
         XmlData data = ReadXml.GetData("activity", activity_id);
         mActivity.id = activity_id;
-        mActivity.activity_name = data.GetString("name").ToString();
+        mActivity.activity_name = data.GetString("name");
         mActivity.level = data.GetInt("level");
         mActivity.type = data.GetInt("type");
         mActivity.need_family = data.GetInt("need_family");
         mActivity.close_week = data.GetInt("close_week");
         mActivity.need_potentiality = data.GetInt("need_potentiality");
         mActivity.effectid = data.GetInt("effectid");
-        mActivity.desc = data.GetString("desc").ToString();
+        mActivity.desc = data.GetString("desc");
         mActivity.open_effectid = data.GetInt("open_effectid");
         mActivity.close_effectid = data.GetInt("close_effectid");
     }

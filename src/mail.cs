@@ -61,27 +61,27 @@ public class mail : MonoBehaviour
             {
                 reward += "智商" + " ";
             }
-            if (playerEffect.GetString("EQ").ToString() != 0.ToString())
+            if (playerEffect.GetString("EQ") != 0.ToString())
             {
                 reward += "情商" + " ";
             }
-            if (playerEffect.GetString("imagination").ToString() != 0.ToString())
+            if (playerEffect.GetString("imagination") != 0.ToString())
             {
                 reward += "想象力" + " ";
             }
-            if (playerEffect.GetString("memory").ToString() != 0.ToString())
+            if (playerEffect.GetString("memory") != 0.ToString())
             {
                 reward += "记忆力" + " ";
             }
-            if (playerEffect.GetString("stamination").ToString() != 0.ToString())
+            if (playerEffect.GetString("stamination") != 0.ToString())
             {
                 reward += "体力" + " ";
             }
-            if (playerEffect.GetString("charm").ToString() != 0.ToString())
+            if (playerEffect.GetString("charm") != 0.ToString())
             {
                 reward += "魅力" + " ";
             }
-            if (playerEffect.GetString("confidence").ToString() != 0.ToString())
+            if (playerEffect.GetString("confidence") != 0.ToString())
             {
                 reward += "自信" + " ";
             }
