@@ -32,31 +32,31 @@ public class effect_data : MonoBehaviour
 		// Only this local copy is filled from the "player_effect" row; the component's own public
 		// fields are never written by Effect.
 		effect_data data = new effect_data();//进行effect转换的readxml变量初始化。
-		XmlData mapleSkillup = ReadXml.GetData("player_effect", effectId);
+		XmlData effectRow = ReadXml.GetData("player_effect", effectId);
 
-		data.Effect_event = mapleSkillup.GetInt("event");//Effect的转换器。
-		data.unlock_activity = mapleSkillup.GetInt("unlock_activity");//表示解锁地图的转换器。
-		data.close_activity = mapleSkillup.GetInt("close_activity");//表示关闭地图的转换器。
-		data.exp = mapleSkillup.GetInt("exp");//经验的转换器。
-		data.wisdom = mapleSkillup.GetInt("wisdom");//智力的转换器。
-		data.potentiality = mapleSkillup.GetInt("potentiality");//潜能的转换器。
-		data.pressure = mapleSkillup.GetInt("pressure");//压力的转换器。
-		data.parentdream = mapleSkillup.GetInt("parentdream");//家长期待值的转换器。
-		data.IQ = mapleSkillup.GetInt("IQ");//智商的转换器。
-		data.EQ = mapleSkillup.GetInt("EQ");//情商的转换器。
-		data.imagination = mapleSkillup.GetInt("imagination");//想象的转换器。
-		data.memory = mapleSkillup.GetInt("memory");//记忆的转换器。
-		data.stamination = mapleSkillup.GetInt("stamination");//体能的转换器。
-		data.charm = mapleSkillup.GetInt("charm");//亲和力的转换器。
-		data.confidence = mapleSkillup.GetInt("confidence");//自信的转换器。
+		data.Effect_event = effectRow.GetInt("event");//Effect的转换器。
+		data.unlock_activity = effectRow.GetInt("unlock_activity");//表示解锁地图的转换器。
+		data.close_activity = effectRow.GetInt("close_activity");//表示关闭地图的转换器。
+		data.exp = effectRow.GetInt("exp");//经验的转换器。
+		data.wisdom = effectRow.GetInt("wisdom");//智力的转换器。
+		data.potentiality = effectRow.GetInt("potentiality");//潜能的转换器。
+		data.pressure = effectRow.GetInt("pressure");//压力的转换器。
+		data.parentdream = effectRow.GetInt("parentdream");//家长期待值的转换器。
+		data.IQ = effectRow.GetInt("IQ");//智商的转换器。
+		data.EQ = effectRow.GetInt("EQ");//情商的转换器。
+		data.imagination = effectRow.GetInt("imagination");//想象的转换器。
+		data.memory = effectRow.GetInt("memory");//记忆的转换器。
+		data.stamination = effectRow.GetInt("stamination");//体能的转换器。
+		data.charm = effectRow.GetInt("charm");//亲和力的转换器。
+		data.confidence = effectRow.GetInt("confidence");//自信的转换器。
 
-		data.cur_mood = mapleSkillup.GetInt("cur_mood");//心情的转换器。
-		data.mail_id = mapleSkillup.GetInt("mail_id");//邮件的转换器。
+		data.cur_mood = effectRow.GetInt("cur_mood");//心情的转换器。
+		data.mail_id = effectRow.GetInt("mail_id");//邮件的转换器。
 
-		data.unlock_skill = mapleSkillup.GetInt("unlock_skill");//技能解锁的转换器。
-		data.unlock_task = mapleSkillup.GetInt("unlock_task");//任务解锁的转换器。
-		data.unlock_work = mapleSkillup.GetInt("unlock_work");//兼职解锁的转换器。
-		data.money = mapleSkillup.GetInt("money"); //零花钱转换器。
+		data.unlock_skill = effectRow.GetInt("unlock_skill");//技能解锁的转换器。
+		data.unlock_task = effectRow.GetInt("unlock_task");//任务解锁的转换器。
+		data.unlock_work = effectRow.GetInt("unlock_work");//兼职解锁的转换器。
+		data.money = effectRow.GetInt("money"); //零花钱转换器。
 		// Every stat below follows one rule: a zero field is skipped entirely, so no mail line or
 		// panel appears for it.
 		print(effectId);

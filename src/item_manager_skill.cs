@@ -99,7 +99,7 @@ public class item_manager_skill : MonoBehaviour
 			for (int i = 0; i < gameObject.transform.childCount; i++) {
 				// Every child must have a skill component; the skill-tree button row created in
 				// item_list has to carry one too, or this throws.
-				gameObject.transform.GetChild (i).GetComponent<skill> ().updatavalue ();
+				gameObject.transform.GetChild (i).GetComponent<skill> ().update_value ();
 			}
 		}
 	}

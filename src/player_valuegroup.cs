@@ -28,8 +28,8 @@ public class player_valuegroup : MonoBehaviour
 				case "age":
 					// Age is rounded up and the other stats down, e.g. age 12.3 shows 13 while IQ
 					// 98.7 shows 98.
-					var vv = child.GetComponent<Text>();
-					vv.text = ((int)Mathf.Ceil( player_data.Player_data_instance.age)).ToString();
+					var ageText = child.GetComponent<Text>();
+					ageText.text = ((int)Mathf.Ceil( player_data.Player_data_instance.age)).ToString();
 					break;
 				case "IQ":
 					child.GetComponent<Text>().text = ((int)Mathf.Floor( player_data.Player_data_instance.Iq)).ToString() ;

@@ -59,7 +59,7 @@ public class skill : MonoBehaviour
 		skill curSkill = new skill();
 		InitData(curSkill,skill_id);
         // This is the raw table cost capped at min_need_wisdom, with no stat scaling; only
-        // create_data and updatavalue apply get_selfvalue.
+        // create_data and update_value apply get_selfvalue.
         curSkill.need_wisdom = Mathf.Min(Mathf.CeilToInt(curSkill.forever_need_wisdom),min_need_wisdom);
         return curSkill;
 	}
@@ -130,43 +130,43 @@ public class skill : MonoBehaviour
 
     void addicon(string path)
 	{
-		var sprite2=Instantiate(SpriteGameObject,gameObject.transform.Find("Panel_icon").gameObject.transform);
+		var iconObject=Instantiate(SpriteGameObject,gameObject.transform.Find("Panel_icon").gameObject.transform);
 		Sprite img = new Sprite();
-		sprite2.GetComponent<Image>().sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
-        sprite2.GetComponent<RectTransform>().sizeDelta = new Vector3(1, 1, 1);
+		iconObject.GetComponent<Image>().sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
+        iconObject.GetComponent<RectTransform>().sizeDelta = new Vector3(1, 1, 1);
 	}
 	public void showicon()
 	{
-		string texta = string.Empty;
+		string statsText = string.Empty;
 		if(IQ == 1)
         {
-            texta += "<color=#9fd121>智商</color>";
+            statsText += "<color=#9fd121>智商</color>";
         }
 		if (EQ == 1)
         {
-            texta += " <color=#fd5b5b>情商</color> ";
+            statsText += " <color=#fd5b5b>情商</color> ";
         }
 		if (imagination == 1)
         {
-            texta += " <color=#ff64f6>想象力</color> ";
+            statsText += " <color=#ff64f6>想象力</color> ";
 		}
 		if (memory == 1)
         {
-            texta += " <color=#ffe400>记忆力</color> ";
+            statsText += " <color=#ffe400>记忆力</color> ";
         }
 		if (stamination == 1)
         {
-            texta += " <color=#3cd8fa>体魄</color> ";
+            statsText += " <color=#3cd8fa>体魄</color> ";
         }
 		if (charm == 1)
         {
-            texta += " <color=#f6d09e>魅力</color> ";
+            statsText += " <color=#f6d09e>魅力</color> ";
         }
 		if (confidence == 1)
         {
-            texta += " <color=#EB7350>自信</color> ";
+            statsText += " <color=#EB7350>自信</color> ";
         }
-        gameObject.transform.Find("Text").GetComponent<Text>().text=texta;
+        gameObject.transform.Find("Text").GetComponent<Text>().text=statsText;
 		
 	}
 
@@ -217,9 +217,7 @@ public class skill : MonoBehaviour
         // this.value / selfvalue is a float division because selfvalue is a float. If value is 0
         // or below the ratio is not positive, and the Max(1f, ...) keeps the result at 1 in the
         // usual cases.
-        float wisdomValue = Mathf.Min(skill.min_need_wisdom, Mathf.Max(1f, Mathf.Pow(this.value / selfvalue, 2.2f)));
-
-        return wisdomValue;
+        return Mathf.Min(skill.min_need_wisdom, Mathf.Max(1f, Mathf.Pow(this.value / selfvalue, 2.2f)));
 
     }
 
@@ -327,7 +325,7 @@ public class skill : MonoBehaviour
             MessageCenter.sendMessage("refresh_ui_data");
             // The listener is removed after the broadcast so this item keeps its price text while
             // it waits to be destroyed.
-            MessageCenter.RemoveMsgListener("refresh_ui_data", updatavalue);
+            MessageCenter.RemoveMsgListener("refresh_ui_data", update_value);
 
             buttonGameObject.GetComponent<Image>().sprite = buttonGameObject.GetComponent<skill_button>().imageup;
             buttonGameObject.transform.DOScale(new Vector3(1, 1, 1), 0);
@@ -380,7 +378,7 @@ public class skill : MonoBehaviour
    
     void Start()
     {
-        this.updatavalue();
+        this.update_value();
     }
 
     /// <summary>
@@ -403,28 +401,27 @@ public class skill : MonoBehaviour
     }
     void OnEnable()
     {
-        MessageCenter.AddMsgListener("refresh_ui_data", updatavalue);
+        MessageCenter.AddMsgListener("refresh_ui_data", update_value);
     }
     void OnDisable()
     {
-        MessageCenter.RemoveMsgListener("refresh_ui_data", updatavalue);
+        MessageCenter.RemoveMsgListener("refresh_ui_data", update_value);
     }
 
     //消息接受的统一结构
-    void updatavalue(keyValueUpdate kv)
+    void update_value(keyValueUpdate kv)
     {
-        updatavalue();
+        update_value();
     }
 
-    public void updatavalue()
+    public void update_value()
 	{
 		//only refresh_data if this page is on
 		if(item_manager_skill.InstanceItemManagerSkill.gameObject.activeSelf)
 		{
             // Uses the same formula as create_data and is skipped while the skill page is
             // inactive.
-            int magicWisdomValue = Mathf.Min(min_need_wisdom, Mathf.CeilToInt((float)ReadXml.GetData("skill", id).GetInt("need_wisdom") * get_selfvalue()));
-            need_wisdom = magicWisdomValue;
+            need_wisdom = Mathf.Min(min_need_wisdom, Mathf.CeilToInt((float)ReadXml.GetData("skill", id).GetInt("need_wisdom") * get_selfvalue()));
             buttonText.text = need_wisdom.ToString();
 
             if (button.interactable != (need_wisdom <= player_data.Player_data_instance.Wisdom))

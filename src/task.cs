@@ -122,7 +122,7 @@ public class task : MonoBehaviour
 		/// The first refresh runs on the old aim_value. The label lines below overwrite "完成", so
 		/// the final refresh, now using the fresh stat, is what puts the completed label back.
 		/// </summary>
-		public void updatavalue(keyValueUpdate keyValue)
+		public void update_value(keyValueUpdate keyValue)
 		{
             refresh();
 			

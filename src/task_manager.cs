@@ -135,7 +135,7 @@ public class task_manager : MonoBehaviour
         {
             foreach (var item in TaskGameObject)
             {//刷新数值
-                item.GetComponent<task>().updatavalue(kv);
+                item.GetComponent<task>().update_value(kv);
             }
         }
 
