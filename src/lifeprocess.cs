@@ -56,45 +56,45 @@ public class lifeprocess : MonoBehaviour {
     /// </summary>
     public static lifeprocess create(int id)
     {
-        lifeprocess m_data = new lifeprocess();
+        lifeprocess process = new lifeprocess();
 
-        XmlData d_data = ReadXml.GetData("lifeprocess", id);
-        m_data.Id = id;
-        m_data.Type = d_data.GetInt("Type");
-        m_data.sort = d_data.GetInt("sort");
-        m_data.Image = d_data.GetString("Image");
-        m_data.Rank = d_data.GetString("Rank");
-        m_data.Name = d_data.GetString("Name");
-        m_data.Desc = d_data.GetString("Desc");
-        m_data.consensus = d_data.GetInt("consensus");
-        m_data.ComicType = d_data.GetInt("comic_type");
-        m_data.comic = d_data.GetString("comic");
+        XmlData row = ReadXml.GetData("lifeprocess", id);
+        process.Id = id;
+        process.Type = row.GetInt("Type");
+        process.sort = row.GetInt("sort");
+        process.Image = row.GetString("Image");
+        process.Rank = row.GetString("Rank");
+        process.Name = row.GetString("Name");
+        process.Desc = row.GetString("Desc");
+        process.consensus = row.GetInt("consensus");
+        process.ComicType = row.GetInt("comic_type");
+        process.comic = row.GetString("comic");
         // Stat fields are float but the table values are read as integers.
-        m_data.Wisdom = d_data.GetInt("Wisdom");
-        m_data.Potentiality = d_data.GetInt("Potentiality");
-        m_data.Pressure = d_data.GetInt("Pressure");
-        m_data.Parentdream = d_data.GetInt("Parentdream");
-        m_data.Face = d_data.GetInt("Face");
-        m_data.IQ = d_data.GetInt("IQ");
-        m_data.Eq = d_data.GetInt("Eq");
-        m_data.Imagination = d_data.GetInt("Imagination");
-        m_data.Memory = d_data.GetInt("Memory");
-        m_data.Stamination = d_data.GetInt("Stamination");
-        m_data.Charm = d_data.GetInt("Charm");
-        m_data.Confidence = d_data.GetInt("Confidence");
-        m_data.IQ_round = d_data.GetInt("IQ_round");
-        m_data.EQ_round = d_data.GetInt("EQ_round");
-        m_data.imagination_round = d_data.GetInt("imagination_round");
-        m_data.memory_round = d_data.GetInt("memory_round");
-        m_data.stamination_round = d_data.GetInt("stamination_round");
-        m_data.remove_id1 = d_data.GetInt("remove_id1");
-        m_data.remove_id2 = d_data.GetInt("remove_id2");
-        m_data.max_round = d_data.GetInt("max_round");
-        m_data.Trick = d_data.GetInt("Trick");
-        m_data.Trick_rnd = d_data.GetInt("Trick_rnd");
-        m_data.friend = d_data.GetInt("friend");
-        m_data.love = d_data.GetInt("love");
-        return m_data;
+        process.Wisdom = row.GetInt("Wisdom");
+        process.Potentiality = row.GetInt("Potentiality");
+        process.Pressure = row.GetInt("Pressure");
+        process.Parentdream = row.GetInt("Parentdream");
+        process.Face = row.GetInt("Face");
+        process.IQ = row.GetInt("IQ");
+        process.Eq = row.GetInt("Eq");
+        process.Imagination = row.GetInt("Imagination");
+        process.Memory = row.GetInt("Memory");
+        process.Stamination = row.GetInt("Stamination");
+        process.Charm = row.GetInt("Charm");
+        process.Confidence = row.GetInt("Confidence");
+        process.IQ_round = row.GetInt("IQ_round");
+        process.EQ_round = row.GetInt("EQ_round");
+        process.imagination_round = row.GetInt("imagination_round");
+        process.memory_round = row.GetInt("memory_round");
+        process.stamination_round = row.GetInt("stamination_round");
+        process.remove_id1 = row.GetInt("remove_id1");
+        process.remove_id2 = row.GetInt("remove_id2");
+        process.max_round = row.GetInt("max_round");
+        process.Trick = row.GetInt("Trick");
+        process.Trick_rnd = row.GetInt("Trick_rnd");
+        process.friend = row.GetInt("friend");
+        process.love = row.GetInt("love");
+        return process;
 
 
     }
@@ -104,10 +104,8 @@ public class lifeprocess : MonoBehaviour {
     /// </summary>
     public static string plusorminus(int value)
     {
-        string result;
-        string temp = value >= 0 ? "+" : string.Empty;
-        result = temp + value.ToString();
-        return result;
+        string sign = value >= 0 ? "+" : string.Empty;
+        return sign + value.ToString();
     }
 
     /// <summary>
@@ -116,36 +114,36 @@ public class lifeprocess : MonoBehaviour {
     public string valuestring()
     {
         string result = string.Empty;
-        string temp = Wisdom > 0 ? "+" : string.Empty;
-        if (Wisdom != 0) result += ReadXml.GetString("Wisdom") + temp + Wisdom;
-        temp = Potentiality > 0 ? "+" : string.Empty;
-        if (Potentiality != 0) result += ReadXml.GetString("Potentiality") + temp + Potentiality;
-        temp = Face > 0 ? "+" : string.Empty;
-        if (Face != 0) result += ReadXml.GetString("ParentFace") + temp + Face;
-        temp = IQ > 0 ? "+" : string.Empty;
-        if (IQ != 0) result += ReadXml.GetString("IQ") + temp + IQ;
-        temp = Eq > 0 ? "+" : string.Empty;
-        if (Eq != 0) result += ReadXml.GetString("EQ") + temp + Eq;
-        temp = Imagination > 0 ? "+" : string.Empty;
-        if (Imagination != 0) result += ReadXml.GetString("Imagination") + temp + Imagination;
-        temp = Memory > 0 ? "+" : string.Empty;
-        if (Memory != 0) result += ReadXml.GetString("Memory") + temp + Memory;
-        temp = Stamination > 0 ? "+" : string.Empty;
-        if (Stamination != 0) result += ReadXml.GetString("Stamination") + temp + Stamination;
-        temp = Charm > 0 ? "+" : string.Empty;
-        if (Charm != 0) result += ReadXml.GetString("Charm") + temp + Charm;
-        temp = Confidence > 0 ? "+" : string.Empty;
-        if (Confidence != 0) result += ReadXml.GetString("Confidence") + temp + Confidence;
-        temp = IQ_round > 0 ? "+" : string.Empty;
-        if (IQ_round != 0) result += ReadXml.GetString("RoundIQ") + temp + IQ_round;
-        temp = EQ_round > 0 ? "+" : string.Empty;
-        if (EQ_round != 0) result += ReadXml.GetString("RoundEQ") + temp + EQ_round;
-        temp = imagination_round > 0 ? "+" : string.Empty;
-        if (imagination_round != 0) result += ReadXml.GetString("RoundImagination") + temp + imagination_round;
-        temp = memory_round > 0 ? "+" : string.Empty;
-        if (memory_round != 0) result += ReadXml.GetString("RoundMemory") + temp + memory_round;
-        temp = stamination_round > 0 ? "+" : string.Empty;
-        if (stamination_round != 0) result += ReadXml.GetString("RoundStamination") + temp + stamination_round;
+        string sign = Wisdom > 0 ? "+" : string.Empty;
+        if (Wisdom != 0) result += ReadXml.GetString("Wisdom") + sign + Wisdom;
+        sign = Potentiality > 0 ? "+" : string.Empty;
+        if (Potentiality != 0) result += ReadXml.GetString("Potentiality") + sign + Potentiality;
+        sign = Face > 0 ? "+" : string.Empty;
+        if (Face != 0) result += ReadXml.GetString("ParentFace") + sign + Face;
+        sign = IQ > 0 ? "+" : string.Empty;
+        if (IQ != 0) result += ReadXml.GetString("IQ") + sign + IQ;
+        sign = Eq > 0 ? "+" : string.Empty;
+        if (Eq != 0) result += ReadXml.GetString("EQ") + sign + Eq;
+        sign = Imagination > 0 ? "+" : string.Empty;
+        if (Imagination != 0) result += ReadXml.GetString("Imagination") + sign + Imagination;
+        sign = Memory > 0 ? "+" : string.Empty;
+        if (Memory != 0) result += ReadXml.GetString("Memory") + sign + Memory;
+        sign = Stamination > 0 ? "+" : string.Empty;
+        if (Stamination != 0) result += ReadXml.GetString("Stamination") + sign + Stamination;
+        sign = Charm > 0 ? "+" : string.Empty;
+        if (Charm != 0) result += ReadXml.GetString("Charm") + sign + Charm;
+        sign = Confidence > 0 ? "+" : string.Empty;
+        if (Confidence != 0) result += ReadXml.GetString("Confidence") + sign + Confidence;
+        sign = IQ_round > 0 ? "+" : string.Empty;
+        if (IQ_round != 0) result += ReadXml.GetString("RoundIQ") + sign + IQ_round;
+        sign = EQ_round > 0 ? "+" : string.Empty;
+        if (EQ_round != 0) result += ReadXml.GetString("RoundEQ") + sign + EQ_round;
+        sign = imagination_round > 0 ? "+" : string.Empty;
+        if (imagination_round != 0) result += ReadXml.GetString("RoundImagination") + sign + imagination_round;
+        sign = memory_round > 0 ? "+" : string.Empty;
+        if (memory_round != 0) result += ReadXml.GetString("RoundMemory") + sign + memory_round;
+        sign = stamination_round > 0 ? "+" : string.Empty;
+        if (stamination_round != 0) result += ReadXml.GetString("RoundStamination") + sign + stamination_round;
         result = result == string.Empty ? ReadXml.GetString("NothingChange") : result;
         return result;
     }
@@ -184,13 +182,13 @@ public class lifeprocess : MonoBehaviour {
                 // skill enters the record, so relearning in a later game grants nothing extra.
                 if(!record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.ContainsKey(Trick))
                 {
-                    XmlData xml_data = ReadXml.GetData("trick", Trick);
+                    XmlData trickRow = ReadXml.GetData("trick", Trick);
                     record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.Add(Trick, false);
-                    record_manager.InstanceManagerRecord.CurrentRecord.family_IQ_round += xml_data.GetInt("IQ_round");
-                    record_manager.InstanceManagerRecord.CurrentRecord.family_EQ_round += xml_data.GetInt("EQ_round");
-                    record_manager.InstanceManagerRecord.CurrentRecord.family_StaminationRound += xml_data.GetInt("stamination_round");
-                    record_manager.InstanceManagerRecord.CurrentRecord.family_MemoryRound += xml_data.GetInt("memory_round");
-                    record_manager.InstanceManagerRecord.CurrentRecord.family_ImaginationRound += xml_data.GetInt("imagination_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_IQ_round += trickRow.GetInt("IQ_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_EQ_round += trickRow.GetInt("EQ_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_StaminationRound += trickRow.GetInt("stamination_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_MemoryRound += trickRow.GetInt("memory_round");
+                    record_manager.InstanceManagerRecord.CurrentRecord.family_ImaginationRound += trickRow.GetInt("imagination_round");
                     CheckAchievement();
                 }
 
@@ -308,16 +306,16 @@ public class lifeprocess : MonoBehaviour {
     public void emotion_thing(int type)
     {
         lifeprocess_manager.InstanceLifeprocessManager.inEvent = true;
-        List<int> m_emotion_list = ReadXml.GetIDList("emotion", "type", type.ToString());
+        List<int> emotionIds = ReadXml.GetIDList("emotion", "type", type.ToString());
         // Random.Range with int bounds excludes the maximum, so any id in the list can be picked;
         // an empty list makes the index lookup throw.
-        int rnd = UnityEngine.Random.Range(0, m_emotion_list.Count);
-        int chatId = ReadXml.GetData("emotion", m_emotion_list[rnd]).GetInt("chat");
+        int rnd = UnityEngine.Random.Range(0, emotionIds.Count);
+        int chatId = ReadXml.GetData("emotion", emotionIds[rnd]).GetInt("chat");
         if(chatId!=0)
         {
             // Stat effects and the popup are applied only when the chat ends, through the
             // callback.
-            chat_manager.InstanceChatManager.start_chat(chatId, 0, 0, () => { things_effect(m_emotion_list[rnd]); }, null, null);}
+            chat_manager.InstanceChatManager.start_chat(chatId, 0, 0, () => { things_effect(emotionIds[rnd]); }, null, null);}
         else
         {
             lifeprocess_manager.InstanceLifeprocessManager.inEvent = false;
@@ -340,14 +338,14 @@ public class lifeprocess : MonoBehaviour {
             if (type == 1) remove_status(2);
             else remove_status(1);
         }
-        List<int> m_list = ReadXml.GetIDList("status", "type", type.ToString());
+        List<int> statusIds = ReadXml.GetIDList("status", "type", type.ToString());
         // Same exclusive upper bound as above, so any status id of the type can be chosen.
-        int rnd = UnityEngine.Random.Range(0, m_list.Count);
+        int rnd = UnityEngine.Random.Range(0, statusIds.Count);
         //重复检测
-        if (!player_data.Player_data_instance.status.Contains(m_list[rnd]))
+        if (!player_data.Player_data_instance.status.Contains(statusIds[rnd]))
         {
-            player_data.Player_data_instance.status.Add(m_list[rnd]);
-            TipsManager.instance.AddTips(ReadXml.GetString("NewHeartState")+ ReadXml.GetData("status", m_list[rnd]).GetString("name"), 1);
+            player_data.Player_data_instance.status.Add(statusIds[rnd]);
+            TipsManager.instance.AddTips(ReadXml.GetString("NewHeartState")+ ReadXml.GetData("status", statusIds[rnd]).GetString("name"), 1);
         }
     }
     /// <summary>
@@ -356,18 +354,18 @@ public class lifeprocess : MonoBehaviour {
     /// </summary>
     public void remove_status(int needtype)
     {
-        int linshi = 0;
+        int matchedStatus = 0;
         for (int i = 0, j = player_data.Player_data_instance.status.Count; i < j; i++)
         {
             if (ReadXml.GetData("status", player_data.Player_data_instance.status[i]).GetInt("type") == needtype)
             {
-                linshi = player_data.Player_data_instance.status[i];
+                matchedStatus = player_data.Player_data_instance.status[i];
             }
         }
 
-        if (linshi != 0)
+        if (matchedStatus != 0)
         {
-            player_data.Player_data_instance.status.Remove(linshi);
+            player_data.Player_data_instance.status.Remove(matchedStatus);
         }
         else
         {
@@ -378,73 +376,73 @@ public class lifeprocess : MonoBehaviour {
 
     public void things_effect(int id)
     {
-        XmlData m_data = ReadXml.GetData("emotion", id);
-        player_data.Player_data_instance.Wisdom += m_data.GetInt("wisdom");
-        player_data.Player_data_instance.Potentiality += m_data.GetInt("potentiality");
+        XmlData emotionRow = ReadXml.GetData("emotion", id);
+        player_data.Player_data_instance.Wisdom += emotionRow.GetInt("wisdom");
+        player_data.Player_data_instance.Potentiality += emotionRow.GetInt("potentiality");
         // Percentage bonuses scale the current value and round up. Example: IQ 50 with 10 gives
         // +5; with 1 it still gives +1.
-        player_data.Player_data_instance.Iq += Mathf.CeilToInt(player_data.Player_data_instance.Iq * m_data.GetInt("IQ") / 100f);
-        player_data.Player_data_instance.Eq += Mathf.CeilToInt(0.01f * m_data.GetInt("EQ") * player_data.Player_data_instance.Eq);
-        player_data.Player_data_instance.Imagination += Mathf.CeilToInt(0.01f * m_data.GetInt("imagination") * player_data.Player_data_instance.Imagination);
-        player_data.Player_data_instance.Memory += Mathf.CeilToInt(0.01f * m_data.GetInt("memory") * player_data.Player_data_instance.Memory);
-        player_data.Player_data_instance.Stamination += Mathf.CeilToInt(0.01f * m_data.GetInt("stamination") * player_data.Player_data_instance.Stamination);
-        player_data.Player_data_instance.Charm += Mathf.CeilToInt(0.01f * m_data.GetInt("charm") * player_data.Player_data_instance.Charm);
-        player_data.Player_data_instance.Confidence += Mathf.CeilToInt(0.01f * m_data.GetInt("confidence") * player_data.Player_data_instance.Confidence);
-        player_data.Player_data_instance.Shadow += m_data.GetInt("shadow");
-        GameObject m_gameobject = Instantiate(lifeprocess_manager.InstanceLifeprocessManager.EmotionGameObject, lifeprocess_manager.InstanceLifeprocessManager.gameObject.transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.gameObject.transform);
-        m_gameobject.transform.Find("close").GetComponent<Button>().onClick.AddListener(delegate() { Destroy(m_gameobject.gameObject); print("is button"); });
-        m_gameobject.transform.Find("name").gameObject.GetComponent<Text>().text = m_data.GetString("name");
+        player_data.Player_data_instance.Iq += Mathf.CeilToInt(player_data.Player_data_instance.Iq * emotionRow.GetInt("IQ") / 100f);
+        player_data.Player_data_instance.Eq += Mathf.CeilToInt(0.01f * emotionRow.GetInt("EQ") * player_data.Player_data_instance.Eq);
+        player_data.Player_data_instance.Imagination += Mathf.CeilToInt(0.01f * emotionRow.GetInt("imagination") * player_data.Player_data_instance.Imagination);
+        player_data.Player_data_instance.Memory += Mathf.CeilToInt(0.01f * emotionRow.GetInt("memory") * player_data.Player_data_instance.Memory);
+        player_data.Player_data_instance.Stamination += Mathf.CeilToInt(0.01f * emotionRow.GetInt("stamination") * player_data.Player_data_instance.Stamination);
+        player_data.Player_data_instance.Charm += Mathf.CeilToInt(0.01f * emotionRow.GetInt("charm") * player_data.Player_data_instance.Charm);
+        player_data.Player_data_instance.Confidence += Mathf.CeilToInt(0.01f * emotionRow.GetInt("confidence") * player_data.Player_data_instance.Confidence);
+        player_data.Player_data_instance.Shadow += emotionRow.GetInt("shadow");
+        GameObject popup = Instantiate(lifeprocess_manager.InstanceLifeprocessManager.EmotionGameObject, lifeprocess_manager.InstanceLifeprocessManager.gameObject.transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.gameObject.transform);
+        popup.transform.Find("close").GetComponent<Button>().onClick.AddListener(delegate() { Destroy(popup.gameObject); print("is button"); });
+        popup.transform.Find("name").gameObject.GetComponent<Text>().text = emotionRow.GetString("name");
         // Parsing the shadow string throws if the table cell is not an integer.
-        if (int.Parse(m_data.GetString("shadow")) >= 0)
+        if (int.Parse(emotionRow.GetString("shadow")) >= 0)
         {
-            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().text = "+" + m_data.GetString("shadow");
-            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().color = Color.red;
+            popup.transform.Find("shadow").gameObject.GetComponent<Text>().text = "+" + emotionRow.GetString("shadow");
+            popup.transform.Find("shadow").gameObject.GetComponent<Text>().color = Color.red;
         }
-        if (int.Parse(m_data.GetString("shadow")) < 0)
+        if (int.Parse(emotionRow.GetString("shadow")) < 0)
         {
-            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().text = m_data.GetString("shadow");
-            m_gameobject.transform.Find("shadow").gameObject.GetComponent<Text>().color = Color.yellow;
+            popup.transform.Find("shadow").gameObject.GetComponent<Text>().text = emotionRow.GetString("shadow");
+            popup.transform.Find("shadow").gameObject.GetComponent<Text>().color = Color.yellow;
         }
-        string num = string.Empty;
-        string[] strings = new string[9] { "wisdom", "potentiality", "IQ", "EQ", "imagination", "memory", "stamination", "charm", "confidence" };
+        string valueText = string.Empty;
+        string[] statNames = new string[9] { "wisdom", "potentiality", "IQ", "EQ", "imagination", "memory", "stamination", "charm", "confidence" };
         // Only the last nonzero stat in this order supplies the displayed icon and value.
-        foreach (string str in strings)
+        foreach (string statName in statNames)
         {
-            string temp = m_data.GetString(str);
-            if (temp != 0.ToString())
+            string statValue = emotionRow.GetString(statName);
+            if (statValue != 0.ToString())
             {
-                num = temp;
-                m_gameobject.transform.Find("image_property").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + str, typeof(Sprite)) as Sprite;
+                valueText = statValue;
+                popup.transform.Find("image_property").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + statName, typeof(Sprite)) as Sprite;
             }
         }
-        m_gameobject.transform.Find("image_property").gameObject.GetComponent<Image>().SetNativeSize();
+        popup.transform.Find("image_property").gameObject.GetComponent<Image>().SetNativeSize();
 
 
-        Color m_Color = new Color();
-        // If every stat is zero, num stays empty and the label stays empty. A "%" suffix is
+        Color valueColor = new Color();
+        // If every stat is zero, valueText stays empty and the label stays empty. A "%" suffix is
         // stripped only for the sign check; the label keeps it.
-        if (num != string.Empty && int.Parse(num.Replace("%",string.Empty)) >= 0)
+        if (valueText != string.Empty && int.Parse(valueText.Replace("%",string.Empty)) >= 0)
         {
-            num = "+" + num;
-            m_Color = Color.yellow;
+            valueText = "+" + valueText;
+            valueColor = Color.yellow;
         }
 
         else
-            m_Color=Color.red;
- m_gameobject.transform.Find("property").gameObject.GetComponent<Text>().text = num;
-        m_gameobject.transform.Find("property").gameObject.GetComponent<Text>().color = m_Color;
-        m_gameobject.transform.Find("property").gameObject.GetComponent<Text>().text = num;
+            valueColor=Color.red;
+ popup.transform.Find("property").gameObject.GetComponent<Text>().text = valueText;
+        popup.transform.Find("property").gameObject.GetComponent<Text>().color = valueColor;
+        popup.transform.Find("property").gameObject.GetComponent<Text>().text = valueText;
         // Bad events (types 1 and 4) never give a reward.
-        if (player_data.Player_data_instance.Round_current >= player_data.emotion_open_round && m_data.GetString("type") != 1.ToString() && m_data.GetString("type") != 4.ToString())
+        if (player_data.Player_data_instance.Round_current >= player_data.emotion_open_round && emotionRow.GetString("type") != 1.ToString() && emotionRow.GetString("type") != 4.ToString())
         {
             // Half the time a reward count is added; otherwise money is added once the shop is
             // open, and a reward count before that.
             if (NumbercialDesigner.probability(50))
             {
                 facereward_manager.InstanceFacerewardManager.RewardTimes += 1;
-                m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/suoqucishu", typeof(Sprite)) as Sprite;
-                m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
-                m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = ("+1").ToString();
+                popup.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/suoqucishu", typeof(Sprite)) as Sprite;
+                popup.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
+                popup.transform.Find("money").gameObject.GetComponent<Text>().text = ("+1").ToString();
                 facereward_manager.InstanceFacerewardManager.showcount();
             }
             else
@@ -452,76 +450,76 @@ public class lifeprocess : MonoBehaviour {
                 if (player_data.Player_data_instance.Round_current > player_data.shop_open_round)
                 {
                     player_data.Player_data_instance.Money += player_data.Player_data_instance.Round_money;
-                    m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = "+" + player_data.Player_data_instance.Round_money.ToString();
-                    m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/money", typeof(Sprite)) as Sprite;
-                    m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
+                    popup.transform.Find("money").gameObject.GetComponent<Text>().text = "+" + player_data.Player_data_instance.Round_money.ToString();
+                    popup.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/money", typeof(Sprite)) as Sprite;
+                    popup.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
                 }
                 else
                 {
                     facereward_manager.InstanceFacerewardManager.RewardTimes += 1;
-                    m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/suoqucishu", typeof(Sprite)) as Sprite;
-                    m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
-                    m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = ("+1").ToString();
+                    popup.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/suoqucishu", typeof(Sprite)) as Sprite;
+                    popup.transform.Find("Image").gameObject.GetComponent<Image>().SetNativeSize();
+                    popup.transform.Find("money").gameObject.GetComponent<Text>().text = ("+1").ToString();
                     facereward_manager.InstanceFacerewardManager.showcount();
                 }
             }
         }
         else
         {
-            m_gameobject.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = null;
-            m_gameobject.transform.Find("money").gameObject.GetComponent<Text>().text = string.Empty.ToString();
+            popup.transform.Find("image_money").gameObject.GetComponent<Image>().sprite = null;
+            popup.transform.Find("money").gameObject.GetComponent<Text>().text = string.Empty.ToString();
         }
-        if (m_data.GetInt("type") == 1 || m_data.GetInt("type") == 4)
+        if (emotionRow.GetInt("type") == 1 || emotionRow.GetInt("type") == 4)
         {
-            m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/emotion_bad", typeof(Sprite)) as Sprite;
-            m_gameobject.transform.Find("wuya").gameObject.SetActive(true);
-            m_gameobject.transform.Find("explode1_L").gameObject.SetActive(false);
+            popup.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/emotion_bad", typeof(Sprite)) as Sprite;
+            popup.transform.Find("wuya").gameObject.SetActive(true);
+            popup.transform.Find("explode1_L").gameObject.SetActive(false);
         }
         else
         {
-            m_gameobject.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/emotion_good", typeof(Sprite)) as Sprite;
-            m_gameobject.transform.Find("wuya").gameObject.SetActive(false);
-            m_gameobject.transform.Find("explode1_L").gameObject.SetActive(true);
+            popup.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/emotion/emotion_good", typeof(Sprite)) as Sprite;
+            popup.transform.Find("wuya").gameObject.SetActive(false);
+            popup.transform.Find("explode1_L").gameObject.SetActive(true);
         }
         // Snaps the popup to one tenth scale instantly so the 0.2 s grow and shake start from
         // small.
-        m_gameobject.transform.DOScale(new Vector3(0.1f, 0.1f, 1), 0);
-        Tweener J = m_gameobject.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
-        J.OnComplete(delegate { m_gameobject.transform.DOShakeScale(0.2f, new Vector3(0.3f, 0.3f, 1), 1, 90, true); });
+        popup.transform.DOScale(new Vector3(0.1f, 0.1f, 1), 0);
+        Tweener growTweener = popup.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
+        growTweener.OnComplete(delegate { popup.transform.DOShakeScale(0.2f, new Vector3(0.3f, 0.3f, 1), 1, 90, true); });
 
     }
     public void learn_break()
     {
         // Range(0, 100) gives 0 to 99, so the tiers are 0 to 15 (16%) for +30, 16 to 22 (7%) for
         // +45 and 23 to 25 (3%) for +60.
-        int linshi = UnityEngine.Random.Range(0, 100);
+        int roll = UnityEngine.Random.Range(0, 100);
         // A second child under comic is taken to be an earlier insight popup and is destroyed
         // before a new one can be added.
         if (lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform.childCount == 2)
         {
             Destroy(lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.transform.Find("comic").Find("lingwu(Clone)").gameObject);
         }
-        if (linshi <= 15)
+        if (roll <= 15)
         {
             player_data.Player_data_instance.Potentiality += 30;
-            GameObject a_gameobject=(GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic/spine/Image").position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic"));//获得30顿悟
-            Transform m_Transform = lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic/spine/Image");
-            a_gameobject.transform.localPosition = m_Transform.localPosition;
-            lzhspine.change_anim_ui(a_gameobject.GetComponent<SkeletonGraphic>(), a_gameobject.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "2", false);
+            GameObject insight=(GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic/spine/Image").position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic"));//获得30顿悟
+            Transform imageTransform = lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic/spine/Image");
+            insight.transform.localPosition = imageTransform.localPosition;
+            lzhspine.change_anim_ui(insight.GetComponent<SkeletonGraphic>(), insight.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "2", false);
         }
-        if (linshi > 15 && linshi <= 22)
+        if (roll > 15 && roll <= 22)
         {
             player_data.Player_data_instance.Potentiality += 45;
-            GameObject a_gameobject = (GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").Find("spine").Find("Image").transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform);
-            a_gameobject.GetComponent<RectTransform>().anchoredPosition = new Vector2(a_gameobject.GetComponent<RectTransform>().anchoredPosition.x - 200, a_gameobject.GetComponent<RectTransform>().anchoredPosition.y + 130);
-            lzhspine.change_anim_ui(a_gameobject.GetComponent<SkeletonGraphic>(), a_gameobject.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "3", false);
+            GameObject insight = (GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").Find("spine").Find("Image").transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform);
+            insight.GetComponent<RectTransform>().anchoredPosition = new Vector2(insight.GetComponent<RectTransform>().anchoredPosition.x - 200, insight.GetComponent<RectTransform>().anchoredPosition.y + 130);
+            lzhspine.change_anim_ui(insight.GetComponent<SkeletonGraphic>(), insight.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "3", false);
         }
-        if (linshi > 22 && linshi <= 25)
+        if (roll > 22 && roll <= 25)
         {
             player_data.Player_data_instance.Potentiality += 60;
-            GameObject a_gameobject = (GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").Find("spine").Find("Image").transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform);
-            a_gameobject.GetComponent<RectTransform>().anchoredPosition = new Vector2(a_gameobject.GetComponent<RectTransform>().anchoredPosition.x - 200, a_gameobject.GetComponent<RectTransform>().anchoredPosition.y + 130);
-            lzhspine.change_anim_ui(a_gameobject.GetComponent<SkeletonGraphic>(), a_gameobject.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "4", false);
+            GameObject insight = (GameObject)Instantiate(Resources.Load("UIpanel/lingwu"), lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").Find("spine").Find("Image").transform.position, Quaternion.identity, lifeprocess_manager.InstanceLifeprocessManager.PanelProcesscurrent.transform.Find("comic").transform);
+            insight.GetComponent<RectTransform>().anchoredPosition = new Vector2(insight.GetComponent<RectTransform>().anchoredPosition.x - 200, insight.GetComponent<RectTransform>().anchoredPosition.y + 130);
+            lzhspine.change_anim_ui(insight.GetComponent<SkeletonGraphic>(), insight.GetComponent<SkeletonGraphic>().SkeletonDataAsset, "4", false);
 
         }
     }
@@ -546,9 +544,9 @@ public class lifeprocess : MonoBehaviour {
     /// Deep copies a list through a JSON round trip; returns null when the argument is not a
     /// List&lt;T&gt;, and only serialized members survive.
     /// </summary>
-    public static List<T> Clone<T>(object List)
+    public static List<T> Clone<T>(object list)
     {
-        List<T> source = List as List<T>;
+        List<T> source = list as List<T>;
         if (source == null)
         {
             return null;
