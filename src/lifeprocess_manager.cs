@@ -44,7 +44,7 @@ public class lifeprocess_manager : MonoBehaviour
     public List<lifeprocess> AmuseList;
     public List<lifeprocess> DailyList;
 
-    List<lifeprocess> currentLifeprocesseslList;
+    List<lifeprocess> currentLifeprocessesList;
 
     List<lifeprocess> resultQueue;
     public List<lifeprocess> ResultQueue
@@ -63,16 +63,16 @@ public class lifeprocess_manager : MonoBehaviour
     {
         get
         {
-            if (currentLifeprocesseslList == null)
+            if (currentLifeprocessesList == null)
             {
-                currentLifeprocesseslList = new List<lifeprocess>();
+                currentLifeprocessesList = new List<lifeprocess>();
                 if (record_manager.InstanceManagerRecord.CurrentRecord.LifeprocessList.Count != 0)
                 {
                     print("lifeprocess is count >1");
                     foreach (int i in record_manager.InstanceManagerRecord.CurrentRecord.LifeprocessList)
                     {
                         print("this is current lifeprocess init :" + i);
-                        currentLifeprocesseslList.Add(lifeprocess.create(i));
+                        currentLifeprocessesList.Add(lifeprocess.create(i));
                         newAmuse++;
                     }
                 }
@@ -80,15 +80,15 @@ public class lifeprocess_manager : MonoBehaviour
                 else
                 {
                     print("lifeprocess is count =0");
-                    currentLifeprocesseslList = new List<lifeprocess>();
+                    currentLifeprocessesList = new List<lifeprocess>();
                 }
-                currentLifeprocesseslList = new List<lifeprocess>();
+                currentLifeprocessesList = new List<lifeprocess>();
             }
-            return currentLifeprocesseslList;
+            return currentLifeprocessesList;
         }
         set
         {
-            currentLifeprocesseslList = value;
+            currentLifeprocessesList = value;
         }
     }
 
@@ -193,60 +193,60 @@ public class lifeprocess_manager : MonoBehaviour
     }
     public List<lifeprocess> Getprocess(int type)
     {
-        List<lifeprocess> tmp = new List<lifeprocess>();
+        List<lifeprocess> matching = new List<lifeprocess>();
         foreach (lifeprocess item in CurrentLifeprocesseslList)
         {
             if (item.Type == type)
             {
-                tmp.Add(item);
+                matching.Add(item);
             }
         }
-        return tmp;
+        return matching;
     }
     /// <param name="list">用上面函数获得的列表集合</param>
     /// <param name="count">规定数目</param>
-    /// <param name="thisid">无生活历程的时候补的Id</param>
-    public void Addresult(List<lifeprocess> list, int count, int thisid)
+    /// <param name="fallbackId">无生活历程的时候补的Id</param>
+    public void Addresult(List<lifeprocess> list, int count, int fallbackId)
     {
         for (int i = 0; i < count; i++)
         {
             if (list.Count == 0)
             {
-                list.Add(lifeprocess.create(thisid));
+                list.Add(lifeprocess.create(fallbackId));
             }
             // Random.Range(0, Count) already yields 0..Count-1; the Min keeps the index within the
             // list.
-            int newindex = Mathf.Min(Random.Range(0, list.Count), list.Count - 1);
+            int pickIndex = Mathf.Min(Random.Range(0, list.Count), list.Count - 1);
             // Inserts stop once the queue holds nine entries, the number of steps in a week.
             if (ResultQueue.Count < 9)
             {
                 System.Random rnd = new System.Random();
                 // Next(0, Count) yields 0..Count-1, so an insert never lands after the current
                 // last entry. On an empty queue the position is 0.
-                int r = rnd.Next(0, ResultQueue.Count + 1 - 1);
-                ResultQueue.Insert(r, list[newindex]);
+                int position = rnd.Next(0, ResultQueue.Count + 1 - 1);
+                ResultQueue.Insert(position, list[pickIndex]);
             }
 
 
         }
     }
-    public void Addresult_single(List<lifeprocess> list, int count, int thisid)
+    public void Addresult_single(List<lifeprocess> list, int count, int fallbackId)
     {
         for (int i = 0; i < count; i++)
         {
             if (list.Count == 0)
             {
-                list.Add(lifeprocess.create(thisid));
+                list.Add(lifeprocess.create(fallbackId));
             }
-            int newindex = Mathf.Min(Random.Range(0, list.Count), list.Count - 1);
+            int pickIndex = Mathf.Min(Random.Range(0, list.Count), list.Count - 1);
             if (ResultQueue.Count < 9)
             {
                 System.Random rnd = new System.Random();
-                int r = rnd.Next(0, ResultQueue.Count + 1 - 1);
-                ResultQueue.Insert(r, list[newindex]);
+                int position = rnd.Next(0, ResultQueue.Count + 1 - 1);
+                ResultQueue.Insert(position, list[pickIndex]);
                 // The picked entry is removed so the same daily activity is not drawn twice in one
-                // week. If the list runs dry, the thisid fallback is added again.
-                list.RemoveAt(newindex);
+                // week. If the list runs dry, the fallbackId fallback is added again.
+                list.RemoveAt(pickIndex);
             }
 
 
@@ -385,9 +385,9 @@ public class lifeprocess_manager : MonoBehaviour
             // The queue is read front to back as roundpoint counts down: roundpoint 9 reads index
             // 0 and roundpoint 1 reads index 8. ResultQueue must therefore hold nine entries by
             // the time the week starts.
-            lifeprocess tmp = ResultQueue[9 - roundpoint];
-            tmp.effect();
-            show(tmp, roundpoint);
+            lifeprocess step = ResultQueue[9 - roundpoint];
+            step.effect();
+            show(step, roundpoint);
             // Decrement only after show, because show and its tween callback read this.roundpoint
             // to pick the point marker and the bar width for this step.
             this.roundpoint -- ;
@@ -402,7 +402,7 @@ public class lifeprocess_manager : MonoBehaviour
     /// <returns></returns>
     IEnumerator show_skill_open()
     {
-        GameObject obj_new = Instantiate(Resources.Load("UI/open_info/Panel_open_skill") as GameObject, InstanceLifeprocessManager.gameObject.gameObject.transform.position, Quaternion.identity, InstanceLifeprocessManager.gameObject.gameObject.transform);
+        GameObject panel = Instantiate(Resources.Load("UI/open_info/Panel_open_skill") as GameObject, InstanceLifeprocessManager.gameObject.gameObject.transform.position, Quaternion.identity, InstanceLifeprocessManager.gameObject.gameObject.transform);
         // 关掉鼠标显示
         Cursor.visible = false;
 
@@ -411,16 +411,16 @@ public class lifeprocess_manager : MonoBehaviour
             for (int i = 0; i < Skill_open_list.Count; i++)
             {
                 print(Skill_open_list[i]);
-                var createitem = Instantiate(skill_open_item, obj_new.gameObject.transform.Find("list").gameObject.transform.position, Quaternion.identity, obj_new.gameObject.transform.Find("list").gameObject.transform);
-                createitem.transform.Find("name").gameObject.GetComponent<Text>().text = ReadXml.GetData("skill", Skill_open_list[i]).GetString("name");
+                var item = Instantiate(skill_open_item, panel.gameObject.transform.Find("list").gameObject.transform.position, Quaternion.identity, panel.gameObject.transform.Find("list").gameObject.transform);
+                item.transform.Find("name").gameObject.GetComponent<Text>().text = ReadXml.GetData("skill", Skill_open_list[i]).GetString("name");
                 string imagestring = ReadXml.GetData("lifeprocess", ReadXml.GetData("skill", Skill_open_list[i]).GetInt("process")).GetString("Image");
-                createitem.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + imagestring, typeof(Sprite)) as Sprite;
+                item.transform.Find("Image").gameObject.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + imagestring, typeof(Sprite)) as Sprite;
 
-                Tweener aTweener = createitem.transform.DOScale(new Vector3(1.5f, 1.5f, 0), 0.2f);
+                Tweener scaleTweener = item.transform.DOScale(new Vector3(1.5f, 1.5f, 0), 0.2f);
 
-                aTweener.OnComplete(() =>
+                scaleTweener.OnComplete(() =>
                 {
-                    createitem.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
+                    item.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
                 });
                 yield return new WaitForSeconds(0.2f);
 
@@ -431,9 +431,9 @@ public class lifeprocess_manager : MonoBehaviour
         // The close listener is attached only after a one-second pause, so an early click cannot
         // dismiss the panel mid-reveal.
         yield return new WaitForSeconds(1);
-        obj_new.GetComponent<Button>().onClick.AddListener(() =>
+        panel.GetComponent<Button>().onClick.AddListener(() =>
         {
-            Destroy(obj_new);
+            Destroy(panel);
             if (Task_open_list.Count > 0)
             {
                 // 心愿解锁
@@ -459,7 +459,7 @@ public class lifeprocess_manager : MonoBehaviour
     {
         // 关掉鼠标显示
         Cursor.visible = false;
-        GameObject obj_new = Instantiate(Resources.Load("UI/open_info/Panel_open_task") as GameObject, InstanceLifeprocessManager.gameObject.transform.position, Quaternion.identity, InstanceLifeprocessManager.gameObject.gameObject.transform);
+        GameObject panel = Instantiate(Resources.Load("UI/open_info/Panel_open_task") as GameObject, InstanceLifeprocessManager.gameObject.transform.position, Quaternion.identity, InstanceLifeprocessManager.gameObject.gameObject.transform);
         XmlList taskList = ReadXml.GetList("task");
         XmlList effectList = ReadXml.GetList("player_effect");
         if (Task_open_list.Count > 0)
@@ -468,69 +468,69 @@ public class lifeprocess_manager : MonoBehaviour
             {
                 XmlData taskData = taskList.Get(Task_open_list[i]);
                 XmlData effectData = effectList.Get(Task_open_list[i]);
-                var createitem = Instantiate(task_open_item, obj_new.gameObject.transform.Find("list").gameObject.transform.position, Quaternion.identity, obj_new.gameObject.transform.Find("list").gameObject.transform);
-                createitem.transform.Find("name").gameObject.GetComponent<Text>().text = taskData.GetString("name") + "";
+                var item = Instantiate(task_open_item, panel.gameObject.transform.Find("list").gameObject.transform.position, Quaternion.identity, panel.gameObject.transform.Find("list").gameObject.transform);
+                item.transform.Find("name").gameObject.GetComponent<Text>().text = taskData.GetString("name") + "";
 
                 // Values are compared as strings against "0"; any other value shows that stat's
                 // icon.
                 if (effectData.GetString("wisdom") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/wisdom", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/wisdom", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("potentiality") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/potentiality", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/potentiality", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("IQ") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/IQ", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/IQ", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("EQ") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/EQ", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/EQ", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("imagination") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/imagination", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/imagination", typeof(Sprite)) as Sprite;
                 }
                 if (effectData.GetString("memory") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/memory", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/memory", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("stamination") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/stamination", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/stamination", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("charm") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/charm", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/charm", typeof(Sprite)) as Sprite;
 
                 }
                 if (effectData.GetString("confidence") != 0 + "")
                 {
-                    GameObject image_value = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), createitem.transform.gameObject.transform.position, Quaternion.identity, createitem.transform.Find("list").gameObject.transform);
-                    image_value.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/confidence", typeof(Sprite)) as Sprite;
+                    GameObject icon = (GameObject)Instantiate(Resources.Load("UI/Main_ui/icon/Image_icon"), item.transform.gameObject.transform.position, Quaternion.identity, item.transform.Find("list").gameObject.transform);
+                    icon.GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/confidence", typeof(Sprite)) as Sprite;
 
                 }
-                Tweener aTweener1 = createitem.transform.DOScale(new Vector3(1.5f, 1.5f, 1), 0.2f);
+                Tweener scaleTweener = item.transform.DOScale(new Vector3(1.5f, 1.5f, 1), 0.2f);
 
-                aTweener1.OnComplete(() =>
+                scaleTweener.OnComplete(() =>
                 {
-                    createitem.transform.DOScale(new Vector3(1, 1, 1), 0.1f);
+                    item.transform.DOScale(new Vector3(1, 1, 1), 0.1f);
                 });
                 yield return new WaitForSeconds(0.1f);
             }
@@ -546,9 +546,9 @@ public class lifeprocess_manager : MonoBehaviour
             Task_open_list.Clear();
 
             yield return new WaitForSeconds(1);
-            obj_new.GetComponent<Button>().onClick.AddListener(() =>
+            panel.GetComponent<Button>().onClick.AddListener(() =>
             {
-                Destroy(obj_new);
+                Destroy(panel);
                 // 开启聊天
                 int week_chat = ReadXml.GetData("week_data", player_data.Player_data_instance.Round_current).GetInt("chat");
                 if (week_chat != 0)
@@ -672,17 +672,17 @@ public class lifeprocess_manager : MonoBehaviour
             PanelProcesscurrent.transform.Find("comic/spine").gameObject.SetActive(false);
             PanelProcesscurrent.transform.Find("comic/spine").gameObject.SetActive(true);
             PanelProcesscurrent.transform.Find("comic").GetComponent<Image>().enabled = false;
-            SkeletonDataAsset useSpine = Resources.Load("comic/spine/" + thisLifeprocess.comic + "_SkeletonData", typeof(SkeletonDataAsset)) as SkeletonDataAsset;
+            SkeletonDataAsset skeletonData = Resources.Load("comic/spine/" + thisLifeprocess.comic + "_SkeletonData", typeof(SkeletonDataAsset)) as SkeletonDataAsset;
 
-            lzhspine.change_anim_ui(PanelProcesscurrent.transform.Find("comic/spine").GetComponent<SkeletonGraphic>(), useSpine, "animation", true);
+            lzhspine.change_anim_ui(PanelProcesscurrent.transform.Find("comic/spine").GetComponent<SkeletonGraphic>(), skeletonData, "animation", true);
 
         }
 
 
 
         PanelProcesscurrent.transform.Find("head").GetComponent<Text>().text = thisLifeprocess.Name;
-        Tweener aTweener2 = PanelProcesscurrent.transform.Find("head").DOLocalMoveX(290, 60);
-        aTweener2.OnComplete(headmove);
+        Tweener headTweener = PanelProcesscurrent.transform.Find("head").DOLocalMoveX(290, 60);
+        headTweener.OnComplete(headmove);
         PanelProcesscurrent.transform.Find("desc").GetComponent<Text>().DOText(thisLifeprocess.Desc, 0.5f);
         // A consensus of 0 means the activity has no shared-experience prompt.
         if (thisLifeprocess.consensus == 0)
@@ -744,7 +744,7 @@ public class lifeprocess_manager : MonoBehaviour
         PanelProcesscurrentButton.SetActive(true);
         yield return null;
     }
-    IEnumerator wait1SencdEnumerator()
+    IEnumerator wait1SecondEnumerator()
     {
         for (int i = 0; i < 2; i++)
         {
@@ -772,10 +772,10 @@ public class lifeprocess_manager : MonoBehaviour
         }
         else
         {
-            lifeprocess tmp = lifeprocess.create(id);
-            CurrentLifeprocesseslList.Add(tmp);
+            lifeprocess added = lifeprocess.create(id);
+            CurrentLifeprocesseslList.Add(added);
             // Only type 2 activities count toward newAmuse.
-            if (tmp.Type == 2)
+            if (added.Type == 2)
             {
                 newAmuse++;
             }
@@ -916,9 +916,9 @@ public class lifeprocess_manager : MonoBehaviour
         value_str = lifeprocess.plusorminus(Mathf.CeilToInt(value));
 
         currentGameObject.transform.GetChild(0).GetComponent<Text>().text = value_str;
-        Tweener aTweener = currentGameObject.transform.DOScale(new Vector3(1.8f, 1.8f, 1), 0.1f);
+        Tweener scaleTweener = currentGameObject.transform.DOScale(new Vector3(1.8f, 1.8f, 1), 0.1f);
 
-        aTweener.OnComplete(() =>
+        scaleTweener.OnComplete(() =>
         {
             currentGameObject.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
         });
@@ -934,7 +934,7 @@ public class lifeprocess_manager : MonoBehaviour
         {
             foreach (int item in record_manager.InstanceManagerRecord.CurrentRecord.LifeprocessList)
             {
-                currentLifeprocesseslList.Add(lifeprocess.create(item));
+                currentLifeprocessesList.Add(lifeprocess.create(item));
             }
         }
         else
