@@ -18,7 +18,7 @@ public class panel_skilltree : MonoBehaviour
         //遍历
 
         //用一个集合收集Dictionary的type值
-        List<string> list = new List<string>();
+        List<string> types = new List<string>();
         // Categories come from learned and unlockable skills together, but only when at least one
         // skill is learned.
         if (skill_manager.InstanceManager.LearnedDictionary.Count!=0)
@@ -35,9 +35,9 @@ public class panel_skilltree : MonoBehaviour
                 foreach (KeyValuePair<int, skill> item in dict)
                 {
                     string type = ReadXml.GetData("skill", item.Key).GetString("type");
-                    if (!list.Contains(type))
+                    if (!types.Contains(type))
                     {
-                        list.Add(type);
+                        types.Add(type);
                     }
 
                 }
@@ -45,30 +45,30 @@ public class panel_skilltree : MonoBehaviour
         }
        
        //定义一个list 收集有技能的类型编号
-        List<string> list1 = new List<string>();
+        List<string> ownedTypes = new List<string>();
         //循环遍历所有类型技能
         for (int i = 0; i < 100; i++)
         {
-            if (list.Contains(i.ToString()))
+            if (types.Contains(i.ToString()))
             {
-                list1.Add(i.ToString());
+                ownedTypes.Add(i.ToString());
             }
         }
         //实例化预制体
 
-        if (list1.Count !=0)
+        if (ownedTypes.Count !=0)
         {
-            foreach (string value in list1)
+            foreach (string value in ownedTypes)
             {
-                GameObject typeobeject = Instantiate(item_type, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform.position, Quaternion.identity, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform);
+                GameObject typeObject = Instantiate(item_type, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform.position, Quaternion.identity, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform);
 
-                typeobeject.name = (value);
-                typeobeject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/"+ReadXml.GetData("skill_type", int.Parse(value)).GetString("image"), typeof(Sprite)) as Sprite;
-                typeobeject.transform.Find("Text").GetComponent<Text>().text = (ReadXml.GetData("skill_type", int.Parse(value)).GetString("name"));
-                typeobeject.transform.Find("Slider").GetComponent<Slider>().value =(value_percet(int.Parse(typeobeject.name)));
-                typeobeject.transform.GetComponent<Button>().onClick.AddListener(delegate
+                typeObject.name = (value);
+                typeObject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/"+ReadXml.GetData("skill_type", int.Parse(value)).GetString("image"), typeof(Sprite)) as Sprite;
+                typeObject.transform.Find("Text").GetComponent<Text>().text = (ReadXml.GetData("skill_type", int.Parse(value)).GetString("name"));
+                typeObject.transform.Find("Slider").GetComponent<Slider>().value =(value_percent(int.Parse(typeObject.name)));
+                typeObject.transform.GetComponent<Button>().onClick.AddListener(delegate
                 {
-                    show_info(int.Parse(typeobeject.name));
+                    show_info(int.Parse(typeObject.name));
                 });
 
             }
@@ -78,22 +78,22 @@ public class panel_skilltree : MonoBehaviour
         {
             // With no categories, a single button for category 0 is shown so the panel is never
             // empty.
-            GameObject typeobeject = Instantiate(item_type, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform.position, Quaternion.identity, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform);
+            GameObject typeObject = Instantiate(item_type, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform.position, Quaternion.identity, transform.Find("Panel").Find("mask").Find("list").Find("grid").gameObject.transform);
 
-            typeobeject.name = 0+"";
-            typeobeject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + ReadXml.GetData("skill_type",  0).GetString("image"), typeof(Sprite)) as Sprite;
-            typeobeject.transform.Find("Text").GetComponent<Text>().text = (ReadXml.GetData("skill_type", 0).GetString("name"));
-            typeobeject.transform.Find("Slider").GetComponent<Slider>().value = (value_percet(int.Parse(typeobeject.name)));
-            typeobeject.transform.GetComponent<Button>().onClick.AddListener(delegate
+            typeObject.name = 0+"";
+            typeObject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/icon/" + ReadXml.GetData("skill_type",  0).GetString("image"), typeof(Sprite)) as Sprite;
+            typeObject.transform.Find("Text").GetComponent<Text>().text = (ReadXml.GetData("skill_type", 0).GetString("name"));
+            typeObject.transform.Find("Slider").GetComponent<Slider>().value = (value_percent(int.Parse(typeObject.name)));
+            typeObject.transform.GetComponent<Button>().onClick.AddListener(delegate
             {
-                show_info(int.Parse(typeobeject.name));
+                show_info(int.Parse(typeObject.name));
             });
 
         }
         //如果点击类符，默认显示第一个已获得左边
-        if (list1.Count > 0)
+        if (ownedTypes.Count > 0)
         {
-            show_info(int.Parse(list1[0]));
+            show_info(int.Parse(ownedTypes[0]));
         }
         else
         {
@@ -113,20 +113,20 @@ public class panel_skilltree : MonoBehaviour
     /// Share of a category's skills that are learned, e.g. 3 learned of 12 gives 0.25; a category
     /// with no skills divides by zero and gives NaN or infinity.
     /// </summary>
-    public float value_percet(int variable)
+    public float value_percent(int type)
     {
-       List<int> mylist=  ReadXml.GetIDList("skill", "type", variable.ToString());
+       List<int> typeSkillIds=  ReadXml.GetIDList("skill", "type", type.ToString());
 
         int learnedNumber = 0;
-        foreach (KeyValuePair<int, skill> orders in skill_manager.InstanceManager.LearnedDictionary)
+        foreach (KeyValuePair<int, skill> pair in skill_manager.InstanceManager.LearnedDictionary)
         {
-            if (orders.Value.type == variable)
+            if (pair.Value.type == type)
             {
                 learnedNumber = learnedNumber + 1;
             } 
         }
 
-        return ((float)learnedNumber) / mylist.Count;
+        return ((float)learnedNumber) / typeSkillIds.Count;
     }
 
     public void   show_info(int type)
@@ -155,13 +155,13 @@ public class panel_skilltree : MonoBehaviour
         {
             foreach (KeyValuePair<int, skill> item in dict)
             {
-                int  Type = ReadXml.GetData("skill", item.Key).GetInt("type");
+                int  skillType = ReadXml.GetData("skill", item.Key).GetInt("type");
                 //类型如果一样 输出技能
-                if(Type==type)
+                if(skillType==type)
                 {
-                    GameObject skill = Instantiate(item_skilltree, transform.Find("Panel/info/mask/list/list"));
+                    GameObject skillItem = Instantiate(item_skilltree, transform.Find("Panel/info/mask/list/list"));
                     
-                    skill.transform.Find("Text").gameObject.GetComponent<Text>().text = ReadXml.GetData("skill", item.Key).GetString("name");
+                    skillItem.transform.Find("Text").gameObject.GetComponent<Text>().text = ReadXml.GetData("skill", item.Key).GetString("name");
 
                 }
 
@@ -185,8 +185,8 @@ public class panel_skilltree : MonoBehaviour
         {
             for (int i = 0; i < count; i++)
             {
-                GameObject skill = Instantiate(item_skilltree, transform.Find("Panel").Find("info").Find("mask").Find("list").Find("list"));
-                skill.transform.Find("Text").gameObject.GetComponent<Text>().text = ("???");
+                GameObject skillItem = Instantiate(item_skilltree, transform.Find("Panel").Find("info").Find("mask").Find("list").Find("list"));
+                skillItem.transform.Find("Text").gameObject.GetComponent<Text>().text = ("???");
 
 
             }
@@ -203,12 +203,12 @@ public class panel_skilltree : MonoBehaviour
     { //输出未学技能名称；
         string word = "可学习：";
 
-        foreach (KeyValuePair<int, skill> orders in skill_manager.InstanceManager.UnlockDictionary)
+        foreach (KeyValuePair<int, skill> pair in skill_manager.InstanceManager.UnlockDictionary)
         {
 
-            if (ReadXml.GetData("skill", orders.Key).GetInt("type")== type)
+            if (ReadXml.GetData("skill", pair.Key).GetInt("type")== type)
             {
-                word = word+ ReadXml.GetData("skill", orders.Key).GetString("name");
+                word = word+ ReadXml.GetData("skill", pair.Key).GetString("name");
             }
             
            
