@@ -47,11 +47,11 @@ public class week_player : MonoBehaviour
 		{
 			facereward_manager.InstanceFacerewardManager.loadreward();
 		}
-		XmlData tmp = ReadXml.GetData("week_data", id);
-		int skill_open = tmp.GetInt("skill_open");
-		int task_open = tmp.GetInt("task_open");
-		int task_close = tmp.GetInt("task_close");
-		int random_task_id = tmp.GetInt("event_groupid");
+		XmlData week = ReadXml.GetData("week_data", id);
+		int skill_open = week.GetInt("skill_open");
+		int task_open = week.GetInt("task_open");
+		int task_close = week.GetInt("task_close");
+		int random_task_id = week.GetInt("event_groupid");
 		
 		if (skill_open != 0)
 		{
@@ -61,7 +61,7 @@ public class week_player : MonoBehaviour
 		// Action setup reads the same week_data row; it also runs last_round, so that runs twice in a
 		// week. Continue runs it again for the buttons, so the week's ticket and mood are counted here.
 		action_week_start(id);
-		if (tmp.GetInt("lottery") != 0)
+		if (week.GetInt("lottery") != 0)
 		{
 			player_data.Player_data_instance.lotteryCount++;
 		}
@@ -146,7 +146,7 @@ public class week_player : MonoBehaviour
 			open_system.InstanceOpenSystem.opensystem(open_system.InstanceOpenSystem.skillbutton);
 		}
 
-		if (player_data.Player_data_instance.Round_current >= 8)//家长家期待值和家长压力解锁
+		if (player_data.Player_data_instance.Round_current >= player_data.pressure_open_round)//家长家期待值和家长压力解锁
 		{
 			        
 			print("fasdfasdasfd");
@@ -157,7 +157,7 @@ public class week_player : MonoBehaviour
 		        
 			// Both stats are forced to 50 in the round they open, overwriting whatever effects had
 			// set before.
-			if (player_data.Player_data_instance.Round_current == 8)
+			if (player_data.Player_data_instance.Round_current == player_data.pressure_open_round)
 			{
                 player_data.Player_data_instance.Pressure = 50;
 				player_data.Player_data_instance.Parentdream = 50;
@@ -206,63 +206,63 @@ public class week_player : MonoBehaviour
 	public void action_week_start(int id)
 	{
 
-		XmlData tmp = ReadXml.GetData("week_data", id);
-		int action_para = tmp.GetInt("action_para");
-		if (tmp.GetInt("action_open") == 1)
+		XmlData week = ReadXml.GetData("week_data", id);
+		int action_para = week.GetInt("action_para");
+		if (week.GetInt("action_open") == 1)
 		{
 			action_manager.InstanceActionManager.add_button_facefight(action_para);
 		// Only action type 1 records its parameter in a list beside adding the button.
 		action_manager.InstanceActionManager.FacefightList.Add(action_para);
 		}
-		if (tmp.GetInt("action_open") == 2)
+		if (week.GetInt("action_open") == 2)
 		{
 			action_manager.InstanceActionManager.add_button_message(action_para);
 		}
-		if (tmp.GetInt("action_open") == 3)
+		if (week.GetInt("action_open") == 3)
 		{
 			action_manager.InstanceActionManager.add_button_name();
 			
 		}
-		if (tmp.GetInt("action_open") == 4)
+		if (week.GetInt("action_open") == 4)
 		{
 			action_manager.InstanceActionManager.add_button_flower(action_para);
 		}
-		if (tmp.GetInt("action_open") == 5)
+		if (week.GetInt("action_open") == 5)
 		{
 			action_manager.InstanceActionManager.add_button_score(action_para);
 		}
-		if (tmp.GetInt("action_open") == 6)
+		if (week.GetInt("action_open") == 6)
 		{
 			action_manager.InstanceActionManager.add_button_starshow(action_para);
 		}
 		
-		if (tmp.GetInt("action_open") == 7)
+		if (week.GetInt("action_open") == 7)
 		{
 			action_manager.InstanceActionManager.add_button_question(action_para);
 		}
-		if (tmp.GetInt("action_open") == 8)
+		if (week.GetInt("action_open") == 8)
 		{
 			action_manager.InstanceActionManager.add_button_career();		
 		}
-		if (tmp.GetInt("action_open") == 9)
+		if (week.GetInt("action_open") == 9)
 		{
 			action_manager.InstanceActionManager.add_button_fathertask();
 		}
 		
 		//发生意外直接点作文
-		if (tmp.GetInt("composition") != 0)
+		if (week.GetInt("composition") != 0)
 		{
 			// The composition id is parsed from the string form of the field, so a non-numeric
 			// value throws here.
-			action_manager.InstanceActionManager.add_button_Composition(int.Parse(tmp.GetString("composition")));
+			action_manager.InstanceActionManager.add_button_Composition(int.Parse(week.GetString("composition")));
 		}
 
         comedy_manager.instanceManager.week_end();       
-		if (tmp.GetInt("candidate") != 0)
+		if (week.GetInt("candidate") != 0)
 		{
 			action_manager.InstanceActionManager.add_button_candidate();
         }
-        if (tmp.GetInt("redPacket") != 0)
+        if (week.GetInt("redPacket") != 0)
         {
             action_manager.InstanceActionManager.AddButttonRedPacket();
         }
@@ -298,86 +298,86 @@ public class week_player : MonoBehaviour
         {
             return;
         }
-		List<player_data.mood> canDotList = new List<player_data.mood>();
+		List<player_data.mood> moodCandidates = new List<player_data.mood>();
 
         // normal is always a candidate, so the list is never empty; statuses 15 and 16 add it
         // again, raising its odds.
-        canDotList.Add(player_data.mood.normal);
+        moodCandidates.Add(player_data.mood.normal);
         
 		if (player_data.Player_data_instance.status.Contains(1) ||
 		    player_data.Player_data_instance.status.Contains(5))
 		{
-			canDotList.Add(player_data.mood.angry);
+			moodCandidates.Add(player_data.mood.angry);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(2) ||
 		    player_data.Player_data_instance.status.Contains(7))
 		{
-			canDotList.Add(player_data.mood.care);
+			moodCandidates.Add(player_data.mood.care);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(3) ||
 		    player_data.Player_data_instance.status.Contains(9))
 		{
-			canDotList.Add(player_data.mood.Sad);
+			moodCandidates.Add(player_data.mood.Sad);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(4) ||
 		    player_data.Player_data_instance.status.Contains(11))
 		{
-			canDotList.Add(player_data.mood.disappoint);
+			moodCandidates.Add(player_data.mood.disappoint);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(6) ||
 		    player_data.Player_data_instance.status.Contains(13))
 		{
-			canDotList.Add(player_data.mood.calm);
+			moodCandidates.Add(player_data.mood.calm);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(8) ||
 		    player_data.Player_data_instance.status.Contains(12))
 		{
-			canDotList.Add(player_data.mood.Joy);
+			moodCandidates.Add(player_data.mood.Joy);
 		}
 		
 		if (player_data.Player_data_instance.status.Contains(15) ||
 		    player_data.Player_data_instance.status.Contains(16))
 		{
-			canDotList.Add(player_data.mood.normal);
+			moodCandidates.Add(player_data.mood.normal);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(10) )
 		{
-			canDotList.Add(player_data.mood.yearn);
+			moodCandidates.Add(player_data.mood.yearn);
 		}
 
 		if (player_data.Player_data_instance.status.Contains(14) )
 		{
-			canDotList.Add(player_data.mood.excited);
+			moodCandidates.Add(player_data.mood.excited);
 		}
 		if (player_data.Player_data_instance.status.Contains(17) )
 		{
-			canDotList.Add(player_data.mood.passion);
+			moodCandidates.Add(player_data.mood.passion);
 		}
 		if (player_data.Player_data_instance.status.Contains(18) )
 		{
-			canDotList.Add(player_data.mood.fear);
+			moodCandidates.Add(player_data.mood.fear);
 		}
 
 		// & binds tighter than ||, so each round threshold pairs with its own stamina limit, e.g.
 		// round 30 with stamina below 2000.
 		if (player_data.Player_data_instance.Round_current >= 20 & player_data.Player_data_instance.Stamination < 100 || player_data.Player_data_instance.Round_current >= 30 & player_data.Player_data_instance.Stamination < 2000 || player_data.Player_data_instance.Round_current >= 40 & player_data.Player_data_instance.Stamination < 3000)
 		{
-			canDotList.Add(player_data.mood.ill);
+			moodCandidates.Add(player_data.mood.ill);
 		}
 
 		// Max throws on an empty girl dictionary.
 		if (girlmanager.InstanceGirlmanager.GirlsDictionary.Values.Max() > 40)
 		{
-			canDotList.Add(player_data.mood.loving);
+			moodCandidates.Add(player_data.mood.loving);
 		}
 
-		player_data.Player_data_instance.CurrentMood = canDotList.randomId_inList();
+		player_data.Player_data_instance.CurrentMood = moodCandidates.randomId_inList();
 		print("本回合情绪："+player_data.Player_data_instance.CurrentMood );
 
 
