@@ -171,21 +171,21 @@ public class Panel_plan : MonoBehaviour
     /// </summary>
     public void refresh_panel(GameObject go)
     {
-        int num = int.Parse(go.name.Split(new[] { '_' })[1]);
-        refresh_panel(num);
+        int sortIndex = int.Parse(go.name.Split(new[] { '_' })[1]);
+        refresh_panel(sortIndex);
     }
 
-    public List<lifeprocess> processlist_sort(int type, int sort, List<lifeprocess> totaLifeprocesses)
+    public List<lifeprocess> processlist_sort(int type, int sort, List<lifeprocess> totalLifeprocesses)
     {
         List<lifeprocess> onePlanLifeprocesses = new List<lifeprocess>();
 
         #region 获取计划列表
 
-        foreach (lifeprocess lifet in totaLifeprocesses)
+        foreach (lifeprocess process in totalLifeprocesses)
         {
-            if (lifet.Type == type)
+            if (process.Type == type)
             {
-                onePlanLifeprocesses.Add(lifet);
+                onePlanLifeprocesses.Add(process);
             }
         }
 
@@ -397,8 +397,8 @@ public class Panel_plan : MonoBehaviour
             // with isshow true; it is removed after 0.4 seconds.
             if (i == lifeprocess_manager.InstanceLifeprocessManager.PlanLifeprocesses.Count - 1 && isshow == is_effect)
             {
-                GameObject opress = Instantiate(EffectGameObject, list_plan_gameobject[i].gameObject.transform.position, Quaternion.identity, list_plan_gameobject[i].gameObject.transform);
-                Destroy(opress, 0.4f);
+                GameObject effect = Instantiate(EffectGameObject, list_plan_gameobject[i].gameObject.transform.position, Quaternion.identity, list_plan_gameobject[i].gameObject.transform);
+                Destroy(effect, 0.4f);
             }
         }
         currentIndex = lifeprocess_manager.InstanceLifeprocessManager.PlanLifeprocesses.Count;

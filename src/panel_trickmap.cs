@@ -11,9 +11,9 @@ public class Panel_trickmap : MonoBehaviour {
     public GameObject ItemGameObject;
     private int current_index = 0;
     public List<int> AlltrickInts;
-    private int index_count = 0;
+    private int page_count = 0;
 
-    private string[] strs = new string[]{
+    private string[] roundColumns = new string[]{
         "IQ_round",//智商
         "EQ_round",//情商
         "imagination_round",//想象力
@@ -61,12 +61,12 @@ public class Panel_trickmap : MonoBehaviour {
         string desc = string.Empty;
         // Only the first non-"0" stat in the order IQ, EQ, imagination, memory, stamination is
         // shown; later bonuses are ignored.
-        for (int i = 0; i < strs.Length; ++i)
+        for (int i = 0; i < roundColumns.Length; ++i)
         {
-            string str = xmlData.GetString(strs[i]);
-            if (str != "0")
+            string bonus = xmlData.GetString(roundColumns[i]);
+            if (bonus != "0")
             {
-                desc = descs[i] + str;
+                desc = descs[i] + bonus;
                 break;
             }
         }
@@ -98,7 +98,7 @@ public class Panel_trickmap : MonoBehaviour {
         }
 
 
-        transform.Find("Text").GetComponent<Text>().text = (Current_index + 1).ToString() + "/" + index_count;
+        transform.Find("Text").GetComponent<Text>().text = (Current_index + 1).ToString() + "/" + page_count;
     }
 
 
@@ -110,7 +110,7 @@ public class Panel_trickmap : MonoBehaviour {
         });
 
         AlltrickInts = ReadXml.GetIDList("trick");
-        index_count = Mathf.CeilToInt(AlltrickInts.Count / 12f);
+        page_count = Mathf.CeilToInt(AlltrickInts.Count / 12f);
         Current_index = 0;
         show(Current_index);
 
@@ -119,7 +119,7 @@ public class Panel_trickmap : MonoBehaviour {
         transform.Find("percent").GetComponent<Text>().text = "图鉴完成度：" + percent + "%"
         +" (" + record_manager.InstanceManagerRecord.CurrentRecord.RecordTrickDictionary.Count + "/" + AlltrickInts.Count + ")";
 
-        transform.Find("Text").GetComponent<Text>().text = (Current_index + 1).ToString() + "/" + index_count;
+        transform.Find("Text").GetComponent<Text>().text = (Current_index + 1).ToString() + "/" + page_count;
 
         //next
         transform.Find("next").gameObject.GetComponent<Button>().onClick.AddListener(delegate()

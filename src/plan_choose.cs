@@ -11,8 +11,8 @@ public class plan_choose : MonoBehaviour
     void Awake()
     {
         //fix the scroll rect item raycast block
-        ScrollRectListener srl = ScrollRectListener.GetGameobject(this.gameObject);
-        srl.SetScrollRect(transform.parent.parent.GetComponent<ScrollRect>());
+        ScrollRectListener scrollRectListener = ScrollRectListener.GetGameobject(this.gameObject);
+        scrollRectListener.SetScrollRect(transform.parent.parent.GetComponent<ScrollRect>());
 
         EventTriggerListener.Get(gameObject).onClick = OnClick;
         if (transform.Find("circle"))
