@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 
 public class item_manager_task : MonoBehaviour {
-	private static item_manager_task instancManager;
+	private static item_manager_task instanceManager;
 	public int open_dic;
 	public GameObject task_item;
     public GameObject text_notask_item;
@@ -15,15 +15,15 @@ public class item_manager_task : MonoBehaviour {
     public static item_manager_task InstancManager
 	{
 		get{
-			if (instancManager == null ) {
+			if (instanceManager == null ) {
 
-				instancManager = new item_manager_task ();
+				instanceManager = new item_manager_task ();
 			}
-			return instancManager;
+			return instanceManager;
 		}
 		set
 		{
-			instancManager = value;
+			instanceManager = value;
 		}
 	}
 

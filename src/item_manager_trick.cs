@@ -44,9 +44,9 @@ public class item_manager_trick : MonoBehaviour
         trick_manager.InstanceManager.trick_sort();
 
         //按照名次排序进行初始化
-        var selectedTrick = from objDic in trick_manager.InstanceManager.LearnedTricks
-                            orderby objDic.Value.rank descending
-                            select objDic;
+        var selectedTrick = from entry in trick_manager.InstanceManager.LearnedTricks
+                            orderby entry.Value.rank descending
+                            select entry;
         foreach (var pair in selectedTrick)
         {
             GameObject item = Instantiate(PrefabGameObject, this.gameObject.transform.Find("mask").Find("scroll").Find("list").transform);
@@ -86,7 +86,7 @@ public class item_manager_trick : MonoBehaviour
         });
         this.gameObject.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
         {//地图
-            GameObject Panel_trick_map = Instantiate(PaneltrickMap, this.gameObject.transform.position, Quaternion.identity, this.gameObject.transform);
+            GameObject trickMap = Instantiate(PaneltrickMap, this.gameObject.transform.position, Quaternion.identity, this.gameObject.transform);
 
         });
         // Flag 102 is stored in the save record, so this guide opens only once per record.

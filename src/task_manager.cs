@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class task_manager : MonoBehaviour
 {
-        private static task_manager instancManager;
+        private static task_manager instanceManager;
 
          public GameObject itemobj;//提示用的
 		//需求的UI物体
@@ -23,10 +23,10 @@ public class task_manager : MonoBehaviour
         public task_manager() { }
         public static task_manager InstancManager {
             get {
-                if (instancManager == null) instancManager = new task_manager();
-                return instancManager;
+                if (instanceManager == null) instanceManager = new task_manager();
+                return instanceManager;
             }
-            set { instancManager = value; }
+            set { instanceManager = value; }
         }
      
         /// <summary>
@@ -195,8 +195,8 @@ public class task_manager : MonoBehaviour
         if (list.Count>0)
         {
             int random = UnityEngine.Random.Range(0,list.Count);
-            task task2 = new task(list[random]);
-            if (task2.duration>=player_data.Player_data_instance.Round_current& !TaskDictionary.ContainsKey(list[random]))
+            task randomTask = new task(list[random]);
+            if (randomTask.duration>=player_data.Player_data_instance.Round_current& !TaskDictionary.ContainsKey(list[random]))
             {
             add_task(list[random]);
             list.RemoveAt(random);
