@@ -53,10 +53,10 @@ public class item_manager_task : MonoBehaviour {
         {
             // This returns this object's own Transform, so the loop walks its direct children. The
             // self check never matches a child.
-            Transform itemall = GetComponentInChildren<Transform>();
+            Transform listTransform = GetComponentInChildren<Transform>();
             {
 
-                foreach (Transform item in itemall)
+                foreach (Transform item in listTransform)
                 {
                     if (item.gameObject != this.gameObject)
                     {

@@ -144,8 +144,7 @@ public class lifeprocess : MonoBehaviour {
         if (memory_round != 0) result += ReadXml.GetString("RoundMemory") + sign + memory_round;
         sign = stamination_round > 0 ? "+" : string.Empty;
         if (stamination_round != 0) result += ReadXml.GetString("RoundStamination") + sign + stamination_round;
-        result = result == string.Empty ? ReadXml.GetString("NothingChange") : result;
-        return result;
+        return result == string.Empty ? ReadXml.GetString("NothingChange") : result;
     }
     //相关效果
     public void effect()

@@ -910,12 +910,10 @@ public class lifeprocess_manager : MonoBehaviour
         currentGameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
         currentGameObject.GetComponent<SkeletonGraphic>().startingAnimation = animation;
         currentGameObject.GetComponent<SkeletonGraphic>().Initialize(true);
-        string value_str;
 
         // Values are rounded up before display: 1.2 shows as 2 and -1.7 shows as -1.
-        value_str = lifeprocess.plusorminus(Mathf.CeilToInt(value));
+        currentGameObject.transform.GetChild(0).GetComponent<Text>().text = lifeprocess.plusorminus(Mathf.CeilToInt(value));
 
-        currentGameObject.transform.GetChild(0).GetComponent<Text>().text = value_str;
         Tweener scaleTweener = currentGameObject.transform.DOScale(new Vector3(1.8f, 1.8f, 1), 0.1f);
 
         scaleTweener.OnComplete(() =>

@@ -295,7 +295,7 @@ public class task : MonoBehaviour
 
             task_complete.GetComponent<RectTransform>().position = gameObject.GetComponent<RectTransform>().position;
             task_complete.GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.SetAnimation(0, "play", false);
-            emailbox.InstanceEmailbox.Addemail("完成了父母的期望：" + ((object)name).ToString());
+            emailbox.InstanceEmailbox.Addemail("完成了父母的期望：" + name.ToString());
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent(begin_analytic.TaskComplete + id);
 
             effect_data.Instance.Effect(reward_effect);
