@@ -20,23 +20,23 @@ public class trick:MonoBehaviour,IPointerEnterHandler,IPointerExitHandler
 	{
 
 			// Made with new, so there is no GameObject. Only the data fields are usable.
-			trick mTrick = new trick();
-			InitData(mTrick,id);
-			return mTrick;
+			trick curTrick = new trick();
+			InitData(curTrick,id);
+			return curTrick;
 	}
 
-	static void InitData(trick mTrick,int id)
+	static void InitData(trick curTrick,int id)
 	{
         XmlData data = ReadXml.GetData("trick", id);
-        mTrick.id = id;
-        mTrick.name = data.GetString("name");
-        mTrick.rank = data.GetInt("rank");
+        curTrick.id = id;
+        curTrick.name = data.GetString("name");
+        curTrick.rank = data.GetInt("rank");
 
-        mTrick.value = data.GetInt("value");
-        mTrick.desc = data.GetString("desc");
-        mTrick.maxround = data.GetInt("maxround");
-        mTrick.attack = data.GetInt("attack");
-        mTrick.trick_dialogue = data.GetString("trick_dialogue");
+        curTrick.value = data.GetInt("value");
+        curTrick.desc = data.GetString("desc");
+        curTrick.maxround = data.GetInt("maxround");
+        curTrick.attack = data.GetInt("attack");
+        curTrick.trick_dialogue = data.GetString("trick_dialogue");
 	}
 
 	//发出信号，生成一个对应的item
