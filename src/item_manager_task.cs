@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 
 public class item_manager_task : MonoBehaviour {
-	private static item_manager_task instancManager;
+	private static item_manager_task instanceManager;
 	public int open_dic;
 	public GameObject task_item;
     public GameObject text_notask_item;
@@ -15,15 +15,15 @@ public class item_manager_task : MonoBehaviour {
     public static item_manager_task InstancManager
 	{
 		get{
-			if (instancManager == null ) {
+			if (instanceManager == null ) {
 
-				instancManager = new item_manager_task ();
+				instanceManager = new item_manager_task ();
 			}
-			return instancManager;
+			return instanceManager;
 		}
 		set
 		{
-			instancManager = value;
+			instanceManager = value;
 		}
 	}
 
@@ -53,10 +53,10 @@ public class item_manager_task : MonoBehaviour {
         {
             // This returns this object's own Transform, so the loop walks its direct children. The
             // self check never matches a child.
-            Transform itemall = GetComponentInChildren<Transform>();
+            Transform listTransform = GetComponentInChildren<Transform>();
             {
 
-                foreach (Transform item in itemall)
+                foreach (Transform item in listTransform)
                 {
                     if (item.gameObject != this.gameObject)
                     {

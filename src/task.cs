@@ -122,7 +122,7 @@ public class task : MonoBehaviour
 		/// The first refresh runs on the old aim_value. The label lines below overwrite "完成", so
 		/// the final refresh, now using the fresh stat, is what puts the completed label back.
 		/// </summary>
-		public void updatavalue(keyValueUpdate keyValue)
+		public void update_value(keyValueUpdate keyValue)
 		{
             refresh();
 			
@@ -295,7 +295,7 @@ public class task : MonoBehaviour
 
             task_complete.GetComponent<RectTransform>().position = gameObject.GetComponent<RectTransform>().position;
             task_complete.GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.SetAnimation(0, "play", false);
-            emailbox.InstanceEmailbox.Addemail("完成了父母的期望：" + ((object)name).ToString());
+            emailbox.InstanceEmailbox.Addemail("完成了父母的期望：" + name.ToString());
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent(begin_analytic.TaskComplete + id);
 
             effect_data.Instance.Effect(reward_effect);
