@@ -150,7 +150,7 @@ public class Panel_blinddate : MonoBehaviour
             if (i == 0 || i == 2 || i == 4 || i == 6)
             {
                 myGraphic.Initialize(true);
-                var randomname= syvenex_lib.GetNoRepetInList(AnimationNameList);
+                var randomname= syvenex_lib.GetNoRepeatInList(AnimationNameList);
                 lzhspine.change_anim_ui2(myGraphic, myGraphic.SkeletonDataAsset, randomname, true);
             }
             yield return new WaitForSeconds(1);

@@ -636,7 +636,7 @@ public class Panel_candidate : MonoBehaviour {
         print(zheng_num + "   " + left_rate);
         for (int i = 0; i < zheng_num; i++)
         {
-            string thisImg = syvenex_lib.randomId_inList<string>(ZhengList);
+            string thisImg = syvenex_lib.randomItem_inList<string>(ZhengList);
             GameObject zheng = Instantiate(ZhengGameObject, listGameObject.transform);
             zheng.transform.GetComponent<Image>().sprite =
                 Resources.Load("UI/candidate/" + thisImg, typeof(Sprite)) as Sprite;

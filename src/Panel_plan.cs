@@ -440,7 +440,7 @@ public class Panel_plan : MonoBehaviour
         sort_index = player_data.Player_data_instance.plan_sort_index;
 
         lib_ui.open_panel(this.gameObject);
-        CurrentLifeprocesseslList = lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList;
+        CurrentLifeprocesseslList = lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList;
 
         list_plan = transform.Find("list_plan").gameObject;
         // Each slot is renamed to its sibling index, so slot names read "0" to "5".

@@ -6,7 +6,7 @@ public class Text_NoTask : MonoBehaviour
     void Start()
     {
         // Checked once at Start, so later additions or removals do not toggle the text.
-        if (task_manager.InstancManager.TaskDictionary.Count == 0)
+        if (task_manager.InstanceManager.TaskDictionary.Count == 0)
         {
             GetComponent<Text>().enabled = true;
 

@@ -168,7 +168,7 @@ public class action_manager : MonoBehaviour
 		add_button("candidate", () => open_panel(CandidatePanel));
 	}
 
-	public void AddButttonRedPacket()
+	public void AddButtonRedPacket()
 	{
 		add_button("redpacket", () => open_panel(RedPacketPanel));
 	}

@@ -300,7 +300,7 @@ public class candidate : MonoBehaviour
                 break;
         }
 
-        return syvenex_lib.randomId_inList<string>(talkList);
+        return syvenex_lib.randomItem_inList<string>(talkList);
     }
 
     // 找出基础属性加成最大的属性

@@ -271,7 +271,7 @@ public class chat_manager : MonoBehaviour
         int taskId = chatData.GetInt("add_task");
         if (taskId != 0)
         {
-            task_manager.InstancManager.add_task(taskId, false);
+            task_manager.InstanceManager.add_task(taskId, false);
             MessageCenter.sendMessage("refresh_ui_data");
         }
         // With no parentTransform the panel waits for a click to advance; with one it is moved

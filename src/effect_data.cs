@@ -203,7 +203,7 @@ public class effect_data : MonoBehaviour
 
 		if (data.unlock_task != 0)
 		{
-			task_manager.InstancManager.add_task(data.unlock_task);
+			task_manager.InstanceManager.add_task(data.unlock_task);
 			}
 		// A task or skill that opens sends its mail: stacked, and the mail panel shows it.
 		if (data.mail_id != 0)

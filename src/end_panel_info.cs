@@ -13,7 +13,7 @@ public class end_panel_info : MonoBehaviour
 
 	void Start()
 	{
-		ending end = ending_manager.IsntanceEndingManager.resultfinal;
+		ending end = ending_manager.InstanceEndingManager.resultfinal;
 		transform.Find("job").GetComponent<Text>().text = end.job;
 		transform.Find("score").GetComponent<Text>().text = PlayerPrefs.GetInt("gaokao_score").ToString();
 		transform.Find("university").GetComponent<Text>().text = PlayerPrefs.GetString("university_name");
@@ -55,7 +55,7 @@ public class end_panel_info : MonoBehaviour
 			RecordTrickDictionary = old.RecordTrickDictionary,
 			Player = new JObject
 			{
-				["father_job"] = ending_manager.IsntanceEndingManager.resultfinal.id,
+				["father_job"] = ending_manager.InstanceEndingManager.resultfinal.id,
 				["father_name"] = child.self_name,
 				["father_status"] = new JArray(child.status),
 			},

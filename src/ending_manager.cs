@@ -6,7 +6,7 @@ using System.Linq;
 
 public class ending_manager : MonoBehaviour {
 
-	public  static ending_manager IsntanceEndingManager;
+	public  static ending_manager InstanceEndingManager;
 
 	public List<int> EndingList;
 	public List<int> IdList;
@@ -149,9 +149,9 @@ public class ending_manager : MonoBehaviour {
 	void Start ()
 	{
         // The first instance to start keeps the static slot; later ones do not replace it.
-        if(IsntanceEndingManager==null)
+        if(InstanceEndingManager==null)
         {
-            IsntanceEndingManager = this;
+            InstanceEndingManager = this;
         }
     }
 	

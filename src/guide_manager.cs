@@ -216,9 +216,9 @@ public class guide_manager : MonoBehaviour {
     public void add_task_guide()
     {
         // Task 1001 is added only once, and the open-task list is cleared only in that case.
-        if (!task_manager.InstancManager.TaskDictionary.ContainsKey(1001))
+        if (!task_manager.InstanceManager.TaskDictionary.ContainsKey(1001))
         {
-            task_manager.InstancManager.add_task(1001, true);
+            task_manager.InstanceManager.add_task(1001, true);
             lifeprocess_manager.InstanceLifeprocessManager.Task_open_list.Clear();
         }
         // This broadcast also reaches receiveguide, which may open the next guide.

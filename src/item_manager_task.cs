@@ -12,7 +12,7 @@ public class item_manager_task : MonoBehaviour {
     public GameObject text_notask_item;
     public GameObject text_notask;
 
-    public static item_manager_task InstancManager
+    public static item_manager_task InstanceManager
 	{
 		get{
 			if (instanceManager == null ) {
@@ -40,7 +40,7 @@ public class item_manager_task : MonoBehaviour {
         task_button.GetComponent<task>().create_data(task_Id);
         task_button.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
 
-        task_manager.InstancManager.TaskGameObject.Add(task_button);
+        task_manager.InstanceManager.TaskGameObject.Add(task_button);
     }
 
     public void remove_item(int id)
@@ -67,8 +67,8 @@ public class item_manager_task : MonoBehaviour {
             }
             // Destroy is deferred to the end of the frame, so the old rows still exist while the
             // new ones are created, and Find by id may return either.
-            if(task_manager.InstancManager.TaskDictionary != null && task_manager.InstancManager.TaskDictionary.Count >0)
-            foreach (var item in task_manager.InstancManager.TaskDictionary)
+            if(task_manager.InstanceManager.TaskDictionary != null && task_manager.InstanceManager.TaskDictionary.Count >0)
+            foreach (var item in task_manager.InstanceManager.TaskDictionary)
             {
                 create_item(item.Key);
 
@@ -111,7 +111,7 @@ public class item_manager_task : MonoBehaviour {
 
 		// Each enable makes this instance the singleton, resets the background sprite and rebuilds
 		// the list.
-		InstancManager = this;
+		InstanceManager = this;
         transform.parent.parent.parent.Find("Panel_mainplay_bg").GetComponent<Image>().sprite = Resources.Load("UI/Main_ui/panel/Panel_mainplay_bg", typeof(Sprite)) as Sprite;
         init_itemlist ();
     }

@@ -59,7 +59,7 @@ public class lifeprocess_manager : MonoBehaviour
         }
         set { resultQueue = value; }
     }
-    public List<lifeprocess> CurrentLifeprocesseslList
+    public List<lifeprocess> CurrentLifeprocessesList
     {
         get
         {
@@ -194,7 +194,7 @@ public class lifeprocess_manager : MonoBehaviour
     public List<lifeprocess> Getprocess(int type)
     {
         List<lifeprocess> matching = new List<lifeprocess>();
-        foreach (lifeprocess item in CurrentLifeprocesseslList)
+        foreach (lifeprocess item in CurrentLifeprocessesList)
         {
             if (item.Type == type)
             {
@@ -566,7 +566,7 @@ public class lifeprocess_manager : MonoBehaviour
         templist.Clear();
         // Expired tasks are collected first and removed in a second loop. Removing from the
         // Dictionary while enumerating it would throw.
-        foreach (var item in task_manager.InstancManager.TaskDictionary)
+        foreach (var item in task_manager.InstanceManager.TaskDictionary)
         {
             // overweek at or before the current round means the deadline has been reached or
             // passed.
@@ -580,7 +580,7 @@ public class lifeprocess_manager : MonoBehaviour
         for (int i = 0; i < templist.Count; i++)
         {
             templist[i].islose();
-            task_manager.InstancManager.TaskDictionary.Remove(templist[i].id);
+            task_manager.InstanceManager.TaskDictionary.Remove(templist[i].id);
         }
 
         trick_manager.InstanceManager.trick_delete();
@@ -590,9 +590,9 @@ public class lifeprocess_manager : MonoBehaviour
         // Round 1 is excluded from this list change.
         if (player_data.Player_data_instance.Round_current > 1)
         {
-            map_init.Instantce.change_listOfNaodong();
+            map_init.Instance.change_listOfNaodong();
         }
-        map_init.Instantce.idelist_change();
+        map_init.Instance.idlist_change();
         week_player.instance.week_start(player_data.Player_data_instance.Round_current + 1);
         MessageCenter.sendMessage("refresh_ui_data", null);
         myplayer.instanceMyplayer.CheckReview();
@@ -753,9 +753,9 @@ public class lifeprocess_manager : MonoBehaviour
     }
     public bool containsProcess(int id)
     {
-        for (int i = 0; i < CurrentLifeprocesseslList.Count; i++)
+        for (int i = 0; i < CurrentLifeprocessesList.Count; i++)
         {
-            if (CurrentLifeprocesseslList[i].Id == id)
+            if (CurrentLifeprocessesList[i].Id == id)
             {
                 return true;
             }
@@ -773,7 +773,7 @@ public class lifeprocess_manager : MonoBehaviour
         else
         {
             lifeprocess added = lifeprocess.create(id);
-            CurrentLifeprocesseslList.Add(added);
+            CurrentLifeprocessesList.Add(added);
             // Only type 2 activities count toward newAmuse.
             if (added.Type == 2)
             {
@@ -788,23 +788,23 @@ public class lifeprocess_manager : MonoBehaviour
     {
         // Iterating backwards keeps RemoveAt from skipping the element that shifts into the freed
         // slot.
-        for (int i = CurrentLifeprocesseslList.Count - 1; i >= 0; i--)
+        for (int i = CurrentLifeprocessesList.Count - 1; i >= 0; i--)
         {
-            if (CurrentLifeprocesseslList[i].Id == id)
+            if (CurrentLifeprocessesList[i].Id == id)
             {
-                CurrentLifeprocesseslList.RemoveAt(i);
+                CurrentLifeprocessesList.RemoveAt(i);
             }
         }
     }
     public void RoundRemove()
     {
-        for (int i = CurrentLifeprocesseslList.Count - 1; i >= 0; i--)
+        for (int i = CurrentLifeprocessesList.Count - 1; i >= 0; i--)
         {
             // A max_round of 0 means the activity never expires. Otherwise it is dropped once the
             // current round reaches max_round.
-            if (CurrentLifeprocesseslList[i].max_round <= player_data.Player_data_instance.Round_current && CurrentLifeprocesseslList[i].max_round != 0)
+            if (CurrentLifeprocessesList[i].max_round <= player_data.Player_data_instance.Round_current && CurrentLifeprocessesList[i].max_round != 0)
             {
-                CurrentLifeprocesseslList.RemoveAt(i);
+                CurrentLifeprocessesList.RemoveAt(i);
             }
         }
     }
@@ -925,7 +925,7 @@ public class lifeprocess_manager : MonoBehaviour
     {
         InstanceLifeprocessManager = this;
         ResultQueue = new List<lifeprocess>();
-        CurrentLifeprocesseslList = new List<lifeprocess>();
+        CurrentLifeprocessesList = new List<lifeprocess>();
         // With no saved activities, the two starting ones are used, and one of them counts toward
         // newAmuse.
         if (record_manager.InstanceManagerRecord.CurrentRecord.LifeprocessList != null && record_manager.InstanceManagerRecord.CurrentRecord.LifeprocessList.Count > 0)
@@ -937,8 +937,8 @@ public class lifeprocess_manager : MonoBehaviour
         }
         else
         {
-            CurrentLifeprocesseslList.Add(lifeprocess.create(8010001));
-            CurrentLifeprocesseslList.Add(lifeprocess.create(710001));
+            CurrentLifeprocessesList.Add(lifeprocess.create(8010001));
+            CurrentLifeprocessesList.Add(lifeprocess.create(710001));
             newAmuse++;
         }
         PracticeList = new List<lifeprocess>();

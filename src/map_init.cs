@@ -30,7 +30,7 @@ public class map_init : MonoBehaviour
 
 
     public static List<List<int>> idLists { get; private set; }
-    public static map_init Instantce
+    public static map_init Instance
     {
         get
         {
@@ -201,7 +201,7 @@ public class map_init : MonoBehaviour
     }
 
     //增减id后场景自动变更
-    public void idelist_change()
+    public void idlist_change()
     {
         int naodongLevel = player_data.Player_data_instance.naodong_level;
         IdList = new List<int>();
@@ -234,7 +234,7 @@ public class map_init : MonoBehaviour
     void Awake()
     {
 		InitIDList();
-		idelist_change();
+		idlist_change();
 		titleText = transform.Find("bg/Text").GetComponent<Text>();
 		mood = transform.Find("bg/Image_MoodBg").gameObject;
 		moodText = mood.transform.Find("Text_Mood").GetComponent<Text>();
@@ -305,9 +305,9 @@ public class map_init : MonoBehaviour
     {
 		saveMapPath = Application.persistentDataPath + DEF.PATH_SAVE_NAODONG_MAP;
 		saveTypePath = Application.persistentDataPath + DEF.PATH_SAVE_NAODONG_TYPE;
-		// The singleton is assigned in Start, so Instantce read before Start creates a new
+		// The singleton is assigned in Start, so Instance read before Start creates a new
 		// instance through new.
-		Instantce = this;
+		Instance = this;
         GetMap();
         // The save paths are set above before GetMap reads them. Slot 1 then uses its saved
         // layout, or else the prefab assigned in the inspector.

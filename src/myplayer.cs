@@ -26,7 +26,7 @@ public class myplayer : MonoBehaviour
 	{
 		if (player_data.Player_data_instance.Shadow >= 100)
 		{
-			ending_manager.IsntanceEndingManager.make_badend();
+			ending_manager.InstanceEndingManager.make_badend();
 			return;
 		}
 		change(true, true);

@@ -390,7 +390,7 @@ public class naodong : MonoBehaviour
                     apperceive();
                     break;
                 case 10://蜂拥
-                    map_init.Instantce.next_naodong_level();
+                    map_init.Instance.next_naodong_level();
                     break;
                 case 11:
                     random_naodong();
@@ -740,8 +740,8 @@ public class naodong : MonoBehaviour
     {
         // Completes any running shake first, so repeated triggers do not add up and leave the mood
         // icon's scale off.
-        map_init.Instantce.mood.transform.DOComplete();
-        map_init.Instantce.mood.transform.DOShakeScale(0.5f, new Vector3(2f, 1, 1.2f), 10, 90, true);
+        map_init.Instance.mood.transform.DOComplete();
+        map_init.Instance.mood.transform.DOShakeScale(0.5f, new Vector3(2f, 1, 1.2f), 10, 90, true);
     }
 
     //id不存在时，随机生成dataId的脑洞，存在时，直接赋值
@@ -757,7 +757,7 @@ public class naodong : MonoBehaviour
             create(dataId);//要计算通过解锁获得的和随机生成的两种脑洞
             // Gate tiles are recorded as 127 to match what create loaded.
             int recordedId = is_gate_naodong ? 127 : dataId;
-            map_init.Instantce.NaodongMaps[map_init.Instantce.curDateListNum].Add(recordedId);
+            map_init.Instance.NaodongMaps[map_init.Instance.curDateListNum].Add(recordedId);
         }
         else
         {

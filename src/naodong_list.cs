@@ -41,9 +41,9 @@ public class naodong_list : MonoBehaviour
 
 		   // If no slot is Locked the list is empty, and no slot becomes a gate below.
 		   int index = Random.Range(0, lockedSlots.Count);
-		   if (map_init.Instantce.NaodongMaps.ContainsKey(map_init.Instantce.curDateListNum))
+		   if (map_init.Instance.NaodongMaps.ContainsKey(map_init.Instance.curDateListNum))
 		   {
-			   savedMap = map_init.Instantce.NaodongMaps[map_init.Instantce.curDateListNum];
+			   savedMap = map_init.Instance.NaodongMaps[map_init.Instance.curDateListNum];
 		   }
 
 		   foreach (Transform child in children)
@@ -88,15 +88,15 @@ public class naodong_list : MonoBehaviour
 			   // the same value.
 			   if (isopen)
 			   {
-				   map_init.Instantce.set_naodonglist(true);
+				   map_init.Instance.set_naodonglist(true);
 			   }
 			   else
 			   {
-				   map_init.Instantce.set_naodonglist(false);
+				   map_init.Instance.set_naodonglist(false);
 			   }
 		   }
 
-		   map_init.Instantce.SaveMap();
+		   map_init.Instance.SaveMap();
 	   }
 
 
@@ -104,7 +104,7 @@ public class naodong_list : MonoBehaviour
 	void Start()
 	{
 		maplist = new ArrayList();
-		if (map_init.Instantce.currentNaodongListGameObject.activeSelf )//如果是打开状态
+		if (map_init.Instance.currentNaodongListGameObject.activeSelf )//如果是打开状态
 		{
 			// The record id 201 makes this chat play only once per save, and only after the mood
 			// system starts.

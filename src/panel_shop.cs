@@ -241,7 +241,7 @@ public class panel_shop : MonoBehaviour
 
             if (process != 0)
             {
-                lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList.Add(lifeprocess.create(process));
+                lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList.Add(lifeprocess.create(process));
                 lifeprocess_manager.InstanceLifeprocessManager.NewAmuse++;
                 TipsManager.instance.AddTips("获得了新的娱乐：" + ReadXml.GetData("lifeprocess", process).GetString("Name"), 2);
 

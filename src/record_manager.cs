@@ -44,12 +44,12 @@ public class record_manager : MonoBehaviour
 	public void save_data()
 	{
 		record_data rec = CurrentRecord;
-		rec.LifeprocessList = lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList.Select(l => l.Id).ToList();
+		rec.LifeprocessList = lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList.Select(l => l.Id).ToList();
 		rec.LearnedTrickList = trick_manager.InstanceManager.LearnedTricks.Keys.ToList();
 		rec.WorksList = workmanager.InstanceWorkmanager.MyworkInts.ToList();
 		rec.UnlockskillList = skill_manager.InstanceManager.UnlockDictionary.Keys.ToList();
 		rec.LearnedskillList = skill_manager.InstanceManager.LearnedDictionary.Keys.ToList();
-		rec.TaskList = task_manager.InstancManager.TaskDictionary.Keys.ToList();
+		rec.TaskList = task_manager.InstanceManager.TaskDictionary.Keys.ToList();
 		rec.StoryeventList = storyevent_manager.InstanceManager.MainDictionary.Keys.ToList();
 		rec.BoughtList = shop.InstanceShop.BoughtList.ToList();
 		rec.FacefightList = action_manager.InstanceActionManager.FacefightList.ToList();

@@ -62,7 +62,7 @@ public class shop : MonoBehaviour
 				return false;
 			}
 			//第三个条件 是否有分时  任意一个人生过程相同的都不出现
-			foreach(lifeprocess process in lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList)
+			foreach(lifeprocess process in lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList)
 			{
 				// The comparison is done on text, so "0" or a blank column simply never matches a
 				// real id.

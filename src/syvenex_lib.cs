@@ -15,7 +15,7 @@ public static class syvenex_lib
 			Object.Destroy(child.gameObject);
 	}
 
-	public static T randomId_inList<T>(this List<T> list)
+	public static T randomItem_inList<T>(this List<T> list)
 	{
 		return list[Random.Range(0, list.Count)];
 	}
@@ -23,7 +23,7 @@ public static class syvenex_lib
 	/// <summary>
 	/// A random item other than the one this gave last time: the pick moves to the end of the list, which is never picked.
 	/// </summary>
-	public static T GetNoRepetInList<T>(List<T> list)
+	public static T GetNoRepeatInList<T>(List<T> list)
 	{
 		T item = list[Random.Range(0, list.Count - 1)];
 		list.Remove(item);

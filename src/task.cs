@@ -91,7 +91,7 @@ public class task : MonoBehaviour
 			aimvalue_type();
 			if(duration!=0)
 			{
-				overweek=task_manager.InstancManager.TaskDictionary[id].overweek;
+				overweek=task_manager.InstanceManager.TaskDictionary[id].overweek;
 			}
 
 			gameObject.transform.Find("name").GetComponent<Text>().text=name;
@@ -198,7 +198,7 @@ public class task : MonoBehaviour
 		void SetComplete() {
 			button.interactable=true;
             buttonText.text = "完成";
-            task_manager.InstancManager.ShowCue(true);
+            task_manager.InstanceManager.ShowCue(true);
         } 
 		//更新需求app状态
 		public void refresh() {
@@ -280,8 +280,8 @@ public class task : MonoBehaviour
                     //需求没有完成，按钮不触发，应该是不会调用到
                 }
             }
-            task_manager.InstancManager.showcount();
-            task_manager.InstancManager.ShowCue();
+            task_manager.InstanceManager.showcount();
+            task_manager.InstanceManager.ShowCue();
 		}
 		//需求完成时的效果
 		private  IEnumerator effectEnumerator(){
@@ -302,7 +302,7 @@ public class task : MonoBehaviour
 
 			// This removes the entry directly rather than through remove_task, so no UI item
 			// removal happens here. The item destroys itself after 1.27 s.
-			task_manager.InstancManager.TaskDictionary.Remove(id);
+			task_manager.InstanceManager.TaskDictionary.Remove(id);
 			print(Time.realtimeSinceStartup);
 			Destroy(gameObject,1.27f);
             Destroy(task_complete.gameObject, 1.27f);
@@ -319,7 +319,7 @@ public class task : MonoBehaviour
 
                 print("task is lose :"+name);
                 //这里给出失败的后果，就是执行对参数的修改
-                task_manager.InstancManager.remove_task(id); 
+                task_manager.InstanceManager.remove_task(id); 
 			}
 		}
 
@@ -342,6 +342,6 @@ public class task : MonoBehaviour
         void OnDestroy()
         {
             // Keeps TaskGameObject, which refreshui walks, free of destroyed items.
-            task_manager.InstancManager.TaskGameObject.Remove(this.gameObject);
+            task_manager.InstanceManager.TaskGameObject.Remove(this.gameObject);
         }
     }

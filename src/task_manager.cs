@@ -21,7 +21,7 @@ public class task_manager : MonoBehaviour
 
         //单例
         public task_manager() { }
-        public static task_manager InstancManager {
+        public static task_manager InstanceManager {
             get {
                 if (instanceManager == null) instanceManager = new task_manager();
                 return instanceManager;
@@ -96,7 +96,7 @@ public class task_manager : MonoBehaviour
                 // reports complete. With it hidden, the cue is simply lit.
                 if (ItemlistGameObject.activeSelf)
                 {
-					item_manager_task.InstancManager.create_item(id);
+					item_manager_task.InstanceManager.create_item(id);
 					ShowCue(false);
 				}
                 if (!ItemlistGameObject.activeSelf)
@@ -120,7 +120,7 @@ public class task_manager : MonoBehaviour
                 //t不存在的东西就移除会爆Null异常的错误
                 if (this.gameObject.transform.Find("mask/task/list_task").gameObject.activeSelf)
                 {
-                    item_manager_task.InstancManager.remove_item(id);
+                    item_manager_task.InstanceManager.remove_item(id);
                 }
             }
             else
@@ -208,7 +208,7 @@ public class task_manager : MonoBehaviour
     void Awake()
         {
             // Replaces any instance made by the getter fallback with the scene object.
-            InstancManager = this;
+            InstanceManager = this;
             cd_init_time = 0;
 			print("begin" + Time.realtimeSinceStartup);
             //数据结构的初始化

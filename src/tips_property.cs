@@ -211,9 +211,9 @@ public class tips_property_manager : MonoBehaviour {
 		});
 		// The task list is rebuilt only after the popup has played, with the refresh flag cleared
 		// first.
-		item_manager_task.InstancManager.is_freshcd = false;
+		item_manager_task.InstanceManager.is_freshcd = false;
 
-		item_manager_task.InstancManager.init_itemlist();
+		item_manager_task.InstanceManager.init_itemlist();
 
 	}
 

@@ -69,21 +69,21 @@ public class week_player : MonoBehaviour
 		
 		if (task_open != 0)
 		{
-			task_manager.InstancManager.add_task(task_open);
-            task_manager.InstancManager.ItemlistGameObject.GetComponent<item_manager_task>().init_itemlist();//加一行刷新任务列表控制台代码
+			task_manager.InstanceManager.add_task(task_open);
+            task_manager.InstanceManager.ItemlistGameObject.GetComponent<item_manager_task>().init_itemlist();//加一行刷新任务列表控制台代码
         }
 		// The lose effect is applied before removal, and only for a task the player still holds,
 		// so a closed task never penalizes twice.
-		if (task_close != 0&&task_manager.InstancManager.TaskDictionary.ContainsKey(task_close))
+		if (task_close != 0&&task_manager.InstanceManager.TaskDictionary.ContainsKey(task_close))
 		{
 			effect_data.Instance.Effect(new task(task_close).lose_effect);
-			task_manager.InstancManager.remove_task(task_close);
+			task_manager.InstanceManager.remove_task(task_close);
 			print("任务失败");
 		}
 
 		if (random_task_id != 0)
 		{
-			task_manager.InstancManager.add_random_task(random_task_id);
+			task_manager.InstanceManager.add_random_task(random_task_id);
 		}
 		system_open();//系统解锁
 		father_task(id);
@@ -109,7 +109,7 @@ public class week_player : MonoBehaviour
 			transform.Find("plan_button").GetComponent<Button>().onClick.RemoveAllListeners();
 			transform.Find("plan_button").GetComponent<Button>().onClick.AddListener(() =>
 			{
-				ending_manager.IsntanceEndingManager.makeending();
+				ending_manager.InstanceEndingManager.makeending();
 
 			} );
 
@@ -131,8 +131,8 @@ public class week_player : MonoBehaviour
 
 		if (task_id != 0)
 		{
-			task_manager.InstancManager.add_task(task_id);
-				task_manager.InstancManager.ItemlistGameObject.GetComponent<item_manager_task>().init_itemlist();
+			task_manager.InstanceManager.add_task(task_id);
+				task_manager.InstanceManager.ItemlistGameObject.GetComponent<item_manager_task>().init_itemlist();
 		}
 	}
 
@@ -264,7 +264,7 @@ public class week_player : MonoBehaviour
         }
         if (week.GetInt("redPacket") != 0)
         {
-            action_manager.InstanceActionManager.AddButttonRedPacket();
+            action_manager.InstanceActionManager.AddButtonRedPacket();
         }
 
         // The lottery purchase flag is reset each week, while lotteryCount keeps adding up.
@@ -284,7 +284,7 @@ public class week_player : MonoBehaviour
 							chat_manager.InstanceChatManager.start_chat(22002, 0, 0,
 								()=>
 								{
-									task_manager.InstancManager.add_task(1001);	
+									task_manager.InstanceManager.add_task(1001);	
 								}
 							,"每次跟你回老家，都感觉你和你爸一个德行！！想啥呢！赶紧来换尿布！！");
 						},"没想到，我"+player_data.Player_data_instance.father_name+"也到了有娃的年龄了，要好好教育他，不要重蹈我爸妈的覆辙！！");
@@ -377,7 +377,7 @@ public class week_player : MonoBehaviour
 			moodCandidates.Add(player_data.mood.loving);
 		}
 
-		player_data.Player_data_instance.CurrentMood = moodCandidates.randomId_inList();
+		player_data.Player_data_instance.CurrentMood = moodCandidates.randomItem_inList();
 		print("本回合情绪："+player_data.Player_data_instance.CurrentMood );
 
 

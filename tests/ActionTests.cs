@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The week's actions (jobs 11 and 12): each button that week_data adds to the HUD opens its event, played
+/// <summary>The week's actions and the chat: each button that week_data adds to the HUD opens its event, played
 /// through clicks to its result; the chats on the way are typed out and clicked on.</summary>
 public class ActionTests : TestGame
 {
@@ -159,7 +159,7 @@ public class ActionTests : TestGame
 		week_player.instance.week_start(16);
 		Engine.Run(0.5f);
 		int task = ReadXml.GetData("ending", PD.father_job).GetInt("task1");
-		Assert.True(task_manager.InstancManager.TaskDictionary.ContainsKey(task));
+		Assert.True(task_manager.InstanceManager.TaskDictionary.ContainsKey(task));
 		Click(List + "fathertask");
 		Assert.Equal(ReadXml.GetData("task", task).GetString("desc"), Chat());
 		Assert.DoesNotContain("fathertask", Buttons());

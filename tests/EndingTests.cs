@@ -167,9 +167,9 @@ public class EndingTests : TestGame
 		Click(Hud + "/Panel_transition_birth(Clone)");
 		Assert.DoesNotContain(Find(Hud).transform.Cast<Transform>(), t => t.name.StartsWith("Panel_transition"));
 
-		Assert.False(task_manager.InstancManager.TaskDictionary.ContainsKey(1001));
+		Assert.False(task_manager.InstanceManager.TaskDictionary.ContainsKey(1001));
 		Click(Hud + "/guide_player(Clone)/0", 1);
-		Assert.True(task_manager.InstancManager.TaskDictionary.ContainsKey(1001));
+		Assert.True(task_manager.InstanceManager.TaskDictionary.ContainsKey(1001));
 		Assert.Equal("Smart start", Text(Hud + "/Panel_mainplay/mask/task/list_task/1001/name"));
 		Click(Hud + "/guide_player(Clone)/1", 1);
 		Assert.DoesNotContain(Find(Hud).transform.Cast<Transform>(), t => t.name == "guide_player(Clone)");

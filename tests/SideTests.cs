@@ -84,7 +84,7 @@ public class SideTests : TestGame
 		Click(Hud + "/naodong_button");
 		tiles = Find(Hud + "/map/naodonglist_0(Clone)").GetComponentsInChildren<naodong>();
 		Assert.Equal(before, Board());
-		Assert.Equal(12, map_init.Instantce.NaodongMaps[1].Count);
+		Assert.Equal(12, map_init.Instance.NaodongMaps[1].Count);
 	}
 
 	/// <summary>Round 1 spends potential only on the board, so digging all of it must bring the plan (below 10).</summary>
@@ -118,7 +118,7 @@ public class SideTests : TestGame
 		Engine.Run(0.5f);
 		Assert.Equal(50, PD.Money);
 		Assert.Equal("50", Text(Hud + "/panel_money/Text"));
-		Assert.Contains(lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList, l => l.Id == 720001);
+		Assert.Contains(lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList, l => l.Id == 720001);
 		Assert.Equal("resource Sink money 50 shopItem 2", GameAnalytics.Events.Last(e => e.StartsWith("resource")));
 		// A one-time item is not sold twice.
 		Click(Hud + "/Panel_shop(Clone)/info/buy");
@@ -256,7 +256,7 @@ public class SideTests : TestGame
 		Assert.Equal("Zoo", Text(card + "/name"));
 		Click(card + "/Button", 1);
 		Assert.Equal(new[] { 1 }, facereward_manager.InstanceFacerewardManager.AlreadyIds);
-		Assert.Contains(lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList, l => l.Id == 730001);
+		Assert.Contains(lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList, l => l.Id == 730001);
 		Assert.Equal("可向父母索取1次", Text(Hud + "/Panel_facereward(Clone)/main/reward_time"));
 		Assert.Equal("OK, we go.", Text(Hud + "/Panel_facereward(Clone)/spine/Text"));
 		Assert.False(Find(card + "/Button").activeSelf);
@@ -303,7 +303,7 @@ public class SideTests : TestGame
 	public void EveryNaodongBoardCanBeDrawnForANewSlot()
 	{
 		Begin(3);
-		map_init map = map_init.Instantce;
+		map_init map = map_init.Instance;
 		var drawn = new HashSet<int>();
 		for (map.curDateListNum = 100; map.curDateListNum < 130; map.curDateListNum++)
 		{

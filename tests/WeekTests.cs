@@ -97,7 +97,7 @@ public class WeekTests : TestGame
 		Assert.Equal("3", Text(Hud + "/left_round"));
 		Assert.True(Get<CanvasGroup>(Hud + "/plan_button").interactable);
 		Assert.Equal(new[] { "name" }, Children(Hud + "/action/list"));
-		Assert.Equal(new[] { 1001 }, task_manager.InstancManager.TaskDictionary.Keys);
+		Assert.Equal(new[] { 1001 }, task_manager.InstanceManager.TaskDictionary.Keys);
 		Assert.Equal(2, (int)JObject.Parse(File.ReadAllText(record_manager.SavePath))["Player"]["Round_current"]);
 	}
 
@@ -112,7 +112,7 @@ public class WeekTests : TestGame
 		Assert.Equal("完成", Text(Tasks + "/1001/Button/Text"));
 		Click(Tasks + "/1001/Button", 2);
 		Assert.Equal(new float[] { 20, 6 }, new[] { PD.Wisdom, PD.Iq });
-		Assert.Empty(task_manager.InstancManager.TaskDictionary);
+		Assert.Empty(task_manager.InstanceManager.TaskDictionary);
 		Assert.Empty(Children(Tasks));
 		Assert.Contains("完成了父母的期望：Smart start", Mails());
 		// Its reward opens the morning run: listed in the activity panel, used for its potential and its effect.
@@ -135,7 +135,7 @@ public class WeekTests : TestGame
 		PlayWeek();
 		// The week: pressure +12 -6, parent dream +12; the lost task: pressure +5, parent dream -5.
 		Assert.Equal(new float[] { 11, 7 }, new[] { PD.Pressure, PD.Parentdream });
-		Assert.Empty(task_manager.InstancManager.TaskDictionary);
+		Assert.Empty(task_manager.InstanceManager.TaskDictionary);
 		Assert.Empty(Children(Tasks));
 		Assert.Single(Mails(), "Pressure:5");
 	}
@@ -154,7 +154,7 @@ public class WeekTests : TestGame
 		Assert.Empty(skill_manager.InstanceManager.UnlockDictionary);
 		Assert.Equal(new[] { "skilltree_button(Clone)" }, Children(Learn));
 		Assert.Contains("已学会：Drawing", Mails());
-		Assert.Contains(8020001, lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList.Select(l => l.Id));
+		Assert.Contains(8020001, lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList.Select(l => l.Id));
 		// The skill tree lists the learned skill's category, the skill and its category's unknown ones.
 		Click(Learn + "/skilltree_button(Clone)/Button_skill");
 		const string Tree = "Canvas/chat_manager/Panel_skilltree(Clone)/Panel";
@@ -201,7 +201,7 @@ public class WeekTests : TestGame
 		PlayWeek();
 		Assert.Equal("Drawing", Text("Canvas/lifeprocess_manager/Panel_open_skill(Clone)/list/skill_open_item(Clone)/name"));
 		JObject player = JObject.FromObject(PD);
-		var lists = new { Ids = Ids(), Maps = map_init.Instantce.NaodongMaps };
+		var lists = new { Ids = Ids(), Maps = map_init.Instance.NaodongMaps };
 		Title("Panel_newgame(Clone)/continue");
 		Assert.Equal(4, PD.Round_current);
 		Assert.Equal(player.ToString(), JObject.FromObject(PD).ToString());
@@ -211,7 +211,7 @@ public class WeekTests : TestGame
 		Click(Hud + "/Panel_mainplay/Toggle_learn");
 		Assert.Equal(new[] { "skilltree_button(Clone)", "8020001" }, Children(Learn));
 		Click(Hud + "/naodong_button");
-		Assert.Equal(lists.Maps, map_init.Instantce.NaodongMaps);
+		Assert.Equal(lists.Maps, map_init.Instance.NaodongMaps);
 	}
 
 	[Fact]
@@ -306,7 +306,7 @@ public class WeekTests : TestGame
 
 	static string Ids()
 	{
-		return string.Join(",", lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocesseslList.Select(l => l.Id))
-			+ ";" + string.Join(",", trick_manager.InstanceManager.LearnedTricks.Keys) + ";" + string.Join(",", task_manager.InstancManager.TaskDictionary.Keys) + ";" + string.Join(",", skill_manager.InstanceManager.UnlockDictionary.Keys);
+		return string.Join(",", lifeprocess_manager.InstanceLifeprocessManager.CurrentLifeprocessesList.Select(l => l.Id))
+			+ ";" + string.Join(",", trick_manager.InstanceManager.LearnedTricks.Keys) + ";" + string.Join(",", task_manager.InstanceManager.TaskDictionary.Keys) + ";" + string.Join(",", skill_manager.InstanceManager.UnlockDictionary.Keys);
 	}
 }
